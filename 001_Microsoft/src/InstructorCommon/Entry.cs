@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using EO.WebBrowser;
+
+namespace InstructorCommon
+{
+    public class Entry
+    {
+        private static Entry _entry;
+
+        private Entry()
+        {
+            EO.WebBrowser.Runtime.AddLicense(
+                "YOUR_EO_WEBBROWSER_LICENSE_KEY");
+        }
+
+        public static Entry K => _entry ?? (_entry = new Entry());
+
+        public Microsoft.Office.Interop.Word.Application WApplication { get; set; }
+        public Microsoft.Office.Interop.PowerPoint.Application PpApplication { get; set; }
+
+        public bool IsWord => PpApplication == null;
+
+        public int DebugPort
+        {
+            get => Runtime.RemoteDebugPort;
+            set => Runtime.RemoteDebugPort = value;
+        }
+
+        public Dictionary<Microsoft.Office.Interop.Word.Document, Memory> WordMemories =
+            new Dictionary<Microsoft.Office.Interop.Word.Document, Memory>();
+
+        public Dictionary<Microsoft.Office.Interop.PowerPoint.Presentation, Memory> PowerPointMemories =
+            new Dictionary<Microsoft.Office.Interop.PowerPoint.Presentation, Memory>();
+
+        public Microsoft.Office.Tools.CustomTaskPaneCollection CustomTaskPanes { get; set; }
+
+
+        public void Startup()
+        {
+        }
+
+        public void Shutdown()
+        {
+            foreach (var memory in WordMemories)
+                memory.Value.Dispose();
+            foreach (var memory in PowerPointMemories)
+                memory.Value.Dispose();
+        }
+
+        public Memory GetActiveMemory()
+        {
+            return IsWord
+                ? WordMemories[WApplication.ActiveDocument]
+                : PowerPointMemories[PpApplication.ActivePresentation];
+        }
+
+        public bool HasActiveMemory()
+        {
+            return IsWord
+                ? WordMemories.ContainsKey(WApplication.ActiveDocument)
+                : PowerPointMemories.ContainsKey(PpApplication.ActivePresentation);
+        }
+
+        private ComCommunicator _comCommunicator;
+
+        public ComCommunicator GetComCommunicator()
+        {
+            return _comCommunicator ?? (_comCommunicator = new ComCommunicator());
+        }
+
+        public void VbaCallArray(string functioname, object[,] args)
+        {
+            Synchronize(() =>
+            {
+                if (IsWord)
+                    WApplication.Run(functioname, args);
+                else
+                    PpApplication.Run(functioname, args);
+            });
+        }
+
+
+        public void VbaCallValue(string callbackFunctionName, object[] args)
+        {
+            Synchronize(() =>
+            {
+                if (IsWord)
+                    WApplication.Run(callbackFunctionName, args);
+                else
+                    PpApplication.Run(callbackFunctionName, args);
+            });
+        }
+
+
+        public void LoadCall(string urlString)
+        {
+            Synchronize(() =>
+            {
+                try
+                {
+                    if (IsWord)
+                        WApplication.Run("EngineCommand", urlString);
+                    else
+                        PpApplication.Run("EngineCommand", new object[] {urlString});
+                }
+                catch (Exception e)
+                {
+                    Print.OutputDebugException(e);
+                }
+            });
+        }
+
+        private readonly Semaphore Sem = new Semaphore(1, 1);
+
+        private void Synchronize(Action run)
+        {
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    Sem.WaitOne();
+                    run();
+                }
+                catch
+                {
+                    // ignored
+                }
+                finally
+                {
+                    Sem.Release();
+                }
+            });
+            thread.Start();
+        }
+    }
+}

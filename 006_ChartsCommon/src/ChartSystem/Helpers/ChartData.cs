@@ -1,0 +1,56 @@
+using ChartsCommon.Classes;
+using System.IO;
+using Microsoft.VisualBasic.FileIO;
+using System.Linq;
+using System.Collections.Generic;
+
+namespace ChartsCommon.ChartSystem.Helpers
+{
+    public static partial class ChartData
+    {
+        /// <summary>
+        /// Fills the first worksheet of the chart's embedded data workbook from delimited text.
+        /// </summary>
+        public static void HandleData(dynamic chart, string dataString)
+        {
+            chart.ChartData.Activate();
+            dynamic wb = chart.ChartData.Workbook;
+            dynamic ws = wb.Worksheets[1];
+            WriteArray(ParseString(dataString), ws);
+        }
+
+        private static object[,] ParseString(string s)
+        {
+            using (var reader = new StringReader(s))
+            {
+                TextFieldParser csv = new TextFieldParser(reader);
+                csv.TextFieldType = FieldType.Delimited;
+
+                // The more frequent of comma and semicolon becomes the delimiter, and a tie
+                // (including none of either) picks semicolon. "x,y;1,2" has two commas and one
+                // semicolon, so it splits on commas.
+                int commaCount = s.ToCharArray().Where(x => x == ',').Count();
+                int semicolonCount = s.ToCharArray().Where(x => x == ';').Count();
+
+                if (commaCount > semicolonCount) csv.SetDelimiters(",");
+                else csv.SetDelimiters(";");
+
+                var eggs = new List<string[]>();
+
+                while (!csv.EndOfData)
+                {
+                    eggs.Add(csv.ReadFields());
+                }
+                csv.Close();
+                // The column count comes from the first row, so empty text has no first row and
+                // throws here.
+                object[,] array = new object[eggs.Count, eggs.First().Count()];
+                for (int i = 0; i < eggs.Count; i++)
+                    for (int j = 0; j < eggs[i].Count(); j++)
+                        array[i, j] = eggs[i][j];
+
+                return array;
+            }
+        }
+    }
+}
