@@ -92,7 +92,11 @@ namespace BRINENOR.EngineComponents.Common.Tags
 		{
 			Show,
 			Search,
-			RawTag
+			RawTag,
+			XMP,
+			AutoSearch,
+			RemoveTags,
+			PlainText
 		}
 
 		public static string GetMetaTagsAggregateAsString(string rawMetatags, FormatType formatType)
