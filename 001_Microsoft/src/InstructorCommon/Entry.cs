@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using EO.WebBrowser;
+using InstructorCommon.PowerPointExt;
 
 namespace InstructorCommon
 {
@@ -63,6 +64,33 @@ namespace InstructorCommon
                 : PowerPointMemories.ContainsKey(PpApplication.ActivePresentation);
         }
 
+        /// <summary>
+        /// Keeps the memory under the active document or presentation until it is disposed or that document closes.
+        /// </summary>
+        public void AddMemory(Memory memory)
+        {
+            if (IsWord)
+            {
+                var document = WApplication.ActiveDocument;
+                WordMemories[document] = memory;
+                memory.OnDisposeAction = () =>
+                {
+                    if (WordMemories.TryGetValue(document, out var kept) && kept == memory) WordMemories.Remove(document);
+                };
+                ((Microsoft.Office.Interop.Word.DocumentEvents_Event)document).Close += memory.Dispose;
+            }
+            else
+            {
+                var presentation = PpApplication.ActivePresentation;
+                PowerPointMemories[presentation] = memory;
+                memory.OnDisposeAction = () =>
+                {
+                    if (PowerPointMemories.TryGetValue(presentation, out var kept) && kept == memory) PowerPointMemories.Remove(presentation);
+                };
+                presentation.OnCloseFinal(closed => memory.Dispose());
+            }
+        }
+
         private ComCommunicator _comCommunicator;
 
         public ComCommunicator GetComCommunicator()
@@ -77,7 +105,7 @@ namespace InstructorCommon
                 if (IsWord)
                     WApplication.Run(functioname, args);
                 else
-                    PpApplication.Run(functioname, args);
+                    PpApplication.Run(functioname, new object[] {args});
             });
         }
 

@@ -7,6 +7,26 @@ namespace InstructorCommon.PowerPointExt
     public static class PresentationExtension
     {
         private static Dictionary<Presentation, Action<Presentation>> _press;
+
+        /// <summary>
+        /// Has the application report each presentation's final close here; the start calls it once.
+        /// </summary>
+        public static void AttachCloseFinal(Application application)
+        {
+            if (_press != null) return;
+            _press = new Dictionary<Presentation, Action<Presentation>>();
+            application.PresentationCloseFinal += Application_PresentationCloseFinal;
+        }
+
+        /// <summary>
+        /// Runs the action once, when the presentation closes; a later registration replaces an earlier one.
+        /// </summary>
+        public static void OnCloseFinal(this Presentation presentation, Action<Presentation> action)
+        {
+            if (_press == null) throw new InvalidOperationException("AttachCloseFinal has not been called.");
+            _press[presentation] = action;
+        }
+
         private static void Application_PresentationCloseFinal(Presentation Pres)
         {
             // Only registered presentations get a callback, and removing the entry makes it fire

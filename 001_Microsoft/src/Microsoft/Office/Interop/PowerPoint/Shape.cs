@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.PowerPoint
 {
     [ComImport, Guid("91493479-5A91-11CF-8700-00AA0060263B"), TypeIdentifier]
-    public interface Shape
+    public partial interface Shape
     {
         /// <summary>
         /// TryGetNameFromSlide compares this name with the bookmark marker; BStr marshals to and

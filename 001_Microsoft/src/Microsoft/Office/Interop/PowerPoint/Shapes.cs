@@ -5,8 +5,8 @@ using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    [ComImport, Guid("91493475-5A91-11CF-8700-00AA0060263B"), DefaultMember("Item"), TypeIdentifier]
-    public interface Shapes : IEnumerable
+    [ComImport, Guid("91493475-5A91-11CF-8700-00AA0060263B"), TypeIdentifier]
+    public partial interface Shapes : IEnumerable
     {
         /// <summary>
         /// DispId -4 is the standard COM enumerator member; the marshaler turns its IEnumVARIANT

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.PowerPoint
 {
     [ComImport, Guid("91493442-5A91-11CF-8700-00AA0060263B"), DefaultMember("Name"), TypeIdentifier]
-    public interface _Application
+    public partial interface _Application
     {
         [DispId(2005)]
         Presentation ActivePresentation { [MethodImpl(MethodImplOptions.InternalCall), DispId(2005)] [return: MarshalAs(UnmanagedType.Interface)] get; }

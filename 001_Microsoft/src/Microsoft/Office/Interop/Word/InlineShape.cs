@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.Word
 {
     [ComImport, Guid("000209A8-0000-0000-C000-000000000046"), TypeIdentifier]
-    public interface InlineShape
+    public partial interface InlineShape
     {
         /// <summary>
         /// The text span holding the shape; its Start gives the character position.

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.Word
 {
     [ComImport, Guid("000209A9-0000-0000-C000-000000000046"), TypeIdentifier]
-    public interface InlineShapes : IEnumerable
+    public partial interface InlineShapes : IEnumerable
     {
         [DispId(1)]
         int Count { [MethodImpl(MethodImplOptions.InternalCall), DispId(1)] get; }

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.Word
 {
     [ComImport, Guid("0002095E-0000-0000-C000-000000000046"), DefaultMember("Text"), TypeIdentifier]
-    public interface Range
+    public partial interface Range
     {
         /// <summary>
         /// DispId 0 makes Text the default member; setting it replaces the range content.

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.Word
 {
     [ComImport, Guid("000209B5-0000-0000-C000-000000000046"), TypeIdentifier]
-    public interface ShapeRange : IEnumerable
+    public partial interface ShapeRange : IEnumerable
     {
         [DispId(2)]
         int Count { [MethodImpl(MethodImplOptions.InternalCall), DispId(2)] get; }

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.Word
 {
     [ComImport, Guid("00020951-0000-0000-C000-000000000046"), DefaultMember("Range"), TypeIdentifier]
-    public interface Table
+    public partial interface Table
     {
         /// <summary>
         /// Spans the whole table; DispId 0 also makes it the default member.

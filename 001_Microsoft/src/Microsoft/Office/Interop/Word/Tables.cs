@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.Word
 {
     [ComImport, Guid("0002094D-0000-0000-C000-000000000046"), TypeIdentifier]
-    public interface Tables : IEnumerable
+    public partial interface Tables : IEnumerable
     {
         [DispId(2)]
         int Count { [MethodImpl(MethodImplOptions.InternalCall), DispId(2)] get; }

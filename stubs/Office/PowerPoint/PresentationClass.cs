@@ -1,0 +1,62 @@
+// Stand-in for a PowerPoint presentation in memory: slides (ids from 256 up, indexes following inserts and
+// deletes), tags, custom properties, a window; saved to .pptx through PptxFile.
+using System.IO;
+using Microsoft.Office.Core;
+
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public class PresentationClass : Presentation
+    {
+        internal readonly ApplicationClass App;
+        internal int NextSlideId = 256;
+
+        internal PresentationClass(ApplicationClass application, string name)
+        {
+            App = application;
+            Name = name;
+            FullName = name;
+            Slides = new SlidesClass(this);
+            Window = new DocumentWindowClass(this);
+        }
+
+        public string Name { get; private set; }
+        public string FullName { get; internal set; }
+        public string Path => System.IO.Path.GetDirectoryName(FullName) ?? "";
+        public Application Application => App;
+        public Slides Slides { get; }
+        public Tags Tags { get; } = new TagsClass();
+        public object CustomDocumentProperties { get; } = new DocumentPropertiesClass();
+        internal DocumentWindowClass Window { get; }
+        public DocumentWindows Windows => new DocumentWindowsClass(new System.Collections.Generic.List<DocumentWindowClass> { Window });
+        public PageSetup PageSetup { get; } = new PageSetupClass();
+        public MsoTriState Saved { get; set; } = MsoTriState.msoFalse;
+        public MsoTriState ReadOnly { get; internal set; }
+        public bool IsClosed { get; private set; }
+
+        public void Save() => SaveAs(FullName);
+
+        public void SaveAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed)
+        {
+            SaveCopyAs(FileName, FileFormat, EmbedTrueTypeFonts);
+            FullName = System.IO.Path.GetFullPath(FileName);
+            Name = System.IO.Path.GetFileName(FullName);
+            Saved = MsoTriState.msoTrue;
+        }
+
+        public void SaveCopyAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed)
+        {
+            PptxFile.Write(System.IO.Path.GetFullPath(FileName), this);
+        }
+
+        public void Close()
+        {
+            if (IsClosed) return;
+            IsClosed = true;
+            App.Closed(this);
+        }
+
+        public DocumentWindow NewWindow() => Window;
+
+        public override string ToString() => Name;
+    }
+}

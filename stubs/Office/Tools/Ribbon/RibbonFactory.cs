@@ -1,0 +1,13 @@
+// Stand-in for VSTO's ribbon factory that designer code creates its controls with.
+namespace Microsoft.Office.Tools.Ribbon
+{
+    public class RibbonFactory
+    {
+        public RibbonTab CreateRibbonTab() => new RibbonTab();
+        public RibbonGroup CreateRibbonGroup() => new RibbonGroup();
+        public RibbonButton CreateRibbonButton() => new RibbonButton();
+        public RibbonToggleButton CreateRibbonToggleButton() => new RibbonToggleButton();
+        public RibbonSplitButton CreateRibbonSplitButton() => new RibbonSplitButton();
+        public RibbonCheckBox CreateRibbonCheckBox() => new RibbonCheckBox();
+    }
+}

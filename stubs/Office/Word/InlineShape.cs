@@ -1,0 +1,19 @@
+// Stand-in for Office's Word interop: completes 001's InlineShape with the members the add-ins call.
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using Microsoft.Office.Core;
+
+namespace Microsoft.Office.Interop.Word
+{
+    public partial interface InlineShape
+    {
+        WdInlineShapeType Type { get; }
+        float Width { get; set; }
+        float Height { get; set; }
+        string AlternativeText { get; set; }
+        string Title { get; set; }
+        void Delete();
+        void Select();
+    }
+}
