@@ -96,6 +96,8 @@ namespace Microsoft.Practices.EnterpriseLibrary.Logging
 
 namespace Microsoft.Practices.EnterpriseLibrary.Logging.Configuration
 {
+    // SharedLogger names this namespace and uses none of its types; one is needed for the name to exist.
+    internal static class NamespaceMarker { }
 }
 
 namespace Microsoft.Practices.EnterpriseLibrary.Logging.Filters

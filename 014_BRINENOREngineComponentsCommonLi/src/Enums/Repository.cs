@@ -37,6 +37,16 @@ namespace BRINENOR.EngineComponents.CommonLibrary.Enums
         /// <summary>
         /// No repository selected
         /// </summary>
-        None
+        None,
+        PriorityFolder,
+        PredefinedCurrentUser,
+        PredefinedLocalUser,
+        PredefinedLocalMachine,
+        PredefinedOptional,
+        PredefinedAllUsers,
+        UserDefined,
+        Unknown,
+        Local,
+        Empty
     }    
 } 
