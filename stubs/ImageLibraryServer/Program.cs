@@ -1,0 +1,25 @@
+// Start of the image-library web API stand-in (see Server.cs):
+//   ImageLibraryServer.exe PORT FOLDER KEY SECRET [STOCKFOLDER]
+using System;
+using System.Threading;
+
+namespace ImageLibraryServer
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            if (args.Length < 4)
+            {
+                Console.Error.WriteLine("usage: ImageLibraryServer.exe PORT FOLDER KEY SECRET [STOCKFOLDER]");
+                return 2;
+            }
+
+            var server = new Server(int.Parse(args[0]), args[1], args[2], args[3], args.Length > 4 ? args[4] : null);
+            server.Start();
+            Console.WriteLine("Image library API on " + server.BaseUrl);
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+    }
+}
