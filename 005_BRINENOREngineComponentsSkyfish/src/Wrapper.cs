@@ -162,8 +162,9 @@ namespace BRINENOR.EngineComponents.Skyfish
                     // Order matters. _folders must be set first because the helpers below read
                     // Folders, which would otherwise enter this branch again. Stock folder and
                     // files go in before counting so they are counted, and counts must exist
-                    // before RemoveEmptyFolders reads FilesCount.
-                    _folders = TryGetAsync<Folders>("folder");
+                    // before RemoveEmptyFolders reads FilesCount. A failed request gives an empty
+                    // list, so the helpers never enter this branch again.
+                    _folders = TryGetAsync<Folders>("folder") ?? new Folders();
                     AddColourboxFolder();
                     SetImageFilesCount();
                     RemoveEmptyFolders();
