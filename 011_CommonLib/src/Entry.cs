@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using CommonLib.Addins;
 using CommonLib.GUI;
 using CommonLib.Interfaces;
 using Microsoft.Win32;

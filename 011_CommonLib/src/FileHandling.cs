@@ -67,7 +67,7 @@ namespace CommonLib
 
         private static String NameFromPath(String path)
         {
-            var lastSlash = path.LastIndexOf('\\');
+            var lastSlash = path.LastIndexOfAny(new[] { '\\', Path.DirectorySeparatorChar });
             String name = path.Remove(0, lastSlash + 1);
             return name;
         }

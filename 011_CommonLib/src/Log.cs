@@ -15,6 +15,11 @@ namespace CommonLib
         public const int UNMATCHED = 4;
         public const int CONF_MISTAKE = 5;
 
+        /// <summary>The named levels the callers use; each is one of the levels above.</summary>
+        public enum Severity { Debug = INFO, Information = INFO, Warning = EX_CONTINUE, Error = EX_HANDLED, Critical = EX_UNEXPECTED }
+
+        public static void Append(global::System.Enum level, string mesg) => Append(Convert.ToInt32(level), mesg);
+
         public static void Append(int level, string mesg)
         {
             string s;
@@ -57,4 +62,13 @@ namespace CommonLib
             }
         }
     }
+
+    public enum LogLevel { Info = Log.Severity.Information, Warning = Log.Severity.Warning, Error = Log.Severity.Error }
+
+    public enum EventType { WARNING = Log.Severity.Warning }
+}
+
+namespace CommonLib.Xml
+{
+    public enum Verbosity { Error = Log.Severity.Error }
 }

@@ -105,7 +105,7 @@ namespace CommonLib
             first = last = -1;
             for (int i = 0; i < chars.Length; i++)
             {
-                if (chars[i] == '\\')
+                if (chars[i] == '\\' || chars[i] == Path.DirectorySeparatorChar)
                 {
                     if (first == -1)
                         first = i;
