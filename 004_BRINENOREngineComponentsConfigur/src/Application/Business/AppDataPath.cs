@@ -10,7 +10,6 @@ using BRINENOR.EngineComponents.CommonLibrary.Logging;
 using BRINENOR.EngineComponents.CommonLibrary.Enums;
 using BRINENOR.EngineComponents.Configurations.Enums;
 using BRINENOR.EngineComponents.Configurations.Extensions;
-using BRINENOR.EngineComponents.Configurations.Repositories;
 using LogLevel = NLog.LogLevel;
 
 namespace BRINENOR.EngineComponents.Configurations.Application.Business

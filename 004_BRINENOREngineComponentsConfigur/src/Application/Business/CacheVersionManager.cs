@@ -8,6 +8,8 @@ using BRINENOR.EngineComponents.Configurations.Models;
 
 namespace BRINENOR.EngineComponents.Configurations.Application.Business
 {
+    using Constants = BRINENOR.EngineComponents.CommonLibrary.Logging.Constants;
+
     /// <summary>
     /// Clears favourites and caches once the version stored under the add-in key in HKCU is behind
     /// the version the caller passes.

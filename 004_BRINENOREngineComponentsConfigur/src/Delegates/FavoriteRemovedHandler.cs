@@ -1,0 +1,4 @@
+namespace BRINENOR.EngineComponents.Configurations.Delegates
+{
+    public delegate void FavoriteRemovedHandler(object sender, FavoriteEventArgs e);
+}
