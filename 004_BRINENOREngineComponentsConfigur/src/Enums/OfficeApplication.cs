@@ -5,8 +5,9 @@ namespace BRINENOR.EngineComponents.Configurations.Enums
     {
         None = 0,
         PowerPoint = 1,
-        Presentation = PowerPoint,
         Word = 2,
-        Excel = 3
+        Excel = 3,
+        /// <summary>PowerPoint, as the presentation add-in names its ribbon settings.</summary>
+        Presentation = 4
     }
 }

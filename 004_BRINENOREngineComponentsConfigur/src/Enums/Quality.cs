@@ -3,13 +3,13 @@ namespace BRINENOR.EngineComponents.Configurations.Enums
     /// <summary>Preview and export quality.</summary>
     public enum Quality
     {
-        Low = 1,
+        Low = 0,
         Fastest = Low,
         OutputScreen = Low,
-        Medium = 2,
+        Medium,
         Normal = Medium,
         OutputPrint = Medium,
-        High = 3,
+        High,
         Best = High,
         VideoExport = High
     }

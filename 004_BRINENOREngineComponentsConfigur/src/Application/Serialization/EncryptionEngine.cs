@@ -84,6 +84,7 @@ namespace BRINENOR.EngineComponents.Configurations.Application.Serialization {
         using (var inputStream = new FileStream(inputFile, FileMode.Open, FileAccess.Read)) {
           var outputMemoryStream = new MemoryStream();
           Decrypt(inputStream, outputMemoryStream);
+          outputMemoryStream.Position = 0;
           return outputMemoryStream;
         }
       } catch (Exception e) {
