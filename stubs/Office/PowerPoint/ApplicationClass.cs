@@ -12,7 +12,26 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal readonly List<PresentationClass> Open = new List<PresentationClass>();
         internal PresentationClass Active;
 
-        public ApplicationClass() { Presentations = new PresentationsClass(this); }
+        public ApplicationClass()
+        {
+            Presentations = new PresentationsClass(this);
+            ((CommandBarsClass)CommandBars).OnExecute = Execute;
+        }
+
+        /// <summary>What Copy put on the clipboard: a SlideRangeClass or a ShapeRangeClass.</summary>
+        internal object Clipboard;
+
+        public CommandBars CommandBars { get; } = new CommandBarsClass();
+        public ProtectedViewWindows ProtectedViewWindows { get; } = new ProtectedViewWindowsClass();
+
+        /// <summary>The built-in paste commands paste the clipboard after the slide shown, or onto it.</summary>
+        private void Execute(string idMso)
+        {
+            if (idMso != "Paste" && idMso != "PasteSourceFormatting" && idMso != "PasteDestinationTheme" || Active == null) return;
+            var current = ((ViewClass)Active.Window.View).Current;
+            if (Clipboard is SlideRangeClass) Active.Slides.Paste(current == null ? 1 : current.SlideIndex + 1).Select();
+            else if (Clipboard is ShapeRangeClass && current != null) current.Shapes.Paste();
+        }
 
         /// <summary>The macro calls made through Run, with their arguments, in order.</summary>
         public List<KeyValuePair<string, object[]>> Runs { get; } = new List<KeyValuePair<string, object[]>>();

@@ -13,7 +13,16 @@ namespace Microsoft.Office.Interop.PowerPoint
             _presentation = presentation;
             SelectionState = new SelectionClass();
             View = new ViewClass(presentation, this);
+            _panes.Add(new PaneClass(_panes, PpViewType.ppViewThumbnails));
+            _panes.Add(new PaneClass(_panes, PpViewType.ppViewSlide));
+            _panes[1].Activate();
         }
+
+        private readonly List<PaneClass> _panes = new List<PaneClass>();
+
+        public Panes Panes => new PanesClass(_panes);
+
+        public void Close() => _presentation.Close();
 
         public string Caption => _presentation.Name;
         public Presentation Presentation => _presentation;

@@ -12,5 +12,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         float SlideWidth { get; set; }
         float SlideHeight { get; set; }
         PpSlideSizeType SlideSize { get; set; }
+        MsoOrientation SlideOrientation { get; set; }
     }
 }

@@ -6,5 +6,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         public float SlideWidth { get; set; } = 960;
         public float SlideHeight { get; set; } = 540;
         public PpSlideSizeType SlideSize { get; set; } = PpSlideSizeType.ppSlideSizeOnScreen16x9;
+        public Microsoft.Office.Core.MsoOrientation SlideOrientation { get; set; } = Microsoft.Office.Core.MsoOrientation.msoOrientationHorizontal;
     }
 }

@@ -62,7 +62,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                     shape = new ShapeClass(placeholder != null ? MsoShapeType.msoPlaceholder : isTextBox ? MsoShapeType.msoTextBox : MsoShapeType.msoAutoShape, "Shape");
                     shape.TextFrame.TextRange.Text = string.Join("\r", sp.TextBody?.Elements<A.Paragraph>().Select(p => string.Concat(p.Descendants<A.Text>().Select(t => t.Text))) ?? new string[0]);
                     ReadCommon(part, shape, sp.NonVisualShapeProperties?.NonVisualDrawingProperties, sp.NonVisualShapeProperties?.ApplicationNonVisualDrawingProperties, sp.ShapeProperties?.Transform2D);
-                    if (placeholder != null) shape.PlaceholderType = placeholder.Type?.Value.ToString();
+                    if (placeholder != null) shape.Placeholder = ToPp(placeholder.Type?.Value ?? P.PlaceholderValues.Object);
                 }
                 else if (element is P.Picture pic)
                 {
@@ -151,6 +151,21 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
         }
 
+        private static readonly Dictionary<P.PlaceholderValues, PpPlaceholderType> PlaceholderMap = new Dictionary<P.PlaceholderValues, PpPlaceholderType>
+        {
+            { P.PlaceholderValues.Object, PpPlaceholderType.ppPlaceholderObject }, { P.PlaceholderValues.Title, PpPlaceholderType.ppPlaceholderTitle },
+            { P.PlaceholderValues.Body, PpPlaceholderType.ppPlaceholderBody }, { P.PlaceholderValues.CenteredTitle, PpPlaceholderType.ppPlaceholderCenterTitle },
+            { P.PlaceholderValues.SubTitle, PpPlaceholderType.ppPlaceholderSubtitle }, { P.PlaceholderValues.Chart, PpPlaceholderType.ppPlaceholderChart },
+            { P.PlaceholderValues.Table, PpPlaceholderType.ppPlaceholderTable }, { P.PlaceholderValues.Picture, PpPlaceholderType.ppPlaceholderPicture },
+            { P.PlaceholderValues.ClipArt, PpPlaceholderType.ppPlaceholderBitmap }, { P.PlaceholderValues.Diagram, PpPlaceholderType.ppPlaceholderOrgChart },
+            { P.PlaceholderValues.Media, PpPlaceholderType.ppPlaceholderMediaClip }, { P.PlaceholderValues.DateAndTime, PpPlaceholderType.ppPlaceholderDate },
+            { P.PlaceholderValues.Footer, PpPlaceholderType.ppPlaceholderFooter }, { P.PlaceholderValues.SlideNumber, PpPlaceholderType.ppPlaceholderSlideNumber },
+            { P.PlaceholderValues.Header, PpPlaceholderType.ppPlaceholderHeader }
+        };
+
+        private static PpPlaceholderType ToPp(P.PlaceholderValues value) =>
+            PlaceholderMap.TryGetValue(value, out var type) ? type : PpPlaceholderType.ppPlaceholderObject;
+
         private static P.ShapeTree EmptyTree() => new P.ShapeTree(
             new P.NonVisualGroupShapeProperties(new P.NonVisualDrawingProperties { Id = 1U, Name = "" }, new P.NonVisualGroupShapeDrawingProperties(), new P.ApplicationNonVisualDrawingProperties()),
             new P.GroupShapeProperties(new A.TransformGroup()));
@@ -171,8 +186,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
             else
             {
-                var placeholder = shape.PlaceholderType == null ? null
-                    : new P.PlaceholderShape { Type = (P.PlaceholderValues)Enum.Parse(typeof(P.PlaceholderValues), shape.PlaceholderType, true) };
+                var placeholder = shape.Placeholder == null ? null
+                    : new P.PlaceholderShape { Type = PlaceholderMap.FirstOrDefault(m => m.Value == shape.Placeholder.Value).Key };
                 var sp = TextShape(id, shape.Name, shape.AlternativeText, placeholder, shape.TextFrame.TextRange.Text);
                 if (shape.Type == MsoShapeType.msoTextBox) sp.NonVisualShapeProperties.NonVisualShapeDrawingProperties.TextBox = true;
                 sp.ShapeProperties.Append(Transform(shape));

@@ -15,7 +15,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         Application Application { get; }
         Slides Slides { get; }
         Tags Tags { get; }
-        object CustomDocumentProperties { get; }
+        dynamic CustomDocumentProperties { get; }
         DocumentWindows Windows { get; }
         PageSetup PageSetup { get; }
         MsoTriState Saved { get; set; }
@@ -25,5 +25,9 @@ namespace Microsoft.Office.Interop.PowerPoint
         void SaveCopyAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed);
         void Close();
         DocumentWindow NewWindow();
+        Designs Designs { get; }
+        Master SlideMaster { get; }
+        Master TitleMaster { get; }
+        MsoTriState HasTitleMaster { get; }
     }
 }

@@ -17,7 +17,15 @@ namespace Microsoft.Office.Interop.PowerPoint
             FullName = name;
             Slides = new SlidesClass(this);
             Window = new DocumentWindowClass(this);
+            DesignList.Add(new DesignClass(this, "Office Theme"));
         }
+
+        internal readonly System.Collections.Generic.List<DesignClass> DesignList = new System.Collections.Generic.List<DesignClass>();
+
+        public Designs Designs => new DesignsClass(this);
+        public Master SlideMaster => DesignList[0].SlideMaster;
+        public MsoTriState HasTitleMaster => MsoTriState.msoFalse;
+        public Master TitleMaster => throw new System.Runtime.InteropServices.COMException("The presentation has no title master.");
 
         public string Name { get; private set; }
         public string FullName { get; internal set; }
@@ -25,7 +33,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Application Application => App;
         public Slides Slides { get; }
         public Tags Tags { get; } = new TagsClass();
-        public object CustomDocumentProperties { get; } = new DocumentPropertiesClass();
+        public dynamic CustomDocumentProperties { get; } = new DocumentPropertiesClass();
         internal DocumentWindowClass Window { get; }
         public DocumentWindows Windows => new DocumentWindowsClass(new System.Collections.Generic.List<DocumentWindowClass> { Window });
         public PageSetup PageSetup { get; } = new PageSetupClass();

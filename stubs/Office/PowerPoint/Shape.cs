@@ -20,5 +20,18 @@ namespace Microsoft.Office.Interop.PowerPoint
         object Parent { get; }
         void Delete();
         void Select(MsoTriState Replace = MsoTriState.msoTrue);
+        MsoAutoShapeType AutoShapeType { get; set; }
+        Adjustments Adjustments { get; }
+        FillFormat Fill { get; }
+        PictureFormat PictureFormat { get; }
+        PlaceholderFormat PlaceholderFormat { get; }
+        TextFrame2 TextFrame2 { get; }
+        MsoTriState LockAspectRatio { get; set; }
+        float Rotation { get; set; }
+        int ZOrderPosition { get; }
+        void ZOrder(MsoZOrderCmd ZOrderCmd);
+        void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft);
+        void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft);
+        void Copy();
     }
 }

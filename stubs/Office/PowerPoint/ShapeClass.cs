@@ -1,21 +1,27 @@
-// Stand-in for a shape in memory: kind, place and size, name, alternative text, text, tags, picture file.
+// Stand-in for a shape in memory: kind, place and size, name, alternative text, text, tags, picture file, fill,
+// crop, auto shape type and adjustments, placeholder type, z-order within its slide.
+using System;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
     public class ShapeClass : Shape
     {
+        private MsoAutoShapeType _autoShapeType = MsoAutoShapeType.msoShapeNotPrimitive;
+        private float _originalWidth = -1, _originalHeight = -1;
+
         internal ShapeClass(MsoShapeType type, string kind)
         {
             Type = type;
             Kind = kind;
             TextFrame = new TextFrameClass();
+            PictureFormat = new PictureFormatClass(() => Width, () => Height);
+            TextFrame2 = new TextFrame2Class(() => TextFrame.TextRange.Text, text => TextFrame.TextRange.Text = text);
         }
 
         internal string Kind { get; }
         internal string PictureFile { get; set; }
-        internal string PlaceholderType { get; set; }
-        internal MsoAutoShapeType AutoShapeType { get; set; } = MsoAutoShapeType.msoShapeNotPrimitive;
+        internal PpPlaceholderType? Placeholder { get; set; }
 
         public int Id { get; internal set; }
         public string Name { get; set; }
@@ -25,26 +31,108 @@ namespace Microsoft.Office.Interop.PowerPoint
         public float Top { get; set; }
         public float Width { get; set; }
         public float Height { get; set; }
-        public MsoTriState HasTextFrame => Type == MsoShapeType.msoPicture || Type == MsoShapeType.msoLinkedPicture ? MsoTriState.msoFalse : MsoTriState.msoTrue;
+        public float Rotation { get; set; }
+        public MsoTriState LockAspectRatio { get; set; } = MsoTriState.msoFalse;
+        public MsoTriState HasTextFrame => PictureFile != null ? MsoTriState.msoFalse : MsoTriState.msoTrue;
         public TextFrame TextFrame { get; }
+        public TextFrame2 TextFrame2 { get; }
         public Tags Tags { get; } = new TagsClass();
         public object Parent { get; internal set; }
+        public FillFormat Fill { get; } = new FillFormatClass();
+        public PictureFormat PictureFormat { get; }
+        public Adjustments Adjustments { get; private set; } = new AdjustmentsClass();
 
-        public void Delete() => ((ShapesClass)((dynamic)Parent).Shapes).List.Remove(this);
+        public MsoAutoShapeType AutoShapeType
+        {
+            get => Type == MsoShapeType.msoAutoShape || Type == MsoShapeType.msoPlaceholder && PictureFile == null ? _autoShapeType : MsoAutoShapeType.msoShapeMixed;
+            set
+            {
+                _autoShapeType = value;
+                Adjustments = value == MsoAutoShapeType.msoShapeRoundedRectangle ? new AdjustmentsClass(0.16667f) : new AdjustmentsClass();
+            }
+        }
+
+        public PlaceholderFormat PlaceholderFormat => Placeholder.HasValue
+            ? new PlaceholderFormatClass(Placeholder.Value, PictureFile != null ? MsoShapeType.msoPicture : MsoShapeType.msoAutoShape)
+            : throw new InvalidOperationException("This shape is not a placeholder.");
+
+        private ShapesClass Owner => (ShapesClass)((dynamic)Parent).Shapes;
+
+        public int ZOrderPosition => Owner.List.IndexOf(this) + 1;
+
+        public void ZOrder(MsoZOrderCmd ZOrderCmd)
+        {
+            var list = Owner.List;
+            var at = list.IndexOf(this);
+            list.RemoveAt(at);
+            switch (ZOrderCmd)
+            {
+                case MsoZOrderCmd.msoBringToFront: list.Add(this); break;
+                case MsoZOrderCmd.msoSendToBack: list.Insert(0, this); break;
+                case MsoZOrderCmd.msoBringForward: list.Insert(Math.Min(at + 1, list.Count), this); break;
+                case MsoZOrderCmd.msoSendBackward: list.Insert(Math.Max(at - 1, 0), this); break;
+                default: list.Insert(at, this); break;
+            }
+        }
+
+        public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft)
+        {
+            Remember();
+            var width = (RelativeToOriginalSize == MsoTriState.msoTrue ? _originalWidth : Width) * Factor;
+            Left -= fScale == MsoScaleFrom.msoScaleFromMiddle ? (width - Width) / 2 : fScale == MsoScaleFrom.msoScaleFromBottomRight ? width - Width : 0;
+            Width = width;
+        }
+
+        public void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft)
+        {
+            Remember();
+            var height = (RelativeToOriginalSize == MsoTriState.msoTrue ? _originalHeight : Height) * Factor;
+            Top -= fScale == MsoScaleFrom.msoScaleFromMiddle ? (height - Height) / 2 : fScale == MsoScaleFrom.msoScaleFromBottomRight ? height - Height : 0;
+            Height = height;
+        }
+
+        /// <summary>A picture's original size is its size when it was placed.</summary>
+        private void Remember()
+        {
+            if (_originalWidth < 0) { _originalWidth = Width; _originalHeight = Height; }
+        }
+
+        internal void PlacedAt(float width, float height)
+        {
+            _originalWidth = width;
+            _originalHeight = height;
+        }
+
+        public void Delete() => Owner.List.Remove(this);
 
         public void Select(MsoTriState Replace = MsoTriState.msoTrue)
         {
             if (Parent is SlideClass slide) slide.Presentation.Window.Select(this, Replace == MsoTriState.msoTrue);
         }
 
-        internal ShapeClass Copy()
+        public void Copy()
+        {
+            if (Parent is SlideClass slide) slide.Presentation.App.Clipboard = new ShapeRangeClass(new System.Collections.Generic.List<ShapeClass> { Copy(true) });
+        }
+
+        internal ShapeClass Copy(bool keepName)
         {
             var copy = new ShapeClass(Type, Kind)
             {
-                Name = Name, AlternativeText = AlternativeText, Left = Left, Top = Top, Width = Width, Height = Height,
-                PictureFile = PictureFile, PlaceholderType = PlaceholderType, AutoShapeType = AutoShapeType
+                Name = keepName ? Name : null, AlternativeText = AlternativeText, Left = Left, Top = Top, Width = Width, Height = Height,
+                Rotation = Rotation, LockAspectRatio = LockAspectRatio, PictureFile = PictureFile, Placeholder = Placeholder
             };
+            copy._autoShapeType = _autoShapeType;
+            copy.Adjustments = Adjustments;
+            copy._originalWidth = _originalWidth;
+            copy._originalHeight = _originalHeight;
             copy.TextFrame.TextRange.Text = TextFrame.TextRange.Text;
+            var crop = (PictureFormatClass)PictureFormat;
+            copy.PictureFormat.CropLeft = crop.CropLeft;
+            copy.PictureFormat.CropRight = crop.CropRight;
+            copy.PictureFormat.CropTop = crop.CropTop;
+            copy.PictureFormat.CropBottom = crop.CropBottom;
+            if (Fill.Type == MsoFillType.msoFillPicture) copy.Fill.UserPicture(Fill.TextureName);
             ((TagsClass)Tags).CopyTo((TagsClass)copy.Tags);
             return copy;
         }

@@ -41,8 +41,10 @@ namespace Microsoft.Office.Interop.PowerPoint
                     if (w < 0) w = image.Width * 72f / image.HorizontalResolution;
                     if (h < 0) h = image.Height * 72f / image.VerticalResolution;
                 }
-            return Adopt(new ShapeClass(LinkToFile == MsoTriState.msoTrue ? MsoShapeType.msoLinkedPicture : MsoShapeType.msoPicture, "Picture")
-            { Left = Left, Top = Top, Width = w, Height = h, PictureFile = Path.GetFullPath(FileName) });
+            var shape = Adopt(new ShapeClass(LinkToFile == MsoTriState.msoTrue ? MsoShapeType.msoLinkedPicture : MsoShapeType.msoPicture, "Picture")
+            { Left = Left, Top = Top, Width = w, Height = h, PictureFile = Path.GetFullPath(FileName), LockAspectRatio = MsoTriState.msoTrue });
+            shape.PlacedAt(w, h);
+            return shape;
         }
 
         public Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height) =>
@@ -50,7 +52,22 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Shape AddShape(MsoAutoShapeType Type, float Left, float Top, float Width, float Height) =>
             Adopt(new ShapeClass(MsoShapeType.msoAutoShape, Type == MsoAutoShapeType.msoShapeRectangle ? "Rectangle" : "AutoShape")
-            { Left = Left, Top = Top, Width = Width, Height = Height, AutoShapeType = Type });
+            { Left = Left, Top = Top, Width = Width, Height = Height, AutoShapeType = Type, LockAspectRatio = MsoTriState.msoFalse });
+
+        /// <summary>An empty placeholder of the kind; without a place it covers the slide's body.</summary>
+        public Shape AddPlaceholder(PpPlaceholderType Type, float Left = -1, float Top = -1, float Width = -1, float Height = -1)
+        {
+            var shape = new ShapeClass(MsoShapeType.msoPlaceholder, "Placeholder") { Placeholder = Type, Left = Left < 0 ? 36 : Left, Top = Top < 0 ? 36 : Top, Width = Width < 0 ? 648 : Width, Height = Height < 0 ? 360 : Height };
+            shape.AutoShapeType = MsoAutoShapeType.msoShapeRectangle;
+            return Adopt(shape);
+        }
+
+        public ShapeRange Paste()
+        {
+            var app = Owner is SlideClass slide ? slide.Presentation.App : null;
+            if (!(app?.Clipboard is ShapeRangeClass copied)) throw new InvalidOperationException("The clipboard holds no shapes.");
+            return new ShapeRangeClass(copied.List.Select(s => Adopt(s.Copy(false))).ToList());
+        }
 
         public ShapeRange Range(object Index = null)
         {

@@ -39,6 +39,16 @@ namespace Microsoft.Office.Interop.PowerPoint
         public int InsertFromFile(string FileName, int Index, int SlideStart = 1, int SlideEnd = -1) =>
             PptxFile.Read(System.IO.Path.GetFullPath(FileName), _presentation, SlideStart, SlideEnd < 0 ? int.MaxValue : SlideEnd, Index + 1);
 
+        /// <summary>Pastes the clipboard's slides at Index (at the end when -1).</summary>
+        public SlideRange Paste(int Index = -1)
+        {
+            if (!(_presentation.App.Clipboard is SlideRangeClass copied)) throw new InvalidOperationException("The clipboard holds no slides.");
+            var at = Index < 1 ? List.Count + 1 : Index;
+            var pasted = copied.List.Select(slide => slide.CopyInto(_presentation)).ToList();
+            foreach (var slide in pasted) Insert(at++, slide);
+            return new SlideRangeClass(pasted);
+        }
+
         public SlideRange Range(object Index = null)
         {
             if (Index == null) return new SlideRangeClass(List.ToList());

@@ -28,6 +28,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public object Slide { get => Current; set => Current = (SlideClass)value; }
         public PpViewType Type => _window.ViewType;
         public int Zoom { get; set; } = 100;
+        public Microsoft.Office.Core.MsoTriState ZoomToFit { get; set; } = Microsoft.Office.Core.MsoTriState.msoTrue;
 
         public void GotoSlide(int Index) => _window.Select((SlideClass)_presentation.Slides[Index]);
     }

@@ -19,6 +19,7 @@ namespace Microsoft.Office.Interop.Word
         bool Visible { get; set; }
         CommandBars CommandBars { get; }
         UndoRecord UndoRecord { get; }
+        Options Options { get; }
         object Run(string MacroName, [Optional] ref object varg1, [Optional] ref object varg2, [Optional] ref object varg3, [Optional] ref object varg4, [Optional] ref object varg5);
         void Quit([Optional] ref object SaveChanges);
     }

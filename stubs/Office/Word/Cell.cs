@@ -12,5 +12,12 @@ namespace Microsoft.Office.Interop.Word
         Range Range { get; }
         int RowIndex { get; }
         int ColumnIndex { get; }
+        float Width { get; set; }
+        float Height { get; set; }
+        WdRowHeightRule HeightRule { get; set; }
+        float TopPadding { get; set; }
+        float BottomPadding { get; set; }
+        float LeftPadding { get; set; }
+        float RightPadding { get; set; }
     }
 }

@@ -31,12 +31,13 @@ namespace Microsoft.Office.Interop.Word
         public string Path => System.IO.Path.GetDirectoryName(FullName) ?? "";
         public Application Application => App;
         public Range Content => new RangeClass(this, 0, Body.Length);
+        public PageSetup PageSetup { get; } = new PageSetupClass();
         public Fields Fields => new FieldsClass(this, 0, int.MaxValue);
         public InlineShapes InlineShapes => new InlineShapesClass(this, 0, int.MaxValue);
-        public Shapes Shapes => new ShapesClass(ShapeList);
+        public Shapes Shapes => new ShapesClass(this, ShapeList);
         public Tables Tables => new TablesClass(this, 0, int.MaxValue);
         public ContentControls ContentControls => new ContentControlsClass(this, 0, int.MaxValue);
-        public object CustomDocumentProperties { get; } = new Microsoft.Office.Core.DocumentPropertiesClass();
+        public dynamic CustomDocumentProperties { get; } = new Microsoft.Office.Core.DocumentPropertiesClass();
         internal WindowClass Window { get; }
         public Window ActiveWindow => Window;
         public bool Saved { get; set; } = true;

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
+using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Word
 {
@@ -15,5 +16,12 @@ namespace Microsoft.Office.Interop.Word
         string Title { get; set; }
         void Delete();
         void Select();
+        MsoTriState LockAspectRatio { get; set; }
+        float ScaleWidth { get; set; }
+        float ScaleHeight { get; set; }
+        FillFormat Fill { get; }
+        PictureFormat PictureFormat { get; }
+        LinkFormat LinkFormat { get; }
+        Shape ConvertToShape();
     }
 }

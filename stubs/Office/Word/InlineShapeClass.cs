@@ -1,4 +1,6 @@
-// Stand-in for an inline picture: one character of the text, with its size, texts and picture file.
+// Stand-in for an inline picture: one character of the text, with its size, scale, crop, texts and picture file.
+using Microsoft.Office.Core;
+
 namespace Microsoft.Office.Interop.Word
 {
     public class InlineShapeClass : InlineShape
@@ -6,11 +8,13 @@ namespace Microsoft.Office.Interop.Word
         private readonly DocumentClass _document;
         internal readonly Span Span = new Span();
         internal string PictureFile;
+        private float _originalWidth = -1, _originalHeight = -1;
 
         internal InlineShapeClass(DocumentClass document, WdInlineShapeType type)
         {
             _document = document;
             Type = type;
+            PictureFormat = new PictureFormatClass(() => Width, () => Height);
         }
 
         public WdInlineShapeType Type { get; }
@@ -18,7 +22,36 @@ namespace Microsoft.Office.Interop.Word
         public float Height { get; set; }
         public string AlternativeText { get; set; } = "";
         public string Title { get; set; } = "";
+        public MsoTriState LockAspectRatio { get; set; } = MsoTriState.msoTrue;
+        public FillFormat Fill { get; } = new FillFormatClass();
+        public PictureFormat PictureFormat { get; }
         public Range Range => new RangeClass(_document, Span.Start, Span.End);
+
+        public LinkFormat LinkFormat => Type == WdInlineShapeType.wdInlineShapeLinkedPicture ? new LinkFormatClass { SourceFullName = PictureFile } : null;
+
+        /// <summary>The size as a percentage of the size the picture was placed at.</summary>
+        public float ScaleWidth
+        {
+            get => _originalWidth > 0 ? Width * 100 / _originalWidth : 100;
+            set { Remember(); Width = _originalWidth * value / 100; }
+        }
+
+        public float ScaleHeight
+        {
+            get => _originalHeight > 0 ? Height * 100 / _originalHeight : 100;
+            set { Remember(); Height = _originalHeight * value / 100; }
+        }
+
+        private void Remember()
+        {
+            if (_originalWidth < 0) { _originalWidth = Width; _originalHeight = Height; }
+        }
+
+        internal void PlacedAt(float width, float height)
+        {
+            _originalWidth = width;
+            _originalHeight = height;
+        }
 
         public void Delete()
         {
@@ -27,5 +60,30 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public void Select() => _document.Window.SelectionState.SetRange(Span.Start, Span.End);
+
+        /// <summary>Takes the picture out of the text flow: a floating shape anchored where it stood.</summary>
+        public Shape ConvertToShape()
+        {
+            var shape = new ShapeClass(_document, Type == WdInlineShapeType.wdInlineShapeLinkedPicture ? MsoShapeType.msoLinkedPicture : MsoShapeType.msoPicture)
+            {
+                Name = "Picture " + (_document.ShapeList.Count + 1), AlternativeText = AlternativeText, Width = Width, Height = Height,
+                LockAspectRatio = LockAspectRatio, PictureFile = PictureFile
+            };
+            Copy((PictureFormatClass)PictureFormat, (PictureFormatClass)shape.PictureFormat);
+            var at = Span.Start;
+            Delete();
+            shape.Span.Start = shape.Span.End = at;
+            _document.Anchor(shape.Span);
+            _document.ShapeList.Add(shape);
+            return shape;
+        }
+
+        internal static void Copy(PictureFormatClass from, PictureFormatClass to)
+        {
+            to.CropLeft = from.CropLeft;
+            to.CropRight = from.CropRight;
+            to.CropTop = from.CropTop;
+            to.CropBottom = from.CropBottom;
+        }
     }
 }

@@ -37,6 +37,7 @@ namespace Microsoft.Office.Interop.Word
                 shape.Width = image.Width * 72f / image.HorizontalResolution;
                 shape.Height = image.Height * 72f / image.VerticalResolution;
             }
+            shape.PlacedAt(shape.Width, shape.Height);
             var at = Range is RangeClass range ? range : new RangeClass(_document, _document.Body.Length, _document.Body.Length);
             shape.Span.Start = shape.Span.End = at.Start;
             _document.Edit(at.Start, at.End, "", null);

@@ -18,6 +18,10 @@ namespace Microsoft.Office.Interop.Word
         object Delete([Optional] ref object Unit, [Optional] ref object Count);
         void Select();
         void SetRange(int Start, int End);
+        Words Words { get; }
+        Range FormattedText { get; set; }
+        dynamic EnhMetaFileBits { get; }
+        Information Information { get; }
         void Collapse([Optional] ref object Direction);
     }
 }

@@ -62,6 +62,41 @@ namespace Microsoft.Office.Interop.Word
             else End = Start;
         }
 
+        public Words Words => new WordsClass(System.Text.RegularExpressions.Regex.Matches(Text, @"\S+\s*|\s+").Cast<System.Text.RegularExpressions.Match>()
+            .Select(m => (Range)new RangeClass(Doc, Start + m.Index, Start + m.Index + m.Length)).ToList());
+
+        /// <summary>The range with its formatting; setting it copies another range's text here.</summary>
+        public Range FormattedText
+        {
+            get => new RangeClass(Doc, Start, End);
+            set => Text = value.Text;
+        }
+
+        /// <summary>The range drawn as a picture (PNG bytes): its text on white.</summary>
+        public dynamic EnhMetaFileBits
+        {
+            get
+            {
+                var text = Text.Replace('\r', '\n').Replace("\a", " ");
+                using (var font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSerif, 12))
+                {
+                    System.Drawing.SizeF size;
+                    using (var probe = new System.Drawing.Bitmap(1, 1)) using (var g = System.Drawing.Graphics.FromImage(probe)) size = g.MeasureString(text, font, 600);
+                    using (var bitmap = new System.Drawing.Bitmap(Math.Max(1, (int)Math.Ceiling(size.Width)), Math.Max(1, (int)Math.Ceiling(size.Height))))
+                    using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+                    using (var stream = new System.IO.MemoryStream())
+                    {
+                        graphics.Clear(System.Drawing.Color.White);
+                        graphics.DrawString(text, font, System.Drawing.Brushes.Black, new System.Drawing.RectangleF(0, 0, size.Width, size.Height));
+                        bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                        return stream.ToArray();
+                    }
+                }
+            }
+        }
+
+        public Information Information => new Information(this);
+
         /// <summary>True when the range begins inside a table.</summary>
         internal bool InTable => Doc.TableList.Any(t => t.Span.Start <= Start && Start < t.Span.End);
 

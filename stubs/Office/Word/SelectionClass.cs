@@ -16,8 +16,18 @@ namespace Microsoft.Office.Interop.Word
             document.Anchor(_range);
         }
 
+        private ShapeClass _shape;
+
+        internal void SelectShape(ShapeClass shape)
+        {
+            _range.Start = _range.End = shape.Span.Start;
+            _shape = shape;
+            _document.App.SelectionChanged(this);
+        }
+
         internal void SetRange(int start, int end)
         {
+            _shape = null;
             _range.Start = start;
             _range.End = end;
             _document.App.SelectionChanged(this);
@@ -31,12 +41,23 @@ namespace Microsoft.Office.Interop.Word
         public Fields Fields => _range.Fields;
         public Tables Tables => _range.Tables;
         public InlineShapes InlineShapes => _range.InlineShapes;
-        public ShapeRange ShapeRange => new ShapeRangeClass(new List<ShapeClass>());
+        public ShapeRange ShapeRange => new ShapeRangeClass(_shape != null && _document.ShapeList.Contains(_shape) ? new List<ShapeClass> { _shape } : new List<ShapeClass>());
 
         public WdSelectionType Type =>
-            Start == End ? WdSelectionType.wdSelectionIP
+            _shape != null && _document.ShapeList.Contains(_shape) ? WdSelectionType.wdSelectionShape
+            : Start == End ? WdSelectionType.wdSelectionIP
             : _document.InlineShapeList.Any(s => s.Span.Start == Start && s.Span.End == End) ? WdSelectionType.wdSelectionInlineShape
             : WdSelectionType.wdSelectionNormal;
+
+        public Application Application => _document.App;
+        public Font Font { get; } = new FontClass();
+        public Information Information => new Information(_range);
+        public HeaderFooter HeaderFooter => throw new System.Runtime.InteropServices.COMException("The selection is not in a header or footer.");
+
+        public bool InRange(Range Range) => Range is RangeClass other && other.Doc == _document && Start >= other.Start && End <= other.End;
+
+        /// <summary>The table cells the selection touches, row by row.</summary>
+        public Cells Cells => new CellsClass(_document.TableList.SelectMany(table => table.CellsTouching(Start, End)).ToList());
 
         public void TypeText(string Text)
         {

@@ -9,8 +9,35 @@ namespace Microsoft.Office.Interop.Word
     public class ShapesClass : Shapes
     {
         private readonly List<ShapeClass> _shapes;
+        private readonly DocumentClass _document;
 
-        internal ShapesClass(List<ShapeClass> shapes) { _shapes = shapes; }
+        internal ShapesClass(DocumentClass document, List<ShapeClass> shapes)
+        {
+            _document = document;
+            _shapes = shapes;
+        }
+
+        /// <summary>A floating picture at the place given (points), anchored at Anchor or the document's start.</summary>
+        public Shape AddPicture(string FileName, ref object LinkToFile, ref object SaveWithDocument, ref object Left, ref object Top, ref object Width, ref object Height, ref object Anchor)
+        {
+            if (!System.IO.File.Exists(FileName)) throw new System.IO.FileNotFoundException("The picture can't be found.", FileName);
+            float Number(object value, float otherwise) => value == null || value == Type.Missing ? otherwise : Convert.ToSingle(value);
+            float width, height;
+            using (var image = System.Drawing.Image.FromFile(FileName))
+            {
+                width = image.Width * 72f / image.HorizontalResolution;
+                height = image.Height * 72f / image.VerticalResolution;
+            }
+            var shape = new ShapeClass(_document, LinkToFile is bool link && link ? Microsoft.Office.Core.MsoShapeType.msoLinkedPicture : Microsoft.Office.Core.MsoShapeType.msoPicture)
+            {
+                Name = "Picture " + (_shapes.Count + 1), PictureFile = System.IO.Path.GetFullPath(FileName), Left = Number(Left, 0), Top = Number(Top, 0),
+                Width = Number(Width, width), Height = Number(Height, height), LockAspectRatio = Microsoft.Office.Core.MsoTriState.msoTrue
+            };
+            shape.Span.Start = shape.Span.End = Anchor is RangeClass range ? range.Start : 0;
+            _document.Anchor(shape.Span);
+            _shapes.Add(shape);
+            return shape;
+        }
 
         public int Count => _shapes.Count;
 

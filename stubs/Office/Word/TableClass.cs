@@ -7,12 +7,12 @@ namespace Microsoft.Office.Interop.Word
     {
         private readonly DocumentClass _document;
         internal readonly Span Span = new Span();
-        internal readonly Span[,] Cells;
+        internal readonly CellSpan[,] Cells;
 
         internal TableClass(DocumentClass document, int rows, int columns, int at)
         {
             _document = document;
-            Cells = new Span[rows, columns];
+            Cells = new CellSpan[rows, columns];
             Span.Inclusive = true;
             document.Edit(at, at, new string('\a', rows * columns), Span);
             document.Anchor(Span);
@@ -20,7 +20,7 @@ namespace Microsoft.Office.Interop.Word
                 for (var c = 0; c < columns; c++)
                 {
                     var position = at + r * columns + c;
-                    Cells[r, c] = new Span { Start = position, End = position };
+                    Cells[r, c] = new CellSpan { Start = position, End = position };
                     document.Anchor(Cells[r, c]);
                 }
         }
@@ -33,6 +33,18 @@ namespace Microsoft.Office.Interop.Word
             if (Row < 1 || Row > Cells.GetLength(0) || Column < 1 || Column > Cells.GetLength(1))
                 throw new ArgumentOutOfRangeException(nameof(Row), "The table has no such cell.");
             return new CellClass(_document, Cells[Row - 1, Column - 1], Row, Column);
+        }
+
+        public bool AllowAutoFit { get; set; } = true;
+
+        public void AutoFitBehavior(WdAutoFitBehavior Behavior) => AllowAutoFit = Behavior != WdAutoFitBehavior.wdAutoFitFixed;
+
+        internal System.Collections.Generic.IEnumerable<Cell> CellsTouching(int start, int end)
+        {
+            for (var r = 0; r < Cells.GetLength(0); r++)
+                for (var c = 0; c < Cells.GetLength(1); c++)
+                    if (Cells[r, c].Start <= end && Cells[r, c].End + 1 > start && !(Cells[r, c].End + 1 == start))
+                        yield return new CellClass(_document, Cells[r, c], r + 1, c + 1);
         }
 
         public void Delete()

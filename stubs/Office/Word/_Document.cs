@@ -14,12 +14,13 @@ namespace Microsoft.Office.Interop.Word
         string Path { get; }
         Application Application { get; }
         Range Content { get; }
+        PageSetup PageSetup { get; }
         Fields Fields { get; }
         InlineShapes InlineShapes { get; }
         Shapes Shapes { get; }
         Tables Tables { get; }
         ContentControls ContentControls { get; }
-        object CustomDocumentProperties { get; }
+        dynamic CustomDocumentProperties { get; }
         Window ActiveWindow { get; }
         bool Saved { get; set; }
         Range Range([Optional] ref object Start, [Optional] ref object End);

@@ -1,0 +1,52 @@
+// Stand-in for a picture's format: the crop from each side (points), and the same crop as picture and shape
+// frames (Crop) - both views of one state.
+namespace Microsoft.Office.Core
+{
+    public class PictureFormatClass : PictureFormat, Crop
+    {
+        private readonly System.Func<float> _width, _height;
+
+        /// <summary>width and height read the shape's current size.</summary>
+        public PictureFormatClass(System.Func<float> width, System.Func<float> height)
+        {
+            _width = width;
+            _height = height;
+        }
+
+        public float CropLeft { get; set; }
+        public float CropRight { get; set; }
+        public float CropTop { get; set; }
+        public float CropBottom { get; set; }
+        public Crop Crop => this;
+
+        // The picture's full size is the shape plus what is cropped away; its offset is from the shape's centre.
+        public float PictureWidth
+        {
+            get => _width() + CropLeft + CropRight;
+            set { var extra = value - PictureWidth; CropLeft += extra / 2; CropRight += extra / 2; }
+        }
+
+        public float PictureHeight
+        {
+            get => _height() + CropTop + CropBottom;
+            set { var extra = value - PictureHeight; CropTop += extra / 2; CropBottom += extra / 2; }
+        }
+
+        public float PictureOffsetX
+        {
+            get => (CropRight - CropLeft) / 2;
+            set { var total = CropLeft + CropRight; CropLeft = total / 2 - value; CropRight = total / 2 + value; }
+        }
+
+        public float PictureOffsetY
+        {
+            get => (CropBottom - CropTop) / 2;
+            set { var total = CropTop + CropBottom; CropTop = total / 2 - value; CropBottom = total / 2 + value; }
+        }
+
+        public float ShapeWidth { get => _width(); set { } }
+        public float ShapeHeight { get => _height(); set { } }
+        public float ShapeLeft { get; set; }
+        public float ShapeTop { get; set; }
+    }
+}
