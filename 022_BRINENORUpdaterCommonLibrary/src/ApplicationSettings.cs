@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using BRINENOR.Updater.CommonLibrary.Functions;
 using BRINENOR.Updater.CommonLibrary.DestinationTranslator;
 using BRINENOR.Updater.CommonLibrary.Profile;
 using BRINENOR.Updater.CommonLibrary.Profile.Connection;
@@ -10,7 +9,6 @@ using BRINENOR.Updater.CommonLibrary.Util;
 using System.Configuration;
 using System.Reflection;
 using BRINENOR.Updater.CommonLibrary.Logging;
-using BRINENOR.Updater.CommonLibrary.CustomException;
 namespace BRINENOR.Updater.CommonLibrary
 {
     public class ApplicationSettings : ITransferParam

@@ -15,10 +15,10 @@ namespace BRINENOR.Updater.CommonLibrary
     public const string RegFileSearchPattern = "*.reg";
     /// <summary>
     /// Group 1 is "@" or the quoted name, group 2 the type prefix (empty for quoted strings) and
-    /// group 3 the data. The \r$ needs each value to end in "\r\n", which AppendLine supplies on
-    /// Windows.
+    /// group 3 the data. Each value ends at the line break AppendLine puts after it ("\r\n" on
+    /// Windows, "\n" elsewhere).
     /// </summary>
-    private const string Pattern = @"(@|\"".*\"")=(dword:|hex:|hex\(b\):|hex\(7\):|hex\(2\):|(?=\""))(.*)\r$";
+    private const string Pattern = @"(@|\"".*\"")=(dword:|hex:|hex\(b\):|hex\(7\):|hex\(2\):|(?=\""))(.*?)\r?$";
     public static char[] ContinueLineChars = new char[] { '\\' };
     private const string DWORD_REG = "dword:";
     private const string BINARY_REG = "hex:";

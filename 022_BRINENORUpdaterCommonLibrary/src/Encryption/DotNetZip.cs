@@ -14,9 +14,10 @@ namespace BRINENOR.Updater.CommonLibrary.Encryption {
             
             ReadOnlyCollection<string> zipErrors = null;
             
-            if (ZipFile.CheckZip(zipfile, false, out zipErrors)) {
+            var zipErrorLog = new StringWriter();
+            if (ZipFile.CheckZip(zipfile, false, zipErrorLog)) {
 
-                using (var zip = ZipFile.Read(zipfile, Encoding.GetEncoding(865))) {
+                using (var zip = ZipFile.Read(zipfile, new ReadOptions { Encoding = Encoding.GetEncoding(865) })) {
                     zip.ZipErrorAction = ZipErrorAction.InvokeErrorEvent;
                     zip.ZipError += zip_ZipError;
 
@@ -30,7 +31,7 @@ namespace BRINENOR.Updater.CommonLibrary.Encryption {
                 }    
             }
             else {
-                string errors = string.Join(",", zipErrors);
+                string errors = zipErrorLog.ToString();
                 throw new Exception(string.Format("The following zipfile: {0} is invalid. Message: {1}", zipfile, errors));
             }
 
@@ -43,7 +44,8 @@ namespace BRINENOR.Updater.CommonLibrary.Encryption {
 
             //Check if zip is valid
             ReadOnlyCollection<string> zipErrors;
-            if (ZipFile.CheckZip(zipfile, false, out zipErrors)) {
+            var zipErrorLog = new StringWriter();
+            if (ZipFile.CheckZip(zipfile, false, zipErrorLog)) {
                 using (ZipFile zip = ZipFile.Read(zipfile)) {
                     zip.ZipErrorAction = ZipErrorAction.InvokeErrorEvent;
                     zip.ZipError += zip_ZipError;
@@ -60,7 +62,7 @@ namespace BRINENOR.Updater.CommonLibrary.Encryption {
 
                 File.Delete(zipfile);
             } else {
-                string errors = string.Join(",", zipErrors);
+                string errors = zipErrorLog.ToString();
                 throw new Exception(string.Format("The following zipfile: {0} is invalid. Message: {1}", zipfile, errors));
             }
         }

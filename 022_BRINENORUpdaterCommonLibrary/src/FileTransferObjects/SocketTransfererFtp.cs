@@ -60,7 +60,7 @@ namespace BRINENOR.Updater.CommonLibrary.FileTransferObjects
             fileTransfer.Localize = false;
             
             //Proxy server settings
-            fileTransfer.ProxyType = ConnectionSettings.Proxy.Type;
+            fileTransfer.ProxyType = (FtpClient.FtpProxyType)ConnectionSettings.Proxy.Type;
             // The proxy host, port and credentials are sent only when a non-default proxy type is
             // chosen.
             if (fileTransfer.ProxyType != FtpClient.FtpProxyType.FTP_PROXY_DEFAULT)

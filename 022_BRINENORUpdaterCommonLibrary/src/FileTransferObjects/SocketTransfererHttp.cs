@@ -54,7 +54,7 @@ namespace BRINENOR.Updater.CommonLibrary.FileTransferObjects
             fileTransfer.Localize = false;
 
             // Read the proxy server type (if any) and configure the client object
-            fileTransfer.ProxyType = ConnectionSettings.Proxy.Type;
+            fileTransfer.ProxyType = (HttpClient.HttpProxyType)ConnectionSettings.Proxy.Type;
             if (fileTransfer.ProxyType != HttpClient.HttpProxyType.None)
             {
                 fileTransfer.ProxyHost = ConnectionSettings.Proxy.Server;

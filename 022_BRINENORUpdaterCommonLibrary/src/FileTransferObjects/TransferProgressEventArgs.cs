@@ -22,6 +22,16 @@ namespace BRINENOR.Updater.CommonLibrary.FileTransferObjects
             this.Maximum = maximum;
         }
 
+        public TransferProgressEventArgs(string message, bool isUserMessage = false)
+            : this(message, isUserMessage, TransferProgressLevel.Detail)
+        {
+        }
+
+        public TransferProgressEventArgs(string message, int value, int maximum, bool isSilent = false)
+            : this(message, value, maximum, isSilent, TransferProgressLevel.Progress)
+        {
+        }
+
         public string Message { get; protected set; }
         public int Maximum { get; protected set; }
         public int Value { get; protected set; }

@@ -6,8 +6,8 @@ using System.Security.Principal;
 using BRINENOR.Updater.CommonLibrary.Logging;
 using BRINENOR.Updater.CommonLibrary.RegistryManager;
 using BRINENOR.Updater.CommonLibrary.Security;
-using Resources = BRINENOR.Updater.CommonLibrary.Resources.SDResourceProvider;
 namespace BRINENOR.Updater.CommonLibrary.Profile {
+    using Resources = BRINENOR.Updater.CommonLibrary.Resources.SDResourceProvider;
     public class AllUserProfileCleaner : Cleaner {
 
         public AllUserProfileCleaner() {

@@ -8,12 +8,12 @@ using BRINENOR.Updater.CommonLibrary.FileTransferObjects;
 using BRINENOR.Updater.CommonLibrary.Logging;
 using BRINENOR.Updater.CommonLibrary.Profile.Manager;
 using BRINENOR.Updater.CommonLibrary.RegistryManager;
-using Resources = BRINENOR.Updater.CommonLibrary.Resources.SDResourceProvider;
 using System.Linq;
 using BRINENOR.Updater.CommonLibrary.Util;
 
 namespace BRINENOR.Updater.CommonLibrary.Profile
 {
+    using Resources = BRINENOR.Updater.CommonLibrary.Resources.SDResourceProvider;
     public class Cleaner
     {
         public event EventHandler<CleanupEventArgs> CleanupChanged;

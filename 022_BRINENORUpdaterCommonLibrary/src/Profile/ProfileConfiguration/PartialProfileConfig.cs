@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using BRINENOR.Updater.CommonLibrary.SDWindowsUpdate;
 using System.Linq;
 
 namespace BRINENOR.Updater.CommonLibrary.Profile.ProfileConfiguration

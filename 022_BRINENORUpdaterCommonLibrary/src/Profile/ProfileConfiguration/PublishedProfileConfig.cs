@@ -1,4 +1,3 @@
-using BRINENOR.Updater.CommonLibrary.SDWindowsUpdate;
 using System;
 
 

@@ -1,5 +1,4 @@
 using System;
-using BRINENOR.Updater.CommonLibrary.SDWindowsUpdate;
 
 namespace BRINENOR.Updater.CommonLibrary.Profile.ProfileConfiguration
 {

@@ -1,5 +1,4 @@
 using BRINENOR.Updater.CommonLibrary.Profile.Base;
-using BRINENOR.Updater.CommonLibrary.Enums;
 using System.Text;
 
 namespace BRINENOR.Updater.CommonLibrary.Profile.ProfileContentManager

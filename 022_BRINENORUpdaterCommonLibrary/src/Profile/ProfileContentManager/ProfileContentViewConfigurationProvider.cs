@@ -4,7 +4,6 @@ using System.Linq;
 using BRINENOR.Updater.CommonLibrary.Util;
 using BRINENOR.Updater.CommonLibrary.Logging;
 using BRINENOR.Updater.CommonLibrary.Resources;
-using BRINENOR.Updater.CommonLibrary.Profile.Profile;
 using BRINENOR.Updater.CommonLibrary.Profile.Connection;
 using BRINENOR.Updater.CommonLibrary.Profile.Base;
 

@@ -1,0 +1,11 @@
+namespace BRINENOR.Updater.CommonLibrary.Profile.Events
+{
+    /// <summary>
+    /// Where ConnectionMonitor saw the connections change.
+    /// </summary>
+    public enum ConnectionChangeType
+    {
+        Registry,
+        File
+    }
+}
