@@ -12,8 +12,8 @@ namespace Tests.CommonLibrary
         [Fact]
         public void Errors_go_to_the_shared_log_which_rolls_at_100_KB_keeping_5_archives()
         {
-            // The logs folder lies under the user's local application data: point that at a temp folder.
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "shared-log-" + Guid.NewGuid().ToString("N")));
+            // The logs folder lies under the user's local application data, which the test run's sandbox points at a temp folder.
+            _ = Tests.Updater.UpdaterSandbox.Root;
             string logPath = SharedLogger.Instance.LogPath, folder = Path.GetDirectoryName(Path.GetFullPath(logPath));
 
             LogManager.GetLogger("test").LogExceptionTrace(new InvalidOperationException("disk full", new IOException("sector 7")));
