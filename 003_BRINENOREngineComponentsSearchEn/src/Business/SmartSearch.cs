@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using NLog;
-using BRINENOR.EngineComponents.Common.Extensions;
 using BRINENOR.EngineComponents.CommonLibrary.Logging;
 using BRINENOR.EngineComponents.Configurations.Application.Business;
 using BRINENOR.EngineComponents.Configurations.Enums;
@@ -236,11 +235,11 @@ namespace BRINENOR.EngineComponents.SearchEngine.Business
 
                     //start search file
                     AppropriateAction.ApplyAppropriateAction(
-                        applicationType: SearchQuery.OfficeApplication,
-                        shopperType: SearchQuery.ShopperType,
-                        onPowerPoint: () => this.SearchPowerPointFile(file, repository, asyncOperation, asyncContext),
-                        onWord: () => this.SearchWordFile(file, repository, asyncOperation),
-                        onImage: () => this.SearchImageFile(file, repository, asyncOperation)
+                        SearchQuery.OfficeApplication,
+                        SearchQuery.ShopperType,
+                        slideDelegate: () => this.SearchPowerPointFile(file, repository, asyncOperation, asyncContext),
+                        documentDelegate: () => this.SearchWordFile(file, repository, asyncOperation),
+                        imageDelegate: () => this.SearchImageFile(file, repository, asyncOperation)
                     );
                 }
 

@@ -12,6 +12,7 @@ using BRINENOR.EngineComponents.Configurations.Search.Models;
 
 using Shape = DocumentFormat.OpenXml.Presentation.Shape;
 using Text = DocumentFormat.OpenXml.Drawing.Text;
+using Path = System.IO.Path;
 
 namespace BRINENOR.EngineComponents.OpenXML.PowerPoint
 {
