@@ -1109,12 +1109,12 @@ namespace BRINENOR.Updater.ClientLibrary
             {
                 try
                 {
-                    FileManager.DeleteFile(file.FullDestinationPath, dontDeleteIfParrentIsCacheDestinationFolder: true, logFilter: file.DestinationRawPath);
+                    FileManager.DeleteFile(file.FullDestinationPath, cleanParentIfEmpty: true, relativePath: file.DestinationRawPath);
                     OnProgressChanged(new TransferProgressEventArgs(string.Format(SDResourceProvider.Instance.CleanUpResourceText.FileDeletedWithParam, file.FullDestinationPath), isScheduledRun));
                     deletedFilesCount++;
 
                     //Delete cache file
-                    FileManager.DeleteFile(file.FullCacheDestinationPath, dontDeleteIfParrentIsCacheDestinationFolder: true, logFilter: file.DestinationRawPath);
+                    FileManager.DeleteFile(file.FullCacheDestinationPath, cleanParentIfEmpty: true, relativePath: file.DestinationRawPath);
                     OnProgressChanged(new TransferProgressEventArgs(string.Format(SDResourceProvider.Instance.CleanUpResourceText.FileDeletedWithParam, file.FullCacheDestinationPath), isScheduledRun));
                     installedFilesListHandler.Remove(file);
 

@@ -12,6 +12,7 @@ using BRINENOR.Updater.CommonLibrary.Profile.Connection;
 using BRINENOR.Updater.CommonLibrary.Resources;
 using BRINENOR.Updater.CommonLibrary.Util;
 using BRINENOR.Updater.FileTransferObjects;
+using ProfileConfiguration = BRINENOR.Updater.CommonLibrary.Profile.ProfileConfiguration;
 
 namespace BRINENOR.Updater.ClientLibrary
 {
@@ -25,6 +26,14 @@ namespace BRINENOR.Updater.ClientLibrary
     public override void StartUpdater(ITransferParam argument, bool isScheduled = false)
     {
       StartTransfer(argument);
+    }
+
+    /// <summary>
+    /// Not supported: a partial download needs its connection and selected path.
+    /// </summary>
+    public override void StartUpdater(bool isScheduled)
+    {
+      throw new NotSupportedException("A partial download needs its connection; use the StartUpdater method taking it.");
     }
 
     protected override void Execute(DoWorkEventArgs e)

@@ -6,7 +6,7 @@ using System.Linq;
 using BRINENOR.Updater.CommonLibrary;
 using BRINENOR.Updater.CommonLibrary.Encryption;
 using BRINENOR.Updater.CommonLibrary.FileTransferObjects;
-using BRINENOR.Updater.CommonLibrary.FileTransferObjects.ProgressMileStoneConfig;
+using static BRINENOR.Updater.CommonLibrary.FileTransferObjects.ProgressMileStoneConfig;
 using BRINENOR.Updater.CommonLibrary.Logging;
 using BRINENOR.Updater.CommonLibrary.Profile;
 using BRINENOR.Updater.CommonLibrary.Profile.Connection;
@@ -108,7 +108,7 @@ namespace BRINENOR.Updater.ClientLibrary
 
                 SharedLogger.Instance.WriteInfo(string.Format("Succesfully deleted {0} obsolete files and uploaded {1}. Added {2} registry entries, deleted {3} registry entries.", result.DeletedFiles, result.UploadedFiles, result.UploadedRegistryEntries, result.DeletedRegistryEntries));
 
-                e.Result = string.Format(SDResourceProvider.Instance.UploadResourceText.UploadCompletedSuccessfully);
+                e.Result = string.Format(SDResourceProvider.Instance.PublishResourceText.PublishSuccesText);
                 return;
             }
 

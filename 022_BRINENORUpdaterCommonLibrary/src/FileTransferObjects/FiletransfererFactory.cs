@@ -10,7 +10,7 @@ namespace BRINENOR.Updater.CommonLibrary.FileTransferObjects
     public class FiletransfererFactory
     {
         public ITransferer CreateTransferer(ConnectionSettings connectionsettings, PathType sourceType,
-                                            PathType destinationType, bool checksumValidation, Compressor compressor)
+                                            PathType destinationType, bool checksumValidation, Compressor compressor = null)
         {
             // SharePoint and Azure are chosen by connection type before the source type string is
             // looked at.

@@ -9,7 +9,7 @@ namespace BRINENOR.Updater.FileTransferObjects
     /// <summary>
     /// Which path of an UpdaterFile a transfer reads or writes. The client library's names are
     /// the same values: Source, Url and Remote are the repository, Cache the cache folder, Office
-    /// the installed destination, Local the custom folder a transfer reads from or writes to.
+    /// the installed destination, CommandFolder the repository and TempFolder the cache (for the file list), Local the custom folder a transfer reads from or writes to.
     /// </summary>
     public enum PathType
     {
@@ -23,7 +23,9 @@ namespace BRINENOR.Updater.FileTransferObjects
         Remote = SourceFolder,
         Cache = CacheFolder,
         Office = DestinationFolder,
-        Local = CustomFolderDownload
+        Local = CustomFolderDownload,
+        CommandFolder = SourceFolder,
+        TempFolder = CacheFolder
     }
 
     /// <summary>
