@@ -1,6 +1,4 @@
 using VALSAFEN.ExcelRegnskabAddIn.Logik;
-using VALSAFEN.ExcelRegnskabAddIn.Selskab;
-using VALSAFEN.ExcelRegnskabAddIn.Singleton;
 using Oracle.ManagedDataAccess.Client;
 using System;
 using System.Collections.Generic;

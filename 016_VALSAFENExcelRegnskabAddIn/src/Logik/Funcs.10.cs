@@ -1,6 +1,5 @@
 using Excel = Microsoft.Office.Interop.Excel;
 
-using VALSAFEN.ExcelRegnskabAddIn.Datakilde;
 using System.Collections.Generic;
 
 namespace VALSAFEN.ExcelRegnskabAddIn.Logik

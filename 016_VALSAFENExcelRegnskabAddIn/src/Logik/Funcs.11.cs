@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using VALSAFEN.ExcelRegnskabAddIn.Datapunkter;
 using Excel = Microsoft.Office.Interop.Excel;
-using VALSAFEN.ExcelRegnskabAddIn.Container;
 using System.Windows.Forms;
 using Oracle.ManagedDataAccess.Client;
-using VALSAFEN.ExcelRegnskabAddIn.Logik.GUI;
-using VALSAFEN.ExcelRegnskabAddIn.Forretningslogik;
 
 
 namespace VALSAFEN.ExcelRegnskabAddIn.Logik

@@ -3,7 +3,6 @@ using Microsoft.Office.Interop.Excel;
 using System.Collections.Generic;
 
 using VALSAFEN.ExcelRegnskabAddIn.Datapunkter;
-using VALSAFEN.ExcelRegnskabAddIn.Logik.Extensions;
 
 using Oracle.ManagedDataAccess.Client;
 

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Microsoft.Office.Tools.Excel;
 using Excel = Microsoft.Office.Interop.Excel;
 using VALSAFEN.ExcelRegnskabAddIn.Datapunkter;
 using static VALSAFEN.ExcelRegnskabAddIn.FuncsWork;
-using VALSAFEN.ExcelRegnskabAddIn.Forms;
 using System.Windows.Forms;
-using VALSAFEN.ExcelRegnskabAddIn.UI;
 
 namespace VALSAFEN.ExcelRegnskabAddIn.Logik
 {   

@@ -7,7 +7,6 @@ using System.Data.OleDb;
 
 using VALSAFEN.ExcelRegnskabAddIn.Datapunkter;
 using VALSAFEN.ExcelRegnskabAddIn.Logik;
-using VALSAFEN.ExcelRegnskabAddIn.ExtendedControls;
 using Microsoft.Office.Interop.Excel;
 using System.Windows.Forms;
 

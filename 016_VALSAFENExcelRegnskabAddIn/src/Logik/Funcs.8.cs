@@ -3,9 +3,6 @@ using Microsoft.Office.Interop.Excel;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using VALSAFEN.ExcelRegnskabAddIn.ConnectSons;
-using VALSAFEN.ExcelRegnskabAddIn.frmRegnskider;
-using Extensions;
 using System.Reflection;
 using Excel = Microsoft.Office.Interop.Excel;
 

@@ -1,5 +1,4 @@
 using VALSAFEN.ExcelRegnskabAddIn.Datapunkter;
-using VALSAFEN.ExcelRegnskabAddIn.Model;
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Collections.Generic;
@@ -7,10 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Excel = Microsoft.Office.Interop.Excel;
-using rs = VALSAFEN.ExcelRegnskabAddIn.Logik.Recordset;
-using sqls = VALSAFEN.ExcelRegnskabAddIn.Logik.Sqls;
-using tl = VALSAFEN.ExcelRegnskabAddIn.Logik.Tools;
-using vars = VALSAFEN.ExcelRegnskabAddIn.Klasser.Variable;
 using Word = Microsoft.Office.Interop.Word;
 
 namespace VALSAFEN.ExcelRegnskabAddIn.Logik
@@ -19,21 +14,21 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
     {
         private static void GetForvaltningsrevisionKlager(Dictionary<string, string> parameters)
         {
-            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), SheetName: parameters["sheetname"], Direction: 'A', StartLine: 1, datapunkt: new ForvRevKlage(parameters["systemnr"], parameters["year"]));
+            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), worksheetName: parameters["sheetname"], startCellLetter: 'A', startCellNumber: 1, data: new ForvRevKlage(parameters["systemnr"], parameters["year"]));
 
             ((Worksheet)Globals.ThisAddIn.Application.Worksheets[parameters["sheetname"]]).Move(Globals.ThisAddIn.Application.Worksheets[Globals.ThisAddIn.Application.Worksheets.Count]);
 
         }
         private static void GetForvaltningsrevisionMedarbejdere(Dictionary<string, string> parameters)
         {
-            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), SheetName: parameters["sheetname"], Direction: 'A', StartLine: 1, datapunkt: new ForRevMedarb(parameters["systemnr"], parameters["year"]));
+            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), worksheetName: parameters["sheetname"], startCellLetter: 'A', startCellNumber: 1, data: new ForRevMedarb(parameters["systemnr"], parameters["year"]));
 
             ((Worksheet)Globals.ThisAddIn.Application.Worksheets[parameters["sheetname"]]).Move(Globals.ThisAddIn.Application.Worksheets[Globals.ThisAddIn.Application.Worksheets.Count]);
 
         }
         private static void GetForvaltningsrevisionSygdomme(Dictionary<string, string> parameters)
         {
-            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), SheetName: parameters["sheetname"], Direction: 'A', StartLine: 1, datapunkt: new ForvRevSygdom(parameters["systemnr"], parameters["year"]));
+            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), worksheetName: parameters["sheetname"], startCellLetter: 'A', startCellNumber: 1, data: new ForvRevSygdom(parameters["systemnr"], parameters["year"]));
 
             ((Worksheet)Globals.ThisAddIn.Application.Worksheets[parameters["sheetname"]]).Move(Globals.ThisAddIn.Application.Worksheets[Globals.ThisAddIn.Application.Worksheets.Count]);
 

@@ -1,8 +1,6 @@
 #region Using directives
 using System;
 using VALSAFEN.ExcelRegnskabAddIn.Datapunkter;
-using VALSAFEN.ExcelRegnskabAddIn.Exceptions;
-using VALSAFEN.ExcelRegnskabAddIn.FileAndDir;
 using Microsoft.Office.Interop.Excel;
 using Excel = Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Core;
