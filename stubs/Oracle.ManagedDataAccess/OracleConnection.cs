@@ -13,7 +13,7 @@ namespace Oracle.ManagedDataAccess.Client
         public const string DefaultStandIn =
             "Server=/run/mysqld/mysqld.sock;Protocol=Unix;Database=gls_eco;User ID=gls_eco;Password=gls_eco";
 
-        private OracleGlobalization session = new OracleGlobalization { DateFormat = "dd-mon-rr" };
+        private OracleGlobalization session = new OracleGlobalization { DateFormat = "dd-mm-yyyy" };
 
         public OracleConnection() { }
 
@@ -34,7 +34,12 @@ namespace Oracle.ManagedDataAccess.Client
         public override void Open()
         {
             var setting = Environment.GetEnvironmentVariable("ORACLE_STANDIN");
-            Inner = new MySqlConnection(string.IsNullOrWhiteSpace(setting) ? DefaultStandIn : setting);
+            // The session's date format is kept in a user variable (see SetSessionInfo).
+            var builder = new MySqlConnectionStringBuilder(string.IsNullOrWhiteSpace(setting) ? DefaultStandIn : setting)
+            {
+                AllowUserVariables = true
+            };
+            Inner = new MySqlConnection(builder.ConnectionString);
             Inner.Open();
         }
 

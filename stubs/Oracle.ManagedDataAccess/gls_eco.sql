@@ -2,9 +2,8 @@
 -- One procedure for each gls_eco procedure that 016's data commands call. A procedure takes the inputs the code
 -- binds by position (the ref cursor, o_status and o_text are left out); its result set is what the ref cursor
 -- returns. The tables are made from the columns the code reads, plus the columns the inputs select by: an input
--- the code gives selects the rows with that value (NULL selects all); a date (i_dato, i_fra_dato, i_til_dato) is
--- read in the session's date format (@nls_date_format, set through OracleConnection.SetSessionInfo) and selects
--- by the DATO column. Load: mariadb < gls_eco.sql (as root; see README).
+-- the code gives selects the rows with that value (NULL selects all); a date (i_dato, i_fra_dato, i_til_dato)
+-- selects by the DATO column.  Load: mariadb < gls_eco.sql (as root; see README).
 CREATE DATABASE IF NOT EXISTS gls_eco CHARACTER SET utf8mb4 COLLATE utf8mb4_danish_ci;
 CREATE USER IF NOT EXISTS 'gls_eco'@'localhost' IDENTIFIED BY 'gls_eco';
 CREATE USER IF NOT EXISTS 'gls_eco'@'127.0.0.1' IDENTIFIED BY 'gls_eco';
@@ -12,6 +11,12 @@ GRANT ALL PRIVILEGES ON gls_eco.* TO 'gls_eco'@'localhost';
 GRANT ALL PRIVILEGES ON gls_eco.* TO 'gls_eco'@'127.0.0.1';
 USE gls_eco;
 DELIMITER //
+-- Date text in the session's date format (@nls_date_format, set through OracleConnection.SetSessionInfo; by
+-- default dd-mm-yyyy); as in Oracle, any punctuation stands for any separator of the format.
+DROP FUNCTION IF EXISTS `to_date`//
+CREATE FUNCTION `to_date`(t VARCHAR(100)) RETURNS DATE READS SQL DATA
+RETURN STR_TO_DATE(REGEXP_REPLACE(t, '[^0-9A-Za-z]+', '.'),
+                   REGEXP_REPLACE(COALESCE(@nls_date_format, '%d-%m-%Y'), '[^%0-9A-Za-z]+', '.'))//
 
 DROP TABLE IF EXISTS `afdelingsrenter`//
 CREATE TABLE `afdelingsrenter` (
@@ -737,7 +742,7 @@ CREATE PROCEDURE `getBudgetMedDato`(IN i_dato VARCHAR(100), IN i_afd_nr VARCHAR(
 BEGIN
   SELECT `ACC_DIM_1`, `ACC_DIM_3`, `REGN_2`, `REGN_1`, `REGN`, `BUD_1`, `REGN_NU`, `DATO`, `AFD_NR`, `YEAR`
     FROM `budgetmeddato`
-    WHERE (i_dato IS NULL OR `DATO` <= STR_TO_DATE(i_dato, COALESCE(@nls_date_format, '%d-%m-%Y')))
+    WHERE (i_dato IS NULL OR `DATO` <= `to_date`(i_dato))
       AND (i_afd_nr IS NULL OR `AFD_NR` = i_afd_nr)
       AND (i_year IS NULL OR `YEAR` = i_year)
     ORDER BY `id`;
@@ -896,7 +901,7 @@ CREATE PROCEDURE `getKontrolFordelingMedDato`(IN i_dato VARCHAR(100), IN i_afd_n
 BEGIN
   SELECT `ACC_DIM_1`, `ACC_DIM_3`, `REGN_1`, `BUD_1`, `REGN`, `DISP_1`, `BUD_0`, `BUD_2`, `BUD_2S`, `REGN_S`, `DATO`, `AFD_NR`, `YEAR`
     FROM `kontrolfordelingmeddato`
-    WHERE (i_dato IS NULL OR `DATO` <= STR_TO_DATE(i_dato, COALESCE(@nls_date_format, '%d-%m-%Y')))
+    WHERE (i_dato IS NULL OR `DATO` <= `to_date`(i_dato))
       AND (i_afd_nr IS NULL OR `AFD_NR` = i_afd_nr)
       AND (i_year IS NULL OR `YEAR` = i_year)
     ORDER BY `id`;
@@ -967,8 +972,8 @@ CREATE PROCEDURE `getSelskabetsGnstSaldi`(IN i_fra_dato VARCHAR(100), IN i_til_d
 BEGIN
   SELECT `AFD_NR`, `YEAR`, `ACC_DIM_1`, `ACC_DIM_3`, `GNS_SALDO`, `ULT_SALDO`, `DATO`
     FROM `selskabetsgnstsaldi`
-    WHERE (i_fra_dato IS NULL OR `DATO` >= STR_TO_DATE(i_fra_dato, COALESCE(@nls_date_format, '%d-%m-%Y')))
-      AND (i_til_dato IS NULL OR `DATO` <= STR_TO_DATE(i_til_dato, COALESCE(@nls_date_format, '%d-%m-%Y')))
+    WHERE (i_fra_dato IS NULL OR `DATO` >= `to_date`(i_fra_dato))
+      AND (i_til_dato IS NULL OR `DATO` <= `to_date`(i_til_dato))
       AND (i_afd_nr IS NULL OR `AFD_NR` = i_afd_nr)
       AND (i_year IS NULL OR `YEAR` = i_year)
     ORDER BY `id`;
@@ -1000,7 +1005,7 @@ CREATE PROCEDURE `getVALSAFENKontrolMedDato`(IN i_dato VARCHAR(100), IN i_afd_nr
 BEGIN
   SELECT `DATO`, `AFD_NR`, `YEAR`, `ACC_DIM_1`, `ACC_DIM_3`, `ACC_DIM_4`, `STEDNAVN`, `REGN_1`, `REGN_M`, `BUD_1`, `REGN`, `DISP_1`, `BUD_0`, `BUD_3`, `BUD_2`, `BUD_2S`, `REGN_S`
     FROM `valsafenkontrolmeddato`
-    WHERE (i_dato IS NULL OR `DATO` <= STR_TO_DATE(i_dato, COALESCE(@nls_date_format, '%d-%m-%Y')))
+    WHERE (i_dato IS NULL OR `DATO` <= `to_date`(i_dato))
       AND (i_afd_nr IS NULL OR `AFD_NR` = i_afd_nr)
       AND (i_year IS NULL OR `YEAR` = i_year)
     ORDER BY `id`;
