@@ -27,11 +27,13 @@ namespace BRINENOR.EngineComponents.Configurations.Enums
         ObjectShopper = Slide,
         TreeView = Slide,
         ExcelShopper = Slide,
+        CompanyPc_Reporting = Slide,
 
         Document = 2,
         Word = Document,
         Documents = Document,
         DocumentShopper = Document,
+        CompanyPc_Dfiling = Document,
 
         Image = 3,
         Images = Image,
@@ -54,8 +56,6 @@ namespace BRINENOR.EngineComponents.Configurations.Enums
         Shapes = 7,
         Flowchart = 8,
         Video = 9,
-        OutlookDesktop = 10,
-        CompanyPc_Dfiling = 11,
-        CompanyPc_Reporting = 12
+        OutlookDesktop = 10
     }
 }

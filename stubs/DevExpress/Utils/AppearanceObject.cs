@@ -5,6 +5,14 @@ namespace DevExpress.Utils
 {
     public class AppearanceObject
     {
+        private readonly AppearanceOptions options = new AppearanceOptions();
+        private readonly TextOptions textOptions = new TextOptions();
+
         public Color BorderColor { get; set; }
+        public Color BackColor { get; set; }
+        public Color ForeColor { get; set; }
+        public Font Font { get; set; }
+        public AppearanceOptions Options { get { return options; } }
+        public TextOptions TextOptions { get { return textOptions; } }
     }
 }

@@ -4,6 +4,7 @@ namespace DevExpress.XtraEditors.Controls
     public enum BorderStyles
     {
         Default,
-        NoBorder
+        NoBorder,
+        Simple
     }
 }

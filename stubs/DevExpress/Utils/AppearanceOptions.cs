@@ -1,0 +1,9 @@
+// Stand-in for DevExpress's AppearanceOptions: which appearance settings are in force.
+namespace DevExpress.Utils
+{
+    public class AppearanceOptions
+    {
+        public bool UseBackColor { get; set; }
+        public bool UseBorderColor { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for DevExpress's TextOptions: how an editor aligns its text.
+namespace DevExpress.Utils
+{
+    public class TextOptions
+    {
+        public HorzAlignment HAlignment { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for DevExpress's LabelLineOrientation.
+namespace DevExpress.XtraEditors
+{
+    public enum LabelLineOrientation
+    {
+        Default,
+        Horizontal,
+        Vertical
+    }
+}
