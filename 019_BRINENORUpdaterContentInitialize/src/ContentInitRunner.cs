@@ -12,10 +12,9 @@ using BRINENOR.Updater.CommonLibrary.Util;
 using BRINENOR.Updater.ClientLibrary;
 using BRINENOR.Updater.Administrator;
 using BRINENOR.Updater.CommonLibrary.Encryption;
-using BRINENOR.Updater.Administrator.Config;
+using BRINENOR.Updater.CommonLibrary.Profile.ProfileConfiguration;
 using BRINENOR.Updater.Administrator.ProfileManager;
 using BRINENOR.Updater.CommonLibrary.Product;
-using BRINENOR.Updater.CommonLibrary.AppHostLibrary.ContentDeploymentGuard;
 using BRINENOR.Updater.CommonLibrary.Profile.Manager;
 using BRINENOR.Updater.CommonLibrary.Resources;
 using BRINENOR.Updater.CommonLibrary.Profile;
@@ -26,6 +25,9 @@ using BRINENOR.Updater.CommonLibrary.FileTransferObjects;
 using BRINENOR.Updater.CommonLibrary.Profile.Base;
 using BRINENOR.Updater.CommonLibrary.Profile.ProfileContentManager;
 using System.ComponentModel;
+using License = BRINENOR.Updater.CommonLibrary.Product.License;
+using ProfileConfiguration = BRINENOR.Updater.CommonLibrary.Profile.ProfileConfiguration;
+using ProfileManager = BRINENOR.Updater.CommonLibrary.Profile.ProfileManager;
 namespace BRINENOR.Updater.ContentInitializer
 {
     /// <summary>

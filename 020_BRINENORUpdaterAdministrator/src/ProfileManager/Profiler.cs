@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using BRINENOR.Updater.Administrator.View.Events;
 using BRINENOR.Updater.Administrator.View;
-using BRINENOR.Updater.CommonLibrary.Deployment;
 using BRINENOR.Updater.CommonLibrary.Profile;
 using BRINENOR.Updater.CommonLibrary.Profile.Events;
 
@@ -101,6 +100,7 @@ namespace BRINENOR.Updater.Administrator.ProfileManager
             this.view.ShowDeploymentDetails += ViewShowDeploymentDetails;
             this.view.SelectFolders += view_SelectFolders;
 
+            this.repository.FolderAdded += RepositoryFolderAdded;
             this.repository.FolderContentRemoved += RepositoryFolderContentRemoved;
             this.repository.ProfileAdded += RepositoryProfileAdded;
             this.repository.ProfileRemoved += RepositoryProfileRemoved;

@@ -43,6 +43,7 @@ namespace BRINENOR.Updater.CommonLibrary.Profile
         public event EventHandler<ProfileEventArgs> ProfileRemoved;
         public event EventHandler<ProfileRenamedEventArgs> ProfileRenamed;
 
+        public event EventHandler<FolderEventArgs> FolderAdded;
         public event EventHandler<FolderEventArgs> FolderContentRemoved;
         public event EventHandler<OverwriteFileEventArgs> OverwriteFiles;
 
@@ -662,6 +663,7 @@ namespace BRINENOR.Updater.CommonLibrary.Profile
             Directory.CreateDirectory(folderPath);
 
             Folder folder = CreateFolder(folderPath);
+            OnFolderAdded(folder);
 
             return folder;
         }
@@ -895,6 +897,14 @@ namespace BRINENOR.Updater.CommonLibrary.Profile
             }
         }
 
+        protected void OnFolderAdded(Folder folder)
+        {
+            if (this.FolderAdded != null)
+            {
+                this.FolderAdded(this, new FolderEventArgs(folder));
+            }
+        }
+
         protected void OnFolderContentRemoved(Folder folder)
         {
             if (this.FolderContentRemoved != null)
@@ -968,7 +978,7 @@ namespace BRINENOR.Updater.CommonLibrary.Profile
 
             foreach (string subDirectory in subDirectories)
             {
-                CreateFolder(subDirectory);
+                OnFolderAdded(CreateFolder(subDirectory));
                 LoadSubFolders(subDirectory);
             }
         }
