@@ -285,21 +285,20 @@ namespace BRINENOR.Updater.Administrator.View
             }
         }
 
-        /// <summary>
-        /// A profile is renamed by its path, a folder by its parent's path; the repository then
-        /// renames the node.
-        /// </summary>
         private void TreeAfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
-            if (string.IsNullOrEmpty(e.Label) || e.Label == e.Node.Text)
-            {
-                e.CancelEdit = true;
-                return;
-            }
-            if (e.Node.Parent == null)
-                e.CancelEdit = !Run(() => RenameProfile?.Invoke(this, new ChangeNameEventArgs(e.Node.Name, e.Node.Text, e.Label)));
-            else
-                e.CancelEdit = !Run(() => RenameFolder?.Invoke(this, new ChangeNameEventArgs(e.Node.Parent.Name, e.Node.Text, e.Label)));
+            e.CancelEdit = string.IsNullOrEmpty(e.Label) || e.Label == e.Node.Text || !RenameNode(e.Node, e.Label);
+        }
+
+        /// <summary>
+        /// A profile is renamed by its path, a folder by its parent's path; the repository then
+        /// renames the node. False when the rename failed.
+        /// </summary>
+        public bool RenameNode(TreeNode node, string newName)
+        {
+            if (node.Parent == null)
+                return Run(() => RenameProfile?.Invoke(this, new ChangeNameEventArgs(node.Name, node.Text, newName)));
+            return Run(() => RenameFolder?.Invoke(this, new ChangeNameEventArgs(node.Parent.Name, node.Text, newName)));
         }
 
         private TreeNode Find(string path)
