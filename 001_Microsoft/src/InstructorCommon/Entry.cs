@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using EO.WebBrowser;
 using InstructorCommon.PowerPointExt;
@@ -44,9 +45,9 @@ namespace InstructorCommon
 
         public void Shutdown()
         {
-            foreach (var memory in WordMemories)
+            foreach (var memory in WordMemories.ToList())
                 memory.Value.Dispose();
-            foreach (var memory in PowerPointMemories)
+            foreach (var memory in PowerPointMemories.ToList())
                 memory.Value.Dispose();
         }
 

@@ -18,13 +18,12 @@ namespace InstructorCommon
 
         private void ThisAddIn_Startup(object sender, EventArgs e)
         {
-            if (HostApplication is Microsoft.Office.Interop.PowerPoint.Application powerPoint)
-            {
-                Entry.K.PpApplication = powerPoint;
-                PresentationExtension.AttachCloseFinal(powerPoint);
-            }
-            else
-                Entry.K.WApplication = (Microsoft.Office.Interop.Word.Application)HostApplication;
+            Entry.K.PpApplication = HostApplication as Microsoft.Office.Interop.PowerPoint.Application;
+            Entry.K.WApplication = HostApplication as Microsoft.Office.Interop.Word.Application;
+            if (Entry.K.PpApplication != null)
+                PresentationExtension.AttachCloseFinal(Entry.K.PpApplication);
+            else if (Entry.K.WApplication == null)
+                throw new NotSupportedException("The pane runs in Word or PowerPoint.");
             Entry.K.CustomTaskPanes = CustomTaskPanes;
             Entry.K.Startup();
         }

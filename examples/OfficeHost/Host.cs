@@ -1,0 +1,283 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Xml.Linq;
+using Microsoft.Office.Core;
+using Microsoft.Office.Tools;
+using Tools = Microsoft.Office.Tools;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace OfficeHost
+{
+    /// <summary>
+    /// Does Office's part for an add-in: makes the stand-in application, opens the documents, starts the add-in as
+    /// Office does and calls its ribbon callbacks and its automation object by name.
+    /// </summary>
+    public class Host
+    {
+        public static readonly string[] Kinds = { "powerpoint", "word", "excel" };
+
+        public readonly string Kind;
+        public readonly List<string> OpenFiles = new List<string>();
+        public readonly List<RibbonItem> Ribbon = new List<RibbonItem>();
+        public readonly RibbonUI RibbonUI = new RibbonUI();
+        public dynamic Application;
+        public AddInBase AddIn;
+        public object Automation;
+        private object _callbacks;
+
+        public Host(string kind)
+        {
+            Kind = kind;
+            var office = typeof(AddInBase).Assembly;
+            var ns = "Microsoft.Office.Interop." + (kind == "powerpoint" ? "PowerPoint" : kind == "word" ? "Word" : "Excel");
+            var type = office.GetType(ns + ".ApplicationClass") ?? office.GetType(ns + ".Application");
+            Application = Activator.CreateInstance(type);
+        }
+
+        public CustomTaskPaneCollection TaskPanes => AddIn?.CustomTaskPanes;
+
+        /// <summary>Opens the files (or a new document), then loads and starts the add-in; false when it failed.</summary>
+        public bool Start(string addIn)
+        {
+            try
+            {
+                foreach (var file in OpenFiles)
+                {
+                    var path = Path.GetFullPath(file);
+                    if (Kind == "powerpoint") ((PowerPoint.Presentations)Application.Presentations).Open(path);
+                    else if (Kind == "word") ((Word.Documents)Application.Documents).Open(path);
+                    else Application.Workbooks.Open(path);
+                }
+                if (OpenFiles.Count == 0)
+                {
+                    if (Kind == "powerpoint") ((PowerPoint.Presentations)Application.Presentations).Add();
+                    else if (Kind == "word") ((Word.Documents)Application.Documents).Add();
+                    else Application.Workbooks.Add();
+                }
+                Load(addIn);
+                return true;
+            }
+            catch (Exception e)
+            {
+                Report("start", e);
+                return false;
+            }
+        }
+
+        private void Load(string addIn)
+        {
+            var colon = addIn.LastIndexOf(':');
+            var hasType = colon > 0 && (addIn.Substring(0, colon).EndsWith(".dll", StringComparison.OrdinalIgnoreCase) || addIn.Substring(0, colon).EndsWith(".exe", StringComparison.OrdinalIgnoreCase));
+            var path = hasType ? addIn.Substring(0, colon) : addIn;
+            var assembly = Assembly.LoadFrom(Path.GetFullPath(path));
+            var type = hasType ? assembly.GetType(addIn.Substring(colon + 1), true)
+                : assembly.GetTypes().FirstOrDefault(t => typeof(AddInBase).IsAssignableFrom(t) && !t.IsAbstract)
+                  ?? assembly.GetTypes().First(t => t.Name == "Init");
+            if (typeof(AddInBase).IsAssignableFrom(type)) StartAddIn(type);
+            else StartInit(type);
+        }
+
+        /// <summary>A VSTO add-in: start-up, ribbon XML or designer ribbons, automation object.</summary>
+        private void StartAddIn(Type type)
+        {
+            var constructor = type.GetConstructors().OrderByDescending(c => c.GetParameters().Length).First();
+            var arguments = constructor.GetParameters()
+                .Select(p => typeof(Tools.Factory).IsAssignableFrom(p.ParameterType) ? Activator.CreateInstance(FactoryType(p.ParameterType)) : null).ToArray();
+            AddIn = (AddInBase)constructor.Invoke(arguments);
+            AddIn.HostApplication = Application;
+            AddIn.Start();
+            var extensibility = AddIn.GetRibbonExtensibility();
+            if (extensibility != null) LoadRibbonXml(extensibility.GetCustomUI(RibbonId), extensibility);
+            foreach (var ribbon in AddIn.GetRibbonObjects().OfType<Tools.Ribbon.RibbonBase>()) LoadDesignerRibbon(ribbon);
+            Automation = AddIn.GetAutomationObject();
+        }
+
+        private Type FactoryType(Type declared)
+        {
+            if (!declared.IsAbstract && declared != typeof(Tools.Factory)) return declared;
+            var office = typeof(AddInBase).Assembly;
+            var name = Kind == "word" ? "Microsoft.Office.Tools.Word.ApplicationFactory" : Kind == "excel" ? "Microsoft.Office.Tools.Excel.ApplicationFactory" : null;
+            return (name == null ? null : office.GetType(name)) ?? typeof(Tools.Factory);
+        }
+
+        /// <summary>The chart add-in's host part: new Init(kind, application, factory, window), its ribbon, its CallDirector.</summary>
+        private void StartInit(Type type)
+        {
+            var constructor = type.GetConstructors().First(c => c.GetParameters().Length == 4);
+            var parameters = constructor.GetParameters();
+            var kind = Enum.GetNames(parameters[0].ParameterType).First(n => n.Equals(Kind, StringComparison.OrdinalIgnoreCase));
+            var init = constructor.Invoke(new object[] { Enum.Parse(parameters[0].ParameterType, kind), (object)Application,
+                Activator.CreateInstance(FactoryType(typeof(Tools.Factory))), new Func<int>(() => 0) });
+            var xml = (string)type.GetMethod("GetRibbon").Invoke(init, null);
+            var director = type.GetProperty("CallDirector").GetValue(init);
+            if (director == null) throw new InvalidOperationException(xml);
+            LoadRibbonXml(xml, director);
+        }
+
+        private string RibbonId => Kind == "powerpoint" ? "Microsoft.PowerPoint.Presentation" : Kind == "word" ? "Microsoft.Word.Document" : "Microsoft.Excel.Workbook";
+
+        private static readonly string[] Pressable = { "button", "toggleButton", "checkBox" };
+
+        private void LoadRibbonXml(string xml, object callbacks)
+        {
+            _callbacks = callbacks;
+            var root = XElement.Parse(xml);
+            foreach (var element in root.Descendants().Where(e => Pressable.Contains(e.Name.LocalName) && e.Attribute("id") != null))
+            {
+                var control = new RibbonControl((string)element.Attribute("id"), (string)element.Attribute("tag"), Kind == "excel" ? null : (object)Application.ActiveWindow);
+                var toggle = element.Name.LocalName != "button";
+                var group = element.Ancestors().FirstOrDefault(a => a.Name.LocalName == "group");
+                var item = new RibbonItem
+                {
+                    Id = control.Id,
+                    Group = group == null ? "" : (string)group.Attribute("label") ?? (string)group.Attribute("id") ?? "",
+                    Label = () => (string)element.Attribute("label") ?? Ask<string>(element, "getLabel", control) ?? control.Id
+                };
+                if (element.Attribute("getEnabled") != null) item.Enabled = () => Ask<bool>(element, "getEnabled", control);
+                else if (element.Attribute("enabled") != null) item.Enabled = () => (bool)element.Attribute("enabled");
+                if (element.Attribute("getVisible") != null) item.Visible = () => Ask<bool>(element, "getVisible", control);
+                else if (element.Attribute("visible") != null) item.Visible = () => (bool)element.Attribute("visible");
+                var onAction = (string)element.Attribute("onAction");
+                item.Press = () =>
+                {
+                    if (onAction == null) return;
+                    if (toggle) Call(onAction, control, !(element.Attribute("getPressed") != null && Ask<bool>(element, "getPressed", control)));
+                    else Call(onAction, control);
+                };
+                Ribbon.Add(item);
+            }
+            var onLoad = (string)root.Attribute("onLoad");
+            if (onLoad != null) Call(onLoad, RibbonUI);
+        }
+
+        private T Ask<T>(XElement element, string callback, IRibbonControl control)
+        {
+            var name = (string)element.Attribute(callback);
+            return name == null ? default(T) : (T)Call(name, control);
+        }
+
+        /// <summary>Calls a ribbon callback by name, as Office does.</summary>
+        private object Call(string name, params object[] arguments)
+        {
+            var method = _callbacks.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+                .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == arguments.Length)
+                ?? throw new MissingMethodException(_callbacks.GetType().Name, name);
+            try
+            {
+                return method.Invoke(_callbacks, arguments);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        private void LoadDesignerRibbon(Tools.Ribbon.RibbonBase ribbon)
+        {
+            ribbon.PerformLoad(RibbonUI);
+            foreach (var tab in ribbon.Tabs)
+                foreach (var group in tab.Groups)
+                    foreach (var control in group.Items.SelectMany(c => c is Tools.Ribbon.RibbonSplitButton split ? new[] { c }.Concat(split.Items) : new[] { c }))
+                        Ribbon.Add(new RibbonItem
+                        {
+                            Id = control.Name, Group = group.Label ?? "", Label = () => control.Label ?? control.Name,
+                            Enabled = () => control.Enabled, Visible = () => control.Visible && group.Visible && tab.Visible, Press = control.PerformClick
+                        });
+        }
+
+        /// <summary>Presses a ribbon control found by id or label; false (with the message) when its callback threw.</summary>
+        public bool Press(string control)
+        {
+            var item = Ribbon.FirstOrDefault(r => r.Id == control) ?? Ribbon.FirstOrDefault(r => r.Label() == control);
+            if (item == null)
+            {
+                Console.Error.WriteLine("no ribbon control " + control);
+                return false;
+            }
+            try
+            {
+                item.Press();
+                return true;
+            }
+            catch (Exception e)
+            {
+                Report(control, e);
+                return false;
+            }
+        }
+
+        /// <summary>A call on the automation object, as VBA makes it: arguments are converted to the parameters' types.</summary>
+        public bool Vba(string method, string[] arguments)
+        {
+            try
+            {
+                if (Automation == null) throw new InvalidOperationException("the add-in hands VBA no object");
+                var target = Automation.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == arguments.Length);
+                object result;
+                if (target != null)
+                {
+                    var values = target.GetParameters().Select((p, i) => Convert(arguments[i], p.ParameterType)).ToArray();
+                    try { result = target.Invoke(Automation, values); }
+                    catch (TargetInvocationException e) { throw e.InnerException; }
+                }
+                else
+                {
+                    var property = Automation.GetType().GetProperty(method) ?? throw new MissingMemberException(Automation.GetType().Name, method);
+                    if (arguments.Length == 1) property.SetValue(Automation, Convert(arguments[0], property.PropertyType));
+                    result = property.GetValue(Automation);
+                }
+                Console.WriteLine("{0}({1}) -> {2}", method, string.Join(", ", arguments), result ?? "nothing");
+                return true;
+            }
+            catch (Exception e)
+            {
+                Report(method, e);
+                return false;
+            }
+        }
+
+        private static object Convert(string text, Type type)
+        {
+            if (type == typeof(string) || type == typeof(object)) return text;
+            if (type == typeof(bool)) return text == "1" || text.Equals("true", StringComparison.OrdinalIgnoreCase) || text == "-1";
+            return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        public bool Save(string file)
+        {
+            try
+            {
+                var path = Path.GetFullPath(file);
+                if (Kind == "powerpoint") ((PowerPoint.Presentation)Application.ActivePresentation).SaveAs(path);
+                else if (Kind == "word") ((Word.Document)Application.ActiveDocument).SaveAs2(path);
+                else Application.ActiveWorkbook.SaveAs(path);
+                Console.WriteLine("saved " + path);
+                return true;
+            }
+            catch (Exception e)
+            {
+                Report("save", e);
+                return false;
+            }
+        }
+
+        private static void Report(string what, Exception e)
+        {
+            Console.Error.WriteLine("{0}: {1}: {2}", what, e.GetType().Name, e.Message);
+            if (Environment.GetEnvironmentVariable("OFFICEHOST_TRACE") != null) Console.Error.WriteLine(e);
+        }
+
+        public string State() => DocumentState.Of(this);
+
+        public void Stop()
+        {
+            try { AddIn?.Stop(); }
+            catch (Exception e) { Report("shutdown", e); }
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace OfficeHost
+{
+    /// <summary>
+    /// OfficeHost.exe &lt;powerpoint|word|excel&gt; &lt;add-in.dll[:Type]&gt; [--open FILE]... [--press CONTROL]...
+    /// [--vba METHOD ARG...]... [--save FILE] [--quit]
+    /// </summary>
+    public static class Program
+    {
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            if (args.Length < 2 || !Host.Kinds.Contains(args[0].ToLowerInvariant()))
+            {
+                Console.Error.WriteLine("usage: OfficeHost <powerpoint|word|excel> <add-in.dll[:Type]> [--open FILE]... [--press CONTROL]... [--vba METHOD ARG...]... [--save FILE] [--quit]");
+                return 2;
+            }
+            var host = new Host(args[0].ToLowerInvariant());
+            var actions = new List<Func<Host, bool>>();
+            var quit = false;
+            for (var i = 2; i < args.Length; i++)
+            {
+                var option = args[i];
+                if (option == "--quit") { quit = true; continue; }
+                if (option == "--vba")
+                {
+                    var call = args.Skip(i + 1).TakeWhile(a => !a.StartsWith("--")).ToArray();
+                    i += call.Length;
+                    actions.Add(h => h.Vba(call[0], call.Skip(1).ToArray()));
+                    continue;
+                }
+                if (i + 1 >= args.Length) { Console.Error.WriteLine(option + " needs a value"); return 2; }
+                var value = args[++i];
+                switch (option)
+                {
+                    case "--open": host.OpenFiles.Add(value); break;
+                    case "--press": actions.Add(h => h.Press(value)); break;
+                    case "--save": actions.Add(h => h.Save(value)); break;
+                    default: Console.Error.WriteLine("unknown option " + option); return 2;
+                }
+            }
+            var ok = host.Start(args[1]);
+            foreach (var action in actions) ok &= action(host);
+            if (quit)
+            {
+                System.Threading.Thread.Sleep(300); // add-ins make their macro calls from threads of their own
+                Console.WriteLine(host.State());
+                host.Stop();
+                return ok ? 0 : 1;
+            }
+            Application.EnableVisualStyles();
+            Application.Run(new HostWindow(host));
+            host.Stop();
+            return ok ? 0 : 1;
+        }
+    }
+}

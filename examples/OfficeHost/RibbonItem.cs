@@ -1,0 +1,15 @@
+using System;
+
+namespace OfficeHost
+{
+    /// <summary>A ribbon control as the host shows it: where it sits, its label, and what pressing it does.</summary>
+    public class RibbonItem
+    {
+        public string Id;
+        public string Group;
+        public Func<string> Label;
+        public Func<bool> Enabled = () => true;
+        public Func<bool> Visible = () => true;
+        public Action Press;
+    }
+}
