@@ -22,8 +22,6 @@ namespace VALSAFEN.ExcelRegnskabAddIn
             Controls.Add(progressBar);
         }
 
-        public int Value => progressBar.Value;
-
         public void UpdateValue()
         {
             if (progressBar.Value < progressBar.Maximum)

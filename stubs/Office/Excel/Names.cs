@@ -10,7 +10,7 @@ namespace Microsoft.Office.Interop.Excel
     public class Names : IEnumerable
     {
         private readonly Workbook workbook;
-        internal readonly List<global::Microsoft.Office.Interop.Excel.Name> List = new List<global::Microsoft.Office.Interop.Excel.Name>();
+        internal readonly List<NameClass> List = new List<NameClass>();
 
         internal Names(Workbook workbook, Worksheet scope)
         {
@@ -31,7 +31,7 @@ namespace Microsoft.Office.Interop.Excel
             string text = (Name ?? NameLocal)?.ToString();
             if (string.IsNullOrWhiteSpace(text)) throw Worksheet.Fail("A name is needed");
             object target = !CellAddress.IsMissing(RefersTo) ? RefersTo : !CellAddress.IsMissing(RefersToR1C1) ? RefersToR1C1 : RefersToLocal;
-            var name = new global::Microsoft.Office.Interop.Excel.Name(this, text) { Visible = !(Visible is bool v) || v };
+            var name = new NameClass(this, text) { Visible = !(Visible is bool v) || v };
             if (target is Range range)
             {
                 name.Sheet = range.Sheet;
@@ -64,7 +64,7 @@ namespace Microsoft.Office.Interop.Excel
         [IndexerName("_Default")]
         public global::Microsoft.Office.Interop.Excel.Name this[object Index] => Item(Index);
 
-        internal global::Microsoft.Office.Interop.Excel.Name Find(string text) =>
+        internal NameClass Find(string text) =>
             List.FirstOrDefault(n => string.Equals(n.Text, text, StringComparison.OrdinalIgnoreCase));
 
         public IEnumerator GetEnumerator() => List.ToList().GetEnumerator();

@@ -99,7 +99,7 @@ namespace Microsoft.Office.Interop.Excel
             return sheet;
         }
 
-        internal IEnumerable<global::Microsoft.Office.Interop.Excel.Name> AllNames() =>
+        internal IEnumerable<NameClass> AllNames() =>
             Names.List.Concat(SheetList.SelectMany(s => s.Names.List)).ToList();
     }
 }

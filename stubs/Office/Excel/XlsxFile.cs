@@ -161,7 +161,7 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        private static DefinedName Defined(global::Microsoft.Office.Interop.Excel.Name name, uint? local)
+        private static DefinedName Defined(NameClass name, uint? local)
         {
             var defined = new DefinedName(name.RefersTo.Substring(1)) { Name = name.Text };
             if (local != null) defined.LocalSheetId = local.Value;
