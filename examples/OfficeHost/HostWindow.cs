@@ -67,6 +67,10 @@ namespace OfficeHost
             }
         }
 
-        private void ShowDocument() => _view.Text = _host.State().Replace("\n", "\r\n");
+        private void ShowDocument()
+        {
+            _view.Text = _host.State().Replace("\n", "\r\n");
+            _view.Select(0, 0);
+        }
     }
 }

@@ -16,16 +16,18 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         private const float EmuPerPoint = 12700f;
 
-        /// <summary>Reads slides first..last of the file into the presentation, at one-based index at; returns the count.</summary>
-        internal static int Read(string path, PresentationClass presentation, int first, int last, int at)
+        /// <summary>Reads slides first..last of the file into the presentation, at one-based index at; returns the count.
+        /// Opening the file keeps its slide ids and reads its tags, size and properties; inserting gives new ids.</summary>
+        internal static int Read(string path, PresentationClass presentation, int first, int last, int at, bool opening)
         {
             using (var document = PresentationDocument.Open(path, false))
             {
                 var part = document.PresentationPart;
                 var slides = (SlidesClass)presentation.Slides;
-                if (at == 1 && slides.Count == 0)
+                if (opening)
                 {
                     ReadTags(part, part.Presentation.CustomerDataList, (TagsClass)presentation.Tags);
+                    CustomPropertiesFile.Read(document.CustomFilePropertiesPart, (DocumentPropertiesClass)presentation.CustomDocumentProperties);
                     var size = part.Presentation.SlideSize;
                     if (size != null)
                     {
@@ -38,16 +40,16 @@ namespace Microsoft.Office.Interop.PowerPoint
                 for (var i = first; i <= Math.Min(last, ids.Count); i++)
                 {
                     var slidePart = (SlidePart)part.GetPartById(ids[i - 1].RelationshipId);
-                    slides.Insert(at + count, ReadSlide(slidePart, presentation));
+                    slides.Insert(at + count, ReadSlide(slidePart, presentation, opening ? (int)ids[i - 1].Id.Value : 0));
                     count++;
                 }
                 return count;
             }
         }
 
-        private static SlideClass ReadSlide(SlidePart part, PresentationClass presentation)
+        private static SlideClass ReadSlide(SlidePart part, PresentationClass presentation, int id)
         {
-            var slide = new SlideClass(presentation);
+            var slide = new SlideClass(presentation, id);
             var data = part.Slide.CommonSlideData;
             if (!string.IsNullOrEmpty(data?.Name?.Value)) slide.Name = data.Name.Value;
             ReadTags(part, data?.CustomerDataList, (TagsClass)slide.Tags);
@@ -76,7 +78,6 @@ namespace Microsoft.Office.Interop.PowerPoint
                     }
                 }
                 else continue;
-                var id = shape.Id;
                 shapes.Adopt(shape);
             }
             var notes = part.NotesSlidePart?.NotesSlide?.CommonSlideData?.ShapeTree?.Elements<P.Shape>()
@@ -148,6 +149,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                     slideIds.Append(new P.SlideId { Id = (uint)slide.SlideID, RelationshipId = part.GetIdOfPart(slidePart) });
                 }
                 part.Presentation.Save();
+                CustomPropertiesFile.Write((DocumentPropertiesClass)presentation.CustomDocumentProperties, document.AddCustomFilePropertiesPart);
             }
         }
 

@@ -31,7 +31,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             var path = Path.GetFullPath(FileName);
             if (!File.Exists(path)) throw new FileNotFoundException("PowerPoint can't open the file.", FileName);
             var presentation = new PresentationClass(_application, Path.GetFileName(path)) { FullName = path, ReadOnly = ReadOnly };
-            PptxFile.Read(path, presentation, 1, int.MaxValue, 1);
+            PptxFile.Read(path, presentation, 1, int.MaxValue, 1, true);
             presentation.Saved = MsoTriState.msoTrue;
             _application.Opened(presentation, false);
             return presentation;

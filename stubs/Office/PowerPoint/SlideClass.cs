@@ -14,10 +14,12 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal readonly PresentationClass Presentation;
         private DesignClass _design;
 
-        internal SlideClass(PresentationClass presentation)
+        /// <summary>A new slide gets the presentation's next id; one read from a file keeps its own.</summary>
+        internal SlideClass(PresentationClass presentation, int id = 0)
         {
             Presentation = presentation;
-            SlideID = presentation.NextSlideId++;
+            SlideID = id > 0 ? id : presentation.NextSlideId++;
+            presentation.NextSlideId = Math.Max(presentation.NextSlideId, SlideID + 1);
             Name = "Slide" + SlideID;
             Shapes = new ShapesClass(this);
         }

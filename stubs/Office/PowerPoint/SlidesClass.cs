@@ -37,7 +37,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         /// <summary>Inserts slides SlideStart..SlideEnd of a .pptx after slide Index; returns how many came.</summary>
         public int InsertFromFile(string FileName, int Index, int SlideStart = 1, int SlideEnd = -1) =>
-            PptxFile.Read(System.IO.Path.GetFullPath(FileName), _presentation, SlideStart, SlideEnd < 0 ? int.MaxValue : SlideEnd, Index + 1);
+            PptxFile.Read(System.IO.Path.GetFullPath(FileName), _presentation, SlideStart, SlideEnd < 0 ? int.MaxValue : SlideEnd, Index + 1, false);
 
         /// <summary>Pastes the clipboard's slides at Index (at the end when -1).</summary>
         public SlideRange Paste(int Index = -1)

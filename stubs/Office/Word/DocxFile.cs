@@ -6,8 +6,9 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using Microsoft.Office.Core;
 using W = DocumentFormat.OpenXml.Wordprocessing;
-using VT = DocumentFormat.OpenXml.VariantTypes;
-using CP = DocumentFormat.OpenXml.CustomProperties;
+using A = DocumentFormat.OpenXml.Drawing;
+using DW = DocumentFormat.OpenXml.Drawing.Wordprocessing;
+using PIC = DocumentFormat.OpenXml.Drawing.Pictures;
 
 namespace Microsoft.Office.Interop.Word
 {
@@ -19,13 +20,7 @@ namespace Microsoft.Office.Interop.Word
             {
                 var body = file.MainDocumentPart?.Document?.Body;
                 if (body != null) ReadBlocks(document, body);
-                var properties = (DocumentPropertiesClass)document.CustomDocumentProperties;
-                foreach (var property in file.CustomFilePropertiesPart?.Properties?.Elements<CP.CustomDocumentProperty>() ?? Enumerable.Empty<CP.CustomDocumentProperty>())
-                {
-                    var value = property.FirstChild;
-                    object v = value is VT.VTBool b ? (object)(b.Text == "true") : value is VT.VTInt32 i ? (object)int.Parse(i.Text) : value?.InnerText;
-                    properties.Add(property.Name, false, v is bool ? MsoDocProperties.msoPropertyTypeBoolean : v is int ? MsoDocProperties.msoPropertyTypeNumber : MsoDocProperties.msoPropertyTypeString, v);
-                }
+                CustomPropertiesFile.Read(file.CustomFilePropertiesPart, (DocumentPropertiesClass)document.CustomDocumentProperties);
             }
         }
 
@@ -72,9 +67,49 @@ namespace Microsoft.Office.Interop.Word
                     if (mark == W.FieldCharValues.Begin) code = "";
                     else if (mark == W.FieldCharValues.End && code != null) { AddField(document, code, ""); code = null; }
                     else if (code != null) code += string.Concat(run.Elements<W.FieldCode>().Select(f => f.Text));
-                    else Append(document, string.Concat(run.ChildElements.Select(c => c is W.Text t ? t.Text : c is W.TabChar ? "\t" : c is W.Break ? "\v" : c is W.Drawing ? "/" : "")));
+                    else
+                        foreach (var child in run.ChildElements)
+                        {
+                            if (child is W.Drawing drawing) ReadPicture(document, drawing);
+                            else Append(document, child is W.Text t ? t.Text : child is W.TabChar ? "\t" : child is W.Break ? "\v" : "");
+                        }
                 }
             }
+        }
+
+        /// <summary>An inline picture: its image is copied out to a file of its own.</summary>
+        private static void ReadPicture(DocumentClass document, W.Drawing drawing)
+        {
+            var embed = drawing.Descendants<A.Blip>().FirstOrDefault()?.Embed?.Value;
+            var main = (MainDocumentPart)drawing.Ancestors<W.Document>().First().MainDocumentPart;
+            if (embed == null || !(main.GetPartById(embed) is ImagePart image)) return;
+            var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + System.IO.Path.GetExtension(image.Uri.OriginalString));
+            using (var from = image.GetStream()) using (var to = System.IO.File.Create(file)) from.CopyTo(to);
+            object at = new RangeClass(document, document.Body.Length, document.Body.Length);
+            var shape = (InlineShapeClass)document.InlineShapes.AddPicture(file, ref Missing, ref Missing, ref at);
+            var extent = drawing.Descendants<DW.Extent>().FirstOrDefault();
+            if (extent != null) { shape.Width = extent.Cx / EmuPerPoint; shape.Height = extent.Cy / EmuPerPoint; }
+            var properties = drawing.Descendants<DW.DocProperties>().FirstOrDefault();
+            shape.AlternativeText = properties?.Description?.Value ?? "";
+            shape.Title = properties?.Title?.Value ?? "";
+        }
+
+        private const float EmuPerPoint = 12700f;
+
+        private static OpenXmlElement WritePicture(MainDocumentPart main, InlineShapeClass shape, uint id)
+        {
+            if (shape.PictureFile == null || !System.IO.File.Exists(shape.PictureFile)) return new W.Run();
+            var image = main.AddImagePart(System.IO.Path.GetExtension(shape.PictureFile).ToLowerInvariant() == ".png" ? ImagePartType.Png : ImagePartType.Jpeg);
+            using (var stream = System.IO.File.OpenRead(shape.PictureFile)) image.FeedData(stream);
+            long cx = (long)(shape.Width * EmuPerPoint), cy = (long)(shape.Height * EmuPerPoint);
+            return new W.Run(new W.Drawing(new DW.Inline(
+                new DW.Extent { Cx = cx, Cy = cy },
+                new DW.DocProperties { Id = id, Name = "Picture " + id, Description = shape.AlternativeText, Title = shape.Title },
+                new A.Graphic(new A.GraphicData(new PIC.Picture(
+                    new PIC.NonVisualPictureProperties(new PIC.NonVisualDrawingProperties { Id = id, Name = "Picture " + id }, new PIC.NonVisualPictureDrawingProperties()),
+                    new PIC.BlipFill(new A.Blip { Embed = main.GetIdOfPart(image) }, new A.Stretch(new A.FillRectangle())),
+                    new PIC.ShapeProperties(new A.Transform2D(new A.Offset { X = 0, Y = 0 }, new A.Extents { Cx = cx, Cy = cy }), new A.PresetGeometry { Preset = A.ShapeTypeValues.Rectangle })))
+                { Uri = "http://schemas.openxmlformats.org/drawingml/2006/picture" }))));
         }
 
         private static void ReadControl(DocumentClass document, W.SdtElement sdt, OpenXmlElement content, bool block)
@@ -142,10 +177,18 @@ namespace Microsoft.Office.Interop.Word
                         position = Math.Max(field.Span.End, position + (field.Span.End == position ? 0 : 1));
                         if (field.Span.End > field.Span.Start) continue;
                     }
+                    var picture = document.InlineShapeList.FirstOrDefault(p => p.Span.Start == position && p.Span.End == position + 1);
+                    if (picture != null)
+                    {
+                        paragraph.Append(WritePicture(main, picture, (uint)(document.InlineShapeList.IndexOf(picture) + 1)));
+                        position++;
+                        continue;
+                    }
                     var next = text.IndexOf('\r', position);
                     var stop = new[] { next < 0 ? text.Length : next }
                         .Concat(document.FieldList.Select(f => f.Span.Start).Where(s => s > position))
-                        .Concat(document.TableList.Select(t => t.Span.Start).Where(s => s > position)).Min();
+                        .Concat(document.TableList.Select(t => t.Span.Start).Where(s => s > position))
+                        .Concat(document.InlineShapeList.Select(p => p.Span.Start).Where(s => s > position)).Min();
                     if (stop > position) paragraph.Append(new W.Run(new W.Text(text.Substring(position, stop - position)) { Space = SpaceProcessingModeValues.Preserve }));
                     position = stop;
                     if (position < text.Length && text[position] == '\r')
@@ -157,19 +200,7 @@ namespace Microsoft.Office.Interop.Word
                 }
                 if (paragraph.HasChildren) body.Append(paragraph);
                 main.Document = new W.Document(body);
-                var properties = (DocumentPropertiesClass)document.CustomDocumentProperties;
-                if (properties.Count > 0)
-                {
-                    var part = file.AddCustomFilePropertiesPart();
-                    part.Properties = new CP.Properties();
-                    var id = 2;
-                    foreach (DocumentPropertyClass property in properties)
-                    {
-                        OpenXmlElement value = property.Value is bool b ? new VT.VTBool(b ? "true" : "false")
-                            : property.Value is int i ? (OpenXmlElement)new VT.VTInt32(i.ToString()) : new VT.VTLPWSTR(Convert.ToString(property.Value));
-                        part.Properties.Append(new CP.CustomDocumentProperty(value) { FormatId = "{D5CDD505-2E9C-101B-9397-08002B2CF9AE}", PropertyId = id++, Name = property.Name });
-                    }
-                }
+                CustomPropertiesFile.Write((DocumentPropertiesClass)document.CustomDocumentProperties, file.AddCustomFilePropertiesPart);
             }
         }
     }
