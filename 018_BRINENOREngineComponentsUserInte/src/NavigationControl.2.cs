@@ -98,7 +98,7 @@ namespace BRINENOR.EngineComponents.UserInterface
             // current selection.
             RepositoryManager.SyncRepositories(ShopperType);
 
-            LoggerX.LogDebugX(this.logger, "NavigationControl::Init - before SyncContent");
+            LoggerX.LogDebugX(logger, "NavigationControl::Init - before SyncContent");
             this.SyncContent(shopperType);
 
             // offline with the cloud repository active: switch to another available non-API repository.
@@ -128,7 +128,7 @@ namespace BRINENOR.EngineComponents.UserInterface
                     }
                 }
             }
-            LoggerX.LogDebugX(this.logger, "NavigationControl::Init - after SyncContent");
+            LoggerX.LogDebugX(logger, "NavigationControl::Init - after SyncContent");
 
             searchOptionsPanel.LoadOptions(shopperType);
             // Must follow LoadOptions, which sets HeightChange. The reduced height also becomes
@@ -164,7 +164,7 @@ namespace BRINENOR.EngineComponents.UserInterface
             // ScaleValue is 12 times the readable thumbnail size, e.g. 12*2 = 24; otherwise it is
             // a flat 16.
             Settings.Instance.ScaleFactor = 12;
-            Settings.Instance.ScaleValue = ShopperType.IsPreviewShowing() ? Settings.Instance.ScaleFactor * thumbnailReadableSize : (float)16;
+            Settings.Instance.ScaleValue = ShopperType.IsPreviewShowing() ? Settings.Instance.ScaleFactor * thumbnailReadableSize : 16;
 
             if (showZoomBarControl)
             {

@@ -11,13 +11,10 @@ namespace BRINENOR.EngineComponents.UserInterface
     using DevExpress.XtraTab;
 
     using BRINENOR.EngineComponents.Common;
-    using BRINENOR.EngineComponents.Common.Helpers;
-    using BRINENOR.EngineComponents.Common.Models;
     using BRINENOR.EngineComponents.Configurations.Application.Business;
     using BRINENOR.EngineComponents.Configurations.Application.Configuration;
     using BRINENOR.EngineComponents.Configurations.Application.Favorites;
     using BRINENOR.EngineComponents.Configurations.Application.Languages;
-    using BRINENOR.EngineComponents.Configurations.Application.Localization;
     using BRINENOR.EngineComponents.Configurations.Enums;
     using BRINENOR.EngineComponents.Configurations.Extensions;
     using BRINENOR.EngineComponents.Configurations.Models;
@@ -41,59 +38,7 @@ namespace BRINENOR.EngineComponents.UserInterface
 
     public partial class NavigationControl : UserControl
     {
-        /// <summary>
-        /// This name must never contain SearchTabName ("tab"), or the preview tab would be counted
-        /// and removed as the oldest search tab.
-        /// </summary>
-        private const string PreviewPage = "previewPage";
-        private const string SearchTabName = "tab";
-
         private static NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();        
-
-        #region Fields
-
-        [SuppressMessage("Microsoft.Performance", "CA1805:DoNotInitializeUnnecessarily", Justification = "Needs to be false in the beggining")]
-        private OfficeTreeView treeView;
-        private bool hasPrevTab = false;
-        private IFavoritesList favorites;
-
-        // Selected entity, which is going to be shown in Preview Control
-        private Parent currentEntity = null;
-        private RepositoryItem selectedRepository;
-
-        private bool isNodeFirstTimeLoad = true;
-        private bool showZoomBarControl;
-
-        // Parent window handle
-        private IntPtr hwndParent = IntPtr.Zero;
-        #endregion
-
-        #region Form Controls
-        private  BRINENOR.EngineComponents.Configurations.Enums.ShopperType bd;
-
-        private bool be = false;
-
-        private System.Windows.Forms.ComboBox repositoryComboBox;
-        private BRINENOR.EngineComponents.UserInterface.Controls.HintTextBox repositoryNameBox;
-
-        private DevExpress.XtraEditors.ZoomTrackBarControl zoomBarControl;
-
-        private DevExpress.XtraEditors.SimpleButton fillWindowBtn;
-        private DevExpress.XtraEditors.SimpleButton revertOriginalButton;
-        private DevExpress.XtraEditors.SimpleButton checkUpdatesButton;
-
-        private ExpandablePanel expandablePanelImageTools;
-        private ToolStripMenuItem toolStripMenuItem_RoundCorners;
-        private Label label_RoundCornersSize;
-        private NumericUpDown numericUpDown_RoundCorners;
-        private SdXtraTabControl navigatorTabControl;
-        private DevExpress.XtraEditors.SimpleButton mergeButton;
-        #endregion
-
-        /// <summary>
-        /// Zoom slider current value
-        /// </summary>
-        private int oldZoomValue;
 
         #region METHODS
 
@@ -129,8 +74,8 @@ namespace BRINENOR.EngineComponents.UserInterface
         }
 
         public ShopperType ShopperType {
-            get { return this.bd; }
-            private set { this.bd = value; }
+            get { return this.shopperType; }
+            private set { this.shopperType = value; }
         }
 
         /// <summary>
@@ -234,9 +179,9 @@ namespace BRINENOR.EngineComponents.UserInterface
         }
 
         public bool PreventReloadingNode {
-            get { return this.be; }
+            get { return this.isConfigurationsRead; }
 
-            set { this.be = value; }
+            set { this.isConfigurationsRead = value; }
         }
         #endregion
 
@@ -245,7 +190,7 @@ namespace BRINENOR.EngineComponents.UserInterface
         /// </summary>
         public void SyncContent(ShopperType shopperType) {
             // Reloading the combo also clears the tree before repopulating it.
-            Business.AppropriateAction.ApplyAppropriateAction(Settings.Instance.OfficeApplication, shopperType,
+            AppropriateAction.ApplyAppropriateAction(Settings.Instance.OfficeApplication, shopperType,
                  () => this.LoadStandardRepositories(this.repositoryComboBox),
                  () => this.LoadImageRepositories(this.repositoryComboBox));
         }
@@ -389,7 +334,7 @@ namespace BRINENOR.EngineComponents.UserInterface
             
             // The selection follows the same office-application split as loading, using either the
             // standard or the image default.
-            Business.AppropriateAction.ApplyAppropriateAction(Settings.Instance.OfficeApplication, ShopperType,
+            AppropriateAction.ApplyAppropriateAction(Settings.Instance.OfficeApplication, ShopperType,
                 () => this.SetSelectedItem(repositoryCombo),
                 () => this.SetSelectedImageItem(repositoryCombo));
         }
@@ -558,7 +503,7 @@ namespace BRINENOR.EngineComponents.UserInterface
                         }
                     }
 
-                    Business.AppropriateAction.ApplyAppropriateAction(Settings.Instance.OfficeApplication, this.ShopperType,
+                    AppropriateAction.ApplyAppropriateAction(Settings.Instance.OfficeApplication, this.ShopperType,
                         () => this.LoadStandardRepositories(this.repositoryComboBox),
                         () => this.LoadImageRepositories(this.repositoryComboBox));
 
@@ -604,7 +549,7 @@ namespace BRINENOR.EngineComponents.UserInterface
                         }
                     }
 
-                    Business.AppropriateAction.ApplyAppropriateAction(Settings.Instance.OfficeApplication, this.ShopperType,
+                    AppropriateAction.ApplyAppropriateAction(Settings.Instance.OfficeApplication, this.ShopperType,
                         () => LoadStandardRepositories(this.repositoryComboBox),
                         () => LoadImageRepositories(this.repositoryComboBox));
 
@@ -671,7 +616,7 @@ namespace BRINENOR.EngineComponents.UserInterface
             // Set a flag that this is the first iteration
             this.isNodeFirstTimeLoad = UserSettings.Instance.Zoom <= 2;
 
-            Business.AppropriateAction.ApplyAppropriateAction(Settings.Instance.OfficeApplication, this.ShopperType,
+            AppropriateAction.ApplyAppropriateAction(Settings.Instance.OfficeApplication, this.ShopperType,
                () => this.LoadPresentationNode(tabPageComponent, parent, parentRepository, resetCache),
                () => this.LoadImageNode(tabPageComponent, parent, parentRepository, resetCache),
                () => this.LoadVideoNode(tabPageComponent, parent, parentRepository, resetCache),

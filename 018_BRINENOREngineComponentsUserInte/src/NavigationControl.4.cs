@@ -1,13 +1,3 @@
-using BRINENOR.EngineComponents.Common.Api;
-using BRINENOR.EngineComponents.Common.Api.Common;
-using BRINENOR.EngineComponents.Common.Constants;
-using BRINENOR.EngineComponents.Common.Documents;
-using BRINENOR.EngineComponents.Common.Enums;
-using BRINENOR.EngineComponents.Common.Images;
-using BRINENOR.EngineComponents.Common.Repositories;
-using BRINENOR.EngineComponents.Common.Repositories.LocalFileSystem;
-using BRINENOR.EngineComponents.Common.Slides;
-using BRINENOR.EngineComponents.Common.Sync;
 using BRINENOR.EngineComponents.Common.Tags;
 using BRINENOR.EngineComponents.CommonLibrary;
 using BRINENOR.EngineComponents.CommonLibrary.Enums;
@@ -41,7 +31,6 @@ using BRINENOR.EngineComponents.SearchEngine.Core.Results;
 using BRINENOR.EngineComponents.SearchEngine.Delegates;
 using BRINENOR.EngineComponents.UserInterface.Controls;
 using BRINENOR.EngineComponents.UserInterface.Delegates;
-using BRINENOR.EngineComponents.UserInterface.Forms;
 using BRINENOR.EngineComponents.UserInterface.Models;
 using System;
 using System.Diagnostics;
@@ -366,81 +355,81 @@ namespace BRINENOR.EngineComponents.UserInterface
 
         protected void OnCheckForUpdates(EventArgs eventArgs)
         {
-            if (at != null)
+            if (CheckForUpdates != null)
             {
-                at(this, eventArgs);
+                CheckForUpdates(this, eventArgs);
             }
         }
 
         protected void OnRevertToOriginal(EventArgs eventArgs)
         {
-            if (ar != null)
+            if (RevertToOriginal != null)
             {
-                ar(this, eventArgs);
+                RevertToOriginal(this, eventArgs);
             }
         }
 
         protected void OnMergeExcel(MergeEventArgs eventArgs)
         {
-            if (au != null)
+            if (MergeExcel != null)
             {
-                au(this, eventArgs);
+                MergeExcel(this, eventArgs);
             }
         }
 
         protected void OnCopyToActive(CopyEventArgs eventArgs)
         {
-            if (aq != null)
+            if (CopyToActive != null)
             {
-                aq(this, eventArgs);
+                CopyToActive(this, eventArgs);
             }
         }
 
         protected void OnCreateFromExisting(CreateEventArgs eventArgs)
         {
-            if (ap != null)
+            if (CreateFromExisting != null)
             {
-                ap(this, eventArgs);
+                CreateFromExisting(this, eventArgs);
             }
         }
 
         protected virtual void OnInsertDocuments(DocumentEventArgs eventArgs)
         {
-            if (aj != null)
+            if (InsertDocuments != null)
             {
-                aj(this, eventArgs);
+                InsertDocuments(this, eventArgs);
             }
         }
 
         protected virtual void OnInsertImages(ImageEventArgs eventArgs)
         {
-            if (ak != null)
+            if (InsertImages != null)
             {
-                ak(this, eventArgs);
+                InsertImages(this, eventArgs);
             }
         }
 
         protected virtual void OnInsertSlides(SlideEventArgs eventArgs)
         {
-            if (al != null)
+            if (InsertSlides != null)
             {
-                al(this, eventArgs);
+                InsertSlides(this, eventArgs);
             }
         }
 
         protected virtual void OnReplaceSlides(SlideEventArgs eventArgs)
         {
-            if (am != null)
+            if (ReplaceSlides != null)
             {
-                am(this, eventArgs);
+                ReplaceSlides(this, eventArgs);
             }
         }
 
         protected void OnLoadLocation(ParentEventArgs eventArgs)
         {
-            if (bc != null)
+            if (LoadLocation != null)
             {
-                bc(this, eventArgs);
+                LoadLocation(this, eventArgs);
             }
         }
 
@@ -450,65 +439,65 @@ namespace BRINENOR.EngineComponents.UserInterface
 
         protected virtual void OnActivateCrop(EventArgs eventArgs)
         {
-            if (ao != null)
+            if (ActivateCrop != null)
             {
-                ao(this, eventArgs);
+                ActivateCrop(this, eventArgs);
             }
         }
 
         protected virtual void OnRoundCorners(int roundSize)
         {
-            if (av != null)
+            if (RoundCorners != null)
             {
-                av(this, roundSize);
+                RoundCorners(this, roundSize);
             }
         }
 
         protected virtual void OnRoundCornersSizeChanged(int roundSize)
         {
-            if (aw != null)
+            if (RoundCornersSizeChanged != null)
             {
-                aw(this, roundSize);
+                RoundCornersSizeChanged(this, roundSize);
             }
         }
 
         protected virtual void OnFitImage()
         {
-            if (ax != null)
+            if (FitImage != null)
             {
-                ax(this);
+                FitImage(this);
             }
         }
 
         protected virtual void OnFillImage()
         {
-            if (ay != null)
+            if (FillImage != null)
             {
-                ay(this);
+                FillImage(this);
             }
         }
 
         protected virtual void OnCompress()
         {
-            if (az != null)
+            if (CompressImage != null)
             {
-                az(this);
+                CompressImage(this);
             }
         }
 
         protected virtual void OnReset()
         {
-            if (ba != null)
+            if (ResetImage != null)
             {
-                ba(this);
+                ResetImage(this);
             }
         }
 
         protected virtual void OnPaste()
         {
-            if (bb != null)
+            if (PasteImage != null)
             {
-                bb(this);
+                PasteImage(this);
             }
         }
 

@@ -20,7 +20,6 @@ using BRINENOR.EngineComponents.OfficeTreeView;
 using BRINENOR.EngineComponents.Preferences.Forms;
 using BRINENOR.EngineComponents.SearchEngine.Delegates;
 using BRINENOR.EngineComponents.UserInterface.Controls;
-using BRINENOR.EngineComponents.UserInterface.Forms;
 
 namespace BRINENOR.EngineComponents.UserInterface
 {

@@ -9,8 +9,6 @@ namespace BRINENOR.EngineComponents.UserInterface
 {
     public partial class NavigationControl : UserControl
     {
-        private static NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
-
         /// <summary>
         /// Lazily yields the preview control of every tab except the navigator tab. Tabs that hold
         /// no PreviewIconsUserControl are skipped, and nothing is yielded if no tab has one.

@@ -13,6 +13,7 @@ using BRINENOR.EngineComponents.ObjectShopper.Delegates;
 using BRINENOR.EngineComponents.ObjectShopper.Models;
 using BRINENOR.EngineComponents.SearchEngine.Core;
 using BRINENOR.EngineComponents.SearchEngine.Core.Queries;
+using BRINENOR.EngineComponents.UserInterface.Delegates;
 using BRINENOR.EngineComponents.UserInterface.Dialogs.FolderBrowser;
 
 #endregion
@@ -110,7 +111,7 @@ namespace BRINENOR.EngineComponents.UserInterface
         private TextSearchQuery textSearchQuery;
         private RepositoryItem selectedRepository;
         private bool isItemFound;
-        private bool isNodeFirstTimeLoad;
+        private bool isNodeFirstTimeLoad = true;
         private int oldVisibleWidth;
         private bool isFillPressed;
         private bool showZoomBarControl;

@@ -5,5 +5,8 @@ namespace DevExpress.LookAndFeel
     {
         public string SkinName { get; set; }
         public bool UseDefaultLookAndFeel { get; set; } = true;
+
+        /// <summary>The look in force: with no shared default here, the control's own.</summary>
+        public UserLookAndFeel ActiveLookAndFeel { get { return this; } }
     }
 }

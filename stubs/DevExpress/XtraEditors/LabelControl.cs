@@ -29,6 +29,15 @@ namespace DevExpress.XtraEditors
         public bool LineVisible { get; set; }
         public bool ShowLineShadow { get; set; }
 
+        private ToolTip toolTip;
+
+        /// <summary>The hint shown while the mouse rests on the label.</summary>
+        public string ToolTip
+        {
+            get { return toolTip?.GetToolTip(this) ?? string.Empty; }
+            set { (toolTip = toolTip ?? new ToolTip()).SetToolTip(this, value); }
+        }
+
         public override Font Font
         {
             get { return appearance.Font ?? base.Font; }

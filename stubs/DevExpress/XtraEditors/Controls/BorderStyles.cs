@@ -5,6 +5,7 @@ namespace DevExpress.XtraEditors.Controls
     {
         Default,
         NoBorder,
-        Simple
+        Simple,
+        UltraFlat
     }
 }

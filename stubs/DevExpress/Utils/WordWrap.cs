@@ -1,0 +1,10 @@
+// Stand-in for DevExpress's WordWrap.
+namespace DevExpress.Utils
+{
+    public enum WordWrap
+    {
+        Default,
+        Wrap,
+        NoWrap
+    }
+}
