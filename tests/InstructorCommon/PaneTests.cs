@@ -13,8 +13,15 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace Tests.InstructorCommon
 {
+    /// <summary>The pane's Windows Forms controls are made apart from other tests' (Mono's toolkit starts up once).</summary>
+    [CollectionDefinition("InstructorCommon", DisableParallelization = true)]
+    public class InstructorCommonCollection
+    {
+    }
+
     /// <summary>001's pane jobs as a macro drives them: the add-in started as Office starts it, then calls on the
     /// object it hands VBA. One Office application per kind, as in a real process.</summary>
+    [Collection("InstructorCommon")]
     public class PaneTests
     {
         private static readonly PowerPoint.ApplicationClass PowerPointApp = new PowerPoint.ApplicationClass();
