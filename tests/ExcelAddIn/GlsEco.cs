@@ -4,10 +4,27 @@ using Oracle.ManagedDataAccess.Client;
 
 namespace Tests.ExcelAddIn
 {
-    /// <summary>The test's own rows in the gls_eco tables behind the Oracle stand-in (see README).</summary>
+    /// <summary>
+    /// The test's own rows in the gls_eco tables behind the Oracle stand-in (see README). The first use
+    /// takes the database's lock gls_eco_tests for the rest of the test run, so that runs beside this one
+    /// (and .ci/run's schema load) wait for it.
+    /// </summary>
     internal static class GlsEco
     {
+        static MySqlConnection holder;
+
         static MySqlConnection Open()
+        {
+            if (holder == null)
+            {
+                holder = Connect();
+                using (var command = new MySqlCommand("SELECT GET_LOCK('gls_eco_tests', 600)", holder))
+                    command.ExecuteScalar();
+            }
+            return Connect();
+        }
+
+        static MySqlConnection Connect()
         {
             var setting = Environment.GetEnvironmentVariable("ORACLE_STANDIN");
             var connection = new MySqlConnection(string.IsNullOrWhiteSpace(setting) ? OracleConnection.DefaultStandIn : setting);
