@@ -241,6 +241,8 @@ namespace SocketTools
                     case FtpStatusCode.NotLoggedIn:
                     case FtpStatusCode.NeedLoginAccount:
                         return ErrorCode.WSAEACCES;
+                    case FtpStatusCode.ActionNotTakenFileUnavailable:
+                        return response.StatusDescription.Contains("Permission denied") ? ErrorCode.WSAEACCES : ErrorCode.ST_ERROR_FILE_NOT_FOUND;
                     case FtpStatusCode.ServiceNotAvailable:
                         return ErrorCode.ST_ERROR_SERVER_NOT_RESPONDING;
                     case FtpStatusCode.CantOpenData:

@@ -1,10 +1,12 @@
 // Stand-in for the SocketTools HTTP client component (closed, licensed): the members the updater's
 // HTTP transferer calls, handing each request on to System.Net's HttpWebRequest (GET, and the
-// WebDAV PUT and DELETE). A failed request raises OnError with an error code and returns false.
+// WebDAV PUT, DELETE, MKCOL and PROPFIND). A failed request raises OnError with an error code and returns false.
 using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Xml.Linq;
 
 namespace SocketTools
 {
@@ -161,6 +163,38 @@ namespace SocketTools
         public bool DeleteFile(string remoteFile)
         {
             return Run(remoteFile, "DELETE", null);
+        }
+
+        /// <summary>The paths in a folder, one a line, from a WebDAV PROPFIND of depth 1.</summary>
+        public bool GetFileList(string remotePath, ref string fileList)
+        {
+            string folder = remotePath.Replace('\\', '/').Trim('/');
+            var list = new StringBuilder();
+            bool done = Run(folder + "/", "PROPFIND", request =>
+            {
+                request.Headers.Add("Depth", "1");
+                using (var response = request.GetResponse())
+                using (var stream = response.GetResponseStream())
+                    foreach (var href in XDocument.Load(stream).Descendants(XName.Get("href", "DAV:")))
+                    {
+                        string path = Uri.UnescapeDataString(new Uri(request.RequestUri, href.Value).AbsolutePath).Trim('/');
+                        if (path != folder)
+                            list.Append(path).Append("\r\n");
+                    }
+            });
+            fileList = list.ToString();
+            return done;
+        }
+
+        /// <summary>Creates a folder (WebDAV MKCOL).</summary>
+        public bool MakeDirectory(string remotePath)
+        {
+            return Run(remotePath, "MKCOL", null);
+        }
+
+        public bool RemoveDirectory(string remotePath)
+        {
+            return Run(remotePath.TrimEnd('/') + "/", "DELETE", null);
         }
 
         private bool Run(string remotePath, string method, Action<HttpWebRequest> transfer)

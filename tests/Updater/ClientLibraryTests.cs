@@ -40,7 +40,7 @@ namespace Tests.Updater
             return profile;
         }
 
-        private static UpdateCompletedEventArgs Run(ClientBaseSync client, ITransferParam argument)
+        internal static UpdateCompletedEventArgs Run(ClientBaseSync client, ITransferParam argument)
         {
             UpdateCompletedEventArgs finished = null;
             var done = new ManualResetEvent(false);
@@ -51,7 +51,7 @@ namespace Tests.Updater
         }
 
         /// <summary>Exports the profile to a temporary folder and uploads that copy.</summary>
-        private static UpdateCompletedEventArgs Publish(ProfileFolder profile)
+        internal static UpdateCompletedEventArgs Publish(ProfileFolder profile)
         {
             string exportRoot = UpdaterSandbox.NewFolder("export");
             new Exporter(new ProfileCompiler()).PublishProfile(exportRoot, profile);
@@ -60,7 +60,7 @@ namespace Tests.Updater
             return Run(uploader, exported);
         }
 
-        private static UpdateCompletedEventArgs Download(ProfileFolder profile, bool signingRequired = false)
+        internal static UpdateCompletedEventArgs Download(ProfileFolder profile, bool signingRequired = false)
         {
             ApplicationSettings settings = ApplicationSettings.Load(profile.Connection);
             settings.SkipPreflight = true;

@@ -1,4 +1,6 @@
 using System.ServiceModel;
+using System.Configuration;
+using System.ServiceModel.Configuration;
 using System;
 
 namespace BRINENOR.Azure.FileTransferer
@@ -25,8 +27,10 @@ namespace BRINENOR.Azure.FileTransferer
         /// </summary>
         static ContentValidation()
         {
-            WSHttpBinding eb = new WSHttpBinding("WSHttpBinding_IBlobService");
-            maxSize = eb.MaxReceivedMessageSize;
+            // Mono's WCF has no WSHttpBinding(configurationName) constructor, so the named binding's
+            // limit is read from the configuration section that constructor reads.
+            var bindings = (BindingsSection)ConfigurationManager.GetSection("system.serviceModel/bindings");
+            maxSize = bindings.WSHttpBinding.Bindings["WSHttpBinding_IBlobService"].MaxReceivedMessageSize;
         }
 
         #endregion

@@ -123,7 +123,7 @@ namespace BRINENOR.Azure.Transferer
                     }
                 }
 
-                this.currentresult = this.bsClient.UploadFile(CurrentContainer, data, remoteFile);
+                this.currentresult = this.bsClient.UploadFile(CurrentContainer, data, this.StripContainer(remoteFile));
                 // Any service exception counts as failure even when the status is Uploaded.
                 if (this.currentresult.Exceptions != null || !this.currentresult.Result.Equals(BlobResult.Uploaded))
                 {

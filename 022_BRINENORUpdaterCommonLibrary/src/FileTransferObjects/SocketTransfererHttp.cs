@@ -295,7 +295,10 @@ namespace BRINENOR.Updater.CommonLibrary.FileTransferObjects
         }
         private void DeleteDirectory(string folderPath)
         {
-            throw new NotImplementedException("SocketTransfererHttp::DeleteDirectory");
+            if (CheckIfFileOrDirectoryExists(folderPath))
+            {
+                fileTransfer.RemoveDirectory(folderPath);
+            }
         }
 
         private bool IsFolderEmpty(string folderPath)
@@ -340,7 +343,9 @@ namespace BRINENOR.Updater.CommonLibrary.FileTransferObjects
 
         private SocketTransferOperationResult<string> GetFileListWrapper(string parentDirectoryRelativePath)
         {
-            throw new NotImplementedException("SocketTransfererHttp::GetFileListWrapper");
+            string filelist = string.Empty;
+            bool operationResult = fileTransfer.GetFileList(parentDirectoryRelativePath, ref filelist);
+            return new SocketTransferOperationResult<string>() { Result = operationResult, ReturnedValue = filelist };
         }
 
         private bool MakeDirectory(string currentDirectoryRelativePath)
@@ -351,7 +356,8 @@ namespace BRINENOR.Updater.CommonLibrary.FileTransferObjects
 
         private SocketTransferOperationResult<object> MakeDirectoryWrapper(string currentDirectoryRelativePath)
         {
-            throw new NotImplementedException("SocketTransfererHttp::MakeDirectoryWrapper");
+            bool operationResult = fileTransfer.MakeDirectory(currentDirectoryRelativePath);
+            return new SocketTransferOperationResult<object>() { Result = operationResult, ReturnedValue = null };
         }
         private static string DestinationFormater(string source)
         {

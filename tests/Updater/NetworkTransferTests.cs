@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using BRINENOR.Updater.CommonLibrary;
+using BRINENOR.Updater.CommonLibrary.FileTransferObjects;
+using BRINENOR.Updater.CommonLibrary.Profile;
+using BRINENOR.Updater.CommonLibrary.Profile.Connection;
+using BRINENOR.Updater.FileTransferObjects;
+using Xunit;
+
+namespace Tests.Updater
+{
+    /// <summary>
+    /// A profile published to and downloaded from a repository on a server of each kind the
+    /// transferers reach, running on 127.0.0.1.
+    /// </summary>
+    [Collection("Updater")]
+    public class NetworkTransferTests
+    {
+        private static string WordStartup
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Microsoft", "Word", "STARTUP"); }
+        }
+
+        private static ProfileFolder NewProfile(string source, string userName, string password, ConnectionType type = ConnectionType.Standard)
+        {
+            var profile = new ProfileFolder("Profile") { RootPath = UpdaterSandbox.NewFolder("profile") };
+            ConnectionSettings connection = profile.Connection.DefaultConnectionSettings;
+            connection.Source = new Uri(source);
+            connection.UserName = userName;
+            connection.Password = password;
+            connection.ConnectionType = type;
+            return profile;
+        }
+
+        private static void PublishAndDownload(ProfileFolder profile, string served)
+        {
+            string name = "net-" + Guid.NewGuid().ToString("N").Substring(0, 6) + ".dotm";
+            UpdaterSandbox.Write(profile.FilesFolder, @"Word\Startup\" + name, "over the network");
+
+            UpdateCompletedEventArgs published = ClientLibraryTests.Publish(profile);
+            Assert.Null(published.Error);
+            Assert.Equal("over the network", File.ReadAllText(Path.Combine(served, "files", "Word", "Startup", name)));
+
+            UpdateCompletedEventArgs downloaded = ClientLibraryTests.Download(profile);
+            Assert.Null(downloaded.Error);
+            Assert.Equal("over the network", File.ReadAllText(Path.Combine(WordStartup, name)));
+        }
+
+        [Fact]
+        public void ProfileGoesUpAndDownThroughFtp()
+        {
+            using (NetworkServer server = NetworkServer.Ftp())
+            {
+                ProfileFolder profile = NewProfile("ftp://127.0.0.1:" + server.Port + "/repository/", NetworkServer.UserName, NetworkServer.Password);
+                PublishAndDownload(profile, Path.Combine(server.Folder, "repository"));
+            }
+        }
+
+        [Fact]
+        public void ProfileGoesUpAndDownThroughHttp()
+        {
+            using (NetworkServer server = NetworkServer.Http())
+            {
+                ProfileFolder profile = NewProfile("http://127.0.0.1:" + server.Port + "/repository/", NetworkServer.UserName, NetworkServer.Password);
+                PublishAndDownload(profile, Path.Combine(server.Folder, "repository"));
+            }
+        }
+    
+        [Fact]
+        public void ProfileGoesUpAndDownThroughTheBlobService()
+        {
+            string folder = UpdaterSandbox.NewFolder("blobs");
+            using (AzureBlobService.BlobService.Start("net.tcp://127.0.0.1:8733/BlobService", folder, "account", "storage-key"))
+            {
+                ProfileFolder profile = NewProfile("https://127.0.0.1/repository/", "account", "storage-key", ConnectionType.Azure);
+                PublishAndDownload(profile, Path.Combine(folder, "repository"));
+            }
+        }
+
+        private static ITransferer Downloader(ConnectionSettings connection, string file)
+        {
+            ITransferer transferer = new FiletransfererFactory().CreateTransferer(connection, PathType.Url, PathType.Local, false, null);
+            transferer.CustomDestinationDirectory = UpdaterSandbox.NewFolder("target");
+            transferer.TransferFileList = new List<UpdaterFile> { new UpdaterFile { SourceRawPath = file, SourceBasePath = connection.SourceBasePath, Option = UpdateOption.Required } };
+            return transferer;
+        }
+
+        [Fact]
+        public void RefusedCredentialsAndPathsEndInTheTransferersErrors()
+        {
+            using (NetworkServer server = NetworkServer.Ftp())
+            {
+                ProfileFolder refused = NewProfile("ftp://127.0.0.1:" + server.Port + "/repository/", NetworkServer.UserName, "wrong");
+                UpdaterSandbox.Write(refused.FilesFolder, @"Word\Startup\refused.dotm", "refused");
+                Assert.Contains("530", Assert.IsType<SDFileTransferException>(ClientLibraryTests.Publish(refused).Error).Message);
+                Assert.Contains("530", Assert.IsType<SDFileTransferException>(ClientLibraryTests.Download(refused).Error).Message);
+
+                Process.Start("chmod", "000 " + UpdaterSandbox.Write(server.Folder, @"repository\files\secret.dotm", "secret")).WaitForExit();
+                var connection = new ConnectionSettings { Source = new Uri("ftp://127.0.0.1:" + server.Port + "/repository/"), UserName = NetworkServer.UserName, Password = NetworkServer.Password };
+                using (ITransferer denied = Downloader(connection, "secret.dotm"))
+                    Assert.Throws<SDFUnAuthorizedException>(() => denied.DownloadTransfer());
+                using (ITransferer missing = Downloader(connection, "none.dotm"))
+                {
+                    missing.DownloadTransfer();
+                    Assert.IsType<SDFileTransferException>(missing.Errors.Single().Error);
+                }
+            }
+            using (NetworkServer server = NetworkServer.Http())
+            {
+                UpdaterSandbox.Write(server.Folder, @"repository\files\a.dotm", "a");
+                var connection = new ConnectionSettings { Source = new Uri("http://127.0.0.1:" + server.Port + "/repository/"), UserName = NetworkServer.UserName, Password = "wrong" };
+                using (ITransferer refused = Downloader(connection, "a.dotm"))
+                {
+                    refused.DownloadTransfer();
+                    Assert.Contains("401", Assert.IsType<SDFileTransferException>(refused.Errors.Single().Error).Message);
+                }
+            }
+        }
+    }
+}
