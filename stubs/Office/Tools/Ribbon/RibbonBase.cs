@@ -11,6 +11,7 @@ namespace Microsoft.Office.Tools.Ribbon
         {
             Factory = factory;
             Tabs = new RibbonItemCollection<RibbonTab>(null);
+            factory?.Ribbons.Add(this);
         }
 
         public RibbonFactory Factory { get; }
