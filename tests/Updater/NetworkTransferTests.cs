@@ -80,6 +80,26 @@ namespace Tests.Updater
             }
         }
 
+        [Fact]
+        public void ProfileComesDownThroughSharePointsCopyService()
+        {
+            string site = UpdaterSandbox.NewFolder("site");
+            int port = NetworkServer.FreePort();
+            using (SharePointCopyService.CopyService.Start(port, site))
+            {
+                ProfileFolder profile = NewProfile(new Uri(Path.Combine(site, "repository") + "/").AbsoluteUri, null, null);
+                UpdaterSandbox.Write(profile.FilesFolder, @"Word\Startup\shared.dotm", "from the site");
+                Assert.Null(ClientLibraryTests.Publish(profile).Error);
+
+                ConnectionSettings connection = profile.Connection.DefaultConnectionSettings;
+                connection.Source = new Uri("http://127.0.0.1:" + port + "/repository/");
+                connection.ConnectionType = ConnectionType.SharePointWS;
+                UpdateCompletedEventArgs downloaded = ClientLibraryTests.Download(profile);
+                Assert.Null(downloaded.Error);
+                Assert.Equal("from the site", File.ReadAllText(Path.Combine(WordStartup, "shared.dotm")));
+            }
+        }
+
         private static ITransferer Downloader(ConnectionSettings connection, string file)
         {
             ITransferer transferer = new FiletransfererFactory().CreateTransferer(connection, PathType.Url, PathType.Local, false, null);
