@@ -174,6 +174,31 @@ namespace Tests.ExcelAddIn
         }
 
         [Fact]
+        public void InsertPicture_puts_the_picture_in_its_own_size_at_the_cell()
+        {
+            string png = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "logo-" + System.Guid.NewGuid().ToString("N") + ".png");
+            using (var bitmap = new System.Drawing.Bitmap(96, 48))
+            {
+                bitmap.SetResolution(96, 96);
+                bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            using (var s = new AddInSession())
+            {
+                s.Sheet("Forside");
+                s.Commands("InsertPicture^sheetname=Forside^range=C3^path=" + png, "InsertPicture^sheetname=Forside^range=A1");
+
+                var messages = s.Press(Run);
+
+                var picture = s.Sheet("Forside").Shapes.Item(1);
+                Assert.Equal(new[] { png, "96", "30", "72", "36" },
+                             new object[] { picture.Filename, picture.Left, picture.Top, picture.Width, picture.Height }.Select(v => v.ToString()));
+                Assert.Equal(1, s.Sheet("Forside").Shapes.Count);
+                Assert.Equal(new[] { "Der manglede en påkrævet parameter i kommandoen: InsertPicture." }, messages);
+            }
+            System.IO.File.Delete(png);
+        }
+
+        [Fact]
         public void RefreshPivot_rereads_every_pivot_source_and_ReCalc_leaves_the_screen_on()
         {
             using (var s = new AddInSession())
