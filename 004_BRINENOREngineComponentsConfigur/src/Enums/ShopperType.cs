@@ -25,6 +25,7 @@ namespace BRINENOR.EngineComponents.Configurations.Enums
         Slides = Slide,
         SlideShopper = Slide,
         ObjectShopper = Slide,
+        object_shopper = Slide,
         TreeView = Slide,
         ExcelShopper = Slide,
 

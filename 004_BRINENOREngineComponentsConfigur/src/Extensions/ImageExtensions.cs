@@ -189,7 +189,7 @@ namespace BRINENOR.EngineComponents.Configurations.Extensions
             return null;
         }
 
-        public static void SetMetadata(ImageFavorite imageData)
+        public static void SetMetadata(this ImageFavorite imageData)
         {
             // A null favourite or a blank source leaves the favourite unchanged.
             if (null == imageData || string.IsNullOrWhiteSpace(imageData.Source))

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using BRINENOR.EngineComponents.CommonLibrary.Logging;
 using BRINENOR.EngineComponents.Configurations;
 using BRINENOR.EngineComponents.Configurations.Application.Business;
-using BRINENOR.EngineComponents.Configurations.Constants;
 using BRINENOR.EngineComponents.Configurations.Enums;
 using BRINENOR.EngineComponents.Configurations.Extensions;
 using BRINENOR.EngineComponents.Configurations.Models;
@@ -121,7 +120,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
         /// </summary>
         /// <param name="sourceFile">The source file that has to be previewed.</param>
         /// <param name="multipage">The multipage-context including paging and screen-layout-related information.</param>
-        public void StartAsync(string sourceFile, MultipageArgs multipage)
+        public void StartAsync(string sourceFile, MultipageArgs multipage = null)
         {
             PreviewGeneratorDelegate preview = Generate;
             AsyncCallback callback = CompletedCallback;
@@ -137,7 +136,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
                 // Progress and completion are then posted back to that thread, so call this from
                 // the UI thread if handlers touch controls.
                 AsyncOperation asyncOperation = AsyncOperationManager.CreateOperation(null);
-                asyncContext = new AsyncContext();
+                asyncContext = new WorkerAsyncContext();
                 var asyncResult = preview.BeginInvoke(sourceFile, asyncOperation, asyncContext, multipage, out bool completedSynchronously, callback, asyncOperation);
                 isRunning = true;
             }
@@ -163,7 +162,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
                     LoggerX.LogDebugX(logger, "The current image operation is busy.");
                 }
                 AsyncOperation asyncOperation = AsyncOperationManager.CreateOperation(null);
-                asyncContext = new AsyncContext();
+                asyncContext = new WorkerAsyncContext();
                 var asyncResult = preview.BeginInvoke(sourceFile, slideIds, asyncOperation, asyncContext, out bool completedSynchronously, callback, asyncOperation);
                 isRunning = true;
             }
@@ -208,7 +207,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
         /// Synchronously generates a preview.
         /// </summary>
         /// <param name="sourceFile">The given source file to preview.</param>
-        private void Generate(string sourceFile, AsyncOperation asyncOperation, AsyncContext asyncContext, MultipageArgs multipage, out bool cancelled)
+        private void Generate(string sourceFile, AsyncOperation asyncOperation, WorkerAsyncContext asyncContext, MultipageArgs multipage, out bool cancelled)
         {
             cancelled = false;
             // A null or empty source does nothing. Completed still follows with Cancelled false.
@@ -225,7 +224,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
         /// </summary>
         /// <param name="sourceFile">The given source file to preview.</param>
         /// <param name="slideIds">The slide ids to process.</param>
-        private void GenerateForEntity(string sourceFile, IEnumerable<int> slideIds, AsyncOperation asyncOperation, AsyncContext asyncContext, out bool cancelled)
+        private void GenerateForEntity(string sourceFile, IEnumerable<int> slideIds, AsyncOperation asyncOperation, WorkerAsyncContext asyncContext, out bool cancelled)
         {
             cancelled = false;
             if (string.IsNullOrEmpty(sourceFile)) return;
@@ -237,7 +236,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
         /// Iterating Slides in the active Presentation.
         /// </summary>
         /// <param name="slideIds">The slide ids.</param>
-        private bool GenerateSlides(string sourceFile, AsyncOperation asyncOperation, AsyncContext asyncContext, IEnumerable<int> slideIds = null, MultipageArgs multipage = null)
+        private bool GenerateSlides(string sourceFile, AsyncOperation asyncOperation, WorkerAsyncContext asyncContext, IEnumerable<int> slideIds = null, MultipageArgs multipage = null)
         {
             // Check if operation has been cancelled
             if (asyncContext.IsCancelling) return true;
@@ -369,7 +368,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
         /// Iterating Slides of the presentation opened in a new PowerPoint instance.
         /// </summary>
         /// <param name="slideIds">The slide ids.</param>
-        private bool GenerateSlides_InNewApplication(string sourceFile, AsyncOperation asyncOperation, AsyncContext asyncContext, IEnumerable<int> slideIds = null, MultipageArgs multipage = null)
+        private bool GenerateSlides_InNewApplication(string sourceFile, AsyncOperation asyncOperation, WorkerAsyncContext asyncContext, IEnumerable<int> slideIds = null, MultipageArgs multipage = null)
         {
             // Check if operation has been cancelled
             if (asyncContext.IsCancelling) return true;
@@ -477,7 +476,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
         /// <summary>
         /// Iterating files in the current document repository.
         /// </summary>
-        private bool GenerateDocumentRepository(string sourceFile, AsyncOperation asyncOperation, AsyncContext asyncContext, MultipageArgs multipage)
+        private bool GenerateDocumentRepository(string sourceFile, AsyncOperation asyncOperation, WorkerAsyncContext asyncContext, MultipageArgs multipage)
         {
             // Check if operation has been cancelled
             if (asyncContext.IsCancelling) return true;
@@ -591,7 +590,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
         /// <summary>
         /// same with GenerateDocumentRepository but for a single document with cache validation check. 
         /// </summary>
-        private bool GenerateDocumentEntity(string sourceFile, AsyncOperation asyncOperation, AsyncContext asyncContext)
+        private bool GenerateDocumentEntity(string sourceFile, AsyncOperation asyncOperation, WorkerAsyncContext asyncContext)
         {
             // Check if operation has been cancelled
             if (asyncContext.IsCancelling) return true;
@@ -798,7 +797,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
 
         private ResolutionData resolutionData;
 
-        private AsyncContext asyncContext = null;
+        private WorkerAsyncContext asyncContext = null;
 
         /// <summary>
         /// Written only under sync. It is true from StartAsync until the completion callback runs.
@@ -810,10 +809,10 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
         #region Private Delegates
 
         // Handles the syncrhonous generation of a single preview.
-        private delegate void PreviewGeneratorDelegate(string sourceFile, AsyncOperation asyncOperation, AsyncContext asyncContext, MultipageArgs multipage, out bool cancelled);
+        private delegate void PreviewGeneratorDelegate(string sourceFile, AsyncOperation asyncOperation, WorkerAsyncContext asyncContext, MultipageArgs multipage, out bool cancelled);
 
         // Handles the syncrhonous generation of a single preview for an entity.
-        private delegate void PreviewGeneratorForEntityDelegate(string sourceFile, IEnumerable<int> slideIds, AsyncOperation asyncOperation, AsyncContext asyncContext, out bool cancelled);
+        private delegate void PreviewGeneratorForEntityDelegate(string sourceFile, IEnumerable<int> slideIds, AsyncOperation asyncOperation, WorkerAsyncContext asyncContext, out bool cancelled);
 
         #endregion
 

@@ -10,7 +10,6 @@ using NLog;
 using BRINENOR.EngineComponents.Configurations.Application.Business;
 using BRINENOR.EngineComponents.Configurations.Application.Configuration;
 using BRINENOR.EngineComponents.Configurations.Application.Languages;
-using BRINENOR.EngineComponents.Configurations.Application.Office;
 using BRINENOR.EngineComponents.Configurations.Delegates;
 using BRINENOR.EngineComponents.Configurations.Enums;
 using BRINENOR.EngineComponents.Configurations.Extensions;
@@ -25,7 +24,6 @@ using BRINENOR.EngineComponents.ObjectShopper.Extensions.Common;
 using BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions;
 using BRINENOR.EngineComponents.ObjectShopper.Managers;
 using BRINENOR.EngineComponents.ObjectShopper.Models;
-using BRINENOR.EngineComponents.ObjectShopper.Models.Data;
 using BRINENOR.EngineComponents.ObjectShopper.Properties;
 using BRINENOR.EngineComponents.Skyfish;
 using DevExpress.Utils.Drawing;
@@ -33,6 +31,7 @@ using BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions;
 using BRINENOR.EngineComponents.OpenXML.Factory;
 using BRINENOR.EngineComponents.OpenXML.Word;
 using MetaPresentation = Microsoft.Office.Interop.PowerPoint.Presentation;
+using Settings = BRINENOR.EngineComponents.Configurations.Models.Settings;
 using BRINENOR.EngineComponents.CommonLibrary.Logging;
 
 namespace BRINENOR.EngineComponents.ObjectShopper.Forms
@@ -871,6 +870,25 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Forms
             if (MultipageAddAndCheck(foundItem))
             {
                 DisplayFoundImage(foundItem);
+            }
+        }
+
+        /// <summary>
+        /// Shows one search result as the item of this pane's kind: a slide, a document or an image.
+        /// </summary>
+        public void LoadItem(FoundItem foundItem)
+        {
+            switch (ShopperType)
+            {
+                case ShopperType.SlideShopper:
+                    FoundSlides(new[] { foundItem }, true);
+                    break;
+                case ShopperType.DocumentShopper:
+                    FoundDocument(foundItem);
+                    break;
+                case ShopperType.ImageShopper:
+                    FoundImage(foundItem);
+                    break;
             }
         }
 

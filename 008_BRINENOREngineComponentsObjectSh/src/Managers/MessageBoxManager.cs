@@ -1,3 +1,4 @@
+using BRINENOR.EngineComponents.Common.Messages;
 using System.Windows.Forms;
 using BRINENOR.EngineComponents.Configurations.Application.Languages;
 using BRINENOR.EngineComponents.Configurations.Enums;

@@ -8,9 +8,9 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Models
         public AspectRatio AspectRatio { get; set; }
         public Quality Quality { get; set; }
 
-        public ImageResolution(AspectRatio ratio, Quality quality)
+        public ImageResolution(AspectRatio aspectRatio, Quality quality)
         {
-            AspectRatio = ratio;
+            AspectRatio = aspectRatio;
             Quality = quality;
         }
 

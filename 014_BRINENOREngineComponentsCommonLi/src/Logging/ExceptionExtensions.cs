@@ -41,6 +41,14 @@ namespace BRINENOR.EngineComponents.CommonLibrary.Logging
             LogExTr(logger, ex.TraceFormat(), ex);
         }
 
+        /// <summary>
+        /// Writes the exception and stack trace to the Logger, called on the exception.
+        /// </summary>
+        public static void LogExceptionTrace(this Exception ex, NLog.Logger logger)
+        {
+            LogExceptionTrace(logger, ex);
+        }
+
         static void LogExTr(this NLog.Logger logger, string info, Exception ex)
         {
             // A null exception is dropped without writing anything.

@@ -8,7 +8,6 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Actions
     using Configurations.Enums;
     using Configurations.Models;
     using BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions;
-    using Factory;
     using Models;
     using NLog;
     using PowerPointExt;

@@ -7,7 +7,6 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions
     using Configurations.Models;
     using Configurations.Models.Data;
 
-    using Factory;
 
     public static class Favorite
     {

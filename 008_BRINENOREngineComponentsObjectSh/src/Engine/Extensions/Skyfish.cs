@@ -115,6 +115,14 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions
         }
 
         /// <summary>
+        /// The path of a downloaded library image in the image cache folder.
+        /// </summary>
+        public static string GetThumbnailPath_Skyfish(this string fileName)
+        {
+            return Configurations.Enums.ShopperType.Image.Cache() + "\\" + fileName;
+        }
+
+        /// <summary>
         /// Optains the actual image path by a file ID and an image size.
         /// </summary>
         /// <param name="sf">The <see cref="Wrapper"/> for the Skyfish API.</param>
@@ -231,7 +239,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions
                         Filename = item.Filename
                     };
 
-                fileRefreshed = wrapper.GetFileById(identifier, imageThumbnailSize);
+                fileRefreshed = wrapper.GetFileById(identifier, imageThumbnailSize, null);
             }
 
             if (!wrapper.IsValid(fileRefreshed))

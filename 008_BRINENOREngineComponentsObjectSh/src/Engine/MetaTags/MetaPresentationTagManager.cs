@@ -8,11 +8,12 @@ using BRINENOR.EngineComponents.Configurations.Application.Languages;
 using BRINENOR.EngineComponents.Configurations.Enums;
 using BRINENOR.EngineComponents.ObjectShopper.Managers;
 using BRINENOR.EngineComponents.VSTOContrib.Extensions;
-using Tags = Microsoft.Office.Interop.PowerPoint.Tags;
 using NLog;
 
 namespace BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTags
 {
+    using Tags = Microsoft.Office.Interop.PowerPoint.Tags;
+
     /// <summary>
     /// Keeps a unique MetaTag value, a GUID string, on every slide of the tracked presentations so
     /// that copied or pasted slides can be told apart and re-tagged.

@@ -15,6 +15,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTags
     using Configurations.Models;
     using VSTOContrib.Extensions;
     using ObjectShopper.Business;
+    using ObjectShopper.Engine.Workers;
     using ObjectShopper.Extensions.PPExtensions;
     using NLog;
     using Office = Microsoft.Office.Core;
@@ -32,7 +33,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTags
         /// The out value is only meaningful when it is read back through EndInvoke in
         /// ConverterCompletedCallback.
         /// </summary>
-        private delegate void ConverterDelegate(AsyncOperation asyncOperation, AsyncContext asyncContext, out bool cancelled);
+        private delegate void ConverterDelegate(AsyncOperation asyncOperation, WorkerAsyncContext asyncContext, out bool cancelled);
 
         public event EventHandler<EventArgs.ConverterProgressEventArgs> ProgressChanged;
         public event EventHandler<EventArgs.ConverterAsyncCompletedEventArgs> Completed;
@@ -45,7 +46,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTags
 
         private readonly PowerPoint.Application _application;
         private readonly IList<string> _openedPresentations;
-        private AsyncContext _asyncContext;
+        private WorkerAsyncContext _asyncContext;
         private string _pathToConvert;
         private bool _convertMarkedAsFinalPresentation;
         private bool _isFolder;
@@ -119,7 +120,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTags
                 // The operation captures the caller's SynchronizationContext, so ProgressChanged
                 // and Completed are raised on the calling thread.
                 AsyncOperation asyncOp = AsyncOperationManager.CreateOperation(null);
-                _asyncContext = new AsyncContext();
+                _asyncContext = new WorkerAsyncContext();
                 bool cancelled;
                 // The cancelled value here is never used. The asyncOp passed as state lets the
                 // callback post completion through the same operation.
@@ -173,7 +174,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTags
         /// This runs on the worker thread, and the counters are updated through
         /// ConvertToMetaAdminPresentation.
         /// </summary>
-        private void Convert(AsyncOperation asyncOperation, AsyncContext asyncContext, out bool cancelled)
+        private void Convert(AsyncOperation asyncOperation, WorkerAsyncContext asyncContext, out bool cancelled)
         {
             cancelled = false;
 

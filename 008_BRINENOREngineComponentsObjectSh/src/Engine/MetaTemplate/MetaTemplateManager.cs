@@ -3,15 +3,12 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTemplate
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Configurations.Config;
     using Configurations.Application.Configuration;
-    using Configurations.Application.VSObjects;
     using Configurations.Enums;
     using Configurations.Models;
     using Configurations.Search.Enums;
     using ObjectShopper.Engine.Actions;
     using ObjectShopper.Engine.Models;
-    using ObjectShopper.Engine.Providers.Repository;
     using ObjectShopper.Extensions.PPExtensions;
     using SearchEngine.Core;
     using SearchEngine.Core.Queries;

@@ -7,10 +7,7 @@ using System.Windows.Forms;
 using BRINENOR.EngineComponents.ObjectShopper.Extensions.Common;
 using Microsoft.Office.Core;
 using Application = Microsoft.Office.Interop.PowerPoint.Application;
-using Common = BRINENOR.EngineComponents.Configurations.Models.Common;
 
-using BRINENOR.EngineComponents.ObjectShopper.Forms.Helper;
-using OfficeTreeView;
 using MessageBoxManager = BRINENOR.EngineComponents.Common.Messages.MessageBoxManager;
 using Office = Microsoft.Office.Core;
 using BRINENOR.EngineComponents.Configurations.Models;

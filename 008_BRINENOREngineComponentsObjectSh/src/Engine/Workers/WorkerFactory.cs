@@ -14,18 +14,18 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Workers
         /// <summary>
         /// The parser wins: a presentation source gives a SlideWorker and a directory source a
         /// DocumentWorker. Only without such a parser does imageFolderObj lead to an ImageWorker.
-        /// Returns null otherwise, and a null paramMultipage is passed on as is.
+        /// Returns null otherwise, and a null multipage is passed on as is.
         /// </summary>
-        public static BaseWorker CreateWorker(IParser<BaseData> parser, object imageFolderObj, 
-                                                IEnumerable<BaseData> favorites,
-                                                MultipageArgs paramMultipage = null)
+        public static BaseWorker CreateWorker(IParser<BaseData> parser, object imageFolderObj = null,
+                                                IEnumerable<BaseData> favorites = null,
+                                                MultipageArgs multipage = null)
         {
             if (parser != null)
             {
-                if (parser.Source.IsPresentation()) return new SlideWorker(parser, favorites, paramMultipage);
-                if (parser.Source.IsDirectory()) return new DocumentWorker(parser, favorites, paramMultipage);
+                if (parser.Source.IsPresentation()) return new SlideWorker(parser, favorites, multipage);
+                if (parser.Source.IsDirectory()) return new DocumentWorker(parser, favorites, multipage);
             }
-            if (imageFolderObj != null) return new ImageWorker(imageFolderObj, favorites, paramMultipage);
+            if (imageFolderObj != null) return new ImageWorker(imageFolderObj, favorites, multipage);
             return null;
         }
     }

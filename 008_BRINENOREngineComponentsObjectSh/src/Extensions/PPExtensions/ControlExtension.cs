@@ -249,7 +249,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions
             return imageFavorite;
         }
 
-        public static ItemControl AddDocumentItem(this Control.ControlCollection collection, DocumentData documentData, RepositoryItem repository, int rank = 0)
+        public static ItemControl AddDocumentItem(this Control.ControlCollection collection, DocumentData documentData, RepositoryItem repository = null, int rank = 0)
         {
             var documentItem = CreateDocumentImage(documentData, repository, rank);
             collection.Add(documentItem);
@@ -316,7 +316,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions
         /// Sets every ItemControl child to the same state and returns how many there are, not how
         /// many changed. Other children are skipped.
         /// </summary>
-        public static int SelectAll(this Control control, bool selected)
+        public static int SelectAll(this Control control, bool selected = false)
         {
             int count = 0;
 

@@ -203,7 +203,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions.WordExt
                 // Outside a cell the picture goes in at its natural size, with no placeholder.
                 if (!application.ActiveWindow.Selection.IsInTable() || currentCellSize == null)
                 {
-                    var resizedShape = application.ActiveDocument.InsertInlineShape(imageArgs.FilePath, application.ActiveWindow.Selection.Range, isLinked: isLinked);
+                    var resizedShape = application.ActiveDocument.InsertInlineShape(imageArgs.FilePath, application.ActiveWindow.Selection.Range, imageInsertTypeLinked: isLinked);
 
                     if (null == resizedShape)
                     {
