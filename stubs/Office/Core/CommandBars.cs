@@ -10,6 +10,7 @@ namespace Microsoft.Office.Core
     public partial interface CommandBars : IEnumerable
     {
         int Count { get; }
+        CommandBar this[object Index] { get; }
         void ExecuteMso(string idMso);
         bool GetEnabledMso(string idMso);
     }

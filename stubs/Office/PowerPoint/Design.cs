@@ -7,6 +7,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     public partial interface Design
     {
         string Name { get; set; }
+        Master SlideMaster { get; }
         void Delete();
     }
 }

@@ -17,5 +17,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         PpWindowState WindowState { get; set; }
         int HWND { get; }
         void Activate();
+        Panes Panes { get; }
+        void Close();
     }
 }

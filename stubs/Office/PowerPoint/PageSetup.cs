@@ -12,5 +12,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         float SlideWidth { get; set; }
         float SlideHeight { get; set; }
         PpSlideSizeType SlideSize { get; set; }
+        int FirstSlideNumber { get; set; }
+        MsoOrientation NotesOrientation { get; set; }
+        MsoOrientation SlideOrientation { get; set; }
     }
 }

@@ -25,5 +25,10 @@ namespace Microsoft.Office.Interop.PowerPoint
         void SaveCopyAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed);
         void Close();
         DocumentWindow NewWindow();
+        Designs Designs { get; }
+        bool Final { get; set; }
+        MsoTriState HasTitleMaster { get; }
+        Master SlideMaster { get; }
+        Master TitleMaster { get; }
     }
 }

@@ -17,6 +17,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             FullName = name;
             Slides = new SlidesClass(this);
             Window = new DocumentWindowClass(this);
+            ((DesignsClass)Designs).List.Add(new DesignClass(this, "Office Theme"));
         }
 
         public string Name { get; private set; }
@@ -29,6 +30,11 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal DocumentWindowClass Window { get; }
         public DocumentWindows Windows => new DocumentWindowsClass(new System.Collections.Generic.List<DocumentWindowClass> { Window });
         public PageSetup PageSetup { get; } = new PageSetupClass();
+        public Designs Designs { get; } = new DesignsClass();
+        public bool Final { get; set; }
+        public MsoTriState HasTitleMaster => MsoTriState.msoFalse;
+        public Master SlideMaster => Designs[1].SlideMaster;
+        public Master TitleMaster => throw new System.Runtime.InteropServices.COMException("The presentation has no title master.");
         public MsoTriState Saved { get; set; } = MsoTriState.msoFalse;
         public MsoTriState ReadOnly { get; internal set; }
         public bool IsClosed { get; private set; }
@@ -55,7 +61,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             App.Closed(this);
         }
 
-        public DocumentWindow NewWindow() => Window;
+        public DocumentWindow NewWindow() => new DocumentWindowClass(this);
 
         public override string ToString() => Name;
     }

@@ -20,5 +20,17 @@ namespace Microsoft.Office.Interop.PowerPoint
         object Parent { get; }
         void Delete();
         void Select(MsoTriState Replace = MsoTriState.msoTrue);
+        MsoAutoShapeType AutoShapeType { get; set; }
+        Adjustments Adjustments { get; }
+        FillFormat Fill { get; }
+        MsoTriState LockAspectRatio { get; set; }
+        PictureFormat PictureFormat { get; }
+        PlaceholderFormat PlaceholderFormat { get; }
+        float Rotation { get; set; }
+        TextFrame2 TextFrame2 { get; }
+        int ZOrderPosition { get; }
+        void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft);
+        void ZOrder(MsoZOrderCmd ZOrderCmd);
+        void Copy();
     }
 }

@@ -14,5 +14,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height);
         Shape AddShape(MsoAutoShapeType Type, float Left, float Top, float Width, float Height);
         ShapeRange Range(object Index = null);
+        Shape AddPlaceholder(PpPlaceholderType Type, float Left = -1, float Top = -1, float Width = -1, float Height = -1);
+        ShapeRange Paste();
     }
 }

@@ -23,5 +23,13 @@ namespace Microsoft.Office.Interop.PowerPoint
         SlideRange Duplicate();
         void Select();
         void MoveTo(int toPos);
+        ColorScheme ColorScheme { get; set; }
+        Design Design { get; set; }
+        MsoTriState DisplayMasterShapes { get; set; }
+        MsoTriState FollowMasterBackground { get; set; }
+        MsoTriState HasNotesPage { get; }
+        HeadersFooters HeadersFooters { get; }
+        void Copy();
+        void Export(string FileName, string FilterName, int ScaleWidth = 0, int ScaleHeight = 0);
     }
 }

@@ -16,5 +16,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         Slide AddSlide(int Index, CustomLayout pCustomLayout);
         int InsertFromFile(string FileName, int Index, int SlideStart = 1, int SlideEnd = -1);
         SlideRange Range(object Index = null);
+        SlideRange Paste(int Index = -1);
     }
 }

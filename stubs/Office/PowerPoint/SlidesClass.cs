@@ -39,6 +39,13 @@ namespace Microsoft.Office.Interop.PowerPoint
         public int InsertFromFile(string FileName, int Index, int SlideStart = 1, int SlideEnd = -1) =>
             PptxFile.Read(System.IO.Path.GetFullPath(FileName), _presentation, SlideStart, SlideEnd < 0 ? int.MaxValue : SlideEnd, Index + 1);
 
+        /// <summary>Pastes copies of the slides last copied before slide Index (at the end by default).</summary>
+        public SlideRange Paste(int Index = -1)
+        {
+            var at = Index < 1 ? List.Count + 1 : Index;
+            return new SlideRangeClass(Clipboard.Slides.Select((s, i) => Insert(at + i, s.CopyTo(_presentation))).ToList());
+        }
+
         public SlideRange Range(object Index = null)
         {
             if (Index == null) return new SlideRangeClass(List.ToList());

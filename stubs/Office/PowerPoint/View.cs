@@ -13,5 +13,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         PpViewType Type { get; }
         int Zoom { get; set; }
         void GotoSlide(int Index);
+        MsoTriState ZoomToFit { get; set; }
     }
 }

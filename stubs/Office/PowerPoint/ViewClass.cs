@@ -1,6 +1,8 @@
 // Stand-in for a window's view: the slide it shows (the first slide until another is chosen).
 using System.Linq;
 
+using Microsoft.Office.Core;
+
 namespace Microsoft.Office.Interop.PowerPoint
 {
     public class ViewClass : View
@@ -28,6 +30,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public object Slide { get => Current; set => Current = (SlideClass)value; }
         public PpViewType Type => _window.ViewType;
         public int Zoom { get; set; } = 100;
+        public MsoTriState ZoomToFit { get; set; } = MsoTriState.msoTrue;
 
         public void GotoSlide(int Index) => _window.Select((SlideClass)_presentation.Slides[Index]);
     }

@@ -15,5 +15,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         int HWND { get; }
         MsoTriState Visible { get; set; }
         void Quit();
+        CommandBars CommandBars { get; }
+        ProtectedViewWindows ProtectedViewWindows { get; }
     }
 }

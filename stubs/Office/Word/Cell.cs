@@ -12,5 +12,12 @@ namespace Microsoft.Office.Interop.Word
         Range Range { get; }
         int RowIndex { get; }
         int ColumnIndex { get; }
+        float Width { get; }
+        float Height { get; }
+        WdRowHeightRule HeightRule { get; }
+        float LeftPadding { get; }
+        float RightPadding { get; }
+        float TopPadding { get; }
+        float BottomPadding { get; }
     }
 }

@@ -33,10 +33,11 @@ namespace Microsoft.Office.Interop.Word
         public Range Content => new RangeClass(this, 0, Body.Length);
         public Fields Fields => new FieldsClass(this, 0, int.MaxValue);
         public InlineShapes InlineShapes => new InlineShapesClass(this, 0, int.MaxValue);
-        public Shapes Shapes => new ShapesClass(ShapeList);
+        public Shapes Shapes => new ShapesClass(this, ShapeList);
         public Tables Tables => new TablesClass(this, 0, int.MaxValue);
         public ContentControls ContentControls => new ContentControlsClass(this, 0, int.MaxValue);
-        public object CustomDocumentProperties { get; } = new Microsoft.Office.Core.DocumentPropertiesClass();
+        public dynamic CustomDocumentProperties { get; } = new Microsoft.Office.Core.DocumentPropertiesClass();
+        public PageSetup PageSetup { get; } = new PageSetupClass();
         internal WindowClass Window { get; }
         public Window ActiveWindow => Window;
         public bool Saved { get; set; } = true;

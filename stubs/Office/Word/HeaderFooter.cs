@@ -7,5 +7,7 @@ namespace Microsoft.Office.Interop.Word
     public partial interface HeaderFooter
     {
         Range Range { get; }
+        bool Exists { get; set; }
+        Shapes Shapes { get; }
     }
 }

@@ -15,5 +15,12 @@ namespace Microsoft.Office.Interop.Word
         string Title { get; set; }
         void Delete();
         void Select();
+        FillFormat Fill { get; }
+        LinkFormat LinkFormat { get; }
+        MsoTriState LockAspectRatio { get; set; }
+        PictureFormat PictureFormat { get; }
+        float ScaleHeight { get; set; }
+        float ScaleWidth { get; set; }
+        Shape ConvertToShape();
     }
 }

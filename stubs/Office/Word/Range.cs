@@ -19,5 +19,9 @@ namespace Microsoft.Office.Interop.Word
         void Select();
         void SetRange(int Start, int End);
         void Collapse([Optional] ref object Direction);
+        dynamic EnhMetaFileBits { get; }
+        Range FormattedText { get; set; }
+        string WordOpenXML { get; }
+        Words Words { get; }
     }
 }

@@ -13,5 +13,11 @@ namespace Microsoft.Office.Interop.Word
         Document Document { get; }
         Fields Fields { get; }
         void TypeText(string Text);
+        Application Application { get; }
+        Cells Cells { get; }
+        Font Font { get; }
+        HeaderFooter HeaderFooter { get; }
+        Information Information { get; }
+        bool InRange(Range Range);
     }
 }

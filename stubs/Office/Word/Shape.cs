@@ -13,5 +13,27 @@ namespace Microsoft.Office.Interop.Word
         float Width { get; set; }
         float Height { get; set; }
         void Delete();
+        MsoShapeType Type { get; }
+        MsoAutoShapeType AutoShapeType { get; set; }
+        Adjustments Adjustments { get; }
+        FillFormat Fill { get; }
+        float Left { get; set; }
+        float Top { get; set; }
+        float Rotation { get; set; }
+        MsoTriState LockAspectRatio { get; set; }
+        PictureFormat PictureFormat { get; }
+        int ZOrderPosition { get; }
+        void ZOrder(MsoZOrderCmd ZOrderCmd);
+        void Select([Optional] ref object Replace);
+        InlineShape ConvertToInlineShape();
+        LinkFormat LinkFormat { get; }
+        LineFormat Line { get; }
+        WrapFormat WrapFormat { get; }
+        int LockAnchor { get; set; }
+        WdRelativeHorizontalPosition RelativeHorizontalPosition { get; set; }
+        WdRelativeHorizontalSize RelativeHorizontalSize { get; set; }
+        WdRelativeVerticalPosition RelativeVerticalPosition { get; set; }
+        WdRelativeVerticalSize RelativeVerticalSize { get; set; }
+        void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, [Optional] MsoScaleFrom Scale);
     }
 }

@@ -11,5 +11,6 @@ namespace Microsoft.Office.Interop.Word
     {
         int Count { get; }
         Shape this[object Index] { get; }
+        Shape AddPicture(string FileName, [Optional] ref object LinkToFile, [Optional] ref object SaveWithDocument, [Optional] ref object Left, [Optional] ref object Top, [Optional] ref object Width, [Optional] ref object Height, [Optional] ref object Anchor);
     }
 }

@@ -11,5 +11,7 @@ namespace Microsoft.Office.Interop.Word
         int NestingLevel { get; }
         Cell Cell(int Row, int Column);
         void Delete();
+        bool AllowAutoFit { get; set; }
+        void AutoFitBehavior(WdAutoFitBehavior Behavior);
     }
 }

@@ -13,5 +13,6 @@ namespace Microsoft.Office.Interop.Word
         string CustomRecordName { get; }
         void StartCustomRecord(string Name = "");
         void EndCustomRecord();
+        int CustomRecordLevel { get; }
     }
 }

@@ -5,6 +5,7 @@ namespace Microsoft.Office.Interop.Word
     {
         public bool IsRecordingCustomRecord { get; private set; }
         public string CustomRecordName { get; private set; } = "";
+        public int CustomRecordLevel => IsRecordingCustomRecord ? 1 : 0;
 
         public void StartCustomRecord(string Name = "")
         {

@@ -19,7 +19,8 @@ namespace Microsoft.Office.Interop.Word
         Shapes Shapes { get; }
         Tables Tables { get; }
         ContentControls ContentControls { get; }
-        object CustomDocumentProperties { get; }
+        dynamic CustomDocumentProperties { get; }
+        PageSetup PageSetup { get; }
         Window ActiveWindow { get; }
         bool Saved { get; set; }
         Range Range([Optional] ref object Start, [Optional] ref object End);

@@ -107,6 +107,23 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions
             return null;
         }
 
+        public static Word.Shape CurrentWordShape(this Word.Selection selection)
+        {
+            try
+            {
+                if (selection.Type == Word.WdSelectionType.wdSelectionShape && selection.ShapeRange.Count > 0)
+                {
+                    return selection.ShapeRange[1];
+                }
+            }
+            catch (Exception exc)
+            {
+                exc.LogExceptionTrace(logger);
+            }
+
+            return null;
+        }
+
         public static Word.Field CurrentField(this Word.Selection selection)
         {
             try

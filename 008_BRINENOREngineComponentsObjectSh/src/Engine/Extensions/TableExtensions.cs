@@ -40,7 +40,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions
 
         public static bool IsInTable(this Selection selection)
         {
-            return selection[WdInformation.wdWithInTable] == true;
+            return selection.Information[WdInformation.wdWithInTable] == true;
         }
 
         public static Cell CurrentCell(this Selection selection)

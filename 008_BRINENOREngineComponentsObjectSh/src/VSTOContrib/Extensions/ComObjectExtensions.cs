@@ -36,6 +36,12 @@ namespace BRINENOR.EngineComponents.VSTOContrib.Extensions
             return collection.ComLinq<object>();
         }
 
+        /// <summary>Releases the COM reference of an Office object that the caller is done with.</summary>
+        public static void ReleaseComObject(this object resource)
+        {
+            Release(resource);
+        }
+
         internal static void Release(object resource)
         {
             if (resource != null && Marshal.IsComObject(resource))

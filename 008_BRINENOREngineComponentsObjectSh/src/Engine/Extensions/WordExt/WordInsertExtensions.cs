@@ -36,6 +36,22 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions.WordExt
             return null;
         }
 
+        internal static Shape SelectedShape(this Microsoft.Office.Interop.Word.Application application)
+        {
+            try
+            {
+                if (application.ActiveWindow.Selection.Type == WdSelectionType.wdSelectionShape)
+                {
+                    return application.ActiveWindow.Selection.ShapeRange[1];
+                }
+            }
+            catch (Exception e)
+            {
+                e.LogExceptionTrace(logger);
+            }
+            return null;
+        }
+
         /// <summary>
         /// Null means the selection is not usable here; InsertImage then adds pictures to the
         /// document body shapes instead.
