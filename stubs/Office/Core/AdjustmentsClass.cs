@@ -1,18 +1,13 @@
-// Stand-in for a shape's adjustment values (one-based), e.g. the corner radius of a rounded rectangle.
-using System.Collections.Generic;
-
+// Stand-in for an auto shape's adjustment values (one-based; a rounded rectangle has one, its corner size).
 namespace Microsoft.Office.Core
 {
     public class AdjustmentsClass : Adjustments
     {
-        private readonly List<float> _values;
+        private readonly float[] _values;
 
-        internal AdjustmentsClass(MsoAutoShapeType type)
-        {
-            _values = type == MsoAutoShapeType.msoShapeRoundedRectangle ? new List<float> { 0.16667f } : new List<float>();
-        }
+        public AdjustmentsClass(params float[] values) { _values = values; }
 
-        public int Count => _values.Count;
+        public int Count => _values.Length;
 
         public float this[int Index]
         {

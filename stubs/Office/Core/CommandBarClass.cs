@@ -1,10 +1,9 @@
-// Stand-in for a command bar or task pane of the host: its name and whether it is shown.
-
+// Stand-in for a command bar (such as the Office clipboard's pane): its name and visibility.
 namespace Microsoft.Office.Core
 {
     public class CommandBarClass : CommandBar
     {
-        internal CommandBarClass(string name) { Name = name; }
+        public CommandBarClass(string name) { Name = name; }
 
         public string Name { get; }
         public bool Visible { get; set; }

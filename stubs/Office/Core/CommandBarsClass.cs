@@ -9,24 +9,35 @@ namespace Microsoft.Office.Core
 {
     public class CommandBarsClass : CommandBars
     {
+        private readonly List<CommandBarClass> _bars = new List<CommandBarClass>();
+
         public List<string> Executed { get; } = new List<string>();
+
+        /// <summary>A bar is found by name (made on first use) or by one-based index.</summary>
+        public CommandBar this[object Index]
+        {
+            get
+            {
+                if (!(Index is string name)) return _bars[System.Convert.ToInt32(Index) - 1];
+                var bar = _bars.Find(b => b.Name == name);
+                if (bar == null) _bars.Add(bar = new CommandBarClass(name));
+                return bar;
+            }
+        }
 
         public int Count => _bars.Count;
 
-        private readonly List<CommandBarClass> _bars = new List<CommandBarClass> { new CommandBarClass("Office Clipboard") };
-
-        public CommandBar this[object Index] => Index is string name
-            ? _bars.FirstOrDefault(b => b.Name == name) ?? throw new ArgumentException("No command bar is named " + name)
-            : _bars[Convert.ToInt32(Index) - 1];
+        /// <summary>What the host application does for a built-in command (such as a paste); set by the application.</summary>
+        internal System.Action<string> OnExecute;
 
         public void ExecuteMso(string idMso)
         {
             Executed.Add(idMso);
-            if (idMso == "ShowClipboard") this["Office Clipboard"].Visible = !this["Office Clipboard"].Visible;
+            OnExecute?.Invoke(idMso);
         }
 
         public bool GetEnabledMso(string idMso) => true;
 
-        public IEnumerator GetEnumerator() => _bars.ToList().GetEnumerator();
+        public IEnumerator GetEnumerator() => _bars.GetEnumerator();
     }
 }

@@ -1,17 +1,24 @@
-// Stand-in for a shape's fill: solid, or the picture it is filled with.
-
+// Stand-in for a shape's fill: solid, or a picture filling the shape.
 namespace Microsoft.Office.Core
 {
     public class FillFormatClass : FillFormat
     {
-        internal string PictureFile { get; private set; }
-
-        public MsoFillType Type => PictureFile != null ? MsoFillType.msoFillPicture : MsoFillType.msoFillSolid;
+        public MsoFillType Type { get; private set; } = MsoFillType.msoFillSolid;
+        public MsoTriState Visible { get; set; } = MsoTriState.msoTrue;
+        public string TextureName { get; private set; } = "";
 
         public void UserPicture(string PictureFile)
         {
             if (!System.IO.File.Exists(PictureFile)) throw new System.IO.FileNotFoundException("The picture can't be found.", PictureFile);
-            this.PictureFile = System.IO.Path.GetFullPath(PictureFile);
+            Type = MsoFillType.msoFillPicture;
+            TextureName = PictureFile;
+            Visible = MsoTriState.msoTrue;
+        }
+
+        public void Solid()
+        {
+            Type = MsoFillType.msoFillSolid;
+            TextureName = "";
         }
     }
 }

@@ -1,16 +1,20 @@
-// Stand-in for a shape's text frame as Office 2007 and later give it: the same text as its TextFrame.
-
+// Stand-in for a shape's second text frame: the same text as the shape's first frame.
 namespace Microsoft.Office.Core
 {
     public class TextFrame2Class : TextFrame2, TextRange2
     {
-        private readonly Microsoft.Office.Interop.PowerPoint.TextRange _text;
+        private readonly System.Func<string> _get;
+        private readonly System.Action<string> _set;
 
-        internal TextFrame2Class(Microsoft.Office.Interop.PowerPoint.TextRange text) { _text = text; }
+        public TextFrame2Class(System.Func<string> get, System.Action<string> set)
+        {
+            _get = get;
+            _set = set;
+        }
 
-        public MsoTriState HasText => _text.Text.Length > 0 ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+        public MsoTriState HasText => _get().Length > 0 ? MsoTriState.msoTrue : MsoTriState.msoFalse;
         public TextRange2 TextRange => this;
-        public string Text { get => _text.Text; set => _text.Text = value; }
-        public void DeleteText() => _text.Text = "";
+        public string Text { get => _get(); set => _set(value ?? ""); }
+        public int Length => _get().Length;
     }
 }

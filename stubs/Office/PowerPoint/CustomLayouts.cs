@@ -1,13 +1,16 @@
 // Stand-in for Office's PowerPoint interop interface CustomLayouts: the members the add-ins call.
+using System;
 using System.Collections;
 using System.Runtime.InteropServices;
+using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    [ComImport, Guid("DF996197-F5F9-454B-A790-3CE626DFAC3A")]
+    [ComImport, Guid("4BF3404B-0609-4378-8AC1-8BAD67ABC172")]
     public partial interface CustomLayouts : IEnumerable
     {
         int Count { get; }
         CustomLayout this[object Index] { get; }
+        CustomLayout Add(int Index);
     }
 }

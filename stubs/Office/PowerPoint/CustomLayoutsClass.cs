@@ -1,21 +1,29 @@
-// Stand-in for a master's layouts, one-based: a single blank layout.
+// Stand-in for a master's layouts.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
     public class CustomLayoutsClass : CustomLayouts
     {
-        private readonly List<CustomLayoutClass> _list = new List<CustomLayoutClass>();
+        private readonly MasterClass _master;
 
-        internal CustomLayoutsClass() { _list.Add(new CustomLayoutClass("Blank", 1)); }
+        internal CustomLayoutsClass(MasterClass master) { _master = master; }
 
-        public int Count => _list.Count;
+        public int Count => _master.Layouts.Count;
 
-        public CustomLayout this[object Index] => _list[Convert.ToInt32(Index) - 1];
+        public CustomLayout this[object Index] => Index is string name
+            ? _master.Layouts.First(l => l.Name == name)
+            : _master.Layouts[Convert.ToInt32(Index) - 1];
 
-        public IEnumerator GetEnumerator() => _list.ToList().GetEnumerator();
+        public CustomLayout Add(int Index)
+        {
+            var layout = new CustomLayoutClass(_master, "Custom Layout");
+            _master.Layouts.Insert(Index - 1, layout);
+            return layout;
+        }
+
+        public IEnumerator GetEnumerator() => _master.Layouts.ToList().GetEnumerator();
     }
 }

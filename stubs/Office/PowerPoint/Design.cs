@@ -1,12 +1,16 @@
 // Stand-in for Office's PowerPoint interop interface Design: the members the add-ins call.
+using System;
+using System.Collections;
 using System.Runtime.InteropServices;
+using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    [ComImport, Guid("20C9D156-6588-4C0B-BA6C-C5B8913F2F39")]
+    [ComImport, Guid("B219A06A-0074-41CC-8D81-51A588BA320B")]
     public partial interface Design
     {
         string Name { get; set; }
+        int Index { get; }
         Master SlideMaster { get; }
         void Delete();
     }

@@ -1,20 +1,21 @@
-// Stand-in for a design (theme) of a presentation: its name and its slide master.
-
+// Stand-in for a design (theme) of a presentation, with its slide master.
 namespace Microsoft.Office.Interop.PowerPoint
 {
     public class DesignClass : Design
     {
-        internal PresentationClass Presentation;
+        private readonly PresentationClass _presentation;
 
         internal DesignClass(PresentationClass presentation, string name)
         {
-            Presentation = presentation;
+            _presentation = presentation;
             Name = name;
+            SlideMaster = new MasterClass(this, name);
         }
 
         public string Name { get; set; }
-        public Master SlideMaster { get; } = new MasterClass();
+        public int Index => _presentation.DesignList.IndexOf(this) + 1;
+        public Master SlideMaster { get; }
 
-        public void Delete() => ((DesignsClass)Presentation.Designs).List.Remove(this);
+        public void Delete() => _presentation.DesignList.Remove(this);
     }
 }

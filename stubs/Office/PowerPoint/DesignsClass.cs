@@ -1,19 +1,30 @@
-// Stand-in for a presentation's designs, one-based.
+// Stand-in for a presentation's designs.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
     public class DesignsClass : Designs
     {
-        internal readonly List<DesignClass> List = new List<DesignClass>();
+        private readonly PresentationClass _presentation;
 
-        public int Count => List.Count;
+        internal DesignsClass(PresentationClass presentation) { _presentation = presentation; }
 
-        public Design this[object Index] => Index is string name ? List.First(d => d.Name == name) : List[Convert.ToInt32(Index) - 1];
+        public int Count => _presentation.DesignList.Count;
 
-        public IEnumerator GetEnumerator() => List.ToList().GetEnumerator();
+        public Design this[object Index] => Index is string name
+            ? _presentation.DesignList.First(d => d.Name == name)
+            : _presentation.DesignList[Convert.ToInt32(Index) - 1];
+
+        public Design Add(string designName, int Index = -1)
+        {
+            var design = new DesignClass(_presentation, designName);
+            if (Index < 1 || Index > _presentation.DesignList.Count) _presentation.DesignList.Add(design);
+            else _presentation.DesignList.Insert(Index - 1, design);
+            return design;
+        }
+
+        public IEnumerator GetEnumerator() => _presentation.DesignList.ToList().GetEnumerator();
     }
 }

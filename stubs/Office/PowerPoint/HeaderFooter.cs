@@ -1,12 +1,15 @@
 // Stand-in for Office's PowerPoint interop interface HeaderFooter: the members the add-ins call.
+using System;
+using System.Collections;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    [ComImport, Guid("3A6186AA-9D65-4B10-BD1C-92E796AC2AE5")]
+    [ComImport, Guid("BC91F1D3-D652-4142-9916-2EA578E6EE18")]
     public partial interface HeaderFooter
     {
         MsoTriState Visible { get; set; }
+        string Text { get; set; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for one header or footer item: whether it shows.
+// Stand-in for one header or footer: shown or not, and its text.
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
@@ -6,5 +6,6 @@ namespace Microsoft.Office.Interop.PowerPoint
     public class HeaderFooterClass : HeaderFooter
     {
         public MsoTriState Visible { get; set; } = MsoTriState.msoFalse;
+        public string Text { get; set; } = "";
     }
 }

@@ -1,24 +1,17 @@
-// Stand-in for a window's panes: the slide pane of the normal view.
+// Stand-in for a window's panes: the thumbnails and the slide, in normal view.
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
     public class PanesClass : Panes
     {
-        private readonly List<PaneClass> _list = new List<PaneClass>();
+        private readonly List<PaneClass> _panes;
 
-        internal PanesClass()
-        {
-            _list.Add(new PaneClass(this));
-            Active = _list[0];
-        }
+        internal PanesClass(List<PaneClass> panes) { _panes = panes; }
 
-        internal PaneClass Active { get; set; }
-
-        public int Count => _list.Count;
-
-        public IEnumerator GetEnumerator() => _list.ToList().GetEnumerator();
+        public int Count => _panes.Count;
+        public Pane this[int Index] => _panes[Index - 1];
+        public IEnumerator GetEnumerator() => _panes.GetEnumerator();
     }
 }

@@ -1,10 +1,12 @@
 // Stand-in for Office's PowerPoint interop interface PlaceholderFormat: the members the add-ins call.
+using System;
+using System.Collections;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    [ComImport, Guid("FDF494E2-5E56-446D-96A6-120D43C5076E")]
+    [ComImport, Guid("775DCA49-7236-43A2-A568-3B1EB08905B4")]
     public partial interface PlaceholderFormat
     {
         PpPlaceholderType Type { get; }

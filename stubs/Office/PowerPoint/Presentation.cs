@@ -15,7 +15,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         Application Application { get; }
         Slides Slides { get; }
         Tags Tags { get; }
-        object CustomDocumentProperties { get; }
+        dynamic CustomDocumentProperties { get; }
         DocumentWindows Windows { get; }
         PageSetup PageSetup { get; }
         MsoTriState Saved { get; set; }
@@ -26,9 +26,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         void Close();
         DocumentWindow NewWindow();
         Designs Designs { get; }
-        bool Final { get; set; }
-        MsoTriState HasTitleMaster { get; }
         Master SlideMaster { get; }
         Master TitleMaster { get; }
+        MsoTriState HasTitleMaster { get; }
     }
 }

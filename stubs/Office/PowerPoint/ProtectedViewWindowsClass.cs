@@ -1,18 +1,12 @@
-// Stand-in for the protected-view windows: files opened from unsafe places; none are opened so here.
+// Stand-in for the protected-view windows: files are never opened in protected view here, so there are none.
 using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
     public class ProtectedViewWindowsClass : ProtectedViewWindows
     {
-        private readonly List<ProtectedViewWindow> _list = new List<ProtectedViewWindow>();
-
-        public int Count => _list.Count;
-
-        public ProtectedViewWindow this[int Index] => _list[Index - 1];
-
-        public IEnumerator GetEnumerator() => _list.ToList().GetEnumerator();
+        public int Count => 0;
+        public ProtectedViewWindow this[int Index] => throw new System.ArgumentOutOfRangeException(nameof(Index));
+        public IEnumerator GetEnumerator() => new object[0].GetEnumerator();
     }
 }

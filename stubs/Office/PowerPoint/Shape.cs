@@ -23,14 +23,15 @@ namespace Microsoft.Office.Interop.PowerPoint
         MsoAutoShapeType AutoShapeType { get; set; }
         Adjustments Adjustments { get; }
         FillFormat Fill { get; }
-        MsoTriState LockAspectRatio { get; set; }
         PictureFormat PictureFormat { get; }
         PlaceholderFormat PlaceholderFormat { get; }
-        float Rotation { get; set; }
         TextFrame2 TextFrame2 { get; }
+        MsoTriState LockAspectRatio { get; set; }
+        float Rotation { get; set; }
         int ZOrderPosition { get; }
-        void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft);
         void ZOrder(MsoZOrderCmd ZOrderCmd);
+        void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft);
+        void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft);
         void Copy();
     }
 }

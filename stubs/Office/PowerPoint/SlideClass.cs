@@ -1,6 +1,10 @@
-// Stand-in for a slide in memory: shapes, tags, layout; index and number from its place in the presentation.
+// Stand-in for a slide in memory: shapes, tags, layout and design, notes; index and number from its place in the
+// presentation. Export draws the slide (its shapes' frames, texts and pictures) to an image file.
+using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Linq;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
@@ -8,6 +12,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     public class SlideClass : Slide
     {
         internal readonly PresentationClass Presentation;
+        private DesignClass _design;
 
         internal SlideClass(PresentationClass presentation)
         {
@@ -29,63 +34,20 @@ namespace Microsoft.Office.Interop.PowerPoint
         public ColorScheme ColorScheme { get; set; } = new ColorSchemeClass();
         public MsoTriState DisplayMasterShapes { get; set; } = MsoTriState.msoTrue;
         public MsoTriState FollowMasterBackground { get; set; } = MsoTriState.msoTrue;
-        public MsoTriState HasNotesPage => MsoTriState.msoTrue;
         public HeadersFooters HeadersFooters { get; } = new HeadersFootersClass();
-
-        private Design _design;
-
-        /// <summary>The presentation's first design unless another is set; a design from elsewhere joins the presentation's designs.</summary>
-        public Design Design
-        {
-            get => _design != null && ((DesignsClass)Presentation.Designs).List.Contains(_design as DesignClass) ? _design : Presentation.Designs[1];
-            set
-            {
-                var designs = ((DesignsClass)Presentation.Designs).List;
-                if (!designs.Contains(value as DesignClass))
-                {
-                    var design = new DesignClass(Presentation, value.Name);
-                    designs.Add(design);
-                    value = design;
-                }
-                _design = value;
-            }
-        }
-
-        public void Copy() => Clipboard.Copy(this);
-
-        /// <summary>
-        /// Writes a picture of the slide (its shapes as frames with their text; pictures drawn in
-        /// place) at the given pixel size, in the format the filter names (PNG, JPG, ...).
-        /// </summary>
-        public void Export(string FileName, string FilterName, int ScaleWidth = 0, int ScaleHeight = 0)
-        {
-            var setup = Presentation.PageSetup;
-            var width = ScaleWidth > 0 ? ScaleWidth : (int)setup.SlideWidth;
-            var height = ScaleHeight > 0 ? ScaleHeight : (int)setup.SlideHeight;
-            float sx = width / setup.SlideWidth, sy = height / setup.SlideHeight;
-            using (var bitmap = new Bitmap(width, height))
-            using (var graphics = Graphics.FromImage(bitmap))
-            using (var font = new System.Drawing.Font(FontFamily.GenericSansSerif, 12 * sy))
-            {
-                graphics.Clear(Color.White);
-                foreach (ShapeClass shape in Shapes)
-                {
-                    var box = new RectangleF(shape.Left * sx, shape.Top * sy, shape.Width * sx, shape.Height * sy);
-                    if (shape.PictureFile != null && System.IO.File.Exists(shape.PictureFile))
-                        using (var picture = Image.FromFile(shape.PictureFile)) graphics.DrawImage(picture, box);
-                    else
-                        graphics.DrawRectangle(Pens.Gray, box.X, box.Y, box.Width, box.Height);
-                    graphics.DrawString(shape.TextFrame.TextRange.Text, font, Brushes.Black, box);
-                }
-                var format = (ImageFormat)typeof(ImageFormat).GetProperty(FilterName.ToUpperInvariant() == "JPG" ? "Jpeg" : FilterName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.IgnoreCase).GetValue(null);
-                bitmap.Save(FileName, format);
-            }
-        }
 
         /// <summary>The speaker notes' text.</summary>
         public string Notes { get; set; } = "";
 
-        public SlideRange NotesPage => new SlideRangeClass(new System.Collections.Generic.List<SlideClass> { this });
+        public MsoTriState HasNotesPage => Notes.Length > 0 ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+        public SlideRange NotesPage => new SlideRangeClass(new List<SlideClass> { this });
+
+        /// <summary>The slide's design, while the presentation still has it; else the presentation's first design.</summary>
+        public Design Design
+        {
+            get => _design != null && Presentation.DesignList.Contains(_design) ? _design : Presentation.DesignList.FirstOrDefault();
+            set => _design = (DesignClass)value;
+        }
 
         public void Delete()
         {
@@ -95,19 +57,21 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public SlideRange Duplicate()
         {
-            var copy = CopyTo(Presentation);
+            var copy = CopyInto(Presentation);
             ((SlidesClass)Presentation.Slides).Insert(SlideIndex + 1, copy);
-            return new SlideRangeClass(new System.Collections.Generic.List<SlideClass> { copy });
+            return new SlideRangeClass(new List<SlideClass> { copy });
         }
 
-        /// <summary>A copy of the slide (layout, notes, tags, shapes) made for the given presentation.</summary>
-        internal SlideClass CopyTo(PresentationClass presentation)
+        internal SlideClass CopyInto(PresentationClass presentation)
         {
-            var copy = new SlideClass(presentation) { Layout = Layout, CustomLayout = CustomLayout, Notes = Notes, ColorScheme = ColorScheme };
+            var copy = new SlideClass(presentation) { Layout = Layout, CustomLayout = CustomLayout, Notes = Notes, ColorScheme = ColorScheme, Name = Name };
+            if (presentation == Presentation) copy._design = _design;
             ((TagsClass)Tags).CopyTo((TagsClass)copy.Tags);
-            foreach (ShapeClass shape in Shapes) ((ShapesClass)copy.Shapes).Adopt(shape.Copy());
+            foreach (ShapeClass shape in Shapes) ((ShapesClass)copy.Shapes).Adopt(shape.Copy(true));
             return copy;
         }
+
+        public void Copy() => Presentation.App.Clipboard = new SlideRangeClass(new List<SlideClass> { this });
 
         public void Select() => Presentation.Window.Select(this);
 
@@ -116,6 +80,32 @@ namespace Microsoft.Office.Interop.PowerPoint
             var list = ((SlidesClass)Presentation.Slides).List;
             list.Remove(this);
             list.Insert(toPos - 1, this);
+        }
+
+        public void Export(string FileName, string FilterName, int ScaleWidth = 0, int ScaleHeight = 0)
+        {
+            var setup = Presentation.PageSetup;
+            var width = ScaleWidth > 0 ? ScaleWidth : (int)(setup.SlideWidth * 4 / 3);
+            var height = ScaleHeight > 0 ? ScaleHeight : (int)(setup.SlideHeight * 4 / 3);
+            float sx = width / setup.SlideWidth, sy = height / setup.SlideHeight;
+            using (var bitmap = new Bitmap(width, height))
+            using (var graphics = Graphics.FromImage(bitmap))
+            using (var font = new System.Drawing.Font(FontFamily.GenericSansSerif, 18 * sy, GraphicsUnit.Pixel))
+            {
+                graphics.Clear(Color.White);
+                foreach (ShapeClass shape in Shapes)
+                {
+                    var frame = new RectangleF(shape.Left * sx, shape.Top * sy, Math.Max(1, shape.Width * sx), Math.Max(1, shape.Height * sy));
+                    var picture = shape.PictureFile ?? (shape.Fill.Type == MsoFillType.msoFillPicture ? shape.Fill.TextureName : null);
+                    if (picture != null && System.IO.File.Exists(picture))
+                        using (var image = Image.FromFile(picture)) graphics.DrawImage(image, frame);
+                    else if (shape.Type == MsoShapeType.msoAutoShape)
+                        graphics.DrawRectangle(Pens.Gray, frame.X, frame.Y, frame.Width, frame.Height);
+                    graphics.DrawString(shape.TextFrame.TextRange.Text.Replace('\r', '\n'), font, Brushes.Black, frame);
+                }
+                var format = FilterName.ToUpperInvariant();
+                bitmap.Save(FileName, format == "JPG" || format == "JPEG" ? ImageFormat.Jpeg : format == "GIF" ? ImageFormat.Gif : format == "BMP" ? ImageFormat.Bmp : ImageFormat.Png);
+            }
         }
     }
 }

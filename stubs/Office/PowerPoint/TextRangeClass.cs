@@ -1,4 +1,4 @@
-// Stand-in for a text range: the text of a shape, its font, and its runs (one run of the whole text).
+// Stand-in for a text range: the text of a shape, in one font - so it is one run (none when empty).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -17,12 +17,10 @@ namespace Microsoft.Office.Interop.PowerPoint
         public int Length => _text.Length;
         public int Start => 1;
         public Font Font { get; } = new FontClass();
+        public int Count => _text.Length > 0 ? 1 : 0;
 
-        /// <summary>The runs of the text when this range is a set of runs, else 1.</summary>
-        public int Count => _runs?.Count ?? 1;
+        public TextRange Runs(int Start = -1, int Length = -1) => this;
 
-        public TextRange Runs(int Start = -1, int Length = -1) => new TextRangeClass(_text.Length > 0 ? new List<TextRangeClass> { this } : new List<TextRangeClass>());
-
-        public IEnumerator GetEnumerator() => (_runs ?? new List<TextRangeClass> { this }).GetEnumerator();
+        public IEnumerator GetEnumerator() => (_text.Length > 0 ? new List<TextRange> { this } : new List<TextRange>()).GetEnumerator();
     }
 }

@@ -6,9 +6,9 @@ namespace Microsoft.Office.Interop.Word
     public class CellClass : Cell
     {
         private readonly DocumentClass _document;
-        private readonly Span _span;
+        private readonly CellSpan _span;
 
-        internal CellClass(DocumentClass document, Span span, int row, int column)
+        internal CellClass(DocumentClass document, CellSpan span, int row, int column)
         {
             _document = document;
             _span = span;
@@ -19,24 +19,12 @@ namespace Microsoft.Office.Interop.Word
         public int RowIndex { get; }
         public int ColumnIndex { get; }
         public Range Range => new CellRange(_document, _span);
-
-        /// <summary>The cells of a row share the page's text width.</summary>
-        public float Width
-        {
-            get
-            {
-                var setup = _document.PageSetup;
-                var table = _document.TableList.First(t => t.Cells.Cast<Span>().Contains(_span));
-                return (setup.PageWidth - setup.LeftMargin - setup.RightMargin) / table.Cells.GetLength(1);
-            }
-        }
-
-        /// <summary>Rows grow with their text: one line of 12 pt text per paragraph.</summary>
-        public float Height => 14f * Range.Text.Split('\r').Length;
-        public WdRowHeightRule HeightRule => WdRowHeightRule.wdRowHeightAuto;
-        public float LeftPadding => 5.4f;
-        public float RightPadding => 5.4f;
-        public float TopPadding => 0f;
-        public float BottomPadding => 0f;
+        public float Width { get => _span.Width; set => _span.Width = value; }
+        public float Height { get => _span.Height; set => _span.Height = value; }
+        public WdRowHeightRule HeightRule { get => _span.HeightRule; set => _span.HeightRule = value; }
+        public float TopPadding { get => _span.TopPadding; set => _span.TopPadding = value; }
+        public float BottomPadding { get => _span.BottomPadding; set => _span.BottomPadding = value; }
+        public float LeftPadding { get => _span.LeftPadding; set => _span.LeftPadding = value; }
+        public float RightPadding { get => _span.RightPadding; set => _span.RightPadding = value; }
     }
 }

@@ -1,20 +1,17 @@
-// Stand-in for the table cells a range touches, in row order.
+// Stand-in for a list of table cells.
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Microsoft.Office.Interop.Word
 {
     public class CellsClass : Cells
     {
-        private readonly List<Cell> _list;
+        private readonly List<Cell> _cells;
 
-        internal CellsClass(List<Cell> cells) { _list = cells; }
+        internal CellsClass(List<Cell> cells) { _cells = cells; }
 
-        public int Count => _list.Count;
-
-        public Cell this[int Index] => _list[Index - 1];
-
-        public IEnumerator GetEnumerator() => _list.ToList().GetEnumerator();
+        public int Count => _cells.Count;
+        public Cell this[int Index] => _cells[Index - 1];
+        public IEnumerator GetEnumerator() => _cells.GetEnumerator();
     }
 }

@@ -1,26 +1,24 @@
-// Stand-in for Word's Selection.Information, read as Information[WdInformation]: what is known about the selection (not an Office type).
-
+// Stand-in for Word's parameterised Information property of a range or selection: Information[WdInformation].
 namespace Microsoft.Office.Interop.Word
 {
     public class Information
     {
-        private readonly Selection _selection;
+        private readonly RangeClass _range;
 
-        internal Information(Selection selection) { _selection = selection; }
+        internal Information(RangeClass range) { _range = range; }
 
         public dynamic this[WdInformation Type]
         {
             get
             {
-                var range = (RangeClass)_selection.Range;
                 switch (Type)
                 {
-                    case WdInformation.wdWithInTable: return range.InTable;
+                    case WdInformation.wdWithInTable: return _range.InTable;
                     case WdInformation.wdActiveEndPageNumber:
                     case WdInformation.wdActiveEndAdjustedPageNumber:
                     case WdInformation.wdActiveEndSectionNumber:
                     case WdInformation.wdNumberOfPagesInDocument: return 1;
-                    default: return range.Doc.Body.ToString(0, range.Start).Split('\r').Length;
+                    default: return 1 + _range.Doc.Body.ToString(0, _range.Start).Split('\r').Length - 1;
                 }
             }
         }

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
+using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Word
 {
@@ -15,12 +16,12 @@ namespace Microsoft.Office.Interop.Word
         string Title { get; set; }
         void Delete();
         void Select();
-        FillFormat Fill { get; }
-        LinkFormat LinkFormat { get; }
         MsoTriState LockAspectRatio { get; set; }
-        PictureFormat PictureFormat { get; }
-        float ScaleHeight { get; set; }
         float ScaleWidth { get; set; }
+        float ScaleHeight { get; set; }
+        FillFormat Fill { get; }
+        PictureFormat PictureFormat { get; }
+        LinkFormat LinkFormat { get; }
         Shape ConvertToShape();
     }
 }

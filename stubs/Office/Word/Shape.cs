@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
+using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Word
 {
@@ -14,26 +15,25 @@ namespace Microsoft.Office.Interop.Word
         float Height { get; set; }
         void Delete();
         MsoShapeType Type { get; }
+        float Left { get; set; }
+        float Top { get; set; }
+        MsoTriState LockAspectRatio { get; set; }
         MsoAutoShapeType AutoShapeType { get; set; }
         Adjustments Adjustments { get; }
         FillFormat Fill { get; }
-        float Left { get; set; }
-        float Top { get; set; }
-        float Rotation { get; set; }
-        MsoTriState LockAspectRatio { get; set; }
         PictureFormat PictureFormat { get; }
         int ZOrderPosition { get; }
         void ZOrder(MsoZOrderCmd ZOrderCmd);
         void Select([Optional] ref object Replace);
         InlineShape ConvertToInlineShape();
-        LinkFormat LinkFormat { get; }
-        LineFormat Line { get; }
+        float Rotation { get; set; }
         WrapFormat WrapFormat { get; }
         int LockAnchor { get; set; }
         WdRelativeHorizontalPosition RelativeHorizontalPosition { get; set; }
         WdRelativeHorizontalSize RelativeHorizontalSize { get; set; }
         WdRelativeVerticalPosition RelativeVerticalPosition { get; set; }
         WdRelativeVerticalSize RelativeVerticalSize { get; set; }
-        void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, [Optional] MsoScaleFrom Scale);
+        void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale = MsoScaleFrom.msoScaleFromTopLeft);
+        void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale = MsoScaleFrom.msoScaleFromTopLeft);
     }
 }

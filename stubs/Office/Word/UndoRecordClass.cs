@@ -7,15 +7,19 @@ namespace Microsoft.Office.Interop.Word
         public string CustomRecordName { get; private set; } = "";
         public int CustomRecordLevel => IsRecordingCustomRecord ? 1 : 0;
 
+        /// <summary>How deeply custom records are nested; the outermost one names the record.</summary>
+        public int CustomRecordLevel { get; private set; }
+
         public void StartCustomRecord(string Name = "")
         {
-            if (IsRecordingCustomRecord) return;
+            if (CustomRecordLevel++ > 0) return;
             IsRecordingCustomRecord = true;
             CustomRecordName = Name;
         }
 
         public void EndCustomRecord()
         {
+            if (CustomRecordLevel == 0 || --CustomRecordLevel > 0) return;
             IsRecordingCustomRecord = false;
             CustomRecordName = "";
         }

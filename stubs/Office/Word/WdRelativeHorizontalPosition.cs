@@ -1,5 +1,4 @@
-// Stand-in for Office's Word interop enum WdRelativeHorizontalPosition, with Word's values.
-
+// Stand-in for Office's Interop.Word enum WdRelativeHorizontalPosition (values as Office numbers them).
 namespace Microsoft.Office.Interop.Word
 {
     public enum WdRelativeHorizontalPosition

@@ -1,5 +1,4 @@
-// Stand-in for Office's Word interop enum WdRelativeHorizontalSize, with Word's values.
-
+// Stand-in for Office's Interop.Word enum WdRelativeHorizontalSize (values as Office numbers them).
 namespace Microsoft.Office.Interop.Word
 {
     public enum WdRelativeHorizontalSize

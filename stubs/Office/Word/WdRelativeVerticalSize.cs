@@ -1,5 +1,4 @@
-// Stand-in for Office's Word interop enum WdRelativeVerticalSize, with Word's values.
-
+// Stand-in for Office's Interop.Word enum WdRelativeVerticalSize (values as Office numbers them).
 namespace Microsoft.Office.Interop.Word
 {
     public enum WdRelativeVerticalSize

@@ -1,4 +1,4 @@
-// Stand-in for Office's Word interop enum WdRowHeightRule, with Word's values.
+// Stand-in for Office's Interop.Word enum WdRowHeightRule (values as Office numbers them).
 namespace Microsoft.Office.Interop.Word
 {
     public enum WdRowHeightRule

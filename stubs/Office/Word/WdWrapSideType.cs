@@ -1,5 +1,4 @@
-// Stand-in for Office's Word interop enum WdWrapSideType, with Word's values.
-
+// Stand-in for Office's Interop.Word enum WdWrapSideType (values as Office numbers them).
 namespace Microsoft.Office.Interop.Word
 {
     public enum WdWrapSideType

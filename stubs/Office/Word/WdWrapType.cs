@@ -1,5 +1,4 @@
-// Stand-in for Office's Word interop enum WdWrapType, with Word's values.
-
+// Stand-in for Office's Interop.Word enum WdWrapType (values as Office numbers them).
 namespace Microsoft.Office.Interop.Word
 {
     public enum WdWrapType
@@ -9,6 +8,8 @@ namespace Microsoft.Office.Interop.Word
         wdWrapThrough = 2,
         wdWrapNone = 3,
         wdWrapTopBottom = 4,
+        wdWrapBehind = 5,
+        wdWrapFront = 3,
         wdWrapInline = 7
     }
 }

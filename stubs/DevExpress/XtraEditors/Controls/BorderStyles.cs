@@ -4,6 +4,8 @@ namespace DevExpress.XtraEditors.Controls
     public enum BorderStyles
     {
         Default,
-        NoBorder
+        NoBorder,
+        Simple,
+        UltraFlat
     }
 }
