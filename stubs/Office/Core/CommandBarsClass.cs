@@ -1,9 +1,6 @@
-// Stand-in for Office's command bars: a built-in command run through ExecuteMso is recorded in Executed;
-// "ShowClipboard" shows or hides the "Office Clipboard" pane.
-using System;
+// Stand-in for Office's command bars: a built-in command run through ExecuteMso is recorded in Executed.
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Microsoft.Office.Core
 {

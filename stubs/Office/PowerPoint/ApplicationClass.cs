@@ -41,8 +41,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         public int HWND => 0;
         public MsoTriState Visible { get; set; } = MsoTriState.msoTrue;
         public Presentations Presentations { get; }
-        public CommandBars CommandBars { get; } = new CommandBarsClass();
-        public ProtectedViewWindows ProtectedViewWindows { get; } = new ProtectedViewWindowsClass();
 
         public Presentation ActivePresentation =>
             Active ?? throw new System.Runtime.InteropServices.COMException("No presentation is open.");

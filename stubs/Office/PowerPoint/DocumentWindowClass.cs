@@ -32,14 +32,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         public PpWindowState WindowState { get; set; } = PpWindowState.ppWindowNormal;
         public int HWND => 0;
 
-        public Panes Panes { get; } = new PanesClass();
-
-        /// <summary>Closing the presentation's own window closes the presentation; another window just goes.</summary>
-        public void Close()
-        {
-            if (_presentation.Window == this) _presentation.Close();
-        }
-
         public void Activate() => _presentation.App.Active = _presentation;
 
         internal void Select(SlideClass slide)

@@ -1,6 +1,4 @@
 // Stand-in for a presentation's page setup (points; 16:9 screen by default).
-using Microsoft.Office.Core;
-
 namespace Microsoft.Office.Interop.PowerPoint
 {
     public class PageSetupClass : PageSetup

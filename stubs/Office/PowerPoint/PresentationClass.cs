@@ -37,11 +37,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal DocumentWindowClass Window { get; }
         public DocumentWindows Windows => new DocumentWindowsClass(new System.Collections.Generic.List<DocumentWindowClass> { Window });
         public PageSetup PageSetup { get; } = new PageSetupClass();
-        public Designs Designs { get; } = new DesignsClass();
-        public bool Final { get; set; }
-        public MsoTriState HasTitleMaster => MsoTriState.msoFalse;
-        public Master SlideMaster => Designs[1].SlideMaster;
-        public Master TitleMaster => throw new System.Runtime.InteropServices.COMException("The presentation has no title master.");
         public MsoTriState Saved { get; set; } = MsoTriState.msoFalse;
         public MsoTriState ReadOnly { get; internal set; }
         public bool IsClosed { get; private set; }
@@ -68,7 +63,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             App.Closed(this);
         }
 
-        public DocumentWindow NewWindow() => new DocumentWindowClass(this);
+        public DocumentWindow NewWindow() => Window;
 
         public override string ToString() => Name;
     }

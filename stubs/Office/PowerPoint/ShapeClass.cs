@@ -5,7 +5,7 @@ using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    public class ShapeClass : Shape, ISized
+    public class ShapeClass : Shape
     {
         private MsoAutoShapeType _autoShapeType = MsoAutoShapeType.msoShapeNotPrimitive;
         private float _originalWidth = -1, _originalHeight = -1;

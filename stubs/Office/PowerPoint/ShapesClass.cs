@@ -69,13 +69,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             return new ShapeRangeClass(copied.List.Select(s => Adopt(s.Copy(false))).ToList());
         }
 
-        public Shape AddPlaceholder(PpPlaceholderType Type, float Left = -1, float Top = -1, float Width = -1, float Height = -1) =>
-            Adopt(new ShapeClass(MsoShapeType.msoPlaceholder, "Placeholder")
-            { Left = Math.Max(Left, 0), Top = Math.Max(Top, 0), Width = Math.Max(Width, 0), Height = Math.Max(Height, 0), PlaceholderType = PlaceholderFormatClass.NameOf(Type) });
-
-        /// <summary>Pastes copies of the shapes last copied.</summary>
-        public ShapeRange Paste() => new ShapeRangeClass(Clipboard.Shapes.Select(s => Adopt(s.Copy())).ToList());
-
         public ShapeRange Range(object Index = null)
         {
             if (Index == null) return new ShapeRangeClass(List.ToList());

@@ -7,11 +7,6 @@ namespace Microsoft.Office.Interop.PowerPoint
     public class TextRangeClass : TextRange
     {
         private string _text = "";
-        private readonly List<TextRangeClass> _runs;
-
-        public TextRangeClass() { }
-
-        private TextRangeClass(List<TextRangeClass> runs) { _runs = runs; }
 
         public string Text { get => _text; set => _text = value ?? ""; }
         public int Length => _text.Length;

@@ -1,8 +1,6 @@
 // Stand-in for a window's view: the slide it shows (the first slide until another is chosen).
 using System.Linq;
 
-using Microsoft.Office.Core;
-
 namespace Microsoft.Office.Interop.PowerPoint
 {
     public class ViewClass : View

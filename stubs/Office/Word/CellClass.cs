@@ -1,6 +1,4 @@
 // Stand-in for a table cell: its range is the cell's text, without the end-of-cell mark.
-using System.Linq;
-
 namespace Microsoft.Office.Interop.Word
 {
     public class CellClass : Cell

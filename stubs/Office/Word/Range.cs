@@ -23,9 +23,5 @@ namespace Microsoft.Office.Interop.Word
         dynamic EnhMetaFileBits { get; }
         Information Information { get; }
         void Collapse([Optional] ref object Direction);
-        dynamic EnhMetaFileBits { get; }
-        Range FormattedText { get; set; }
-        string WordOpenXML { get; }
-        Words Words { get; }
     }
 }

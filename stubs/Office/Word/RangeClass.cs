@@ -25,45 +25,6 @@ namespace Microsoft.Office.Interop.Word
         public Fields Fields => new FieldsClass(Doc, Start, End);
         public InlineShapes InlineShapes => new InlineShapesClass(Doc, Start, End);
         public Tables Tables => new TablesClass(Doc, Start, End);
-        public Words Words => new WordsClass(Text);
-
-        /// <summary>The range with its formatting; setting it puts the other range's text here.</summary>
-        public Range FormattedText
-        {
-            get => this;
-            set => Text = value.Text;
-        }
-
-        /// <summary>A picture of the range's text (PNG bytes here, where Word gives a metafile), as wide as the page's text.</summary>
-        public dynamic EnhMetaFileBits
-        {
-            get
-            {
-                var setup = Doc.PageSetup;
-                var width = (int)(setup.PageWidth - setup.LeftMargin - setup.RightMargin);
-                using (var font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSerif, 11))
-                using (var measure = System.Drawing.Graphics.FromImage(new System.Drawing.Bitmap(1, 1)))
-                {
-                    var size = measure.MeasureString(Text, font, width);
-                    using (var bitmap = new System.Drawing.Bitmap(width, System.Math.Max(1, (int)System.Math.Ceiling(size.Height))))
-                    using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
-                    using (var stream = new System.IO.MemoryStream())
-                    {
-                        graphics.Clear(System.Drawing.Color.White);
-                        graphics.DrawString(Text, font, System.Drawing.Brushes.Black, new System.Drawing.RectangleF(0, 0, width, bitmap.Height));
-                        bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-                        return stream.ToArray();
-                    }
-                }
-            }
-        }
-
-        /// <summary>The range as a flat WordprocessingML package: its paragraphs, and a wp:docPr (with the picture's name) per inline picture.</summary>
-        public string WordOpenXML =>
-            "<pkg:package xmlns:pkg=\"http://schemas.microsoft.com/office/2006/xmlPackage\"><w:body xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\" xmlns:wp=\"http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing\">"
-            + string.Concat(Text.Split('\r').Select(p => "<w:p><w:r><w:t>" + System.Security.SecurityElement.Escape(p) + "</w:t></w:r></w:p>"))
-            + string.Concat(((InlineShapesClass)InlineShapes).Cast<InlineShapeClass>().Select((s, i) => "<wp:docPr id=\"" + (i + 1) + "\" name=\"" + System.Security.SecurityElement.Escape(s.Title) + "\"/>"))
-            + "</w:body></pkg:package>";
 
         public void InsertAfter(string Text)
         {

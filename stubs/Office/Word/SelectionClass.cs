@@ -37,19 +37,6 @@ namespace Microsoft.Office.Interop.Word
         public int Start { get => _range.Start; set => _range.Start = value; }
         public int End { get => _range.End; set => _range.End = value; }
         public Document Document => _document;
-        public Application Application => _document.App;
-        public Font Font { get; } = new FontClass();
-        public Information Information => new Information(this);
-
-        /// <summary>The stand-in's documents have no headers or footers, so the selection is never in one.</summary>
-        public HeaderFooter HeaderFooter => null;
-
-        public bool InRange(Range Range) => Start >= Range.Start && End <= Range.End;
-
-        public Cells Cells => new CellsClass(_document.TableList
-            .SelectMany(t => Enumerable.Range(1, t.Cells.GetLength(0)).SelectMany(r => Enumerable.Range(1, t.Cells.GetLength(1)).Select(c => new { t, r, c })))
-            .Where(x => { var span = x.t.Cells[x.r - 1, x.c - 1]; return span.End >= Start && span.Start <= End; })
-            .Select(x => x.t.Cell(x.r, x.c)).ToList());
         public Range Range => new RangeClass(_document, Start, End);
         public Fields Fields => _range.Fields;
         public Tables Tables => _range.Tables;

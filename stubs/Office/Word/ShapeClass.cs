@@ -5,7 +5,7 @@ using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public class ShapeClass : Shape, ISized
+    public class ShapeClass : Shape
     {
         private readonly DocumentClass _document;
         internal readonly Span Span = new Span();

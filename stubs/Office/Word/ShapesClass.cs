@@ -43,32 +43,6 @@ namespace Microsoft.Office.Interop.Word
 
         public Shape this[object Index] => Index is string name ? _shapes.First(s => s.Name == name) : _shapes[Convert.ToInt32(Index) - 1];
 
-        /// <summary>Lays a picture over the page at the given place and size (its own size where none is given), anchored at the range or the document's start.</summary>
-        public Shape AddPicture(string FileName, ref object LinkToFile, ref object SaveWithDocument, ref object Left, ref object Top, ref object Width, ref object Height, ref object Anchor)
-        {
-            if (!System.IO.File.Exists(FileName)) throw new System.IO.FileNotFoundException("The picture can't be found.", FileName);
-            var linked = LinkToFile is bool link && link;
-            var shape = new ShapeClass(_document)
-            {
-                Type = linked ? Microsoft.Office.Core.MsoShapeType.msoLinkedPicture : Microsoft.Office.Core.MsoShapeType.msoPicture,
-                PictureFile = System.IO.Path.GetFullPath(FileName),
-                Name = "Picture " + (_shapes.Count + 1)
-            };
-            using (var image = System.Drawing.Image.FromFile(FileName))
-            {
-                shape.Width = Number(Width) ?? image.Width * 72f / image.HorizontalResolution;
-                shape.Height = Number(Height) ?? image.Height * 72f / image.VerticalResolution;
-            }
-            shape.Left = Number(Left) ?? 0;
-            shape.Top = Number(Top) ?? 0;
-            shape.Span.Start = shape.Span.End = Anchor is RangeClass range ? range.Start : 0;
-            _document.Anchor(shape.Span);
-            _shapes.Add(shape);
-            return shape;
-        }
-
-        private static float? Number(object value) => value == null || value == Type.Missing ? (float?)null : Convert.ToSingle(value);
-
         public IEnumerator GetEnumerator() => _shapes.ToList().GetEnumerator();
     }
 }

@@ -26,10 +26,6 @@ namespace Microsoft.Office.Interop.Word
         }
 
         public int NestingLevel => 1;
-        public bool AllowAutoFit { get; set; } = true;
-
-        /// <summary>A fixed table keeps its column widths; the others let them follow the content or window.</summary>
-        public void AutoFitBehavior(WdAutoFitBehavior Behavior) => AllowAutoFit = Behavior != WdAutoFitBehavior.wdAutoFitFixed;
         public Range Range => new RangeClass(_document, Span.Start, Span.End);
 
         public Cell Cell(int Row, int Column)

@@ -5,7 +5,6 @@ namespace Microsoft.Office.Interop.Word
     {
         public bool IsRecordingCustomRecord { get; private set; }
         public string CustomRecordName { get; private set; } = "";
-        public int CustomRecordLevel => IsRecordingCustomRecord ? 1 : 0;
 
         /// <summary>How deeply custom records are nested; the outermost one names the record.</summary>
         public int CustomRecordLevel { get; private set; }
