@@ -11,5 +11,6 @@ namespace Microsoft.Office.Core
     {
         MsoTriState HasText { get; }
         TextRange2 TextRange { get; }
+        void DeleteText();
     }
 }

@@ -16,5 +16,6 @@ namespace Microsoft.Office.Core
         public TextRange2 TextRange => this;
         public string Text { get => _get(); set => _set(value ?? ""); }
         public int Length => _get().Length;
+        public void DeleteText() => _set("");
     }
 }

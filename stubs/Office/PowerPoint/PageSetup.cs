@@ -13,5 +13,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         float SlideHeight { get; set; }
         PpSlideSizeType SlideSize { get; set; }
         MsoOrientation SlideOrientation { get; set; }
+        int FirstSlideNumber { get; set; }
+        MsoOrientation NotesOrientation { get; set; }
     }
 }

@@ -29,5 +29,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         Master SlideMaster { get; }
         Master TitleMaster { get; }
         MsoTriState HasTitleMaster { get; }
+        bool Final { get; set; }
     }
 }

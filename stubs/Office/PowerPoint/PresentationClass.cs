@@ -39,6 +39,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public PageSetup PageSetup { get; } = new PageSetupClass();
         public MsoTriState Saved { get; set; } = MsoTriState.msoFalse;
         public MsoTriState ReadOnly { get; internal set; }
+        public bool Final { get; set; }
         public bool IsClosed { get; private set; }
 
         public void Save() => SaveAs(FullName);

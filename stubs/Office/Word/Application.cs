@@ -22,5 +22,6 @@ namespace Microsoft.Office.Interop.Word
         Options Options { get; }
         object Run(string MacroName, [Optional] ref object varg1, [Optional] ref object varg2, [Optional] ref object varg3, [Optional] ref object varg4, [Optional] ref object varg5);
         void Quit([Optional] ref object SaveChanges);
+        ProtectedViewWindows ProtectedViewWindows { get; }
     }
 }

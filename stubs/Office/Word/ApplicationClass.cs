@@ -27,6 +27,7 @@ namespace Microsoft.Office.Interop.Word
         public bool Visible { get; set; } = true;
         public CommandBars CommandBars { get; } = new CommandBarsClass();
         public UndoRecord UndoRecord { get; } = new UndoRecordClass();
+        public ProtectedViewWindows ProtectedViewWindows { get; } = new ProtectedViewWindowsClass();
         public Options Options { get; } = new OptionsClass();
 
         public object Run(string MacroName, ref object varg1, ref object varg2, ref object varg3, ref object varg4, ref object varg5)

@@ -26,7 +26,7 @@ namespace Microsoft.Office.Interop.Word
             return document;
         }
 
-        public Document Open(ref object FileName, ref object ConfirmConversions, ref object ReadOnly, ref object AddToRecentFiles, ref object PasswordDocument, ref object PasswordTemplate, ref object Revert, ref object WritePasswordDocument, ref object WritePasswordTemplate, ref object Format, ref object Encoding, ref object Visible)
+        public Document Open(ref object FileName, ref object ConfirmConversions, ref object ReadOnly, ref object AddToRecentFiles, ref object PasswordDocument, ref object PasswordTemplate, ref object Revert, ref object WritePasswordDocument, ref object WritePasswordTemplate, ref object Format, ref object Encoding, ref object Visible, ref object OpenAndRepair)
         {
             var path = Path.GetFullPath((string)FileName);
             if (!File.Exists(path)) throw new FileNotFoundException("Word can't open the file.", (string)FileName);

@@ -8,6 +8,9 @@ namespace Microsoft.Office.Interop.Word
         private readonly DocumentClass _document;
         internal readonly Span Span = new Span();
         internal string PictureFile;
+
+        /// <summary>The picture's name in the file (Word shows it only in the range's WordOpenXML).</summary>
+        internal string Name = "Picture";
         private float _originalWidth = -1, _originalHeight = -1;
 
         internal InlineShapeClass(DocumentClass document, WdInlineShapeType type)

@@ -23,5 +23,6 @@ namespace Microsoft.Office.Interop.Word
         dynamic EnhMetaFileBits { get; }
         Information Information { get; }
         void Collapse([Optional] ref object Direction);
+        string WordOpenXML { get; }
     }
 }

@@ -24,6 +24,13 @@ namespace Microsoft.Office.Interop.Word
         public Document Document => Doc;
         public Fields Fields => new FieldsClass(Doc, Start, End);
         public InlineShapes InlineShapes => new InlineShapesClass(Doc, Start, End);
+
+        /// <summary>The range as flat WordprocessingML: its paragraphs, and a wp:docPr (name, title, description) per inline picture.</summary>
+        public string WordOpenXML =>
+            "<pkg:package xmlns:pkg=\"http://schemas.microsoft.com/office/2006/xmlPackage\"><w:body xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\" xmlns:wp=\"http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing\">"
+            + string.Concat(Text.Split('\r').Select(p => "<w:p><w:r><w:t>" + System.Security.SecurityElement.Escape(p) + "</w:t></w:r></w:p>"))
+            + string.Concat(InlineShapes.Cast<InlineShapeClass>().Select((s, i) => "<wp:docPr id=\"" + (i + 1) + "\" name=\"" + System.Security.SecurityElement.Escape(s.Name) + "\" title=\"" + System.Security.SecurityElement.Escape(s.Title) + "\" descr=\"" + System.Security.SecurityElement.Escape(s.AlternativeText) + "\"/>"))
+            + "</w:body></pkg:package>";
         public Tables Tables => new TablesClass(Doc, Start, End);
 
         public void InsertAfter(string Text)

@@ -35,5 +35,7 @@ namespace Microsoft.Office.Interop.Word
         WdRelativeVerticalSize RelativeVerticalSize { get; set; }
         void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale = MsoScaleFrom.msoScaleFromTopLeft);
         void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale = MsoScaleFrom.msoScaleFromTopLeft);
+        LineFormat Line { get; }
+        LinkFormat LinkFormat { get; }
     }
 }

@@ -30,6 +30,8 @@ namespace Microsoft.Office.Interop.Word
         public FillFormat Fill { get; } = new FillFormatClass();
         public PictureFormat PictureFormat { get; }
         public Adjustments Adjustments { get; private set; } = new AdjustmentsClass();
+        public LineFormat Line { get; } = new LineFormatClass();
+        public LinkFormat LinkFormat => Type == MsoShapeType.msoLinkedPicture ? new LinkFormatClass { SourceFullName = PictureFile } : null;
         public Range Anchor => new RangeClass(_document, Span.Start, Span.Start);
         public int ZOrderPosition => _document.ShapeList.IndexOf(this) + 1;
 
