@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.ServiceModel.Configuration;
 using BRINENOR.Updater.CommonLibrary;
 using BRINENOR.Updater.CommonLibrary.FileTransferObjects;
 using BRINENOR.Updater.CommonLibrary.Profile;
@@ -72,8 +74,11 @@ namespace Tests.Updater
         [Fact]
         public void ProfileGoesUpAndDownThroughTheBlobService()
         {
-            string folder = UpdaterSandbox.NewFolder("blobs");
-            using (AzureBlobService.BlobService.Start("net.tcp://127.0.0.1:8733/BlobService", folder, "account", "storage-key"))
+            // The client's endpoint is the one in the settings, pointed here at a free port (Mono lets the loaded
+            // settings change), so that test runs side by side don't meet.
+            string folder = UpdaterSandbox.NewFolder("blobs"), address = "net.tcp://127.0.0.1:" + NetworkServer.FreePort() + "/BlobService";
+            ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints[0].Address = new Uri(address);
+            using (AzureBlobService.BlobService.Start(address, folder, "account", "storage-key"))
             {
                 ProfileFolder profile = NewProfile("https://127.0.0.1/repository/", "account", "storage-key", ConnectionType.Azure);
                 PublishAndDownload(profile, Path.Combine(folder, "repository"));
