@@ -3,6 +3,7 @@
 // raises OnError with an error code, as the component does, and returns false.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 
@@ -165,7 +166,11 @@ namespace SocketTools
             return Run(remotePath, WebRequestMethods.Ftp.RemoveDirectory, null);
         }
 
-        /// <summary>The names in a folder, one a line (NLST).</summary>
+        /// <summary>
+        /// The entries of a folder, one a line, each as the folder's path and its name, as a server
+        /// answers "NLST path" (FtpWebRequest changes into the folder's parent first, so the names
+        /// come back without the path).
+        /// </summary>
         public bool GetFileList(string remotePath, ref string fileList, bool followLinks)
         {
             string list = string.Empty;
@@ -173,7 +178,8 @@ namespace SocketTools
             {
                 using (var response = request.GetResponse())
                 using (var reader = new StreamReader(response.GetResponseStream()))
-                    list = reader.ReadToEnd().Replace("\r\n", "\n").Replace("\n", "\r\n");
+                    list = string.Concat(reader.ReadToEnd().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)
+                        .Select(name => remotePath.TrimEnd('/') + "/" + name.Substring(name.LastIndexOf('/') + 1) + "\r\n"));
             });
             fileList = list;
             return done;

@@ -165,7 +165,7 @@ namespace SocketTools
             return Run(remoteFile, "DELETE", null);
         }
 
-        /// <summary>The paths in a folder, one a line, from a WebDAV PROPFIND of depth 1.</summary>
+        /// <summary>The paths (from the server's root) in a folder, one a line, from a WebDAV PROPFIND of depth 1.</summary>
         public bool GetFileList(string remotePath, ref string fileList)
         {
             string folder = remotePath.Replace('\\', '/').Trim('/');
@@ -177,8 +177,8 @@ namespace SocketTools
                 using (var stream = response.GetResponseStream())
                     foreach (var href in XDocument.Load(stream).Descendants(XName.Get("href", "DAV:")))
                     {
-                        string path = Uri.UnescapeDataString(new Uri(request.RequestUri, href.Value).AbsolutePath).Trim('/');
-                        if (path != folder)
+                        string path = Uri.UnescapeDataString(new Uri(request.RequestUri, href.Value).AbsolutePath).TrimEnd('/');
+                        if (path.Trim('/') != folder)
                             list.Append(path).Append("\r\n");
                     }
             });

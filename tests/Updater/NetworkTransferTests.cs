@@ -37,7 +37,8 @@ namespace Tests.Updater
             return profile;
         }
 
-        private static void PublishAndDownload(ProfileFolder profile, string served)
+        /// <summary>Publishes a file, downloads it, then publishes its removal (which for a server with folders takes the emptied folder too).</summary>
+        private static void PublishAndDownload(ProfileFolder profile, string served, bool folders = true)
         {
             string name = "net-" + Guid.NewGuid().ToString("N").Substring(0, 6) + ".dotm";
             UpdaterSandbox.Write(profile.FilesFolder, @"Word\Startup\" + name, "over the network");
@@ -49,6 +50,13 @@ namespace Tests.Updater
             UpdateCompletedEventArgs downloaded = ClientLibraryTests.Download(profile);
             Assert.Null(downloaded.Error);
             Assert.Equal("over the network", File.ReadAllText(Path.Combine(WordStartup, name)));
+
+            File.Delete(Path.Combine(profile.FilesFolder, "Word", "Startup", name));
+            UpdaterSandbox.Write(profile.FilesFolder, @"Word\kept.dotm", "kept");
+            published = ClientLibraryTests.Publish(profile);
+            Assert.Null(published.Error);
+            Assert.False(File.Exists(Path.Combine(served, "files", "Word", "Startup", name)));
+            Assert.Equal(!folders, Directory.Exists(Path.Combine(served, "files", "Word", "Startup")));
         }
 
         [Fact]
@@ -81,7 +89,7 @@ namespace Tests.Updater
             using (AzureBlobService.BlobService.Start(address, folder, "account", "storage-key"))
             {
                 ProfileFolder profile = NewProfile("https://127.0.0.1/repository/", "account", "storage-key", ConnectionType.Azure);
-                PublishAndDownload(profile, Path.Combine(folder, "repository"));
+                PublishAndDownload(profile, Path.Combine(folder, "repository"), false);
             }
         }
 
