@@ -4,6 +4,7 @@ namespace BRINENOR.EngineComponents.UserInterface
 
     using BRINENOR.EngineComponents.Configurations.Application.Configuration;
     using BRINENOR.EngineComponents.Configurations.Application.Favorites;
+    using BRINENOR.EngineComponents.Configurations.Delegates;
     using BRINENOR.EngineComponents.Configurations.Application.Languages;
     using BRINENOR.EngineComponents.Configurations.Enums;
     using BRINENOR.EngineComponents.Configurations.Extensions;

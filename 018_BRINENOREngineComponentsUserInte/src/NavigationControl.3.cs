@@ -11,6 +11,7 @@ namespace BRINENOR.EngineComponents.UserInterface
     using DevExpress.XtraTab;
 
     using BRINENOR.EngineComponents.Common;
+    using BRINENOR.EngineComponents.Common.Messages;
     using BRINENOR.EngineComponents.Configurations.Application.Business;
     using BRINENOR.EngineComponents.Configurations.Application.Configuration;
     using BRINENOR.EngineComponents.Configurations.Application.Favorites;
@@ -21,9 +22,7 @@ namespace BRINENOR.EngineComponents.UserInterface
     using BRINENOR.EngineComponents.CommonLibrary.Enums;
     using BRINENOR.EngineComponents.CommonLibrary.Logging;
     using BRINENOR.EngineComponents.ObjectShopper.Business;
-    using BRINENOR.EngineComponents.ObjectShopper.Events;
     using BRINENOR.EngineComponents.ObjectShopper.Extensions.Common;
-    using BRINENOR.EngineComponents.ObjectShopper.Extensions.Common.InvokeExtensions;
     using BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions;
     using BRINENOR.EngineComponents.ObjectShopper.Forms;
     using BRINENOR.EngineComponents.ObjectShopper.Managers;
@@ -618,8 +617,8 @@ namespace BRINENOR.EngineComponents.UserInterface
 
             AppropriateAction.ApplyAppropriateAction(Settings.Instance.OfficeApplication, this.ShopperType,
                () => this.LoadPresentationNode(tabPageComponent, parent, parentRepository, resetCache),
-               () => this.LoadImageNode(tabPageComponent, parent, parentRepository, resetCache),
-               () => this.LoadVideoNode(tabPageComponent, parent, parentRepository, resetCache),
+               () => this.LoadDocumentFolderNode(tabPageComponent, parent, parentRepository, resetCache),
+               () => this.LoadImageFolderNode(tabPageComponent, parent, parentRepository),
                null,
                null);
         }

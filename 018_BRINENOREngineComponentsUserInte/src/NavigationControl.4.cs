@@ -14,14 +14,10 @@ using BRINENOR.EngineComponents.Configurations.Search.Enums;
 using BRINENOR.EngineComponents.Configurations.Search.Models;
 using BRINENOR.EngineComponents.ObjectShopper.Business;
 using BRINENOR.EngineComponents.ObjectShopper.Delegates;
-using BRINENOR.EngineComponents.ObjectShopper.Export;
-using BRINENOR.EngineComponents.ObjectShopper.Export.Managers;
-using BRINENOR.EngineComponents.ObjectShopper.Export.Models;
 using BRINENOR.EngineComponents.ObjectShopper.Extensions.Common;
 using BRINENOR.EngineComponents.ObjectShopper.Forms;
 using BRINENOR.EngineComponents.ObjectShopper.Managers;
 using BRINENOR.EngineComponents.ObjectShopper.Models;
-using BRINENOR.EngineComponents.ObjectShopper.Tags.Events;
 using BRINENOR.EngineComponents.ObjectShopper.Tags.Managers;
 using BRINENOR.EngineComponents.OfficeTreeView;
 using BRINENOR.EngineComponents.Preferences.Forms;
@@ -40,7 +36,6 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 using System.Collections.Generic;
-using BRINENOR.EngineComponents.ObjectShopper.Tags.Controls;
 // ReSharper disable RedundantNameQualifier
 // ReSharper disable LocalizableElement
 // ReSharper disable StringLiteralTypo
@@ -68,7 +63,7 @@ namespace BRINENOR.EngineComponents.UserInterface
                 if (parent.FullPath.HasFiles(ShopperType))
                 {
                     ChangeTab(tabPageComponent.XtraTabPage);
-                    tabPageComponent.PreviewControl.LoadDocuments(parent, repository, resetCache, SyncParameter.UserClicked);
+                    tabPageComponent.PreviewControl.LoadDocuments(parent, repository, resetCache, (int)SyncParameter.UserClicked);
                 }
             }
             else
@@ -98,7 +93,7 @@ namespace BRINENOR.EngineComponents.UserInterface
                 if (parent.IsApiFolder || parent.FullPath.HasFiles(ShopperType))
                 {
                     ChangeTab(tabPageComponent.XtraTabPage);
-                    tabPageComponent.PreviewControl.LoadImages(parent, repository, SyncParameter.UserClicked);
+                    tabPageComponent.PreviewControl.LoadImages(parent, repository, (int)SyncParameter.UserClicked);
                 }
             }
             else
@@ -151,11 +146,11 @@ namespace BRINENOR.EngineComponents.UserInterface
             if (SearchUserSettings.Instance.SearchGlobal)
             {
                 Settings.Instance.OfficeApplication.ApplyAppropriateAction(ShopperType,
-                    () => config.SearchLocations.Add(Settings.Instance.StandardRepository),
-                    () => config.SearchLocations.Add(Settings.Instance.ImageRepository));
+                    () => config.SearchLocations.AddRange(Settings.Instance.PredefinedRepositories),
+                    () => config.SearchLocations.AddRange(Settings.Instance.PredefinedImageRepositories));
                 Settings.Instance.OfficeApplication.ApplyAppropriateAction(ShopperType,
-                    () => config.SearchLocations.Add(Settings.Instance.StandardRepository),
-                    () => config.SearchLocations.Add(Settings.Instance.ImageRepository));
+                    () => config.SearchLocations.AddRange(Settings.Instance.CustomRepositories),
+                    () => config.SearchLocations.AddRange(Settings.Instance.CustomImageRepositories));
             }
             else
             {
@@ -184,11 +179,11 @@ namespace BRINENOR.EngineComponents.UserInterface
             config.SearchLocations.Clear();
 
             Settings.Instance.OfficeApplication.ApplyAppropriateAction(ShopperType,
-                () => config.SearchLocations.Add(Settings.Instance.StandardRepository),
-                () => config.SearchLocations.Add(Settings.Instance.ImageRepository));
+                () => config.SearchLocations.AddRange(Settings.Instance.PredefinedRepositories),
+                () => config.SearchLocations.AddRange(Settings.Instance.PredefinedImageRepositories));
             Settings.Instance.OfficeApplication.ApplyAppropriateAction(ShopperType,
-                () => config.SearchLocations.Add(Settings.Instance.StandardRepository),
-                () => config.SearchLocations.Add(Settings.Instance.ImageRepository));
+                () => config.SearchLocations.AddRange(Settings.Instance.CustomRepositories),
+                () => config.SearchLocations.AddRange(Settings.Instance.CustomImageRepositories));
             // Tag searches ignore the user's search settings. They match any tag, ignore case,
             // skip ranking and look only in metatags.
             config.Match = Match.AnyTag;

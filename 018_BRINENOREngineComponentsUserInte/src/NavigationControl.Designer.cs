@@ -8,7 +8,6 @@ namespace BRINENOR.EngineComponents.UserInterface {
     using Common;
     using DevExpress.Utils;
     using Configurations;
-    using ObjectShopper.Slides;
     using UserInterface.Controls;
     using DevExpress.XtraEditors;
 

@@ -4,13 +4,15 @@ namespace BRINENOR.EngineComponents.UserInterface.Controls
     using System.Windows.Forms;
 
     /// <summary>
-    /// A text box that shows HintText in grey while it is empty and has no focus. The hint is only
-    /// painted: Text stays empty.
+    /// A text box that shows HintText in HintColor while it is empty and has no focus. The hint is
+    /// only painted: Text stays empty.
     /// </summary>
     public class HintTextBox : TextBox
     {
         private const int WM_PAINT = 0x000F;
         private string hintText = string.Empty;
+
+        public Color HintColor { get; set; } = SystemColors.GrayText;
 
         public string HintText
         {
@@ -25,7 +27,7 @@ namespace BRINENOR.EngineComponents.UserInterface.Controls
                 return;
             using (var graphics = CreateGraphics())
             {
-                TextRenderer.DrawText(graphics, HintText, Font, ClientRectangle, SystemColors.GrayText, BackColor,
+                TextRenderer.DrawText(graphics, HintText, Font, ClientRectangle, HintColor, BackColor,
                     TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
             }
         }

@@ -10,6 +10,7 @@ namespace DevExpress.Utils
 
         public Color BorderColor { get; set; }
         public Color BackColor { get; set; }
+        public Color BackColor2 { get; set; }
         public Color ForeColor { get; set; }
         public Font Font { get; set; }
         public AppearanceOptions Options { get { return options; } }

@@ -21,6 +21,12 @@ namespace DevExpress.XtraEditors
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RepositoryItemTextEdit Properties { get { return properties; } }
 
+        public object EditValue
+        {
+            get { return Text; }
+            set { Text = value?.ToString() ?? string.Empty; }
+        }
+
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);

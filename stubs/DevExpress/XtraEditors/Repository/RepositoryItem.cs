@@ -15,6 +15,8 @@ namespace DevExpress.XtraEditors.Repository
         public bool ReadOnly { get; set; }
         public BorderStyles BorderStyle { get; set; }
         public AppearanceObject Appearance { get { return appearance; } }
+        public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
+        public bool AutoHeight { get; set; } = true;
         public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
 
         public void BeginInit() { }
