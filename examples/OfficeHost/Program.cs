@@ -19,6 +19,7 @@ namespace OfficeHost
                 Console.Error.WriteLine("usage: OfficeHost <powerpoint|word|excel> <add-in.dll[:Type]> [--open FILE]... [--press CONTROL]... [--vba METHOD ARG...]... [--save FILE] [--quit]");
                 return 2;
             }
+            Console.OutputEncoding = new System.Text.UTF8Encoding(false);
             var host = new Host(args[0].ToLowerInvariant());
             var actions = new List<Func<Host, bool>>();
             var quit = false;
@@ -43,6 +44,7 @@ namespace OfficeHost
                     default: Console.Error.WriteLine("unknown option " + option); return 2;
                 }
             }
+            if (quit) AnswerMessageBoxes();
             var ok = host.Start(args[1]);
             foreach (var action in actions) ok &= action(host);
             if (quit)
@@ -56,6 +58,23 @@ namespace OfficeHost
             Application.Run(new HostWindow(host));
             host.Stop();
             return ok ? 0 : 1;
+        }
+    
+        /// <summary>With --quit nobody is at the screen: each message box an add-in shows is printed and
+        /// answered with its default button, as a user pressing Enter would.</summary>
+        static void AnswerMessageBoxes()
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().FullName.Contains("MessageBox")).ToList())
+                {
+                    var text = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(box);
+                    Console.WriteLine("Message box: " + box.Text + ": " + text);
+                    if (box.AcceptButton != null) box.AcceptButton.PerformClick(); else box.Close();
+                }
+            };
+            timer.Start();
         }
     }
 }
