@@ -1,5 +1,4 @@
 using System.Drawing;
-using ChartsCommon.ChartSystem.XMLWorkers;
 using ChartsCommon.ChartSystem;
 using CommonLib;
 using System;

@@ -6,10 +6,8 @@ using ChartsCommon.Converter;
 using ChartsCommon.Classes.Sample;
 using System.Xml;
 using CommonLib;
-using ChartsCommon.ChartSystem.XMLWorkers;
 using System.Xml.Linq;
 using System.Text;
-using ChartsCommon.ChartSystem.FunctionCases;
 
 namespace ChartsCommon.Classes
 {

@@ -9,6 +9,14 @@ namespace OpenXMLChart
         /// Chart parts and theme override parts are the two kinds named.
         /// </summary>
         Chart,
-        ThemeOverride
+        ThemeOverride,
+        /// <summary>
+        /// The shared string table of the package's data.
+        /// </summary>
+        SharedString,
+        /// <summary>
+        /// The package's main part, named by its root relationship (in a chart template, the chart).
+        /// </summary>
+        DocumentXML
     }
 }

@@ -88,6 +88,22 @@ namespace OpenXMLChart
                 if (themeElement != null && themeElement.Attribute("PartName") != null)
                     helper(Path.GetFullPath(path + themeElement.Attribute("PartName").Value), DocumentTypes.ThemeOverride);
 
+                XElement sharedElement = temp.XPathSelectElement("//*[local-name() = 'Override'][@ContentType='application/vnd.openxmlformats-officedocument.spreadsheetml.sharedStrings+xml']");
+                if (sharedElement != null && sharedElement.Attribute("PartName") != null)
+                    helper(Path.GetFullPath(path + sharedElement.Attribute("PartName").Value), DocumentTypes.SharedString);
+
+                // The main part shares the loaded document when it is already loaded under another
+                // type, so Save writes one version of it.
+                String rels = Path.GetFullPath(path + @"/_rels/.rels");
+                XElement mainElement = File.Exists(rels) ? LoadDocument(rels).XPathSelectElement("//*[local-name() = 'Relationship']") : null;
+                if (mainElement != null && mainElement.Attribute("Target") != null)
+                {
+                    String mainPath = Path.GetFullPath(path + "/" + mainElement.Attribute("Target").Value.TrimStart('/'));
+                    var loaded = toReturn._xmlDocuments.Values.FirstOrDefault(t => t.Item1 == mainPath);
+                    if (loaded != null) toReturn._xmlDocuments.Add(DocumentTypes.DocumentXML, loaded);
+                    else helper(mainPath, DocumentTypes.DocumentXML);
+                }
+
                 if(configxml)
                 {
                     String configcontents = Path.Combine(path, "config.xml");

@@ -1,6 +1,5 @@
 using System;
 using ChartsCommon.Classes;
-using ChartsCommon.Classes.ChartSystem;
 using Microsoft.Office.Core;
 
 namespace ChartsCommon.ChartSystem.Functions.ChartTitle

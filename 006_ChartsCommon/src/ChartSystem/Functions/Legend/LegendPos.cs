@@ -1,6 +1,5 @@
 using System;
 using ChartsCommon.Classes;
-using xNetOffice.Excel;
 using LegendPosition=Microsoft.Office.Core.XlLegendPosition;
 
 namespace ChartsCommon.ChartSystem.Functions.Legend

@@ -1,7 +1,6 @@
 using System.Xml.Linq;
 using ChartsCommon.Enum;
 using ChartsCommon.Classes;
-using ChartsCommon.ClsCaseHandling;
 using ChartsCommon.Classes.Sample;
 
 namespace ChartsCommon.ChartSystem.Functions.Template

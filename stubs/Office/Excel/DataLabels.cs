@@ -1,0 +1,12 @@
+using Microsoft.Office.Core;
+
+// Part of the chart stand-in (see Chart): Excel's DataLabels, the value labels of one series.
+namespace Microsoft.Office.Interop.Excel
+{
+    public class DataLabels
+    {
+        public XlDataLabelPosition Position { get; set; } = XlDataLabelPosition.xlLabelPositionOutsideEnd;
+        public bool ShowValue { get; set; } = true;
+        public Font Font { get; } = new Font(9, false);
+    }
+}

@@ -1,0 +1,8 @@
+// Part of the chart stand-in (see Chart): Excel's TickLabels, the labels along an axis.
+namespace Microsoft.Office.Interop.Excel
+{
+    public class TickLabels
+    {
+        public Font Font { get; } = new Font(9, false);
+    }
+}
