@@ -20,7 +20,7 @@ namespace ChartsCommon
         public Microsoft.Office.Tools.Excel.ApplicationFactory EFactory;
 
         public static Init Get { get; private set; }
-        public object Ribbon { get; set; }
+        public Microsoft.Office.Core.IRibbonUI Ribbon { get; set; }
         public ChartsCommon.Classes.CallDirector CallDirector { get; private set; }
         public ChartsCommon.Enum.AppDefinition AppType { get; private set; }
         public Func<int> GetWinIntPtr { get; private set; }

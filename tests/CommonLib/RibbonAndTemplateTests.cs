@@ -20,6 +20,7 @@ namespace Tests.CommonLib
     /// templates, and then refuses: there is no valid licence. The tests go on behind that check, with the
     /// steps the start would take next.
     /// </summary>
+    [Collection("CommonLib")]
     public class RibbonAndTemplateTests : IDisposable
     {
         const string Product = "RibbonTestProduct";

@@ -11,11 +11,11 @@ namespace Microsoft.Office.Interop.Excel
         protected ChartElement(Chart chart, float fontSize, bool bold)
         {
             Chart = chart;
-            Font = new Font(fontSize, bold);
+            Font = new ChartFont(fontSize, bold);
         }
 
         protected Chart Chart { get; private set; }
-        public Font Font { get; private set; }
+        public ChartFont Font { get; private set; }
         public bool IncludeInLayout { get; set; } = true;
 
         /// <summary>

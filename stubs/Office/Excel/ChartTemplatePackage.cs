@@ -70,13 +70,13 @@ namespace Microsoft.Office.Interop.Excel
         private static string Num(float f) { return f.ToString("0.####", CultureInfo.InvariantCulture); }
         private static XElement Val(string name, object value) { return new XElement(C + name, new XAttribute("val", value)); }
 
-        private static XElement TextProperties(Font font)
+        private static XElement TextProperties(ChartFont font)
         {
             return new XElement(C + "txPr", new XElement(A + "bodyPr"), new XElement(A + "lstStyle"),
                 new XElement(A + "p", new XElement(A + "pPr", RunProperties("defRPr", font)), new XElement(A + "endParaRPr", new XAttribute("lang", "en-US"))));
         }
 
-        private static XElement RunProperties(string name, Font font)
+        private static XElement RunProperties(string name, ChartFont font)
         {
             return new XElement(A + name, new XAttribute("sz", (int)Math.Round(font.Size * 100)), new XAttribute("b", font.Bold ? 1 : 0));
         }
@@ -175,7 +175,7 @@ namespace Microsoft.Office.Interop.Excel
         private static XElement Child(XElement parent, string name) { return parent == null ? null : parent.Element(C + name); }
         private static string ValueOf(XElement parent, string name) { var e = Child(parent, name); return e == null ? null : (string)e.Attribute("val"); }
 
-        private static void ReadFont(XElement parent, Font font)
+        private static void ReadFont(XElement parent, ChartFont font)
         {
             var props = parent == null ? null : parent.Descendants(A + "defRPr").FirstOrDefault();
             if (props == null) return;

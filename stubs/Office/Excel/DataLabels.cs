@@ -7,6 +7,6 @@ namespace Microsoft.Office.Interop.Excel
     {
         public XlDataLabelPosition Position { get; set; } = XlDataLabelPosition.xlLabelPositionOutsideEnd;
         public bool ShowValue { get; set; } = true;
-        public Font Font { get; } = new Font(9, false);
+        public ChartFont Font { get; } = new ChartFont(9, false);
     }
 }

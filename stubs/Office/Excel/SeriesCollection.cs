@@ -14,8 +14,7 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public int Count { get { return _series.Count; } }
-        public Series Item(int index) { return _series[index - 1]; }
-        public Series this[int index] { get { return Item(index); } }
+        public Series this[int index] { get { return _series[index - 1]; } }
         public IEnumerator GetEnumerator() { return _series.GetEnumerator(); }
     }
 }

@@ -3,6 +3,6 @@ namespace Microsoft.Office.Interop.Excel
 {
     public class TickLabels
     {
-        public Font Font { get; } = new Font(9, false);
+        public ChartFont Font { get; } = new ChartFont(9, false);
     }
 }

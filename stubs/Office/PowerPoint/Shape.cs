@@ -15,6 +15,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         float Width { get; set; }
         float Height { get; set; }
         MsoTriState HasTextFrame { get; }
+        MsoTriState HasChart { get; }
+        Excel.Chart Chart { get; }
         TextFrame TextFrame { get; }
         Tags Tags { get; }
         object Parent { get; }

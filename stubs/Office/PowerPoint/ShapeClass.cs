@@ -27,6 +27,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public float Height { get; set; }
         public MsoTriState HasTextFrame => Type == MsoShapeType.msoPicture || Type == MsoShapeType.msoLinkedPicture ? MsoTriState.msoFalse : MsoTriState.msoTrue;
         public TextFrame TextFrame { get; }
+        public MsoTriState HasChart => Chart != null ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+        public Excel.Chart Chart { get; internal set; }
         public Tags Tags { get; } = new TagsClass();
         public object Parent { get; internal set; }
 

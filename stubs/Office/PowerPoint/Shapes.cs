@@ -14,5 +14,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height);
         Shape AddShape(MsoAutoShapeType Type, float Left, float Top, float Width, float Height);
         ShapeRange Range(object Index = null);
+        Shape AddChart(XlChartType Type, float Left, float Top, float Width, float Height);
     }
 }

@@ -52,6 +52,13 @@ namespace Microsoft.Office.Interop.PowerPoint
             Adopt(new ShapeClass(MsoShapeType.msoAutoShape, Type == MsoAutoShapeType.msoShapeRectangle ? "Rectangle" : "AutoShape")
             { Left = Left, Top = Top, Width = Width, Height = Height, AutoShapeType = Type });
 
+        public Shape AddChart(XlChartType Type, float Left, float Top, float Width, float Height)
+        {
+            var shape = Adopt(new ShapeClass(MsoShapeType.msoChart, "Chart") { Left = Left, Top = Top, Width = Width, Height = Height });
+            shape.Chart = new Excel.Chart(shape) { ChartType = Type };
+            return shape;
+        }
+
         public ShapeRange Range(object Index = null)
         {
             if (Index == null) return new ShapeRangeClass(List.ToList());

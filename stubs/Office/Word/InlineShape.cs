@@ -13,6 +13,8 @@ namespace Microsoft.Office.Interop.Word
         float Height { get; set; }
         string AlternativeText { get; set; }
         string Title { get; set; }
+        MsoTriState HasChart { get; }
+        Excel.Chart Chart { get; }
         void Delete();
         void Select();
     }

@@ -18,6 +18,8 @@ namespace Microsoft.Office.Interop.Word
         public float Height { get; set; }
         public string AlternativeText { get; set; } = "";
         public string Title { get; set; } = "";
+        public Microsoft.Office.Core.MsoTriState HasChart => Chart != null ? Microsoft.Office.Core.MsoTriState.msoTrue : Microsoft.Office.Core.MsoTriState.msoFalse;
+        public Excel.Chart Chart { get; internal set; }
         public Range Range => new RangeClass(_document, Span.Start, Span.End);
 
         public void Delete()

@@ -8,6 +8,7 @@ namespace Microsoft.Office.Interop.Word
 {
     public partial interface InlineShapes
     {
+        InlineShape AddChart(XlChartType Type, object Range = null);
         InlineShape AddPicture(string FileName, [Optional] ref object LinkToFile, [Optional] ref object SaveWithDocument, [Optional] ref object Range);
     }
 }

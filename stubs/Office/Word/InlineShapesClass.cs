@@ -26,6 +26,19 @@ namespace Microsoft.Office.Interop.Word
         public InlineShape this[int Index] => Items[Index - 1];
 
         /// <summary>Puts the picture at the range (replacing its text), or at the end of the document.</summary>
+        public InlineShape AddChart(Microsoft.Office.Core.XlChartType Type, object Range = null)
+        {
+            var shape = new InlineShapeClass(_document, WdInlineShapeType.wdInlineShapeChart) { Width = 360, Height = 216 };
+            shape.Chart = new Excel.Chart(shape) { ChartType = Type };
+            var at = Range is RangeClass range ? range : new RangeClass(_document, _document.Body.Length, _document.Body.Length);
+            shape.Span.Start = shape.Span.End = at.Start;
+            _document.Edit(at.Start, at.End, "", null);
+            _document.Anchor(shape.Span);
+            _document.InlineShapeList.Add(shape);
+            _document.Edit(shape.Span.Start, shape.Span.End, "/", shape.Span);
+            return shape;
+        }
+
         public InlineShape AddPicture(string FileName, ref object LinkToFile, ref object SaveWithDocument, ref object Range)
         {
             if (!File.Exists(FileName)) throw new FileNotFoundException("The picture can't be found.", FileName);

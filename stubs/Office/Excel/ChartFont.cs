@@ -1,10 +1,10 @@
-// Stand-in for Excel's Font (the interop type of the same name): the size, weight and face of a
+// Stand-in for Excel's Font (the interop type Font; named apart from the spreadsheet package's Font): the size, weight and face of a
 // piece of chart text.
 namespace Microsoft.Office.Interop.Excel
 {
-    public class Font
+    public class ChartFont
     {
-        public Font(float size, bool bold)
+        public ChartFont(float size, bool bold)
         {
             Size = size;
             Bold = bold;
