@@ -56,10 +56,12 @@ namespace Tests.Charts
         readonly Excel.Worksheet sheet;
         readonly Init init;
         readonly string refusal;
+        readonly XDocument readModules;
 
         public ChartCommandTests()
         {
             sheet = excel.Workbooks.Add().Worksheets[1];
+            Write("modules/10_Charts/new.xml", "<button label='cc_new_chart' show='Main'/>");
             MakeTemplate(Path.Combine(root, "content", "Corporate"));
             using (var key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\" + Product))
             {
@@ -76,9 +78,25 @@ namespace Tests.Charts
             var facade = FormatterServices.GetUninitializedObject(typeof(CommonFacade));
             typeof(CommonFacade).GetField("_addin", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(facade, new CcAddin(init));
             init.Facade = (CommonFacade)facade;
-            typeof(Entry).GetField("LanguagePref", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, "en-GB");
-            typeof(LanguageHandling).GetMethod("Build", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { Path.Combine(root, "root", "Language"), Product });
+            BuildLanguage("en-GB");
+            readModules = Entry._config;
             Entry._config = XDocument.Parse(Modules);
+        }
+
+        void Write(string relative, string text)
+        {
+            string path = Path.Combine(root, relative);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, text);
+        }
+
+        static object Call(Type type, string method, params object[] args) =>
+            type.GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args);
+
+        void BuildLanguage(string preference)
+        {
+            typeof(Entry).GetField("LanguagePref", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, preference);
+            Call(typeof(LanguageHandling), "Build", Path.Combine(root, "root", "Language"), Product);
         }
 
         public void Dispose()
@@ -139,6 +157,37 @@ namespace Tests.Charts
             Assert.Contains("licen", refusal, StringComparison.OrdinalIgnoreCase);
             Assert.DoesNotContain("customUI", refusal);
             Assert.Null(init.CallDirector);
+        }
+
+        [Fact]
+        public void Texts_are_translated_by_the_client_file_then_the_chosen_language_then_english()
+        {
+            Write("root/Language/CorporateCharts.en-GB.xml", "<t><cc_save>Save</cc_save><cc_apply>Apply</cc_apply><cc_new_chart>New chart</cc_new_chart></t>");
+            Write("root/Language/CorporateCharts.DA-DK.xml", "<t><cc_save>Gem</cc_save><cc_apply>Anvend</cc_apply></t>");
+            Write("root/Language/CorporateChartsClient.DA-DK.xml", "<t><cc_save>Gem skabelon</cc_save></t>");
+            // The chosen language is looked up in upper case: the files are named so.
+            BuildLanguage("da-DK");
+            Assert.Equal(new[] { "Gem skabelon", "Anvend", "New chart", "cc_other" },
+                new[] { "cc_save", "cc_apply", "cc_new_chart", "cc_other" }.Select(LanguageHandling.Translate));
+        }
+
+        [Fact]
+        public void The_key_list_gives_a_ribbon_button_its_shortcut()
+        {
+            Write("root/Configuration/RibbonTemplate.xml",
+                "<customUI xmlns='~V~'><ribbon><tabs><tab idQ='sd:Main' label='TABNAME'><group idQ='sd:Anchor' label='end'/></tab></tabs></ribbon></customUI>");
+            Write("root/Configuration/RibbonConfig.xml", "<RibbonConfig/>");
+            Write("root/Configuration/RibbonShowMap.xml", "<ShowMap><Main><tab idQ='Anchor'/></Main></ShowMap>");
+            Write("root/Configuration/CorporateCharts.keys.xml", "<keys><cc_new_chart>Ctrl+J</cc_new_chart></keys>");
+            Entry._config = readModules;
+            string template = (string)Call(typeof(Entry), "FinalRibbonMods", Path.Combine(root, "root/Configuration/RibbonTemplate.xml"), 0, Product);
+            var builder = Activator.CreateInstance(typeof(Entry).Assembly.GetType("CommonLib.Classes.RibbonBuilder"), init.Facade);
+            string target = Path.Combine(root, "ribbon.xml");
+
+            Call(typeof(RibbonHandling), "BuildRibbonXml", template, target, 0, builder);
+
+            var button = XDocument.Load(target).Descendants().Single(e => e.Name.LocalName == "button");
+            Assert.Equal("cc_new_chart (Ctrl+J)", button.Attribute("screentip").Value);
         }
 
         [Fact]

@@ -7,7 +7,8 @@ namespace Microsoft.Office.Interop.Excel
     {
         public ChartFormat(int rgb)
         {
-            Fill = new FillFormat { ForeColor = new ColorFormat { RGB = rgb } };
+            Fill = new FillFormatClass();
+            Fill.ForeColor.RGB = rgb;
         }
 
         public FillFormat Fill { get; private set; }
