@@ -26,6 +26,15 @@ namespace Tests.Charts
     /// behind that check - the facade the start would have made, the ribbon's module elements as the ribbon
     /// build tags them - and press the buttons through CallDirector.ButtonClicked, as the host does.
     /// </summary>
+    /// <summary>
+    /// CommonLib's state is static (folders, modules, templates, language) and the chart tests answer the
+    /// dialogs that are open: these tests run alone.
+    /// </summary>
+    [CollectionDefinition("CommonLib", DisableParallelization = true)]
+    public class CommonLibCollection
+    {
+    }
+
     [Collection("CommonLib")]
     public class ChartCommandTests : IDisposable
     {
