@@ -1,13 +1,3 @@
-using BRINENOR.EngineComponents.Common.Api;
-using BRINENOR.EngineComponents.Common.Api.Common;
-using BRINENOR.EngineComponents.Common.Constants;
-using BRINENOR.EngineComponents.Common.Documents;
-using BRINENOR.EngineComponents.Common.Enums;
-using BRINENOR.EngineComponents.Common.Images;
-using BRINENOR.EngineComponents.Common.Repositories;
-using BRINENOR.EngineComponents.Common.Repositories.LocalFileSystem;
-using BRINENOR.EngineComponents.Common.Slides;
-using BRINENOR.EngineComponents.Common.Sync;
 using BRINENOR.EngineComponents.Common.Tags;
 using BRINENOR.EngineComponents.CommonLibrary;
 using BRINENOR.EngineComponents.CommonLibrary.Enums;
@@ -24,14 +14,10 @@ using BRINENOR.EngineComponents.Configurations.Search.Enums;
 using BRINENOR.EngineComponents.Configurations.Search.Models;
 using BRINENOR.EngineComponents.ObjectShopper.Business;
 using BRINENOR.EngineComponents.ObjectShopper.Delegates;
-using BRINENOR.EngineComponents.ObjectShopper.Export;
-using BRINENOR.EngineComponents.ObjectShopper.Export.Managers;
-using BRINENOR.EngineComponents.ObjectShopper.Export.Models;
 using BRINENOR.EngineComponents.ObjectShopper.Extensions.Common;
 using BRINENOR.EngineComponents.ObjectShopper.Forms;
 using BRINENOR.EngineComponents.ObjectShopper.Managers;
 using BRINENOR.EngineComponents.ObjectShopper.Models;
-using BRINENOR.EngineComponents.ObjectShopper.Tags.Events;
 using BRINENOR.EngineComponents.ObjectShopper.Tags.Managers;
 using BRINENOR.EngineComponents.OfficeTreeView;
 using BRINENOR.EngineComponents.Preferences.Forms;
@@ -41,7 +27,6 @@ using BRINENOR.EngineComponents.SearchEngine.Core.Results;
 using BRINENOR.EngineComponents.SearchEngine.Delegates;
 using BRINENOR.EngineComponents.UserInterface.Controls;
 using BRINENOR.EngineComponents.UserInterface.Delegates;
-using BRINENOR.EngineComponents.UserInterface.Forms;
 using BRINENOR.EngineComponents.UserInterface.Models;
 using System;
 using System.Diagnostics;
@@ -51,7 +36,6 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 using System.Collections.Generic;
-using BRINENOR.EngineComponents.ObjectShopper.Tags.Controls;
 // ReSharper disable RedundantNameQualifier
 // ReSharper disable LocalizableElement
 // ReSharper disable StringLiteralTypo
@@ -79,7 +63,7 @@ namespace BRINENOR.EngineComponents.UserInterface
                 if (parent.FullPath.HasFiles(ShopperType))
                 {
                     ChangeTab(tabPageComponent.XtraTabPage);
-                    tabPageComponent.PreviewControl.LoadDocuments(parent, repository, resetCache, SyncParameter.UserClicked);
+                    tabPageComponent.PreviewControl.LoadDocuments(parent, repository, resetCache, (int)SyncParameter.UserClicked);
                 }
             }
             else
@@ -109,7 +93,7 @@ namespace BRINENOR.EngineComponents.UserInterface
                 if (parent.IsApiFolder || parent.FullPath.HasFiles(ShopperType))
                 {
                     ChangeTab(tabPageComponent.XtraTabPage);
-                    tabPageComponent.PreviewControl.LoadImages(parent, repository, SyncParameter.UserClicked);
+                    tabPageComponent.PreviewControl.LoadImages(parent, repository, (int)SyncParameter.UserClicked);
                 }
             }
             else
@@ -162,11 +146,11 @@ namespace BRINENOR.EngineComponents.UserInterface
             if (SearchUserSettings.Instance.SearchGlobal)
             {
                 Settings.Instance.OfficeApplication.ApplyAppropriateAction(ShopperType,
-                    () => config.SearchLocations.Add(Settings.Instance.StandardRepository),
-                    () => config.SearchLocations.Add(Settings.Instance.ImageRepository));
+                    () => config.SearchLocations.AddRange(Settings.Instance.PredefinedRepositories),
+                    () => config.SearchLocations.AddRange(Settings.Instance.PredefinedImageRepositories));
                 Settings.Instance.OfficeApplication.ApplyAppropriateAction(ShopperType,
-                    () => config.SearchLocations.Add(Settings.Instance.StandardRepository),
-                    () => config.SearchLocations.Add(Settings.Instance.ImageRepository));
+                    () => config.SearchLocations.AddRange(Settings.Instance.CustomRepositories),
+                    () => config.SearchLocations.AddRange(Settings.Instance.CustomImageRepositories));
             }
             else
             {
@@ -195,11 +179,11 @@ namespace BRINENOR.EngineComponents.UserInterface
             config.SearchLocations.Clear();
 
             Settings.Instance.OfficeApplication.ApplyAppropriateAction(ShopperType,
-                () => config.SearchLocations.Add(Settings.Instance.StandardRepository),
-                () => config.SearchLocations.Add(Settings.Instance.ImageRepository));
+                () => config.SearchLocations.AddRange(Settings.Instance.PredefinedRepositories),
+                () => config.SearchLocations.AddRange(Settings.Instance.PredefinedImageRepositories));
             Settings.Instance.OfficeApplication.ApplyAppropriateAction(ShopperType,
-                () => config.SearchLocations.Add(Settings.Instance.StandardRepository),
-                () => config.SearchLocations.Add(Settings.Instance.ImageRepository));
+                () => config.SearchLocations.AddRange(Settings.Instance.CustomRepositories),
+                () => config.SearchLocations.AddRange(Settings.Instance.CustomImageRepositories));
             // Tag searches ignore the user's search settings. They match any tag, ignore case,
             // skip ranking and look only in metatags.
             config.Match = Match.AnyTag;
@@ -366,81 +350,81 @@ namespace BRINENOR.EngineComponents.UserInterface
 
         protected void OnCheckForUpdates(EventArgs eventArgs)
         {
-            if (at != null)
+            if (CheckForUpdates != null)
             {
-                at(this, eventArgs);
+                CheckForUpdates(this, eventArgs);
             }
         }
 
         protected void OnRevertToOriginal(EventArgs eventArgs)
         {
-            if (ar != null)
+            if (RevertToOriginal != null)
             {
-                ar(this, eventArgs);
+                RevertToOriginal(this, eventArgs);
             }
         }
 
         protected void OnMergeExcel(MergeEventArgs eventArgs)
         {
-            if (au != null)
+            if (MergeExcel != null)
             {
-                au(this, eventArgs);
+                MergeExcel(this, eventArgs);
             }
         }
 
         protected void OnCopyToActive(CopyEventArgs eventArgs)
         {
-            if (aq != null)
+            if (CopyToActive != null)
             {
-                aq(this, eventArgs);
+                CopyToActive(this, eventArgs);
             }
         }
 
         protected void OnCreateFromExisting(CreateEventArgs eventArgs)
         {
-            if (ap != null)
+            if (CreateFromExisting != null)
             {
-                ap(this, eventArgs);
+                CreateFromExisting(this, eventArgs);
             }
         }
 
         protected virtual void OnInsertDocuments(DocumentEventArgs eventArgs)
         {
-            if (aj != null)
+            if (InsertDocuments != null)
             {
-                aj(this, eventArgs);
+                InsertDocuments(this, eventArgs);
             }
         }
 
         protected virtual void OnInsertImages(ImageEventArgs eventArgs)
         {
-            if (ak != null)
+            if (InsertImages != null)
             {
-                ak(this, eventArgs);
+                InsertImages(this, eventArgs);
             }
         }
 
         protected virtual void OnInsertSlides(SlideEventArgs eventArgs)
         {
-            if (al != null)
+            if (InsertSlides != null)
             {
-                al(this, eventArgs);
+                InsertSlides(this, eventArgs);
             }
         }
 
         protected virtual void OnReplaceSlides(SlideEventArgs eventArgs)
         {
-            if (am != null)
+            if (ReplaceSlides != null)
             {
-                am(this, eventArgs);
+                ReplaceSlides(this, eventArgs);
             }
         }
 
         protected void OnLoadLocation(ParentEventArgs eventArgs)
         {
-            if (bc != null)
+            if (LoadLocation != null)
             {
-                bc(this, eventArgs);
+                LoadLocation(this, eventArgs);
             }
         }
 
@@ -450,65 +434,65 @@ namespace BRINENOR.EngineComponents.UserInterface
 
         protected virtual void OnActivateCrop(EventArgs eventArgs)
         {
-            if (ao != null)
+            if (ActivateCrop != null)
             {
-                ao(this, eventArgs);
+                ActivateCrop(this, eventArgs);
             }
         }
 
         protected virtual void OnRoundCorners(int roundSize)
         {
-            if (av != null)
+            if (RoundCorners != null)
             {
-                av(this, roundSize);
+                RoundCorners(this, roundSize);
             }
         }
 
         protected virtual void OnRoundCornersSizeChanged(int roundSize)
         {
-            if (aw != null)
+            if (RoundCornersSizeChanged != null)
             {
-                aw(this, roundSize);
+                RoundCornersSizeChanged(this, roundSize);
             }
         }
 
         protected virtual void OnFitImage()
         {
-            if (ax != null)
+            if (FitImage != null)
             {
-                ax(this);
+                FitImage(this);
             }
         }
 
         protected virtual void OnFillImage()
         {
-            if (ay != null)
+            if (FillImage != null)
             {
-                ay(this);
+                FillImage(this);
             }
         }
 
         protected virtual void OnCompress()
         {
-            if (az != null)
+            if (CompressImage != null)
             {
-                az(this);
+                CompressImage(this);
             }
         }
 
         protected virtual void OnReset()
         {
-            if (ba != null)
+            if (ResetImage != null)
             {
-                ba(this);
+                ResetImage(this);
             }
         }
 
         protected virtual void OnPaste()
         {
-            if (bb != null)
+            if (PasteImage != null)
             {
-                bb(this);
+                PasteImage(this);
             }
         }
 
