@@ -25,6 +25,8 @@ namespace Microsoft.Office.Interop.Word
         public float Height { get; set; }
         public string AlternativeText { get; set; } = "";
         public string Title { get; set; } = "";
+        public Microsoft.Office.Core.MsoTriState HasChart => Chart != null ? Microsoft.Office.Core.MsoTriState.msoTrue : Microsoft.Office.Core.MsoTriState.msoFalse;
+        public Excel.Chart Chart { get; internal set; }
         public MsoTriState LockAspectRatio { get; set; } = MsoTriState.msoTrue;
         public FillFormat Fill { get; } = new FillFormatClass();
         public PictureFormat PictureFormat { get; }
