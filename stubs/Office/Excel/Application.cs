@@ -15,6 +15,8 @@ namespace Microsoft.Office.Interop.Excel
 
         public Workbooks Workbooks { get; }
         public Workbook ActiveWorkbook { get; internal set; }
+        /// <summary>The chart the user has selected (see ChartObject.Activate), or null.</summary>
+        public Chart ActiveChart { get; set; }
         public dynamic ActiveSheet => ActiveWorkbook?.Active;
         public Sheets Worksheets => (ActiveWorkbook ?? throw Worksheet.Fail("No workbook is open")).Worksheets;
         public Sheets Sheets => Worksheets;
