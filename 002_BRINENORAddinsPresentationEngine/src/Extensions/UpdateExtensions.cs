@@ -4,8 +4,6 @@ using BRINENOR.EngineComponents.Configurations.Application.Languages;
 using BRINENOR.EngineComponents.Configurations.Enums;
 using BRINENOR.EngineComponents.Configurations.Models;
 using BRINENOR.EngineComponents.ObjectShopper.Managers;
-using BRINENOR.EngineComponents.ObjectShopper.ObjectModel;
-using BRINENOR.EngineComponents.ObjectShopper.ObjectModelPresentation;
 using System;
 using System.Collections.Generic;
 using System.Linq;

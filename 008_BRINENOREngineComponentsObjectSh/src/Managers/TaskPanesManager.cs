@@ -49,6 +49,11 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Managers
 				item.Window.Equals(windowCaption));
 		}
 
+		public void Add(TaskPaneItem taskPane)
+		{
+			taskPanesCollection.Add(taskPane);
+		}
+
 		public bool Remove(TaskPaneItem taskPane)
 		{
 			return taskPanesCollection.Remove(taskPane);

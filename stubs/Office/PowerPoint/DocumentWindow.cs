@@ -18,6 +18,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         int HWND { get; }
         void Activate();
         Panes Panes { get; }
+        Pane ActivePane { get; }
         void Close();
     }
 }

@@ -22,6 +22,8 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Panes Panes => new PanesClass(_panes);
 
+        public Pane ActivePane => _panes.Find(pane => pane.Active == Microsoft.Office.Core.MsoTriState.msoTrue);
+
         public void Close() => _presentation.Close();
 
         public string Caption => _presentation.Name;
