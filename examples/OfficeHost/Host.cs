@@ -75,6 +75,13 @@ namespace OfficeHost
             var hasType = colon > 0 && (addIn.Substring(0, colon).EndsWith(".dll", StringComparison.OrdinalIgnoreCase) || addIn.Substring(0, colon).EndsWith(".exe", StringComparison.OrdinalIgnoreCase));
             var path = hasType ? addIn.Substring(0, colon) : addIn;
             var assembly = Assembly.LoadFrom(Path.GetFullPath(path));
+            // Office runs an add-in with its own binding redirects: an assembly asked for in another version is the one beside it.
+            var folder = Path.GetDirectoryName(assembly.Location);
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+            {
+                var file = Path.Combine(folder, new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(file) ? Assembly.LoadFrom(file) : null;
+            };
             var type = hasType ? assembly.GetType(addIn.Substring(colon + 1), true)
                 : assembly.GetTypes().FirstOrDefault(t => typeof(AddInBase).IsAssignableFrom(t) && !t.IsAbstract)
                   ?? assembly.GetTypes().First(t => t.Name == "Init");
@@ -173,7 +180,8 @@ namespace OfficeHost
             }
             catch (TargetInvocationException e)
             {
-                throw e.InnerException;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
             }
         }
 
