@@ -22,7 +22,7 @@ namespace ChartsCommon.GUI
             StartPosition = FormStartPosition.CenterParent;
             AutoSize = true;
             AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            _controls = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoSize = true, Dock = DockStyle.Fill };
+            _controls = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoSize = true, Dock = DockStyle.Fill, MinimumSize = new Size(width, 0) };
             var buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Dock = DockStyle.Bottom };
             buttons.Controls.Add(declineButton);
             buttons.Controls.Add(acceptButton);
@@ -30,7 +30,6 @@ namespace ChartsCommon.GUI
             Controls.Add(buttons);
             AcceptButton = acceptButton;
             CancelButton = declineButton;
-            MinimumSize = new Size(width, 0);
         }
 
         /// <summary>
