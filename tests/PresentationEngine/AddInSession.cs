@@ -23,7 +23,7 @@ namespace Tests.PresentationEngine
             Folder = Path.Combine(Path.GetTempPath(), "pe-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
             // PowerPoint calls the add-in on its window thread, where asynchronous work reports back.
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            System.Threading.SynchronizationContext.SetSynchronizationContext(windowThread);
             BRINENOR.EngineComponents.Configurations.Models.Settings.Instance.ArePresentationOpenCloseEventAttached = false;
             App = new PowerPoint.Application();
             Presentation = App.Presentations.Add();
@@ -35,6 +35,7 @@ namespace Tests.PresentationEngine
         }
 
         private List<string> shown;
+        private readonly WindowThreadContext windowThread = new WindowThreadContext();
 
         public string Folder { get; }
         public PowerPoint.Application App { get; }
@@ -93,7 +94,14 @@ namespace Tests.PresentationEngine
         public List<string> Wait(int milliseconds)
         {
             var end = DateTime.Now.AddMilliseconds(milliseconds);
-            return Run(() => { while (DateTime.Now < end && shown.Count == 0) Application.DoEvents(); });
+            return Run(() =>
+            {
+                while (DateTime.Now < end && shown.Count == 0)
+                {
+                    Application.DoEvents();
+                    windowThread.RunPosted();
+                }
+            });
         }
 
         public void Dispose()
@@ -101,6 +109,23 @@ namespace Tests.PresentationEngine
             AddIn.Stop();
             foreach (var presentation in App.Presentations.Cast<PowerPoint.Presentation>().ToList()) presentation.Close();
             try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+
+        /// <summary>
+        /// The window thread's synchronization context: what other threads post runs on it when it
+        /// waits. (Mono's Windows Forms context posts to the first thread that made one.)
+        /// </summary>
+        private sealed class WindowThreadContext : System.Threading.SynchronizationContext
+        {
+            private readonly System.Collections.Concurrent.ConcurrentQueue<Tuple<System.Threading.SendOrPostCallback, object>> posted =
+                new System.Collections.Concurrent.ConcurrentQueue<Tuple<System.Threading.SendOrPostCallback, object>>();
+
+            public override void Post(System.Threading.SendOrPostCallback callback, object state) => posted.Enqueue(Tuple.Create(callback, state));
+
+            public void RunPosted()
+            {
+                while (posted.TryDequeue(out var item)) item.Item1(item.Item2);
+            }
         }
 
         private sealed class RibbonControl : IRibbonControl

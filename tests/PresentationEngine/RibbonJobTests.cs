@@ -8,6 +8,12 @@ using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
 namespace Tests.PresentationEngine
 {
+    /// <summary>Windows Forms and the shared settings: these run alone.</summary>
+    [CollectionDefinition("PresentationEngine", DisableParallelization = true)]
+    public class PresentationEngineCollection
+    {
+    }
+
     /// <summary>
     /// The add-in's jobs, each through the ribbon callbacks as PowerPoint calls them.
     /// </summary>
@@ -77,6 +83,9 @@ namespace Tests.PresentationEngine
                 template.SaveAs(path);
                 template.Close();
 
+                // no repository holds the slide its meta tag asks for
+                Settings.Instance.PredefinedRepositories.Clear();
+                Settings.Instance.CustomRepositories.Clear();
                 var opened = session.App.Presentations.Open(path);
                 var messages = session.Wait(10000);
 
