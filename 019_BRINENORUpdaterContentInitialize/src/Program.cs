@@ -61,8 +61,17 @@ namespace BRINENOR.Updater.ContentInitializer
             runner.Initialize();
             try
             {
+                // Without a window the run's end (auto-exit) ends the context from the worker's
+                // thread; the start waits for that instead of a message loop.
+                var exited = new ManualResetEvent(false);
+                runner.ThreadExit += (s, e) => exited.Set();
                 if (runner.Run())
-                    Application.Run(runner);
+                {
+                    if (runner.NouiFlag)
+                        exited.WaitOne();
+                    else
+                        Application.Run(runner);
+                }
             }
             catch (ArgumentException ex)
             {

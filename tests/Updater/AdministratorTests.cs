@@ -42,8 +42,8 @@ namespace Tests.Updater
             get { return Path.Combine(root, "files"); }
         }
 
-        /// <summary>Clicks Menu > Item as the user does; the dialogs it opens are closed and their captions returned.</summary>
-        public static List<string> Click(Form form, string menu, string item)
+        /// <summary>Runs the action; the dialogs it opens meanwhile are closed and their captions returned.</summary>
+        public static List<string> ClosingDialogs(System.Action action)
         {
             var captions = new List<string>();
             var timer = new Timer { Interval = 200 };
@@ -56,10 +56,16 @@ namespace Tests.Updater
                 }
             };
             timer.Start();
-            var items = form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().First(m => m.Text.Replace("&", "") == menu).DropDownItems;
-            items.Cast<ToolStripItem>().First(i => i.Text.Replace("&", "") == item).PerformClick();
+            action();
             timer.Dispose();
             return captions;
+        }
+
+        /// <summary>Clicks Menu > Item as the user does.</summary>
+        private static List<string> Click(Form form, string menu, string item)
+        {
+            var items = form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().First(m => m.Text.Replace("&", "") == menu).DropDownItems;
+            return ClosingDialogs(() => items.Cast<ToolStripItem>().First(i => i.Text.Replace("&", "") == item).PerformClick());
         }
 
         private void SelectFile(string name)
