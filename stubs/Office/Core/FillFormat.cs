@@ -14,5 +14,6 @@ namespace Microsoft.Office.Core
         string TextureName { get; }
         void UserPicture(string PictureFile);
         void Solid();
+        ColorFormat ForeColor { get; }
     }
 }

@@ -40,6 +40,10 @@ namespace Microsoft.Office.Interop.Excel
         public Names Names { get; }
         public PageSetup PageSetup { get; }
         public Shapes Shapes { get; } = new Shapes();
+        internal readonly List<ChartObject> ChartObjectList = new List<ChartObject>();
+
+        /// <summary>The sheet's charts, or one of them by position or name.</summary>
+        public dynamic ChartObjects(object Index = null) => Index == null ? new ChartObjects(this) : (object)new ChartObjects(this)[Index];
 
         /// <summary>Range[address or name] or Range[cell1, cell2] (the block spanning both).</summary>
         public IndexedProperty<Range> Range => new IndexedProperty<Range>(GetRange);
