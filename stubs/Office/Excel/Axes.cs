@@ -13,7 +13,6 @@ namespace Microsoft.Office.Interop.Excel
             _axes = axes;
         }
 
-        public int Count { get { return _axes.Count; } }
         public IEnumerator GetEnumerator() { return _axes.GetEnumerator(); }
     }
 }

@@ -16,7 +16,6 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public XlAxisType Type { get; private set; }
-        public XlAxisGroup AxisGroup { get { return XlAxisGroup.xlPrimary; } }
         public bool HasTitle { get; set; }
         public AxisTitle AxisTitle { get; private set; }
         public TickLabels TickLabels { get; } = new TickLabels();

@@ -12,7 +12,6 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public string Text { get; set; } = "Axis Title";
-        public string Caption { get { return Text; } set { Text = value; } }
         private float Length { get { return Text.Length * Font.Size * 0.55f + 10; } }
         private float Thickness { get { return Font.Size * 1.4f + 6; } }
         public override float Width { get { return _axis.Horizontal ? Length : Thickness; } }

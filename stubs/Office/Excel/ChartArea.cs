@@ -10,8 +10,6 @@ namespace Microsoft.Office.Interop.Excel
             _chart = chart;
         }
 
-        public float Left { get { return 0; } }
-        public float Top { get { return 0; } }
         public float Width { get { return (float)_chart.Parent.Width; } }
         public float Height { get { return (float)_chart.Parent.Height; } }
     }

@@ -1,4 +1,4 @@
-// Stand-in for Excel's Font (the interop type Font; named apart from the spreadsheet package's Font): the size, weight and face of a
+// Stand-in for Excel's Font (the interop type Font; named apart from the spreadsheet package's Font): the size and weight of a
 // piece of chart text.
 namespace Microsoft.Office.Interop.Excel
 {
@@ -12,6 +12,5 @@ namespace Microsoft.Office.Interop.Excel
 
         public float Size { get; set; }
         public bool Bold { get; set; }
-        public string Name { get; set; } = "Calibri";
     }
 }

@@ -9,7 +9,6 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public string Text { get; set; } = "Chart Title";
-        public string Caption { get { return Text; } set { Text = value; } }
         public override float Width { get { return Text.Length * Font.Size * 0.55f + 10; } }
         public override float Height { get { return Font.Size * 1.4f + 6; } }
         protected override float AutoLeft { get { return (Chart.ChartArea.Width - Width) / 2; } }

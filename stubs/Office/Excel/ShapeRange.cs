@@ -11,7 +11,6 @@ namespace Microsoft.Office.Interop.Excel
             _chartObject = chartObject;
         }
 
-        public int Count { get { return 1; } }
         public string AlternativeText { get { return _chartObject.AlternativeText; } set { _chartObject.AlternativeText = value; } }
     }
 }
