@@ -2,6 +2,7 @@
 // SelectedPageChanged once per real change of the shown page, with the page left; a middle click on the
 // header of a page that shows a close button raises CloseButtonClick. Skins are not drawn.
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
@@ -10,7 +11,7 @@ using DevExpress.XtraTab.ViewInfo;
 
 namespace DevExpress.XtraTab
 {
-    public class XtraTabControl : TabControl
+    public class XtraTabControl : TabControl, ISupportInitialize
     {
         private readonly XtraTabPageCollection pages;
         private readonly UserLookAndFeel lookAndFeel = new UserLookAndFeel();
@@ -61,6 +62,14 @@ namespace DevExpress.XtraTab
         public int SelectedTabPageIndex
         {
             get { return pages.IndexOf(SelectedTabPage); }
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
         }
 
         /// <summary>Puts the visible pages in the headers, in the collection's order.</summary>
