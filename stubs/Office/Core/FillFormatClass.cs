@@ -6,6 +6,7 @@ namespace Microsoft.Office.Core
         public MsoFillType Type { get; private set; } = MsoFillType.msoFillSolid;
         public MsoTriState Visible { get; set; } = MsoTriState.msoTrue;
         public string TextureName { get; private set; } = "";
+        public ColorFormat ForeColor { get; } = new ColorFormat();
 
         public void UserPicture(string PictureFile)
         {

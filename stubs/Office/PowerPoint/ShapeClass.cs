@@ -35,6 +35,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public MsoTriState LockAspectRatio { get; set; } = MsoTriState.msoFalse;
         public MsoTriState HasTextFrame => PictureFile != null ? MsoTriState.msoFalse : MsoTriState.msoTrue;
         public TextFrame TextFrame { get; }
+        public MsoTriState HasChart => Chart != null ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+        public Excel.Chart Chart { get; internal set; }
         public TextFrame2 TextFrame2 { get; }
         public Tags Tags { get; } = new TagsClass();
         public object Parent { get; internal set; }
