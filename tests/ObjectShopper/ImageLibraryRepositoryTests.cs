@@ -51,6 +51,10 @@ namespace Tests.ObjectShopper
                 Assert.True(LibraryRepository.UpdateItem(repository, item));
                 Assert.Equal(File.ReadAllBytes(Path.Combine(library.Folder, "Animals", "Cats", "tom.jpg")), File.ReadAllBytes(item.Source));
                 Assert.Equal(Path.Combine("Library", "Animals", "Cats", "tom.jpg"), item.RepositoryFilePath);
+
+                // The next sync of any pane would first probe the internet for this repository.
+                Settings.Instance.PredefinedImageRepositories.Clear();
+                Settings.Instance.ImageRepositoriesDictionary.Clear();
             }
         }
     }
