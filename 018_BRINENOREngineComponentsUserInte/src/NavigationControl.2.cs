@@ -105,7 +105,7 @@ namespace BRINENOR.EngineComponents.UserInterface
             // offline with the cloud repository active: switch to another available non-API repository.
             if (RepositoryManager.IsNoInternetConnection && RepositoryManager.IsSkyfish)
             {
-                if (repositoryComboBox.Items.Count == 1) return; // no other repos avaiable, stick with skyfish
+                if (repositoryComboBox.Items.Count <= 1) return; // no other repos avaiable, stick with skyfish
                 
                 var currentRepo = (RepositoryItem)repositoryComboBox.SelectedItem;
                 // Only a built-in API repository is swapped out; a custom API repository stays
