@@ -20,6 +20,12 @@ using SlideSizeValues = DocumentFormat.OpenXml.Presentation.SlideSizeValues;
 
 namespace Tests.UserInterface
 {
+    /// <summary>The panes' shared settings and Windows Forms' one display: these tests run alone.</summary>
+    [CollectionDefinition("Configurations", DisableParallelization = true)]
+    public class ConfigurationsCollection
+    {
+    }
+
     /// <summary>
     /// The slide pane in a form, over a repository folder of presentations that the current user's
     /// registry value names, after the configuration and texts are loaded as the add-in's start does.
@@ -113,7 +119,7 @@ namespace Tests.UserInterface
                 var tabs = Find<SdXtraTabControl>(pane);
                 var previewPage = tabs.TabPages.Single(p => p.Name == "previewPage");
                 Assert.Same(previewPage, tabs.SelectedTabPage);
-                Assert.True(Pump(() => Items(previewPage) == 2));
+                Assert.True(Pump(() => Items(previewPage) == 2), "slides of the presentation");
 
                 var search = Find<SearchControl>(pane);
                 var box = Find<TextEdit>(search);
@@ -122,12 +128,12 @@ namespace Tests.UserInterface
                 var result = tabs.SelectedTabPage;
                 Assert.Equal("Hiring", result.Tooltip);
                 Assert.StartsWith("tab", result.Name);
-                Assert.True(Pump(() => Items(result) == 1 && !search.IsSearching));
+                Assert.True(Pump(() => Items(result) == 1 && !search.IsSearching), "search result");
 
                 var star = Find<PictureBox>(previewPage, p => p.Name == "favoritePictureBox");
                 Raise(star, "OnClick", EventArgs.Empty);
                 var favourites = tabs.TabPages.Single(p => p.Name == "favoritesPage");
-                Assert.True(Pump(() => Items(favourites) == 1));
+                Assert.True(Pump(() => Items(favourites) == 1), "favourite");
             }
         }
 
