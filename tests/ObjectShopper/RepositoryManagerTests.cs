@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Linq;
+using BRINENOR.EngineComponents.CommonLibrary.Enums;
+using BRINENOR.EngineComponents.Configurations.Application.Configuration;
+using BRINENOR.EngineComponents.Configurations.Enums;
+using BRINENOR.EngineComponents.Configurations.Extensions;
+using BRINENOR.EngineComponents.Configurations.Models;
+using BRINENOR.EngineComponents.ObjectShopper.Business;
+using BRINENOR.EngineComponents.ObjectShopper.Managers;
+using DocumentFormat.OpenXml.Presentation;
+using Microsoft.Win32;
+using Tests.OpenXML;
+using Xunit;
+
+namespace Tests.ObjectShopper
+{
+    /// <summary>
+    /// The repositories are found the way the add-in finds them: a folder named in the current
+    /// user's registry values of the pane, whose sub-folders become the repositories.
+    /// </summary>
+    [Collection("Configurations")]
+    public class RepositoryManagerTests : IDisposable
+    {
+        const string SlideKey = @"Software\ValroTor\SDPE";
+        readonly string folder = Path.Combine(Path.GetTempPath(), "repositories-" + Guid.NewGuid().ToString("N"));
+        readonly string valueName = "Repository-" + Guid.NewGuid().ToString("N");
+
+        public RepositoryManagerTests()
+        {
+            _ = Tests.Updater.UpdaterSandbox.Root;
+            Settings.Instance.OfficeApplication = OfficeApplication.PowerPoint;
+            Config.LoadConfig();
+            Directory.CreateDirectory(Path.Combine(folder, "Decks", "2024"));
+            Directory.CreateDirectory(Path.Combine(folder, "Pictures"));
+            Directory.CreateDirectory(Path.Combine(folder, "Empty"));
+            TestDocuments.Presentation(Path.Combine(folder, "Decks", "sales.pptx"), SlideSizeValues.Screen4x3, new[] { "Sales", "Figures", "" });
+            TestDocuments.Presentation(Path.Combine(folder, "Decks", "2024", "plan.pptx"), SlideSizeValues.Screen4x3, new[] { "Plan", "Goals", "" });
+            TestDocuments.Document(Path.Combine(folder, "Decks", "memo.docx"), "Memo", "Not a slide");
+            File.WriteAllBytes(Path.Combine(folder, "Pictures", "photo.jpg"), new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+            using (var key = Registry.CurrentUser.CreateSubKey(SlideKey)) key.SetValue(valueName, folder);
+        }
+
+        public void Dispose()
+        {
+            using (var key = Registry.CurrentUser.OpenSubKey(SlideKey, true)) key?.DeleteValue(valueName, false);
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void Sync_lists_the_folders_holding_presentations_and_saves_their_cache_map()
+        {
+            ShopperType.Slide.SyncRepositories();
+
+            var decks = Settings.Instance.PredefinedRepositories.Where(r => r.Path.StartsWith(folder)).ToList();
+            Assert.Equal(new[] { "Decks" }, decks.Select(r => r.Name));
+            Assert.Equal(Repository.PredefinedCurrentUser, decks[0].Repository);
+            Assert.Equal(Repository.PredefinedCurrentUser, Settings.Instance.StandardRepository);
+
+            var cache = Settings.Instance.CacheRepositories.Has(decks[0]);
+            Assert.True(Directory.Exists(cache.CachePath));
+            var tree = File.ReadAllText(cache.XmlFile.FilePath);
+            Assert.Contains("sales", tree);
+            Assert.Contains("plan", tree);
+            Assert.DoesNotContain("memo", tree);
+
+            var saved = MappingManager.Deserialize(ShopperType.Slide.MappingXml()).Has(decks[0]);
+            Assert.Equal(cache.CachePath, saved.CachePath);
+            Assert.Equal(cache.XmlFile.FilePath, saved.XmlFile.FilePath);
+        }
+    }
+}
