@@ -18,6 +18,7 @@ using Xunit;
 
 namespace Tests.SearchEngine
 {
+    [Collection("Configurations")]
     public class SearchEngineTests : IDisposable
     {
         readonly string folder = Path.Combine(Path.GetTempPath(), "search-" + Guid.NewGuid().ToString("N"));
