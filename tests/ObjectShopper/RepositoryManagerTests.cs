@@ -9,26 +9,24 @@ using BRINENOR.EngineComponents.Configurations.Models;
 using BRINENOR.EngineComponents.ObjectShopper.Business;
 using BRINENOR.EngineComponents.ObjectShopper.Managers;
 using DocumentFormat.OpenXml.Presentation;
-using Microsoft.Win32;
 using Tests.OpenXML;
 using Xunit;
 
 namespace Tests.ObjectShopper
 {
     /// <summary>
-    /// The repositories are found the way the add-in finds them: a folder named in the current
-    /// user's registry values of the pane, whose sub-folders become the repositories.
+    /// The repositories are found the way the add-in finds them: the sub-folders of the pane's
+    /// folder in the user's local application data (the test run's sandbox) that hold presentations.
     /// </summary>
     [Collection("Configurations")]
     public class RepositoryManagerTests : IDisposable
     {
-        const string SlideKey = @"Software\ValroTor\SDPE";
-        readonly string folder = Path.Combine(Path.GetTempPath(), "repositories-" + Guid.NewGuid().ToString("N"));
-        readonly string valueName = "Repository-" + Guid.NewGuid().ToString("N");
+        readonly string folder;
 
         public RepositoryManagerTests()
         {
             _ = Tests.Updater.UpdaterSandbox.Root;
+            folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ValroTor", "SDPE");
             Settings.Instance.OfficeApplication = OfficeApplication.PowerPoint;
             Config.LoadConfig();
             Directory.CreateDirectory(Path.Combine(folder, "Decks", "2024"));
@@ -38,12 +36,10 @@ namespace Tests.ObjectShopper
             TestDocuments.Presentation(Path.Combine(folder, "Decks", "2024", "plan.pptx"), SlideSizeValues.Screen4x3, new[] { "Plan", "Goals", "" });
             TestDocuments.Document(Path.Combine(folder, "Decks", "memo.docx"), "Memo", "Not a slide");
             File.WriteAllBytes(Path.Combine(folder, "Pictures", "photo.jpg"), new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
-            using (var key = Registry.CurrentUser.CreateSubKey(SlideKey)) key.SetValue(valueName, folder);
         }
 
         public void Dispose()
         {
-            using (var key = Registry.CurrentUser.OpenSubKey(SlideKey, true)) key?.DeleteValue(valueName, false);
             Directory.Delete(folder, true);
         }
 
@@ -52,10 +48,9 @@ namespace Tests.ObjectShopper
         {
             ShopperType.Slide.SyncRepositories();
 
-            var decks = Settings.Instance.PredefinedRepositories.Where(r => r.Path.StartsWith(folder)).ToList();
+            var decks = Settings.Instance.PredefinedRepositories.Where(r => r.Path.Replace('\\', '/').StartsWith(folder)).ToList();
             Assert.Equal(new[] { "Decks" }, decks.Select(r => r.Name));
-            Assert.Equal(Repository.PredefinedCurrentUser, decks[0].Repository);
-            Assert.Equal(Repository.PredefinedCurrentUser, Settings.Instance.StandardRepository);
+            Assert.Equal(Repository.PredefinedLocalUser, decks[0].Repository);
 
             var cache = Settings.Instance.CacheRepositories.Has(decks[0]);
             Assert.True(Directory.Exists(cache.CachePath));

@@ -39,10 +39,13 @@ namespace BRINENOR.EngineComponents.CommonLibrary.Enums
         /// </summary>
         None,
         PriorityFolder,
-        PredefinedCurrentUser,
-        PredefinedLocalUser,
-        PredefinedLocalMachine,
-        PredefinedOptional,
+        /// <summary>
+        /// The predefined repositories, named after the place their folders come from.
+        /// </summary>
+        PredefinedCurrentUser = CurrentUser,
+        PredefinedLocalUser = LocalAppData,
+        PredefinedLocalMachine = LocalMachine,
+        PredefinedOptional = PriorityFolder,
         PredefinedAllUsers,
         UserDefined,
         Unknown,
