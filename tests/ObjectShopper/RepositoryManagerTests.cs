@@ -26,6 +26,8 @@ namespace Tests.ObjectShopper
         public RepositoryManagerTests()
         {
             _ = Tests.Updater.UpdaterSandbox.Root;
+            // The repository folders are checked on pool threads with a 2 s limit; parallel tests must not starve them.
+            System.Threading.ThreadPool.SetMinThreads(64, 64);
             folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ValroTor", "SDPE");
             Settings.Instance.OfficeApplication = OfficeApplication.PowerPoint;
             Config.LoadConfig();
