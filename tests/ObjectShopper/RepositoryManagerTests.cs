@@ -26,8 +26,6 @@ namespace Tests.ObjectShopper
         public RepositoryManagerTests()
         {
             _ = Tests.Updater.UpdaterSandbox.Root;
-            // The repository folders are checked on pool threads with a 2 s limit; parallel tests must not starve them.
-            System.Threading.ThreadPool.SetMinThreads(64, 64);
             folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ValroTor", "SDPE");
             Settings.Instance.OfficeApplication = OfficeApplication.PowerPoint;
             Config.LoadConfig();
@@ -48,7 +46,9 @@ namespace Tests.ObjectShopper
         [Fact]
         public void Sync_lists_the_folders_holding_presentations_and_saves_their_cache_map()
         {
-            ShopperType.Slide.SyncRepositories();
+            // Run as the add-in runs it, outside xunit's task scheduler: the folder checks start
+            // tasks of the current scheduler and wait 2 s for them.
+            System.Threading.Tasks.Task.Run(() => ShopperType.Slide.SyncRepositories()).Wait();
 
             var decks = Settings.Instance.PredefinedRepositories.Where(r => r.Path.Replace('\\', '/').StartsWith(folder)).ToList();
             Assert.Equal(new[] { "Decks" }, decks.Select(r => r.Name));
