@@ -46,8 +46,9 @@ namespace Tests.ObjectShopper
         [Fact]
         public void Sync_lists_the_folders_holding_presentations_and_saves_their_cache_map()
         {
-            // Run as the add-in runs it, outside xunit's task scheduler: the folder checks start
-            // tasks of the current scheduler and wait 2 s for them.
+            // Run as the add-in runs it, outside xunit's task scheduler and with free pool threads:
+            // the folder checks start tasks of the current scheduler and wait 2 s for them.
+            System.Threading.ThreadPool.SetMinThreads(64, 64);
             System.Threading.Tasks.Task.Run(() => ShopperType.Slide.SyncRepositories()).Wait();
 
             var decks = Settings.Instance.PredefinedRepositories.Where(r => r.Path.Replace('\\', '/').StartsWith(folder)).ToList();
