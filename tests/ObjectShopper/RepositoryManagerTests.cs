@@ -8,7 +8,9 @@ using BRINENOR.EngineComponents.Configurations.Extensions;
 using BRINENOR.EngineComponents.Configurations.Models;
 using BRINENOR.EngineComponents.ObjectShopper.Business;
 using BRINENOR.EngineComponents.ObjectShopper.Managers;
+using BRINENOR.EngineComponents.Configurations.Application.Serialization;
 using DocumentFormat.OpenXml.Presentation;
+using Microsoft.Win32;
 using Tests.OpenXML;
 using Xunit;
 
@@ -21,6 +23,7 @@ namespace Tests.ObjectShopper
     [Collection("Configurations")]
     public class RepositoryManagerTests : IDisposable
     {
+        const string SlideKey = @"Software\ValroTor\SDPE";
         readonly string folder;
 
         public RepositoryManagerTests()
@@ -28,7 +31,13 @@ namespace Tests.ObjectShopper
             _ = Tests.Updater.UpdaterSandbox.Root;
             folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ValroTor", "SDPE");
             Settings.Instance.OfficeApplication = OfficeApplication.PowerPoint;
-            Config.LoadConfig();
+            // The repository folders are checked on pool threads with a time limit from the
+            // pane's configuration; a loaded test machine gets more than the default 2 s.
+            string config = Path.Combine(Tests.Updater.UpdaterSandbox.NewFolder("config"), "Config.xml");
+            ObjectXMLSerializer<ShopperConfig>.Save(new ShopperConfig { DirectoryExistsTimeoutSeconds = 60 }, config);
+            using (var key = Registry.CurrentUser.CreateSubKey(SlideKey)) key.SetValue("Config", config);
+            try { Config.LoadConfig(); }
+            finally { using (var key = Registry.CurrentUser.OpenSubKey(SlideKey, true)) key?.DeleteValue("Config", false); }
             Directory.CreateDirectory(Path.Combine(folder, "Decks", "2024"));
             Directory.CreateDirectory(Path.Combine(folder, "Pictures"));
             Directory.CreateDirectory(Path.Combine(folder, "Empty"));
@@ -46,9 +55,8 @@ namespace Tests.ObjectShopper
         [Fact]
         public void Sync_lists_the_folders_holding_presentations_and_saves_their_cache_map()
         {
-            // Run as the add-in runs it, outside xunit's task scheduler and with free pool threads:
-            // the folder checks start tasks of the current scheduler and wait 2 s for them.
-            System.Threading.ThreadPool.SetMinThreads(64, 64);
+            // Run as the add-in runs it, outside xunit's task scheduler: the folder checks start
+            // tasks of the current scheduler.
             System.Threading.Tasks.Task.Run(() => ShopperType.Slide.SyncRepositories()).Wait();
 
             var decks = Settings.Instance.PredefinedRepositories.Where(r => r.Path.Replace('\\', '/').StartsWith(folder)).ToList();
