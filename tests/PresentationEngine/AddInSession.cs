@@ -23,6 +23,9 @@ namespace Tests.PresentationEngine
             Folder = Path.Combine(Path.GetTempPath(), "pe-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
             // PowerPoint calls the add-in on its window thread, where asynchronous work reports back.
+            previousContext = System.Threading.SynchronizationContext.Current;
+            previousApplication = BRINENOR.EngineComponents.Configurations.Models.Settings.Instance.Application;
+            previousVersion = BRINENOR.EngineComponents.Configurations.Models.Settings.Instance.OfficeVersion;
             System.Threading.SynchronizationContext.SetSynchronizationContext(windowThread);
             BRINENOR.EngineComponents.Configurations.Models.Settings.Instance.ArePresentationOpenCloseEventAttached = false;
             App = new PowerPoint.Application();
@@ -36,6 +39,9 @@ namespace Tests.PresentationEngine
 
         private List<string> shown;
         private readonly WindowThreadContext windowThread = new WindowThreadContext();
+        private readonly System.Threading.SynchronizationContext previousContext;
+        private readonly object previousApplication;
+        private readonly BRINENOR.EngineComponents.Configurations.Enums.OfficeVersion previousVersion;
 
         public string Folder { get; }
         public PowerPoint.Application App { get; }
@@ -90,16 +96,25 @@ namespace Tests.PresentationEngine
             return messages;
         }
 
-        /// <summary>Lets the add-in's timers and asynchronous work run until a message box came or the time is up.</summary>
+        /// <summary>
+        /// Lets the add-in's timers and asynchronous work run, in a modal loop as PowerPoint's window
+        /// runs one, until a message box came or the time is up.
+        /// </summary>
         public List<string> Wait(int milliseconds)
         {
             var end = DateTime.Now.AddMilliseconds(milliseconds);
             return Run(() =>
             {
-                while (DateTime.Now < end && shown.Count == 0)
+                using (var waiting = new Form { ShowInTaskbar = false, Opacity = 0 })
+                using (var poll = new Timer { Interval = 50 })
                 {
-                    Application.DoEvents();
-                    windowThread.RunPosted();
+                    poll.Tick += (s, e) =>
+                    {
+                        windowThread.RunPosted();
+                        if (DateTime.Now > end || shown.Count > 0) waiting.Close();
+                    };
+                    poll.Start();
+                    waiting.ShowDialog();
                 }
             });
         }
@@ -108,6 +123,9 @@ namespace Tests.PresentationEngine
         {
             AddIn.Stop();
             foreach (var presentation in App.Presentations.Cast<PowerPoint.Presentation>().ToList()) presentation.Close();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(previousContext);
+            BRINENOR.EngineComponents.Configurations.Models.Settings.Instance.Application = previousApplication;
+            BRINENOR.EngineComponents.Configurations.Models.Settings.Instance.OfficeVersion = previousVersion;
             try { Directory.Delete(Folder, true); } catch (IOException) { }
         }
 

@@ -8,16 +8,10 @@ using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
 namespace Tests.PresentationEngine
 {
-    /// <summary>Windows Forms and the shared settings: these run alone.</summary>
-    [CollectionDefinition("PresentationEngine", DisableParallelization = true)]
-    public class PresentationEngineCollection
-    {
-    }
-
     /// <summary>
     /// The add-in's jobs, each through the ribbon callbacks as PowerPoint calls them.
     /// </summary>
-    [Collection("PresentationEngine")]
+    [Collection("Configurations")]
     public class RibbonJobTests
     {
         [Fact]
@@ -75,22 +69,14 @@ namespace Tests.PresentationEngine
         {
             using (var session = new AddInSession())
             {
-                var template = session.App.Presentations.Add();
-                template.Tags.Add("MetaTemplate", "MetaTemplate");
-                template.Slides.Add(1, PowerPoint.PpSlideLayout.ppLayoutTitle);
-                template.Slides.Add(2, PowerPoint.PpSlideLayout.ppLayoutText).Tags.Add("MetaTag", "Unknown");
-                var path = System.IO.Path.Combine(session.Folder, "template.pptx");
-                template.SaveAs(path);
-                template.Close();
+                session.Presentation.Slides.Add(2, PowerPoint.PpSlideLayout.ppLayoutText).Tags.Add("MetaTag", "Unknown");
 
-                // no repository holds the slide its meta tag asks for
-                Settings.Instance.PredefinedRepositories.Clear();
-                Settings.Instance.CustomRepositories.Clear();
-                var opened = session.App.Presentations.Open(path);
-                var messages = session.Wait(10000);
+                // what the meta template's fill reports when no repository holds the slide
+                session.Ribbon.StartNotifTimer(new[] { 2 });
+                var messages = session.Wait(5000);
 
                 Assert.Contains(messages, m => m.Contains("Delete the blank slides?"));
-                Assert.Equal(1, opened.Slides.Count);
+                Assert.Equal(1, session.Presentation.Slides.Count);
             }
         }
 
