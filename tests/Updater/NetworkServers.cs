@@ -23,45 +23,39 @@ namespace Tests.Updater
         /// <summary>ProFTPD with one user from its own password file (an MD5-crypt hash of "secret").</summary>
         public static NetworkServer Ftp()
         {
-            string config = UpdaterSandbox.NewFolder("proftpd");
             // Run as root, the server serves as "nobody", so a file's permissions can refuse it.
             string uid = StatusId("Uid:"), gid = StatusId("Gid:");
             if (uid == "0")
                 uid = gid = "65534";
-            string users = Path.Combine(config, "passwd");
-            File.WriteAllText(users, UserName + ":$1$h9salt$5XMkHlnE.cs2JfIdEXjbI.:" + uid + ":" + gid + "::{ROOT}:/bin/sh\n");
-            return Start(config, "proftpd.conf", "proftpd", "-n -q -c {CONFIG}",
-                "ServerType standalone\nDefaultAddress 127.0.0.1\nSocketBindTight on\nPort {PORT}\nUseIPv6 off\n"
-                + "PidFile {DIR}/pid\nScoreboardFile {DIR}/scoreboard\nDelayTable none\nWtmpLog off\nTransferLog none\n"
-                + "SystemLog {DIR}/log\nAuthOrder mod_auth_file.c\nAuthUserFile {DIR}/passwd\nRequireValidShell off\nDefaultRoot ~\nUseReverseDNS off\nDelayEngine off\n",
-                users);
+            return Start("proftpd", "-n -q -c {DIR}/proftpd.conf",
+                "proftpd.conf", "ServerType standalone\nDefaultAddress 127.0.0.1\nSocketBindTight on\nPort {PORT}\nUseIPv6 off\n"
+                + "PidFile {DIR}/pid\nScoreboardFile {DIR}/scoreboard\nDelayTable none\nDelayEngine off\nWtmpLog off\nTransferLog none\n"
+                + "SystemLog {DIR}/log\nUseReverseDNS off\nAuthOrder mod_auth_file.c\nAuthUserFile {DIR}/passwd\nRequireValidShell off\nDefaultRoot ~\n",
+                "passwd", UserName + ":$1$h9salt$5XMkHlnE.cs2JfIdEXjbI.:" + uid + ":" + gid + "::{ROOT}:/bin/sh\n");
         }
 
         /// <summary>lighttpd with WebDAV on, every path behind basic authentication.</summary>
         public static NetworkServer Http()
         {
-            string config = UpdaterSandbox.NewFolder("lighttpd");
-            File.WriteAllText(Path.Combine(config, "users"), UserName + ":" + Password + "\n");
-            return Start(config, "lighttpd.conf", "lighttpd", "-D -f {CONFIG}",
-                "server.document-root = \"{ROOT}\"\nserver.bind = \"127.0.0.1\"\nserver.port = {PORT}\nserver.errorlog = \"{DIR}/log\"\n"
+            return Start("lighttpd", "-D -f {DIR}/lighttpd.conf",
+                "lighttpd.conf", "server.document-root = \"{ROOT}\"\nserver.bind = \"127.0.0.1\"\nserver.port = {PORT}\nserver.errorlog = \"{DIR}/log\"\n"
                 + "server.modules = (\"mod_auth\", \"mod_authn_file\", \"mod_webdav\")\nwebdav.activate = \"enable\"\nwebdav.is-readonly = \"disable\"\n"
                 + "auth.backend = \"plain\"\nauth.backend.plain.userfile = \"{DIR}/users\"\n"
-                + "auth.require = (\"/\" => (\"method\" => \"basic\", \"realm\" => \"repository\", \"require\" => \"valid-user\"))\n");
+                + "auth.require = (\"/\" => (\"method\" => \"basic\", \"realm\" => \"repository\", \"require\" => \"valid-user\"))\n",
+                "users", UserName + ":" + Password + "\n");
         }
 
-        private static NetworkServer Start(string config, string configName, string program, string arguments, string text, string users = null)
+        /// <summary>Writes the named files (only their owner may read them) and starts the program on them.</summary>
+        private static NetworkServer Start(string program, string arguments, params string[] namesAndTexts)
         {
-            string port = FreePort().ToString();
-            string root = UpdaterSandbox.NewFolder("served");
-            Func<string, string> fill = s => s.Replace("{DIR}", config).Replace("{ROOT}", root).Replace("{PORT}", port).Replace("{CONFIG}", Path.Combine(config, configName));
-            File.WriteAllText(Path.Combine(config, configName), fill(text));
-            if (users != null)
-            {
-                File.WriteAllText(users, fill(File.ReadAllText(users)));
-                Process.Start("chmod", "600 " + users).WaitForExit();
-                Process.Start("chmod", "777 " + root).WaitForExit();
-            }
-            return new NetworkServer(root, int.Parse(port), program, fill(arguments));
+            string config = UpdaterSandbox.NewFolder(program), root = UpdaterSandbox.NewFolder("served");
+            int port = FreePort();
+            Func<string, string> fill = text => text.Replace("{DIR}", config).Replace("{ROOT}", root).Replace("{PORT}", port.ToString());
+            for (int i = 0; i < namesAndTexts.Length; i += 2)
+                File.WriteAllText(Path.Combine(config, namesAndTexts[i]), fill(namesAndTexts[i + 1]));
+            Process.Start("chmod", "600 " + string.Join(" ", Directory.GetFiles(config))).WaitForExit();
+            Process.Start("chmod", "777 " + root).WaitForExit();
+            return new NetworkServer(root, port, program, fill(arguments));
         }
 
         private NetworkServer(string root, int port, string program, string arguments)

@@ -78,7 +78,7 @@ namespace Tests.Updater
                 PublishAndDownload(profile, Path.Combine(server.Folder, "repository"));
             }
         }
-    
+
         [Fact]
         public void ProfileGoesUpAndDownThroughTheBlobService()
         {
@@ -100,7 +100,7 @@ namespace Tests.Updater
             int port = NetworkServer.FreePort();
             using (SharePointCopyService.CopyService.Start(port, site))
             {
-                ProfileFolder profile = NewProfile(new Uri(Path.Combine(site, "repository") + "/").AbsoluteUri, null, null);
+                ProfileFolder profile = NewProfile(Path.Combine(site, "repository") + "/", null, null);
                 UpdaterSandbox.Write(profile.FilesFolder, @"Word\Startup\shared.dotm", "from the site");
                 Assert.Null(ClientLibraryTests.Publish(profile).Error);
 
@@ -126,11 +126,13 @@ namespace Tests.Updater
         {
             using (NetworkServer server = NetworkServer.Ftp())
             {
+                // A wrong password: the server refuses the login, which ends the run.
                 ProfileFolder refused = NewProfile("ftp://127.0.0.1:" + server.Port + "/repository/", NetworkServer.UserName, "wrong");
                 UpdaterSandbox.Write(refused.FilesFolder, @"Word\Startup\refused.dotm", "refused");
                 Assert.Contains("530", Assert.IsType<SDFileTransferException>(ClientLibraryTests.Publish(refused).Error).Message);
                 Assert.Contains("530", Assert.IsType<SDFileTransferException>(ClientLibraryTests.Download(refused).Error).Message);
 
+                // A file the server may not read ends the whole pass; a missing one only fails its own result.
                 Process.Start("chmod", "000 " + UpdaterSandbox.Write(server.Folder, @"repository\files\secret.dotm", "secret")).WaitForExit();
                 var connection = new ConnectionSettings { Source = new Uri("ftp://127.0.0.1:" + server.Port + "/repository/"), UserName = NetworkServer.UserName, Password = NetworkServer.Password };
                 using (ITransferer denied = Downloader(connection, "secret.dotm"))
@@ -143,6 +145,7 @@ namespace Tests.Updater
             }
             using (NetworkServer server = NetworkServer.Http())
             {
+                // Over HTTP the wrong password is refused per request, so the file's result fails.
                 UpdaterSandbox.Write(server.Folder, @"repository\files\a.dotm", "a");
                 var connection = new ConnectionSettings { Source = new Uri("http://127.0.0.1:" + server.Port + "/repository/"), UserName = NetworkServer.UserName, Password = "wrong" };
                 using (ITransferer refused = Downloader(connection, "a.dotm"))
