@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using BRINENOR.Updater.CommonLibrary.Profile;
 using BRINENOR.Updater.ContentInitializer;
 using Xunit;
@@ -29,9 +30,15 @@ namespace Tests.Updater
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Microsoft", "Word", "STARTUP", file);
         }
 
+        /// <summary>Starts the program as a script does and waits for its end.</summary>
         private static void Start(params string[] args)
         {
-            Assert.Equal(0, Program.Main(args));
+            int exit = -1;
+            var thread = new Thread(() => exit = Program.Main(args));
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(120000), "the program did not end");
+            Assert.Equal(0, exit);
         }
 
         [Fact]
@@ -70,10 +77,10 @@ namespace Tests.Updater
         {
             string profiles = Path.GetDirectoryName(profile);
             int count = Directory.GetDirectories(profiles).Length;
-            Assert.Contains("Unregistered", AdministratorTests.ClosingDialogs(() => Start(profile, "--newprofile")));
+            Assert.Contains("Unregistered", AdministratorTests.ClosingDialogs(() => Program.Main(new[] { profile, "--newprofile" })));
             Assert.Equal(count, Directory.GetDirectories(profiles).Length);
 
-            Assert.Contains("Unregistered", AdministratorTests.ClosingDialogs(() => Start(profile, "--addfolder")));
+            Assert.Contains("Unregistered", AdministratorTests.ClosingDialogs(() => Program.Main(new[] { profile, "--addfolder" })));
             Assert.Equal(new[] { "Word" }, Array.ConvertAll(Directory.GetDirectories(Path.Combine(profile, "files")), Path.GetFileName));
         }
     }
