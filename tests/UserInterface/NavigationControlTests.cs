@@ -93,11 +93,11 @@ namespace Tests.UserInterface
         [Fact]
         public void The_slide_pane_shows_the_repository_tree_loads_a_presentation_searches_and_keeps_a_favourite()
         {
-            Directory.CreateDirectory(Path.Combine(folder, "Decks", "Sales"));
-            Directory.CreateDirectory(Path.Combine(folder, "Decks", "Team"));
-            TestDocuments.Presentation(Path.Combine(folder, "Decks", "Sales", "sales.pptx"), SlideSizeValues.Screen4x3,
+            Directory.CreateDirectory(Path.Combine(folder, "Library", "Sales"));
+            Directory.CreateDirectory(Path.Combine(folder, "Library", "Team"));
+            TestDocuments.Presentation(Path.Combine(folder, "Library", "Sales", "sales.pptx"), SlideSizeValues.Screen4x3,
                 new[] { "Annual sales report", "Figures", "" }, new[] { "Travel", "Budget", "" });
-            TestDocuments.Presentation(Path.Combine(folder, "Decks", "Team", "team.pptx"), SlideSizeValues.Screen4x3,
+            TestDocuments.Presentation(Path.Combine(folder, "Library", "Team", "team.pptx"), SlideSizeValues.Screen4x3,
                 new[] { "Hiring plan", "People", "" });
             using (var key = Registry.CurrentUser.CreateSubKey(slideKey))
                 key.SetValue("Repository", folder);
@@ -111,7 +111,7 @@ namespace Tests.UserInterface
 
                 var tree = Find<TreeView>(pane);
                 var nodes = tree.Nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(n.Nodes.Cast<TreeNode>().SelectMany(c => new[] { c }.Concat(c.Nodes.Cast<TreeNode>())))).ToList();
-                Assert.Equal(new[] { "Decks", "Sales", "Team", "sales.pptx", "team.pptx" }, nodes.Select(n => Path.GetFileName(n.FullPath.Replace('\\', '/'))).OrderBy(n => n, StringComparer.Ordinal));
+                Assert.Equal(new[] { "Library", "Sales", "Team", "sales.pptx", "team.pptx" }, nodes.Select(n => Path.GetFileName(n.FullPath.Replace('\\', '/'))).OrderBy(n => n, StringComparer.Ordinal));
 
                 var sales = nodes.Single(n => n.FullPath.EndsWith("sales.pptx"));
                 tree.SelectedNode = sales;
