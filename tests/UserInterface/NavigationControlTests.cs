@@ -20,6 +20,18 @@ using SlideSizeValues = DocumentFormat.OpenXml.Presentation.SlideSizeValues;
 
 namespace Tests.UserInterface
 {
+    /// <summary>
+    /// Posts to the thread of the given control. (Mono's own Windows Forms context sends every post to
+    /// the thread that first used it, which in a test run may be another test's.)
+    /// </summary>
+    class ControlContext : System.Threading.SynchronizationContext
+    {
+        readonly Control control;
+        public ControlContext(Control control) { this.control = control; }
+        public override void Post(System.Threading.SendOrPostCallback d, object state) { control.BeginInvoke(d, state); }
+        public override void Send(System.Threading.SendOrPostCallback d, object state) { control.Invoke(d, state); }
+    }
+
     /// <summary>The panes' shared settings and Windows Forms' one display: these tests run alone.</summary>
     [CollectionDefinition("Configurations", DisableParallelization = true)]
     public class ConfigurationsCollection
@@ -102,8 +114,12 @@ namespace Tests.UserInterface
             using (var key = Registry.CurrentUser.CreateSubKey(slideKey))
                 key.SetValue("Repository", folder);
 
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             using (var form = new Form { Width = 400, Height = 900 })
+            try
             {
+                form.CreateControl();
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new ControlContext(form));
                 var pane = new NavigationControl(ShopperType.Slide) { Dock = DockStyle.Fill };
                 form.Controls.Add(pane);
                 form.Show();
@@ -134,6 +150,10 @@ namespace Tests.UserInterface
                 Raise(star, "OnClick", EventArgs.Empty);
                 var favourites = tabs.TabPages.Single(p => p.Name == "favoritesPage");
                 Assert.True(Pump(() => Items(favourites) == 1), "favourite");
+            }
+            finally
+            {
+                WindowsFormsSynchronizationContext.AutoInstall = true;
             }
         }
 
