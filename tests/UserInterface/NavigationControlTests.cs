@@ -20,6 +20,18 @@ using SlideSizeValues = DocumentFormat.OpenXml.Presentation.SlideSizeValues;
 
 namespace Tests.UserInterface
 {
+    /// <summary>
+    /// Posts to the thread of the given control. (Mono's own Windows Forms context sends every post to
+    /// the thread that first used it, which in a test run may be another test's.)
+    /// </summary>
+    class ControlContext : System.Threading.SynchronizationContext
+    {
+        readonly Control control;
+        public ControlContext(Control control) { this.control = control; }
+        public override void Post(System.Threading.SendOrPostCallback d, object state) { control.BeginInvoke(d, state); }
+        public override void Send(System.Threading.SendOrPostCallback d, object state) { control.Invoke(d, state); }
+    }
+
     /// <summary>The panes' shared settings and Windows Forms' one display: these tests run alone.</summary>
     [CollectionDefinition("Configurations", DisableParallelization = true)]
     public class ConfigurationsCollection
@@ -93,17 +105,21 @@ namespace Tests.UserInterface
         [Fact]
         public void The_slide_pane_shows_the_repository_tree_loads_a_presentation_searches_and_keeps_a_favourite()
         {
-            Directory.CreateDirectory(Path.Combine(folder, "Decks", "Sales"));
-            Directory.CreateDirectory(Path.Combine(folder, "Decks", "Team"));
-            TestDocuments.Presentation(Path.Combine(folder, "Decks", "Sales", "sales.pptx"), SlideSizeValues.Screen4x3,
+            Directory.CreateDirectory(Path.Combine(folder, "Library", "Sales"));
+            Directory.CreateDirectory(Path.Combine(folder, "Library", "Team"));
+            TestDocuments.Presentation(Path.Combine(folder, "Library", "Sales", "sales.pptx"), SlideSizeValues.Screen4x3,
                 new[] { "Annual sales report", "Figures", "" }, new[] { "Travel", "Budget", "" });
-            TestDocuments.Presentation(Path.Combine(folder, "Decks", "Team", "team.pptx"), SlideSizeValues.Screen4x3,
+            TestDocuments.Presentation(Path.Combine(folder, "Library", "Team", "team.pptx"), SlideSizeValues.Screen4x3,
                 new[] { "Hiring plan", "People", "" });
             using (var key = Registry.CurrentUser.CreateSubKey(slideKey))
                 key.SetValue("Repository", folder);
 
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             using (var form = new Form { Width = 400, Height = 900 })
+            try
             {
+                form.CreateControl();
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new ControlContext(form));
                 var pane = new NavigationControl(ShopperType.Slide) { Dock = DockStyle.Fill };
                 form.Controls.Add(pane);
                 form.Show();
@@ -111,7 +127,7 @@ namespace Tests.UserInterface
 
                 var tree = Find<TreeView>(pane);
                 var nodes = tree.Nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(n.Nodes.Cast<TreeNode>().SelectMany(c => new[] { c }.Concat(c.Nodes.Cast<TreeNode>())))).ToList();
-                Assert.Equal(new[] { "Decks", "Sales", "Team", "sales.pptx", "team.pptx" }, nodes.Select(n => Path.GetFileName(n.FullPath.Replace('\\', '/'))).OrderBy(n => n, StringComparer.Ordinal));
+                Assert.Equal(new[] { "Library", "Sales", "Team", "sales.pptx", "team.pptx" }, nodes.Select(n => Path.GetFileName(n.FullPath.Replace('\\', '/'))).OrderBy(n => n, StringComparer.Ordinal));
 
                 var sales = nodes.Single(n => n.FullPath.EndsWith("sales.pptx"));
                 tree.SelectedNode = sales;
@@ -134,6 +150,10 @@ namespace Tests.UserInterface
                 Raise(star, "OnClick", EventArgs.Empty);
                 var favourites = tabs.TabPages.Single(p => p.Name == "favoritesPage");
                 Assert.True(Pump(() => Items(favourites) == 1), "favourite");
+            }
+            finally
+            {
+                WindowsFormsSynchronizationContext.AutoInstall = true;
             }
         }
 
