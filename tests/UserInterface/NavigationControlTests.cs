@@ -158,6 +158,31 @@ namespace Tests.UserInterface
         }
 
         [Fact]
+        public void The_pane_s_tools_raise_the_events_the_add_in_handles()
+        {
+            using (var form = new Form())
+            {
+                var pane = new NavigationControl(ShopperType.Slide);
+                form.Controls.Add(pane);
+                var raised = new System.Collections.Generic.List<string>();
+                pane.ActivateCrop += (sender, e) => raised.Add("crop");
+                pane.FitImage += sender => raised.Add("fit");
+                pane.CompressImage += sender => raised.Add("compress");
+                pane.CheckForUpdates += (sender, e) => raised.Add("updates");
+                pane.RevertToOriginal += (sender, e) => raised.Add("revert");
+                form.Show();
+                pane.EnableUpdate = pane.EnableRevert = true;
+
+                foreach (var name in new[] { "toolStripMenuItem_Crop", "toolStripMenuItem_Fit", "toolStripMenuItem_Compress" })
+                    Find<MenuStrip>(pane).Items.Cast<ToolStripItem>().Single(i => i.Name == name).PerformClick();
+                foreach (var name in new[] { "checkUpdatesButton", "revertOriginalButton" })
+                    Find<SimpleButton>(pane, b => b.Name == name).PerformClick();
+
+                Assert.Equal(new[] { "crop", "fit", "compress", "updates", "revert" }, raised);
+            }
+        }
+
+        [Fact]
         public void The_search_box_refuses_a_one_character_search_with_a_warning()
         {
             using (var form = new Form())
