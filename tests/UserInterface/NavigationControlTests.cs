@@ -114,6 +114,7 @@ namespace Tests.UserInterface
             using (var key = Registry.CurrentUser.CreateSubKey(slideKey))
                 key.SetValue("Repository", folder);
 
+            var previous = System.Threading.SynchronizationContext.Current;
             WindowsFormsSynchronizationContext.AutoInstall = false;
             using (var form = new Form { Width = 400, Height = 900 })
             try
@@ -154,6 +155,7 @@ namespace Tests.UserInterface
             finally
             {
                 WindowsFormsSynchronizationContext.AutoInstall = true;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
             }
         }
 
