@@ -114,6 +114,7 @@ namespace Tests.UserInterface
             using (var key = Registry.CurrentUser.CreateSubKey(slideKey))
                 key.SetValue("Repository", folder);
 
+            var previous = System.Threading.SynchronizationContext.Current;
             WindowsFormsSynchronizationContext.AutoInstall = false;
             using (var form = new Form { Width = 400, Height = 900 })
             try
@@ -154,6 +155,32 @@ namespace Tests.UserInterface
             finally
             {
                 WindowsFormsSynchronizationContext.AutoInstall = true;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+            }
+        }
+
+        [Fact]
+        public void The_pane_s_tools_raise_the_events_the_add_in_handles()
+        {
+            using (var form = new Form())
+            {
+                var pane = new NavigationControl(ShopperType.Slide);
+                form.Controls.Add(pane);
+                var raised = new System.Collections.Generic.List<string>();
+                pane.ActivateCrop += (sender, e) => raised.Add("crop");
+                pane.FitImage += sender => raised.Add("fit");
+                pane.CompressImage += sender => raised.Add("compress");
+                pane.CheckForUpdates += (sender, e) => raised.Add("updates");
+                pane.RevertToOriginal += (sender, e) => raised.Add("revert");
+                form.Show();
+                pane.EnableUpdate = pane.EnableRevert = true;
+
+                foreach (var name in new[] { "toolStripMenuItem_Crop", "toolStripMenuItem_Fit", "toolStripMenuItem_Compress" })
+                    Find<MenuStrip>(pane).Items.Cast<ToolStripItem>().Single(i => i.Name == name).PerformClick();
+                foreach (var name in new[] { "checkUpdatesButton", "revertOriginalButton" })
+                    Find<SimpleButton>(pane, b => b.Name == name).PerformClick();
+
+                Assert.Equal(new[] { "crop", "fit", "compress", "updates", "revert" }, raised);
             }
         }
 
