@@ -27,7 +27,7 @@ namespace Tests.Updater
             string uid = StatusId("Uid:"), gid = StatusId("Gid:");
             if (uid == "0")
                 uid = gid = "65534";
-            return Start("proftpd", "-n -q -c {DIR}/proftpd.conf",
+            return Start("/usr/sbin/proftpd", "-n -q -c {DIR}/proftpd.conf",
                 "proftpd.conf", "ServerType standalone\nDefaultAddress 127.0.0.1\nSocketBindTight on\nPort {PORT}\nUseIPv6 off\n"
                 + "PidFile {DIR}/pid\nScoreboardFile {DIR}/scoreboard\nDelayTable none\nDelayEngine off\nWtmpLog off\nTransferLog none\n"
                 + "SystemLog {DIR}/log\nUseReverseDNS off\nAuthOrder mod_auth_file.c\nAuthUserFile {DIR}/passwd\nRequireValidShell off\nDefaultRoot ~\n",
@@ -37,7 +37,7 @@ namespace Tests.Updater
         /// <summary>lighttpd with WebDAV on, every path behind basic authentication.</summary>
         public static NetworkServer Http()
         {
-            return Start("lighttpd", "-D -f {DIR}/lighttpd.conf",
+            return Start("/usr/sbin/lighttpd", "-D -f {DIR}/lighttpd.conf",
                 "lighttpd.conf", "server.document-root = \"{ROOT}\"\nserver.bind = \"127.0.0.1\"\nserver.port = {PORT}\nserver.errorlog = \"{DIR}/log\"\n"
                 + "server.modules = (\"mod_auth\", \"mod_authn_file\", \"mod_webdav\")\nwebdav.activate = \"enable\"\nwebdav.is-readonly = \"disable\"\n"
                 + "auth.backend = \"plain\"\nauth.backend.plain.userfile = \"{DIR}/users\"\n"
@@ -48,7 +48,7 @@ namespace Tests.Updater
         /// <summary>Writes the named files (only their owner may read them) and starts the program on them.</summary>
         private static NetworkServer Start(string program, string arguments, params string[] namesAndTexts)
         {
-            string config = UpdaterSandbox.NewFolder(program), root = UpdaterSandbox.NewFolder("served");
+            string config = UpdaterSandbox.NewFolder(Path.GetFileName(program)), root = UpdaterSandbox.NewFolder("served");
             int port = FreePort();
             Func<string, string> fill = text => text.Replace("{DIR}", config).Replace("{ROOT}", root).Replace("{PORT}", port.ToString());
             for (int i = 0; i < namesAndTexts.Length; i += 2)
