@@ -37,7 +37,8 @@ namespace Oracle.ManagedDataAccess.Client
             // The session's date format is kept in a user variable (see SetSessionInfo).
             var builder = new MySqlConnectionStringBuilder(string.IsNullOrWhiteSpace(setting) ? DefaultStandIn : setting)
             {
-                AllowUserVariables = true
+                AllowUserVariables = true,
+                AutoEnlist = false // the add-in uses no transactions; an ambient scope left on the thread is not its
             };
             Inner = new MySqlConnection(builder.ConnectionString);
             Inner.Open();

@@ -27,7 +27,8 @@ namespace Tests.ExcelAddIn
         static MySqlConnection Connect()
         {
             var setting = Environment.GetEnvironmentVariable("ORACLE_STANDIN");
-            var connection = new MySqlConnection(string.IsNullOrWhiteSpace(setting) ? OracleConnection.DefaultStandIn : setting);
+            var builder = new MySqlConnectionStringBuilder(string.IsNullOrWhiteSpace(setting) ? OracleConnection.DefaultStandIn : setting) { AutoEnlist = false };
+            var connection = new MySqlConnection(builder.ConnectionString);
             connection.Open();
             return connection;
         }
