@@ -62,20 +62,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public int ZOrderPosition => Owner.List.IndexOf(this) + 1;
 
-        public void ZOrder(MsoZOrderCmd ZOrderCmd)
-        {
-            var list = Owner.List;
-            var at = list.IndexOf(this);
-            list.RemoveAt(at);
-            switch (ZOrderCmd)
-            {
-                case MsoZOrderCmd.msoBringToFront: list.Add(this); break;
-                case MsoZOrderCmd.msoSendToBack: list.Insert(0, this); break;
-                case MsoZOrderCmd.msoBringForward: list.Insert(Math.Min(at + 1, list.Count), this); break;
-                case MsoZOrderCmd.msoSendBackward: list.Insert(Math.Max(at - 1, 0), this); break;
-                default: list.Insert(at, this); break;
-            }
-        }
+        public void ZOrder(MsoZOrderCmd ZOrderCmd) => ZOrderList.Move(Owner.List, this, ZOrderCmd);
 
         public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft)
         {

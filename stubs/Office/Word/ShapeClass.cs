@@ -48,20 +48,7 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public void ZOrder(MsoZOrderCmd ZOrderCmd)
-        {
-            var list = _document.ShapeList;
-            var at = list.IndexOf(this);
-            list.RemoveAt(at);
-            switch (ZOrderCmd)
-            {
-                case MsoZOrderCmd.msoBringToFront: list.Add(this); break;
-                case MsoZOrderCmd.msoSendToBack: list.Insert(0, this); break;
-                case MsoZOrderCmd.msoBringForward: list.Insert(Math.Min(at + 1, list.Count), this); break;
-                case MsoZOrderCmd.msoSendBackward: list.Insert(Math.Max(at - 1, 0), this); break;
-                default: list.Insert(at, this); break;
-            }
-        }
+        public void ZOrder(MsoZOrderCmd ZOrderCmd) => ZOrderList.Move(_document.ShapeList, this, ZOrderCmd);
 
         public void Select(ref object Replace) => _document.Window.SelectionState.SelectShape(this);
 
