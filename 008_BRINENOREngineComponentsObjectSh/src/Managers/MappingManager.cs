@@ -112,7 +112,8 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Managers
         private static string MapPath(Cache cache, string sourceFile, string fileFormat, string additionalMapName)
         {
             var name = sourceFile.GetIdentifier() + (string.IsNullOrEmpty(additionalMapName) ? string.Empty : "_" + additionalMapName);
-            return cache.CachePath + "\\" + name + "." + fileFormat;
+            // The image is saved by GDI+, which takes the path as it is: its separators are the system's.
+            return (cache.CachePath + "\\" + name + "." + fileFormat).Replace('\\', Path.DirectorySeparatorChar);
         }
     }
 }
