@@ -21,29 +21,27 @@ using Word = Microsoft.Office.Interop.Word;
 namespace Tests.ObjectShopper
 {
     /// <summary>
-    /// The document pane's parts as its control joins them, on a form of the test's thread: a
-    /// repository's documents loaded, their missing previews rendered from the Word stand-in's
-    /// first page into the current cache, and the search results' previews queued one by one.
+    /// A pane's managers on a form of the test's thread, whose loop the test runs; the current
+    /// cache in a new folder, thumbnails shown.
     /// </summary>
-    [Collection("Configurations")]
-    public class PreviewTests : IDisposable
+    public abstract class PaneTests : IDisposable
     {
         readonly object application = Settings.Instance.Application;
         readonly Cache cache = Settings.Instance.CurrentCache;
         readonly bool thumbnails = UserSettings.Instance.ShowThumbnails;
+        readonly bool imageThumbnails = UserSettings.Instance.ShowImageThumbnails;
         readonly SynchronizationContext context = SynchronizationContext.Current;
         protected readonly string folder = Tests.Updater.UpdaterSandbox.NewFolder("previews");
         protected readonly Form form = new Form();
         protected readonly FlowLayoutPanel panel = new FlowLayoutPanel();
 
-        public PreviewTests()
+        protected PaneTests(OfficeApplication officeApplication)
         {
-            Settings.Instance.OfficeApplication = OfficeApplication.Word;
+            Settings.Instance.OfficeApplication = officeApplication;
             Language.LoadLanguage();
             Config.LoadConfig();
-            Settings.Instance.Application = new Word.Application();
             Settings.Instance.CurrentCache = new Cache { CachePath = Tests.Updater.UpdaterSandbox.NewFolder("cache") };
-            UserSettings.Instance.ShowThumbnails = true;
+            UserSettings.Instance.ShowThumbnails = UserSettings.Instance.ShowImageThumbnails = true;
             form.Controls.Add(panel);
             _ = form.Handle;
             WindowsFormsSynchronizationContext.AutoInstall = false;
@@ -58,6 +56,7 @@ namespace Tests.ObjectShopper
             Settings.Instance.Application = application;
             Settings.Instance.CurrentCache = cache;
             UserSettings.Instance.ShowThumbnails = thumbnails;
+            UserSettings.Instance.ShowImageThumbnails = imageThumbnails;
         }
 
         /// <summary>Runs the form's message loop until done, as the host's loop would.</summary>
@@ -71,8 +70,22 @@ namespace Tests.ObjectShopper
             }
             return done();
         }
+    }
 
-        protected string[] Documents(params string[] texts)
+    /// <summary>
+    /// The document pane's parts as its control joins them: a repository's documents loaded, their
+    /// missing previews rendered from the Word stand-in's first page into the current cache, and the
+    /// search results' previews queued one by one.
+    /// </summary>
+    [Collection("Configurations")]
+    public class PreviewTests : PaneTests
+    {
+        public PreviewTests() : base(OfficeApplication.Word)
+        {
+            Settings.Instance.Application = new Word.Application();
+        }
+
+        string[] Documents(params string[] texts)
         {
             return texts.Select(text =>
             {

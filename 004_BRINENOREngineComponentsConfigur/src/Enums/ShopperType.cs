@@ -29,6 +29,7 @@ namespace BRINENOR.EngineComponents.Configurations.Enums
         TreeView = Slide,
         ExcelShopper = Slide,
         CompanyPc_Reporting = Slide,
+        OutlookDesktop = Slide,
 
         Document = 2,
         Word = Document,
@@ -56,7 +57,6 @@ namespace BRINENOR.EngineComponents.Configurations.Enums
         TextContent = 6,
         Shapes = 7,
         Flowchart = 8,
-        Video = 9,
-        OutlookDesktop = 10
+        Video = 9
     }
 }

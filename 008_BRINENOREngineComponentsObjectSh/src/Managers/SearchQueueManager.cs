@@ -122,7 +122,8 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Managers
 			if (firstItem == null) return;
 
 			IParser<BaseData> parser = null;
-			// Only OutlookDesktop builds a parser here. For other shopper types it stays null.
+			// Only the slide pane (OutlookDesktop) builds a parser here; the document pane's
+			// previews start from the source alone.
 			if (generatorManager.ShopperType == ShopperType.OutlookDesktop)
 			{
 				if (firstItem.Repository == null) return;

@@ -119,7 +119,8 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions
         /// </summary>
         public static string GetThumbnailPath_Skyfish(this string fileName)
         {
-            return Configurations.Enums.ShopperType.Image.Cache() + "\\" + fileName;
+            // GDI+ opens the file by this path as it is, so its separators are the system's.
+            return (Configurations.Enums.ShopperType.Image.Cache() + "\\" + fileName).Replace('\\', System.IO.Path.DirectorySeparatorChar);
         }
 
         /// <summary>
