@@ -618,7 +618,8 @@ namespace BRINENOR.EngineComponents.UserInterface
             AppropriateAction.ApplyAppropriateAction(Settings.Instance.OfficeApplication, this.ShopperType,
                () => this.LoadPresentationNode(tabPageComponent, parent, parentRepository, resetCache),
                () => this.LoadDocumentFolderNode(tabPageComponent, parent, parentRepository, resetCache),
-               () => this.LoadImageFolderNode(tabPageComponent, parent, parentRepository),
+               // A folder chosen in the tree belongs to the repository chosen in the combo.
+               () => this.LoadImageFolderNode(tabPageComponent, parent, parentRepository ?? this.selectedRepository),
                null,
                null);
         }

@@ -55,9 +55,20 @@ namespace OfficeHost
                     var words = shape.HasTextFrame == MsoTriState.msoTrue ? shape.TextFrame.TextRange.Text.Replace("\r", " / ") : "";
                     text.AppendLine($"    {shape.Type} \"{shape.Name}\"" + (words.Length > 0 ? ": " + words : "")
                         + (shape.AlternativeText.Length > 0 ? $" (alt: {shape.AlternativeText})" : ""));
+                    if (shape is PowerPoint.ShapeClass picture && picture.PictureFile != null) Picture(picture, text);
                     Tags(shape.Tags, "      ", text);
                 }
             }
+        }
+
+        /// <summary>A picture's pixels and bytes, its frame, its crop from each side (points), its frame's shape.</summary>
+        private static void Picture(PowerPoint.ShapeClass shape, StringBuilder text)
+        {
+            var crop = shape.PictureFormat;
+            using (var image = System.Drawing.Image.FromFile(shape.PictureFile))
+                text.AppendLine($"      picture {image.Width}x{image.Height} px, {new System.IO.FileInfo(shape.PictureFile).Length} bytes, at {shape.Left:0.#},{shape.Top:0.#}"
+                    + $" size {shape.Width:0.#}x{shape.Height:0.#}, crop {crop.CropLeft:0.#} {crop.CropTop:0.#} {crop.CropRight:0.#} {crop.CropBottom:0.#}, {shape.AutoShapeType}"
+                    + (shape.Adjustments.Count > 0 ? $" {shape.Adjustments[1]:0.###}" : "") + (shape.InCropMode ? ", crop tool on" : ""));
         }
 
         private static void Tags(PowerPoint.Tags tags, string indent, StringBuilder text)

@@ -46,13 +46,7 @@ namespace OfficeHost
         {
             try
             {
-                foreach (var file in OpenFiles)
-                {
-                    var path = Path.GetFullPath(file);
-                    if (Kind == "powerpoint") ((PowerPoint.Presentations)Application.Presentations).Open(path);
-                    else if (Kind == "word") ((Word.Documents)Application.Documents).Open(path);
-                    else Application.Workbooks.Open(path);
-                }
+                foreach (var file in OpenFiles) OpenFile(file);
                 if (OpenFiles.Count == 0)
                 {
                     if (Kind == "powerpoint") ((PowerPoint.Presentations)Application.Presentations).Add();
@@ -67,6 +61,29 @@ namespace OfficeHost
                 Report("start", e);
                 return false;
             }
+        }
+
+        /// <summary>Opens a file in the running application, as the user does; false when it failed.</summary>
+        public bool Open(string file)
+        {
+            try
+            {
+                OpenFile(file);
+                return true;
+            }
+            catch (Exception e)
+            {
+                Report("open", e);
+                return false;
+            }
+        }
+
+        private void OpenFile(string file)
+        {
+            var path = Path.GetFullPath(file);
+            if (Kind == "powerpoint") ((PowerPoint.Presentations)Application.Presentations).Open(path);
+            else if (Kind == "word") ((Word.Documents)Application.Documents).Open(path);
+            else Application.Workbooks.Open(path);
         }
 
         private void Load(string addIn)

@@ -38,7 +38,8 @@ namespace OfficeHost
                 var value = args[++i];
                 switch (option)
                 {
-                    case "--open": host.OpenFiles.Add(value); break;
+                    // Files named after a press or call are opened then, in the running application.
+                    case "--open": if (actions.Count == 0) host.OpenFiles.Add(value); else actions.Add(h => h.Open(value)); break;
                     case "--press": actions.Add(h => h.Press(value)); break;
                     case "--save": actions.Add(h => h.Save(value)); break;
                     default: Console.Error.WriteLine("unknown option " + option); return 2;

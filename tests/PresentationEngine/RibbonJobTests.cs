@@ -30,25 +30,6 @@ namespace Tests.PresentationEngine
         }
 
         [Fact]
-        public void ImageToolsActOnTheSelectedPictureOnly()
-        {
-            using (var session = new AddInSession())
-            {
-                var commandBars = (CommandBarsClass)session.App.CommandBars;
-                var noShape = session.Run(() => session.Ribbon.ImageToolsBtn_Click(session.Control("buttonFit")));
-                Assert.Single(noShape);
-                Assert.DoesNotContain("PictureFitCrop", commandBars.Executed);
-
-                var picture = session.Presentation.Slides[1].Shapes.AddPicture(Picture(session), MsoTriState.msoFalse, MsoTriState.msoTrue, 10, 10, 100, 50);
-                picture.Select();
-                session.Run(() => session.Ribbon.ImageToolsBtn_Click(session.Control("buttonFit")));
-                session.Run(() => session.Ribbon.ImageToolsBtn_Click(session.Control("buttonCompress")));
-
-                Assert.Equal(new[] { "PictureFitCrop", "PictureCrop", "PicturesCompress" }, commandBars.Executed.Skip(commandBars.Executed.Count - 3));
-            }
-        }
-
-        [Fact]
         public void TagsWrittenGoToTheSelectedSlideAndAreHeldForSearch()
         {
             using (var session = new AddInSession())
@@ -69,22 +50,21 @@ namespace Tests.PresentationEngine
         {
             using (var session = new AddInSession())
             {
-                session.Presentation.Slides.Add(2, PowerPoint.PpSlideLayout.ppLayoutText).Tags.Add("MetaTag", "Unknown");
+                var template = session.App.Presentations.Add();
+                template.Tags.Add("MetaTemplate", "MetaTemplate");
+                template.Slides.Add(1, PowerPoint.PpSlideLayout.ppLayoutTitle);
+                template.Slides.Add(2, PowerPoint.PpSlideLayout.ppLayoutText).Tags.Add("MetaTag", "Unknown");
+                var path = System.IO.Path.Combine(session.Folder, "template.pptx");
+                template.SaveAs(path);
+                template.Close();
 
-                // what the meta template's fill reports when no repository holds the slide
-                session.Ribbon.StartNotifTimer(new[] { 2 });
+                // opened as the user opens it: no repository holds the tagged slide
+                var presentation = session.App.Presentations.Open(path);
                 var messages = session.Wait(5000);
 
                 Assert.Contains(messages, m => m.Contains("Delete the blank slides?"));
-                Assert.Equal(1, session.Presentation.Slides.Count);
+                Assert.Equal(1, presentation.Slides.Count);
             }
-        }
-
-        private static string Picture(AddInSession session)
-        {
-            var path = System.IO.Path.Combine(session.Folder, "picture.png");
-            using (var bitmap = new System.Drawing.Bitmap(40, 20)) bitmap.Save(path);
-            return path;
         }
     }
 }

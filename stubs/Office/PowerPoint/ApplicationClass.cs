@@ -24,10 +24,14 @@ namespace Microsoft.Office.Interop.PowerPoint
         public CommandBars CommandBars { get; } = new CommandBarsClass();
         public ProtectedViewWindows ProtectedViewWindows { get; } = new ProtectedViewWindowsClass();
 
-        /// <summary>The built-in paste commands paste the clipboard after the slide shown, or onto it.</summary>
+        /// <summary>The built-in paste commands paste the clipboard after the slide shown, or onto it; the picture
+        /// commands act on the selected pictures.</summary>
         private void Execute(string idMso)
         {
-            if (idMso != "Paste" && idMso != "PasteSourceFormatting" && idMso != "PasteDestinationTheme" || Active == null) return;
+            if (Active == null) return;
+            if (idMso.StartsWith("Picture"))
+                foreach (var picture in Active.Window.SelectionState.Shapes.Where(s => s.PictureFile != null)) picture.PictureCommand(idMso);
+            if (idMso != "Paste" && idMso != "PasteSourceFormatting" && idMso != "PasteDestinationTheme") return;
             var current = ((ViewClass)Active.Window.View).Current;
             if (Clipboard is SlideRangeClass) Active.Slides.Paste(current == null ? 1 : current.SlideIndex + 1).Select();
             else if (Clipboard is ShapeRangeClass && current != null) current.Shapes.Paste();

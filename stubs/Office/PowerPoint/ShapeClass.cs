@@ -1,6 +1,11 @@
 // Stand-in for a shape in memory: kind, place and size, name, alternative text, text, tags, picture file, fill,
-// crop, auto shape type and adjustments, placeholder type, z-order within its slide.
+// crop, auto shape type and adjustments, placeholder type, z-order within its slide. A picture also takes
+// PowerPoint's built-in picture commands: the crop tool, fit and fill in its frame, and compression.
 using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.IO;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
@@ -17,10 +22,17 @@ namespace Microsoft.Office.Interop.PowerPoint
             TextFrame = new TextFrameClass();
             PictureFormat = new PictureFormatClass(() => Width, () => Height);
             TextFrame2 = new TextFrame2Class(() => TextFrame.TextRange.Text, text => TextFrame.TextRange.Text = text);
+            // A picture's frame is a rectangle until its shape is changed.
+            if (type == MsoShapeType.msoPicture || type == MsoShapeType.msoLinkedPicture) _autoShapeType = MsoAutoShapeType.msoShapeRectangle;
         }
 
         internal string Kind { get; }
-        internal string PictureFile { get; set; }
+
+        /// <summary>The file holding the picture's bytes.</summary>
+        public string PictureFile { get; internal set; }
+
+        /// <summary>Whether the picture is in the crop tool (its crop handles shown).</summary>
+        public bool InCropMode { get; internal set; }
         internal PpPlaceholderType? Placeholder { get; set; }
 
         public int Id { get; internal set; }
@@ -46,7 +58,8 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public MsoAutoShapeType AutoShapeType
         {
-            get => Type == MsoShapeType.msoAutoShape || Type == MsoShapeType.msoPlaceholder && PictureFile == null ? _autoShapeType : MsoAutoShapeType.msoShapeMixed;
+            get => Type == MsoShapeType.msoAutoShape || Type == MsoShapeType.msoPicture || Type == MsoShapeType.msoLinkedPicture
+                || Type == MsoShapeType.msoPlaceholder && PictureFile == null ? _autoShapeType : MsoAutoShapeType.msoShapeMixed;
             set
             {
                 _autoShapeType = value;
@@ -64,19 +77,29 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public void ZOrder(MsoZOrderCmd ZOrderCmd) => ZOrderList.Move(Owner.List, this, ZOrderCmd);
 
+        /// <summary>With the aspect ratio locked the other side is scaled alike.</summary>
         public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft)
         {
             Remember();
             var width = (RelativeToOriginalSize == MsoTriState.msoTrue ? _originalWidth : Width) * Factor;
-            Left -= fScale == MsoScaleFrom.msoScaleFromMiddle ? (width - Width) / 2 : fScale == MsoScaleFrom.msoScaleFromBottomRight ? width - Width : 0;
-            Width = width;
+            var height = LockAspectRatio == MsoTriState.msoTrue ? Height * width / Width : Height;
+            Resize(width, height, fScale);
         }
 
         public void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft)
         {
             Remember();
             var height = (RelativeToOriginalSize == MsoTriState.msoTrue ? _originalHeight : Height) * Factor;
-            Top -= fScale == MsoScaleFrom.msoScaleFromMiddle ? (height - Height) / 2 : fScale == MsoScaleFrom.msoScaleFromBottomRight ? height - Height : 0;
+            var width = LockAspectRatio == MsoTriState.msoTrue ? Width * height / Height : Width;
+            Resize(width, height, fScale);
+        }
+
+        private void Resize(float width, float height, MsoScaleFrom from)
+        {
+            var share = from == MsoScaleFrom.msoScaleFromMiddle ? 0.5f : from == MsoScaleFrom.msoScaleFromBottomRight ? 1 : 0;
+            Left -= (width - Width) * share;
+            Top -= (height - Height) * share;
+            Width = width;
             Height = height;
         }
 
@@ -93,6 +116,55 @@ namespace Microsoft.Office.Interop.PowerPoint
         }
 
         public void Delete() => Owner.List.Remove(this);
+
+        /// <summary>
+        /// A built-in picture command on this picture. PictureCrop turns the crop tool on or off; PictureFitCrop and
+        /// PictureFillCrop scale the picture, centred, to fit in or to fill its frame (which stays) and show the
+        /// crop tool; PicturesCompress runs the compression's defaults: cropped areas deleted, 220 pixels per inch.
+        /// </summary>
+        internal void PictureCommand(string idMso)
+        {
+            if (idMso == "PictureCrop") InCropMode = !InCropMode;
+            else if (idMso == "PictureFitCrop" || idMso == "PictureFillCrop")
+            {
+                float width, height;
+                using (var image = Image.FromFile(PictureFile)) { width = image.Width; height = image.Height; }
+                var scale = idMso == "PictureFitCrop" ? Math.Min(Width / width, Height / height) : Math.Max(Width / width, Height / height);
+                PictureFormat.CropLeft = PictureFormat.CropRight = (width * scale - Width) / 2;
+                PictureFormat.CropTop = PictureFormat.CropBottom = (height * scale - Height) / 2;
+                InCropMode = true;
+            }
+            else if (idMso == "PicturesCompress") Compress(220);
+        }
+
+        private void Compress(float pixelsPerInch)
+        {
+            var crop = (PictureFormatClass)PictureFormat;
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + Path.GetExtension(PictureFile));
+            using (var image = new Bitmap(PictureFile))
+            {
+                float perPointX = image.Width / crop.PictureWidth, perPointY = image.Height / crop.PictureHeight;
+                var kept = RectangleF.FromLTRB(Math.Max(0, crop.CropLeft) * perPointX, Math.Max(0, crop.CropTop) * perPointY,
+                    image.Width - Math.Max(0, crop.CropRight) * perPointX, image.Height - Math.Max(0, crop.CropBottom) * perPointY);
+                var scale = Math.Min(1, pixelsPerInch / 72 / Math.Max(perPointX, perPointY));
+                var size = new Size(Math.Max(1, (int)Math.Round(kept.Width * scale)), Math.Max(1, (int)Math.Round(kept.Height * scale)));
+                if (size == image.Size) return;
+                using (var compressed = new Bitmap(size.Width, size.Height))
+                {
+                    using (var graphics = Graphics.FromImage(compressed))
+                    {
+                        graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                        graphics.DrawImage(image, new Rectangle(Point.Empty, size), kept, GraphicsUnit.Pixel);
+                    }
+                    compressed.Save(file, image.RawFormat.Equals(ImageFormat.Png) ? ImageFormat.Png : ImageFormat.Jpeg);
+                }
+            }
+            PictureFile = file;
+            crop.CropLeft = Math.Min(0, crop.CropLeft);
+            crop.CropTop = Math.Min(0, crop.CropTop);
+            crop.CropRight = Math.Min(0, crop.CropRight);
+            crop.CropBottom = Math.Min(0, crop.CropBottom);
+        }
 
         public void Select(MsoTriState Replace = MsoTriState.msoTrue)
         {

@@ -38,8 +38,9 @@ namespace Microsoft.Office.Interop.PowerPoint
             if (w < 0 || h < 0)
                 using (var image = System.Drawing.Image.FromFile(FileName))
                 {
-                    if (w < 0) w = image.Width * 72f / image.HorizontalResolution;
-                    if (h < 0) h = image.Height * 72f / image.VerticalResolution;
+                    // A file that names no resolution is shown at 96 pixels per inch.
+                    if (w < 0) w = image.Width * 72f / (image.HorizontalResolution > 0 ? image.HorizontalResolution : 96);
+                    if (h < 0) h = image.Height * 72f / (image.VerticalResolution > 0 ? image.VerticalResolution : 96);
                 }
             var shape = Adopt(new ShapeClass(LinkToFile == MsoTriState.msoTrue ? MsoShapeType.msoLinkedPicture : MsoShapeType.msoPicture, "Picture")
             { Left = Left, Top = Top, Width = w, Height = h, PictureFile = Path.GetFullPath(FileName), LockAspectRatio = MsoTriState.msoTrue });
