@@ -14,9 +14,9 @@ namespace Tests.ObjectShopper
     {
         /// <summary>
         /// Clicks the button of the open message box that carries the caption, once it does (or,
-        /// after a few seconds, its first button); gives the captions seen and the answer.
+        /// after a few seconds, its first button); gives its title, the captions seen and the answer.
         /// </summary>
-        static string[] Press(string caption, System.Func<bool?> show)
+        internal static string[] Press(string caption, System.Func<bool?> show)
         {
             string[] seen = new string[0];
             var ticks = 0;
@@ -26,7 +26,7 @@ namespace Tests.ObjectShopper
                 var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().DeclaringType == typeof(MessageBox));
                 var button = box?.Controls.OfType<Button>().FirstOrDefault(b => b.Text == caption || ++ticks > 200);
                 if (button == null) return;
-                seen = box.Controls.OfType<Button>().Select(b => b.Text).ToArray();
+                seen = new[] { box.Text }.Concat(box.Controls.OfType<Button>().Select(b => b.Text)).ToArray();
                 timer.Stop();
                 button.PerformClick();
             };
@@ -37,15 +37,18 @@ namespace Tests.ObjectShopper
         }
 
         [Fact]
-        public void A_two_options_box_shows_the_given_captions_and_tells_which_was_pressed()
+        public void Each_confirmation_shows_its_captions_and_tells_which_was_pressed()
         {
             Settings.Instance.OfficeApplication = OfficeApplication.PowerPoint;
             Language.LoadLanguage();
             var options = new MessageBoxOptions { FirstOption = "Keep", SecondOption = "Replace", NoActionOption = "Skip" };
 
             var replace = Press("Replace", () => ExceptionManager.ShowTwoOptionsConfirmationDialog("The file exists.", options));
-            Assert.Equal(new[] { "Keep", "Replace", "Skip", "False" }, replace.OrderBy(t => t == "False" ? 1 : 0).ToArray());
+            Assert.Equal(new[] { "Confirm", "Keep", "Replace", "Skip", "False" }, replace);
             Assert.Equal("null", Press("Skip", () => ExceptionManager.ShowTwoOptionsConfirmationDialog("The file exists.", options)).Last());
+
+            Assert.Equal(new[] { "Confirm", "Yes", "No", "False" }, Press("No", () => ExceptionManager.ShowYesNoConfirmationDialog("Delete the slide?")));
+            Assert.Equal(new[] { "Confirm", "Ok", "Cancel", "True" }, Press("Ok", () => ExceptionManager.ShowOkCancelConfirmationDialog("Go on?")));
         }
     }
 }

@@ -2,6 +2,8 @@ using BRINENOR.EngineComponents.Configurations.Application.Languages;
 using BRINENOR.EngineComponents.Configurations.Enums;
 using BRINENOR.EngineComponents.Configurations.Models;
 using BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTags;
+using BRINENOR.EngineComponents.ObjectShopper.Engine.PowerPointExt;
+using BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions;
 using Microsoft.Office.Core;
 using Xunit;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
@@ -45,7 +47,39 @@ namespace Tests.ObjectShopper
             manager.EnsureAllSlidesHaveMetaTag();
             Assert.NotEqual("", added.Tags["MetaTag"]);
             Assert.NotEqual("", copy.Tags["MetaTag"]);
+
+            // A slide pasted back after its original was removed always takes a new tag.
+            string own = copy.Tags["MetaTag"];
+            manager.ProcessSlide(copy, MetaAction.PasteOnOriginalSlideAfterRemove);
+            Assert.NotEqual(own, copy.Tags["MetaTag"]);
+
+            // Two slides sharing a tag are reported as an error.
+            second.Tags.Add("MetaTag", first.Tags["MetaTag"]);
+            Assert.Equal(new[] { "Error", "Ok", "null" }, MessageBoxTests.Press("Ok", () => { manager.EnsureAllSlidesHaveMetaTag(); return null; }));
             manager.Remove(presentation);
+        }
+
+        [Fact]
+        public void A_copied_linked_slide_gets_a_link_of_its_own_and_a_dropped_link_comes_back_with_its_slide()
+        {
+            var presentation = new PowerPoint.Application().Presentations.Add(MsoTriState.msoFalse);
+            var first = presentation.Slides.Add(1, PowerPoint.PpSlideLayout.ppLayoutBlank);
+            string link = presentation.AddSourceProperty("source.pptx", 3, first.SlideID, "AB");
+            first.Tags.Add("GuidProperty", link);
+            string unused = presentation.AddSourceProperty("old.pptx", 5, 99, "CD");
+            var copy = first.Duplicate()[1];
+
+            presentation.DetectDuplicates();
+
+            var relinked = first.Tags["GuidProperty"] != link ? first : copy;
+            Assert.NotEqual(first.Tags["GuidProperty"], copy.Tags["GuidProperty"]);
+            Assert.Equal("source.pptx|3|" + relinked.SlideID + "|AB", presentation.GetCustomData(relinked.Tags["GuidProperty"]));
+            Assert.Null(presentation.GetCustomData(unused));
+
+            // A slide that carries the dropped link again (an undone delete) gets its data back.
+            copy.Tags.Add("GuidProperty", unused);
+            presentation.DetectDuplicates(copy);
+            Assert.Equal("old.pptx|5|99|CD", presentation.GetCustomData(unused));
         }
     }
 }

@@ -92,6 +92,7 @@ namespace Microsoft.Office.Interop.Word
             var properties = drawing.Descendants<DW.DocProperties>().FirstOrDefault();
             shape.AlternativeText = properties?.Description?.Value ?? "";
             shape.Title = properties?.Title?.Value ?? "";
+            shape.Name = properties?.Name?.Value ?? shape.Name;
         }
 
         private const float EmuPerPoint = 12700f;
@@ -104,7 +105,7 @@ namespace Microsoft.Office.Interop.Word
             long cx = (long)(shape.Width * EmuPerPoint), cy = (long)(shape.Height * EmuPerPoint);
             return new W.Run(new W.Drawing(new DW.Inline(
                 new DW.Extent { Cx = cx, Cy = cy },
-                new DW.DocProperties { Id = id, Name = "Picture " + id, Description = shape.AlternativeText, Title = shape.Title },
+                new DW.DocProperties { Id = id, Name = shape.Name, Description = shape.AlternativeText, Title = shape.Title },
                 new A.Graphic(new A.GraphicData(new PIC.Picture(
                     new PIC.NonVisualPictureProperties(new PIC.NonVisualDrawingProperties { Id = id, Name = "Picture " + id }, new PIC.NonVisualPictureDrawingProperties()),
                     new PIC.BlipFill(new A.Blip { Embed = main.GetIdOfPart(image) }, new A.Stretch(new A.FillRectangle())),
