@@ -30,13 +30,7 @@ namespace Microsoft.Office.Interop.Word
         {
             var shape = new InlineShapeClass(_document, WdInlineShapeType.wdInlineShapeChart) { Width = 360, Height = 216 };
             shape.Chart = new Excel.Chart(shape) { ChartType = Type };
-            var at = Range is RangeClass range ? range : new RangeClass(_document, _document.Body.Length, _document.Body.Length);
-            shape.Span.Start = shape.Span.End = at.Start;
-            _document.Edit(at.Start, at.End, "", null);
-            _document.Anchor(shape.Span);
-            _document.InlineShapeList.Add(shape);
-            _document.Edit(shape.Span.Start, shape.Span.End, "/", shape.Span);
-            return shape;
+            return Place(_document, shape, Range);
         }
 
         public InlineShape AddPicture(string FileName, ref object LinkToFile, ref object SaveWithDocument, ref object Range)
@@ -51,12 +45,18 @@ namespace Microsoft.Office.Interop.Word
                 shape.Height = image.Height * 72f / image.VerticalResolution;
             }
             shape.PlacedAt(shape.Width, shape.Height);
-            var at = Range is RangeClass range ? range : new RangeClass(_document, _document.Body.Length, _document.Body.Length);
+            return Place(_document, shape, Range);
+        }
+
+        /// <summary>Puts the picture in place of the range's text (at the document's end without one), as one character.</summary>
+        internal static InlineShape Place(DocumentClass document, InlineShapeClass shape, object Range)
+        {
+            var at = Range as RangeClass ?? new RangeClass(document, document.Body.Length, document.Body.Length);
             shape.Span.Start = shape.Span.End = at.Start;
-            _document.Edit(at.Start, at.End, "", null);
-            _document.Anchor(shape.Span);
-            _document.InlineShapeList.Add(shape);
-            _document.Edit(shape.Span.Start, shape.Span.End, "/", shape.Span);
+            document.Edit(at.Start, at.End, "", null);
+            document.Anchor(shape.Span);
+            document.InlineShapeList.Add(shape);
+            document.Edit(shape.Span.Start, shape.Span.End, "/", shape.Span);
             return shape;
         }
 

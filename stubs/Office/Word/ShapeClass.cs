@@ -58,12 +58,9 @@ namespace Microsoft.Office.Interop.Word
             var inline = new InlineShapeClass(_document, Type == MsoShapeType.msoLinkedPicture ? WdInlineShapeType.wdInlineShapeLinkedPicture : WdInlineShapeType.wdInlineShapePicture)
             { Width = Width, Height = Height, AlternativeText = AlternativeText, LockAspectRatio = LockAspectRatio, PictureFile = PictureFile ?? Fill.TextureName };
             InlineShapeClass.Copy((PictureFormatClass)PictureFormat, (PictureFormatClass)inline.PictureFormat);
-            var at = Span.Start;
+            var at = new RangeClass(_document, Span.Start, Span.Start);
             Delete();
-            inline.Span.Start = inline.Span.End = at;
-            _document.Anchor(inline.Span);
-            _document.InlineShapeList.Add(inline);
-            _document.Edit(at, at, "/", inline.Span);
+            InlineShapesClass.Place(_document, inline, at);
             inline.Select();
             return inline;
         }

@@ -1,9 +1,9 @@
-// Stand-in's own marker for 001's interop files: this assembly IS the PowerPoint interop assembly here, not an embedded
-// copy of it, so their [TypeIdentifier] binds to this plain attribute (kept as written) and the compiler treats the
+// Stand-in's own marker for 001's interop files: this assembly IS the PowerPoint and Word interop assemblies here, not embedded
+// copies of them, so their [TypeIdentifier] binds to this plain attribute of the enclosing namespace (kept as written) and the compiler treats the
 // types as the real ones that other projects reference.
 using System;
 
-namespace Microsoft.Office.Interop.PowerPoint
+namespace Microsoft.Office.Interop
 {
     [AttributeUsage(AttributeTargets.Interface | AttributeTargets.Enum | AttributeTargets.Delegate | AttributeTargets.Struct)]
     internal sealed class TypeIdentifierAttribute : Attribute
