@@ -5,12 +5,15 @@ namespace Microsoft.Office.Core
     public class PictureFormatClass : PictureFormat, Crop
     {
         private readonly System.Func<float> _width, _height;
+        private readonly System.Action<float> _setWidth, _setHeight;
 
-        /// <summary>width and height read the shape's current size.</summary>
-        public PictureFormatClass(System.Func<float> width, System.Func<float> height)
+        /// <summary>width and height read the shape's current size; setWidth and setHeight (where given) resize its frame alone.</summary>
+        public PictureFormatClass(System.Func<float> width, System.Func<float> height, System.Action<float> setWidth = null, System.Action<float> setHeight = null)
         {
             _width = width;
             _height = height;
+            _setWidth = setWidth;
+            _setHeight = setHeight;
         }
 
         public float CropLeft { get; set; }
@@ -44,8 +47,34 @@ namespace Microsoft.Office.Core
             set { var total = CropTop + CropBottom; CropTop = total / 2 - value; CropBottom = total / 2 + value; }
         }
 
-        public float ShapeWidth { get => _width(); set { } }
-        public float ShapeHeight { get => _height(); set { } }
+        // The frame resized over the picture, which keeps its size and offset: the crop takes up the difference.
+        public float ShapeWidth
+        {
+            get => _width();
+            set
+            {
+                if (_setWidth == null) return;
+                var picture = PictureWidth;
+                var offset = PictureOffsetX;
+                _setWidth(value);
+                CropLeft = (picture - value) / 2 - offset;
+                CropRight = (picture - value) / 2 + offset;
+            }
+        }
+
+        public float ShapeHeight
+        {
+            get => _height();
+            set
+            {
+                if (_setHeight == null) return;
+                var picture = PictureHeight;
+                var offset = PictureOffsetY;
+                _setHeight(value);
+                CropTop = (picture - value) / 2 - offset;
+                CropBottom = (picture - value) / 2 + offset;
+            }
+        }
         public float ShapeLeft { get; set; }
         public float ShapeTop { get; set; }
     }

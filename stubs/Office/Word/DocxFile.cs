@@ -1,5 +1,5 @@
 // Stand-in's .docx reader and writer (through DocumentFormat.OpenXml): paragraphs (ended by "\r" as Word's text
-// ends them), fields (code and result), tables (cells), content controls (tag, title) and custom properties.
+// ends them), fields (code and result), tables (cells), content controls (tag, title), the page's size and custom properties.
 using System;
 using System.Linq;
 using DocumentFormat.OpenXml;
@@ -20,6 +20,13 @@ namespace Microsoft.Office.Interop.Word
             {
                 var body = file.MainDocumentPart?.Document?.Body;
                 if (body != null) ReadBlocks(document, body);
+                var page = body?.GetFirstChild<W.SectionProperties>()?.GetFirstChild<W.PageSize>();
+                if (page?.Width != null && page.Height != null)
+                {
+                    document.PageSetup.Orientation = page.Orient?.Value == W.PageOrientationValues.Landscape ? WdOrientation.wdOrientLandscape : WdOrientation.wdOrientPortrait;
+                    document.PageSetup.PageWidth = page.Width.Value / 20f;
+                    document.PageSetup.PageHeight = page.Height.Value / 20f;
+                }
                 CustomPropertiesFile.Read(file.CustomFilePropertiesPart, (DocumentPropertiesClass)document.CustomDocumentProperties);
             }
         }
@@ -88,7 +95,7 @@ namespace Microsoft.Office.Interop.Word
             object at = new RangeClass(document, document.Body.Length, document.Body.Length);
             var shape = (InlineShapeClass)document.InlineShapes.AddPicture(file, ref Missing, ref Missing, ref at);
             var extent = drawing.Descendants<DW.Extent>().FirstOrDefault();
-            if (extent != null) { shape.Width = extent.Cx / EmuPerPoint; shape.Height = extent.Cy / EmuPerPoint; }
+            if (extent != null) { shape.LockAspectRatio = MsoTriState.msoFalse; shape.Width = extent.Cx / EmuPerPoint; shape.Height = extent.Cy / EmuPerPoint; shape.LockAspectRatio = MsoTriState.msoTrue; }
             var properties = drawing.Descendants<DW.DocProperties>().FirstOrDefault();
             shape.AlternativeText = properties?.Description?.Value ?? "";
             shape.Title = properties?.Title?.Value ?? "";
@@ -199,6 +206,12 @@ namespace Microsoft.Office.Interop.Word
                     }
                 }
                 if (paragraph.HasChildren) body.Append(paragraph);
+                var setup = document.PageSetup;
+                body.Append(new W.SectionProperties(new W.PageSize
+                {
+                    Width = (uint)Math.Round(setup.PageWidth * 20), Height = (uint)Math.Round(setup.PageHeight * 20),
+                    Orient = setup.Orientation == WdOrientation.wdOrientLandscape ? W.PageOrientationValues.Landscape : W.PageOrientationValues.Portrait
+                }));
                 main.Document = new W.Document(body);
                 CustomPropertiesFile.Write((DocumentPropertiesClass)document.CustomDocumentProperties, file.AddCustomFilePropertiesPart);
             }

@@ -17,12 +17,24 @@ namespace Microsoft.Office.Interop.Word
         {
             _document = document;
             Type = type;
-            PictureFormat = new PictureFormatClass(() => Width, () => Height);
+            PictureFormat = new PictureFormatClass(() => Width, () => Height, width => _width = width, height => _height = height);
         }
 
         public WdInlineShapeType Type { get; }
-        public float Width { get; set; }
-        public float Height { get; set; }
+        private float _width, _height;
+
+        /// <summary>With the aspect ratio locked, setting one side scales the other.</summary>
+        public float Width
+        {
+            get => _width;
+            set { if (LockAspectRatio == MsoTriState.msoTrue && _width > 0) _height *= value / _width; _width = value; }
+        }
+
+        public float Height
+        {
+            get => _height;
+            set { if (LockAspectRatio == MsoTriState.msoTrue && _height > 0) _width *= value / _height; _height = value; }
+        }
         public string AlternativeText { get; set; } = "";
         public string Title { get; set; } = "";
         public Microsoft.Office.Core.MsoTriState HasChart => Chart != null ? Microsoft.Office.Core.MsoTriState.msoTrue : Microsoft.Office.Core.MsoTriState.msoFalse;
@@ -38,13 +50,13 @@ namespace Microsoft.Office.Interop.Word
         public float ScaleWidth
         {
             get => _originalWidth > 0 ? Width * 100 / _originalWidth : 100;
-            set { Remember(); Width = _originalWidth * value / 100; }
+            set { Remember(); _width = _originalWidth * value / 100; }
         }
 
         public float ScaleHeight
         {
             get => _originalHeight > 0 ? Height * 100 / _originalHeight : 100;
-            set { Remember(); Height = _originalHeight * value / 100; }
+            set { Remember(); _height = _originalHeight * value / 100; }
         }
 
         private void Remember()

@@ -16,7 +16,7 @@ namespace Microsoft.Office.Interop.Word
         {
             _document = document;
             Type = type;
-            PictureFormat = new PictureFormatClass(() => Width, () => Height);
+            PictureFormat = new PictureFormatClass(() => Width, () => Height, width => _width = width, height => _height = height);
         }
 
         public string Name { get; set; }
@@ -24,8 +24,20 @@ namespace Microsoft.Office.Interop.Word
         public MsoShapeType Type { get; private set; }
         public float Left { get; set; }
         public float Top { get; set; }
-        public float Width { get; set; }
-        public float Height { get; set; }
+        private float _width, _height;
+
+        /// <summary>With the aspect ratio locked, setting one side scales the other.</summary>
+        public float Width
+        {
+            get => _width;
+            set { if (LockAspectRatio == MsoTriState.msoTrue && _width > 0) _height *= value / _width; _width = value; }
+        }
+
+        public float Height
+        {
+            get => _height;
+            set { if (LockAspectRatio == MsoTriState.msoTrue && _height > 0) _width *= value / _height; _height = value; }
+        }
         public MsoTriState LockAspectRatio { get; set; }
         public FillFormat Fill { get; } = new FillFormatClass();
         public PictureFormat PictureFormat { get; }

@@ -20,7 +20,7 @@ namespace Microsoft.Office.Interop.Word
                 for (var c = 0; c < columns; c++)
                 {
                     var position = at + r * columns + c;
-                    Cells[r, c] = new CellSpan { Start = position, End = position };
+                    Cells[r, c] = new CellSpan { Start = position, End = position, Inclusive = true };
                     document.Anchor(Cells[r, c]);
                 }
         }

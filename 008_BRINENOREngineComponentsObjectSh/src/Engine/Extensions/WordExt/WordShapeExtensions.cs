@@ -90,22 +90,22 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions.WordExt
         }
 
         /// <summary>
-        /// Moves one level per step and runs the difference plus one times. Example: from 5 to 3 it
-        /// sends the shape backward three times.
+        /// Moves one level per step, as many times as the positions differ. Example: from 5 to 3 it
+        /// sends the shape backward twice.
         /// </summary>
         public static void SetZOrder(this Shape shape, int desiredPosition)
         {
             var position = shape.ZOrderPosition;
             if (position > desiredPosition)
             {
-                for (int i = 0; i <= position - desiredPosition; i++)
+                for (int i = 0; i < position - desiredPosition; i++)
                 {
                     shape.ZOrder(MsoZOrderCmd.msoSendBackward);
                 }
             }
             else if (position < desiredPosition)
             {
-                for (int i = 0; i <= desiredPosition - position; i++)
+                for (int i = 0; i < desiredPosition - position; i++)
                 {
                     shape.ZOrder(MsoZOrderCmd.msoBringForward);
                 }
@@ -114,7 +114,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions.WordExt
 
         /// <summary>
         /// Does nothing for null or the default type. Otherwise copies the adjustments in stored
-        /// order.
+        /// order (Adjustments is 1-based on the COM side, 0-based in the list).
         /// </summary>
         public static void FormatToAutoShape(this Shape shape, WordAutoShape shapeFormat)
         {
@@ -123,7 +123,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions.WordExt
             shape.AutoShapeType = shapeFormat.AutoShapeType;
             for (int i = 0; i < shapeFormat.Adjustments.Count; i++)
             {
-                shape.Adjustments[i] = shapeFormat.Adjustments.ElementAt(i);
+                shape.Adjustments[i + 1] = shapeFormat.Adjustments.ElementAt(i);
             }
         }
     }
