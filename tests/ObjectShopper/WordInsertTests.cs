@@ -2,11 +2,13 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using BRINENOR.EngineComponents.Configurations.Enums;
 using BRINENOR.EngineComponents.Configurations.Models;
 using BRINENOR.EngineComponents.ObjectShopper.Delegates;
 using BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions;
 using BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions.WordExt;
 using BRINENOR.EngineComponents.ObjectShopper.Engine.Models;
+using BRINENOR.EngineComponents.ObjectShopper.Tags;
 using Microsoft.Office.Core;
 using Xunit;
 using Word = Microsoft.Office.Interop.Word;
@@ -190,15 +192,19 @@ namespace Tests.ObjectShopper
             Assert.Equal(72, inCell.PictureFormat.Crop.PictureWidth, 3);
             Assert.True(table.AllowAutoFit);
 
-            // A selected picture is replaced at its size, the new one cropped to it.
-            var old = document.InlineShapes.AddPicture(Picture("old.png", 100, 100), false, true, document.Range(0, 0));
-            old.Select();
+            // A selected picture is replaced at its size, the new one cropped to it, and keeps its name and the tags in it.
+            var old = document.InlineShapes.AddPicture(Picture("old.png", 100, 100), false, true, document.Range(0, 0)).ConvertToShape();
+            old.Name = "Logo #[brand]";
+            old.ConvertToInlineShape();
             Assert.True(app.InsertImage(new ImageEventArgs(file, 200, 100, 96), out fillFreeform));
             Assert.Equal(3, document.InlineShapes.Count);
             var replaced = document.InlineShapes[1];
             Assert.Equal(new[] { 75f, 75f }, new[] { replaced.Width, replaced.Height });
             Assert.Equal(150, replaced.PictureFormat.Crop.PictureWidth, 3);
             Assert.Equal(Word.WdSelectionType.wdSelectionInlineShape, app.Selection.Type);
+            var tags = TagFactory.CreateTagManager<Word.InlineShape>(TagType.Shape);
+            Assert.Equal(1, tags.Find(replaced));
+            Assert.Equal("#[brand]", tags.AsString());
         }
 
         [Fact]

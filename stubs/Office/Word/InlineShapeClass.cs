@@ -78,12 +78,12 @@ namespace Microsoft.Office.Interop.Word
 
         public void Select() => _document.Window.SelectionState.SetRange(Span.Start, Span.End);
 
-        /// <summary>Takes the picture out of the text flow: a floating shape anchored where it stood.</summary>
+        /// <summary>Takes the picture out of the text flow: a floating shape of its name, anchored where it stood.</summary>
         public Shape ConvertToShape()
         {
             var shape = new ShapeClass(_document, Type == WdInlineShapeType.wdInlineShapeLinkedPicture ? MsoShapeType.msoLinkedPicture : MsoShapeType.msoPicture)
             {
-                Name = "Picture " + (_document.ShapeList.Count + 1), AlternativeText = AlternativeText, Width = Width, Height = Height,
+                Name = Name, AlternativeText = AlternativeText, Width = Width, Height = Height,
                 LockAspectRatio = LockAspectRatio, PictureFile = PictureFile
             };
             Copy((PictureFormatClass)PictureFormat, (PictureFormatClass)shape.PictureFormat);

@@ -64,11 +64,11 @@ namespace Microsoft.Office.Interop.Word
 
         public void Select(ref object Replace) => _document.Window.SelectionState.SelectShape(this);
 
-        /// <summary>Puts the picture back into the text flow where it is anchored, and selects it.</summary>
+        /// <summary>Puts the picture back into the text flow where it is anchored, under its name, and selects it.</summary>
         public InlineShape ConvertToInlineShape()
         {
             var inline = new InlineShapeClass(_document, Type == MsoShapeType.msoLinkedPicture ? WdInlineShapeType.wdInlineShapeLinkedPicture : WdInlineShapeType.wdInlineShapePicture)
-            { Width = Width, Height = Height, AlternativeText = AlternativeText, LockAspectRatio = LockAspectRatio, PictureFile = PictureFile ?? Fill.TextureName };
+            { Name = Name ?? "Picture", Width = Width, Height = Height, AlternativeText = AlternativeText, LockAspectRatio = LockAspectRatio, PictureFile = PictureFile ?? Fill.TextureName };
             InlineShapeClass.Copy((PictureFormatClass)PictureFormat, (PictureFormatClass)inline.PictureFormat);
             var at = Span.Start;
             Delete();
