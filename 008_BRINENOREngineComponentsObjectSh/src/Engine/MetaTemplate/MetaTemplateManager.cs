@@ -216,7 +216,8 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTemplate
                 // on AutoDeleteBlankSlides.
                 if (Configurations.Application.Configuration.Config.CurrentConfig<bool>(ShopperType.PowerPoint, "AutoDeleteBlankSlides"))
                 {
-                    foreach (KeyValuePair<int, string> kvp in remainingMetaTags)
+                    // From the last slide back, so the indexes still to delete stay in place.
+                    foreach (KeyValuePair<int, string> kvp in remainingMetaTags.OrderByDescending(k => k.Key))
                     {
                         using (var slide = activePresentation.Slides[kvp.Key].WithComCleanup())
                         {
