@@ -50,7 +50,8 @@ namespace OfficeHost
             foreach (var action in actions) ok &= action(host);
             if (quit)
             {
-                System.Threading.Thread.Sleep(300); // add-ins make their macro calls from threads of their own
+                // add-ins make their macro calls from threads of their own, and their timers tick in the message loop
+                for (var until = DateTime.Now.AddSeconds(2); DateTime.Now < until; System.Threading.Thread.Sleep(20)) Application.DoEvents();
                 Console.WriteLine(host.State());
                 host.Stop();
                 return ok ? 0 : 1;

@@ -1,9 +1,14 @@
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Microsoft.Office.Core;
+using Microsoft.Win32;
 using BRINENOR.EngineComponents.Configurations.Enums;
 using BRINENOR.EngineComponents.Configurations.Extensions;
+using BRINENOR.EngineComponents.Configurations.Models;
+using BRINENOR.EngineComponents.ObjectShopper.Forms;
+using Tests.Skyfish;
 using Xunit;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
@@ -16,6 +21,63 @@ namespace Tests.PresentationEngine
     [Collection("Configurations")]
     public class ImagePaneTests
     {
+        [Fact]
+        public void ImagePaneShowsALibraryFolderAndInsertsItsPictureOnTheActiveSlide()
+        {
+            _ = Tests.Updater.UpdaterSandbox.Root;
+            using (var library = new ImageLibrary("Flags/flag.jpg"))
+            {
+                using (var bitmap = new Bitmap(400, 200)) bitmap.Save(Path.Combine(Directory.CreateDirectory(Path.Combine(library.Folder, "Nature")).FullName, "sea.png"));
+                library.Restart();
+                foreach (var cached in Directory.GetFiles(ShopperType.Image.Cache())) File.Delete(cached);
+                var key = ShopperType.Image.ValroTorKey().TrimStart('\\') + @"\API-library";
+                using (var api = Registry.CurrentUser.CreateSubKey(key))
+                    foreach (var value in new[] { "type=skyfish", "repositoryname=Library", "url=" + library.Url, "username=user", "pass=pass",
+                        "apikey=" + ImageLibrary.Key, "apisecret=" + ImageLibrary.Secret, "imagethumbnailsize=320px", "imageinsertsize=1024px" })
+                        api.SetValue(value.Split('=')[0], value.Substring(value.IndexOf('=') + 1));
+                var thumbnails = UserSettings.Instance.ShowImageThumbnails;
+                UserSettings.Instance.ShowImageThumbnails = true;
+                try
+                {
+                    using (var session = new AddInSession())
+                    using (var window = new Form { Width = 400, Height = 900 })
+                    {
+                        session.Ribbon.taskPaneBtn_Click(session.Control("imageShopperBtn"));
+                        var pane = session.Ribbon.ImageNavigationControl;
+                        window.Controls.Add(pane);
+                        window.Show();
+
+                        var tree = Find<TreeView>(pane);
+                        var nature = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text.StartsWith("Nature"));
+                        tree.SelectedNode = nature;
+                        Raise(tree, "OnAfterSelect", new TreeViewEventArgs(nature, TreeViewAction.ByMouse));
+                        ItemControl sea = null;
+                        for (var i = 0; i < 50 && sea?.Image == null; i++)
+                        {
+                            session.Wait(100);
+                            sea = Find<ItemControl>(pane);
+                        }
+                        Assert.Equal("sea", sea.Title);
+
+                        sea.Selected = true;
+                        session.Run(() => sea.GetType().GetMethod("PerformDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(sea, new object[] { System.EventArgs.Empty }));
+
+                        var picture = (PowerPoint.ShapeClass)session.Presentation.Slides[1].Shapes.Cast<PowerPoint.Shape>().Single(s => s.Type == MsoShapeType.msoPicture);
+                        Assert.Equal(new[] { 300f, 150f }, Rounded(picture.Width, picture.Height));
+                        Assert.Equal(picture.PictureFile, picture.Tags["ContainedImagePath"]);
+                        using (var inserted = Image.FromFile(picture.PictureFile)) Assert.Equal(new Size(400, 200), inserted.Size);
+                    }
+                }
+                finally
+                {
+                    Registry.CurrentUser.DeleteSubKeyTree(key);
+                    UserSettings.Instance.ShowImageThumbnails = thumbnails;
+                    Settings.Instance.PredefinedImageRepositories.Clear();
+                    Settings.Instance.ImageRepositoriesDictionary.Clear();
+                }
+            }
+        }
+
         [Fact]
         public void ImageToolsFitFillCropCompressRoundAndResetTheSelectedPicture()
         {
@@ -57,6 +119,14 @@ namespace Tests.PresentationEngine
                 Assert.Equal(MsoAutoShapeType.msoShapeRoundedRectangle, reset.AutoShapeType);
             }
         }
+
+        private static T Find<T>(Control root) where T : Control =>
+            root.Controls.OfType<T>().FirstOrDefault() ?? root.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(found => found != null);
+
+        /// <summary>What Windows Forms does for the user's mouse: the control's own On... method.</summary>
+        private static void Raise(Control control, string method, System.EventArgs e) =>
+            control.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new[] { e.GetType() }, null)
+                .Invoke(control, new object[] { e });
 
         private static float[] Crop(PowerPoint.Shape shape) =>
             Rounded(shape.PictureFormat.CropLeft, shape.PictureFormat.CropTop, shape.PictureFormat.CropRight, shape.PictureFormat.CropBottom);

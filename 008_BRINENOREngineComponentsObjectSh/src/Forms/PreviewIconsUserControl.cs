@@ -1426,14 +1426,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Forms
                             // "C:\cache\x\abc.png" with FileId 123 gives
                             // "C:\cache\x\123_original.png". If it exists, its pixel size and
                             // resolution are used instead of the thumbnail's.
-                            var original = src.Split("\\".ToCharArray());
-                            original[original.Length - 1] = item.FileId + "_original.png";
-                            var src2 = string.Empty;
-                            for (var c = 0; c < original.Length; c++)
-                            {
-                                src2 += original[c];
-                                if (c != original.Length - 1) src2 += "\\";
-                            }
+                            var src2 = Path.Combine(Path.GetDirectoryName(src), item.FileId + "_original.png");
                             if (File.Exists(src2))
                             {
                                 var ImageOriginal = Image.FromFile(src2);

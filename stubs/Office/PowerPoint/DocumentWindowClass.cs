@@ -13,6 +13,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             _presentation = presentation;
             SelectionState = new SelectionClass();
             View = new ViewClass(presentation, this);
+            SelectionState.Shown = () => ((ViewClass)View).Current;
             _panes.Add(new PaneClass(_panes, PpViewType.ppViewThumbnails));
             _panes.Add(new PaneClass(_panes, PpViewType.ppViewSlide));
             _panes[1].Activate();

@@ -9,7 +9,10 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal List<ShapeClass> Shapes = new List<ShapeClass>();
 
         public PpSelectionType Type { get; private set; } = PpSelectionType.ppSelectionNone;
-        public SlideRange SlideRange => new SlideRangeClass(Slides);
+        /// <summary>The slide its window shows; with nothing selected the slide range is that slide, as in the normal view.</summary>
+        internal System.Func<SlideClass> Shown;
+
+        public SlideRange SlideRange => new SlideRangeClass(Slides.Count == 0 && Shown?.Invoke() is SlideClass shown ? new List<SlideClass> { shown } : Slides);
         public ShapeRange ShapeRange => new ShapeRangeClass(Shapes);
         public TextRange TextRange => Shapes.Count > 0 ? Shapes[0].TextFrame.TextRange : new TextRangeClass();
 

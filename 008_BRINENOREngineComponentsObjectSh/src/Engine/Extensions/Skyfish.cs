@@ -119,7 +119,8 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions
         /// </summary>
         public static string GetThumbnailPath_Skyfish(this string fileName)
         {
-            return Configurations.Enums.ShopperType.Image.Cache() + "\\" + fileName;
+            // In this system's separators: image files are also opened natively, by GDI+.
+            return (Configurations.Enums.ShopperType.Image.Cache() + "\\" + fileName).Replace('\\', System.IO.Path.DirectorySeparatorChar);
         }
 
         /// <summary>
