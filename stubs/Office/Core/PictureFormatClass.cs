@@ -1,17 +1,23 @@
 // Stand-in for a picture's format: the crop from each side (points), and the same crop as picture and shape
-// frames (Crop) - both views of one state.
+// frames (Crop) - both views of one state; and whether the picture is in crop mode.
 namespace Microsoft.Office.Core
 {
     public class PictureFormatClass : PictureFormat, Crop
     {
         private readonly System.Func<float> _width, _height;
+        private readonly System.Action<float> _setWidth, _setHeight;
 
-        /// <summary>width and height read the shape's current size.</summary>
-        public PictureFormatClass(System.Func<float> width, System.Func<float> height)
+        /// <summary>width and height read the shape's current size; setWidth and setHeight (if given) change it.</summary>
+        public PictureFormatClass(System.Func<float> width, System.Func<float> height, System.Action<float> setWidth = null, System.Action<float> setHeight = null)
         {
             _width = width;
             _height = height;
+            _setWidth = setWidth;
+            _setHeight = setHeight;
         }
+
+        /// <summary>Whether the picture is in crop mode (Office's crop command turns it on and off).</summary>
+        public bool CropMode { get; internal set; }
 
         public float CropLeft { get; set; }
         public float CropRight { get; set; }
@@ -44,8 +50,9 @@ namespace Microsoft.Office.Core
             set { var total = CropTop + CropBottom; CropTop = total / 2 - value; CropBottom = total / 2 + value; }
         }
 
-        public float ShapeWidth { get => _width(); set { } }
-        public float ShapeHeight { get => _height(); set { } }
+        // The frame's right or bottom edge moves; the picture stays where it is.
+        public float ShapeWidth { get => _width(); set { if (_setWidth == null) return; CropRight += _width() - value; _setWidth(value); } }
+        public float ShapeHeight { get => _height(); set { if (_setHeight == null) return; CropBottom += _height() - value; _setHeight(value); } }
         public float ShapeLeft { get; set; }
         public float ShapeTop { get; set; }
     }

@@ -1,4 +1,4 @@
-// Stand-in for Word's application: its open documents, the active one, the selection and events.
+// Stand-in for Word's application: its open documents, the active one, the selection, events and picture commands.
 // A VBA macro called through Run is not here: the call is recorded in Runs and null comes back.
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,23 @@ namespace Microsoft.Office.Interop.Word
         internal readonly List<DocumentClass> Open = new List<DocumentClass>();
         internal DocumentClass Active;
 
-        public ApplicationClass() { Documents = new DocumentsClass(this); }
+        public ApplicationClass()
+        {
+            Documents = new DocumentsClass(this);
+            ((CommandBarsClass)CommandBars).OnExecute = Execute;
+        }
+
+        /// <summary>Office's picture commands act on the selected picture, floating or inline.</summary>
+        private void Execute(string idMso)
+        {
+            var selection = Active?.Window.SelectionState;
+            if (selection?.Type == WdSelectionType.wdSelectionShape && selection.ShapeRange[1] is ShapeClass shape)
+                PictureCommands.Execute(idMso, (PictureFormatClass)shape.PictureFormat, shape.PictureFile ?? shape.Fill.TextureName,
+                    shape.Type == MsoShapeType.msoPicture ? file => shape.PictureFile = file : (Action<string>)null);
+            else if (selection?.Type == WdSelectionType.wdSelectionInlineShape && selection.InlineShapes[1] is InlineShapeClass inline)
+                PictureCommands.Execute(idMso, (PictureFormatClass)inline.PictureFormat, inline.PictureFile,
+                    inline.Type == WdInlineShapeType.wdInlineShapePicture ? file => inline.PictureFile = file : (Action<string>)null);
+        }
 
         /// <summary>The macro calls made through Run, with their arguments, in order.</summary>
         public List<KeyValuePair<string, object[]>> Runs { get; } = new List<KeyValuePair<string, object[]>>();

@@ -17,12 +17,34 @@ namespace Microsoft.Office.Interop.Word
         {
             _document = document;
             Type = type;
-            PictureFormat = new PictureFormatClass(() => Width, () => Height);
+            PictureFormat = new PictureFormatClass(() => Width, () => Height, w => _width = w, h => _height = h);
         }
 
         public WdInlineShapeType Type { get; }
-        public float Width { get; set; }
-        public float Height { get; set; }
+        private float _width, _height;
+
+        /// <summary>With the aspect ratio locked, a new width or height scales the other side (and the crop) with it.</summary>
+        public float Width
+        {
+            get => _width;
+            set => Resize(value, LockAspectRatio == MsoTriState.msoTrue && _width > 0 ? _height * value / _width : _height);
+        }
+
+        public float Height
+        {
+            get => _height;
+            set => Resize(LockAspectRatio == MsoTriState.msoTrue && _height > 0 ? _width * value / _height : _width, value);
+        }
+
+        private void Resize(float width, float height)
+        {
+            var format = (PictureFormatClass)PictureFormat;
+            if (_width > 0) { format.CropLeft *= width / _width; format.CropRight *= width / _width; }
+            if (_height > 0) { format.CropTop *= height / _height; format.CropBottom *= height / _height; }
+            _width = width;
+            _height = height;
+        }
+
         public string AlternativeText { get; set; } = "";
         public string Title { get; set; } = "";
         public Microsoft.Office.Core.MsoTriState HasChart => Chart != null ? Microsoft.Office.Core.MsoTriState.msoTrue : Microsoft.Office.Core.MsoTriState.msoFalse;
@@ -34,22 +56,22 @@ namespace Microsoft.Office.Interop.Word
 
         public LinkFormat LinkFormat => Type == WdInlineShapeType.wdInlineShapeLinkedPicture ? new LinkFormatClass { SourceFullName = PictureFile } : null;
 
-        /// <summary>The size as a percentage of the size the picture was placed at.</summary>
+        /// <summary>The picture's size (its cropped parts included) as a percentage of the size it was placed at.</summary>
         public float ScaleWidth
         {
-            get => _originalWidth > 0 ? Width * 100 / _originalWidth : 100;
-            set { Remember(); Width = _originalWidth * value / 100; }
+            get => _originalWidth > 0 ? PictureFormat.Crop.PictureWidth * 100 / _originalWidth : 100;
+            set { Remember(); Resize(_width * value / ScaleWidth, _height); }
         }
 
         public float ScaleHeight
         {
-            get => _originalHeight > 0 ? Height * 100 / _originalHeight : 100;
-            set { Remember(); Height = _originalHeight * value / 100; }
+            get => _originalHeight > 0 ? PictureFormat.Crop.PictureHeight * 100 / _originalHeight : 100;
+            set { Remember(); Resize(_width, _height * value / ScaleHeight); }
         }
 
         private void Remember()
         {
-            if (_originalWidth < 0) { _originalWidth = Width; _originalHeight = Height; }
+            if (_originalWidth < 0) { _originalWidth = PictureFormat.Crop.PictureWidth; _originalHeight = PictureFormat.Crop.PictureHeight; }
         }
 
         internal void PlacedAt(float width, float height)

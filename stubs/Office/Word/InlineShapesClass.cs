@@ -44,7 +44,7 @@ namespace Microsoft.Office.Interop.Word
             if (!File.Exists(FileName)) throw new FileNotFoundException("The picture can't be found.", FileName);
             var linked = LinkToFile is bool link && link;
             var shape = new InlineShapeClass(_document, linked ? WdInlineShapeType.wdInlineShapeLinkedPicture : WdInlineShapeType.wdInlineShapePicture)
-            { PictureFile = Path.GetFullPath(FileName) };
+            { PictureFile = linked ? Path.GetFullPath(FileName) : Microsoft.Office.Core.PictureCommands.Embed(FileName) };
             using (var image = System.Drawing.Image.FromFile(FileName))
             {
                 shape.Width = image.Width * 72f / image.HorizontalResolution;

@@ -16,7 +16,7 @@ namespace Microsoft.Office.Interop.Word
         {
             _document = document;
             Type = type;
-            PictureFormat = new PictureFormatClass(() => Width, () => Height);
+            PictureFormat = new PictureFormatClass(() => Width, () => Height, w => Width = w, h => Height = h);
         }
 
         public string Name { get; set; }
@@ -83,6 +83,7 @@ namespace Microsoft.Office.Interop.Word
             if (_originalWidth < 0) { _originalWidth = Width; _originalHeight = Height; }
             var width = (RelativeToOriginalSize == MsoTriState.msoTrue ? _originalWidth : Width) * Factor;
             Left -= Scale == MsoScaleFrom.msoScaleFromMiddle ? (width - Width) / 2 : Scale == MsoScaleFrom.msoScaleFromBottomRight ? width - Width : 0;
+            if (LockAspectRatio == MsoTriState.msoTrue && Width > 0) Height *= width / Width;
             Width = width;
         }
 
@@ -91,6 +92,7 @@ namespace Microsoft.Office.Interop.Word
             if (_originalWidth < 0) { _originalWidth = Width; _originalHeight = Height; }
             var height = (RelativeToOriginalSize == MsoTriState.msoTrue ? _originalHeight : Height) * Factor;
             Top -= Scale == MsoScaleFrom.msoScaleFromMiddle ? (height - Height) / 2 : Scale == MsoScaleFrom.msoScaleFromBottomRight ? height - Height : 0;
+            if (LockAspectRatio == MsoTriState.msoTrue && Height > 0) Width *= height / Height;
             Height = height;
         }
 

@@ -28,9 +28,10 @@ namespace Microsoft.Office.Interop.Word
                 width = image.Width * 72f / image.HorizontalResolution;
                 height = image.Height * 72f / image.VerticalResolution;
             }
-            var shape = new ShapeClass(_document, LinkToFile is bool link && link ? Microsoft.Office.Core.MsoShapeType.msoLinkedPicture : Microsoft.Office.Core.MsoShapeType.msoPicture)
+            var linked = LinkToFile is bool link && link;
+            var shape = new ShapeClass(_document, linked ? Microsoft.Office.Core.MsoShapeType.msoLinkedPicture : Microsoft.Office.Core.MsoShapeType.msoPicture)
             {
-                Name = "Picture " + (_shapes.Count + 1), PictureFile = System.IO.Path.GetFullPath(FileName), Left = Number(Left, 0), Top = Number(Top, 0),
+                Name = "Picture " + (_shapes.Count + 1), PictureFile = linked ? System.IO.Path.GetFullPath(FileName) : Microsoft.Office.Core.PictureCommands.Embed(FileName), Left = Number(Left, 0), Top = Number(Top, 0),
                 Width = Number(Width, width), Height = Number(Height, height), LockAspectRatio = Microsoft.Office.Core.MsoTriState.msoTrue
             };
             shape.Span.Start = shape.Span.End = Anchor is RangeClass range ? range.Start : 0;

@@ -164,6 +164,13 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.ImageTools
 
         public void RoundCorners(int roundSize = 0)
         {
+            var shape = _application.SelectedShape();
+            if (shape == null)
+            {
+                ExceptionManager.ShowInformation(Language.CurrentLanguage(ShopperType.Word, "ISNoShape"));
+                return;
+            }
+            shape.RoundCorners(roundSize);
         }
 
         /// <summary>
