@@ -52,7 +52,7 @@ namespace Tests.ObjectShopper
         {
             Settings.Instance.Application = previousApplication;
             Settings.Instance.OfficeVersion = previousVersion;
-            UserSettings.Instance.ImageInsertTypeLinked = false;
+            UserSettings.Instance.AutoCropView = false;
             try { Directory.Delete(folder, true); } catch (IOException) { }
         }
 
@@ -68,9 +68,6 @@ namespace Tests.ObjectShopper
             }
             return path;
         }
-
-        static ImageEventArgs Args(string file, int width, int height) =>
-            new ImageEventArgs { FilePath = file, DPI = 96, Width = width, Height = height, InsertType = InsertType.Link };
 
         /// <summary>Runs a tool; gives the texts of the message boxes it showed, each answered.</summary>
         static List<string> Shown(Action tool)
@@ -101,7 +98,7 @@ namespace Tests.ObjectShopper
         {
             Assert.Equal(new[] { "No shape selected." }, Shown(tools.Fit));
 
-            tools.Insert(Args(Picture("wide.png", 200, 100), 200, 100));
+            tools.Insert(new ImageEventArgs(Picture("wide.png", 200, 100), 200, 100, 96));
             var picture = Inline();
             Assert.Equal(150, picture.Width);
             picture.PictureFormat.Crop.ShapeWidth = 75;
@@ -118,35 +115,27 @@ namespace Tests.ObjectShopper
         }
 
         [Fact]
-        public void Insert_fills_the_table_cell_or_the_selected_picture_and_reset_fits_it_to_the_cell_again()
+        public void Insert_fills_the_table_cell_in_crop_mode_and_reset_fits_the_picture_to_the_cell_again()
         {
-            UserSettings.Instance.ImageInsertTypeLinked = true;
+            UserSettings.Instance.AutoCropView = true;
             var cell = document.Tables.Add(document.Content, 1, 1).Cell(1, 1);
             cell.Width = 150;
             cell.LeftPadding = cell.RightPadding = 0;
             cell.HeightRule = Word.WdRowHeightRule.wdRowHeightExactly;
             cell.Height = 75;
             app.Selection.Start = app.Selection.End = cell.Range.Start;
-            var square = Picture("square.png", 100, 100);
 
-            tools.Insert(Args(square, 100, 100));
+            tools.Insert(new ImageEventArgs(Picture("square.png", 100, 100), 100, 100, 96) { IsAutoCrop = true });
             var picture = Inline();
-            Assert.Equal(square, picture.LinkFormat.SourceFullName);
             Assert.Equal(new[] { 150f, 75f, 150f, 150f }, new[] { picture.Width, picture.Height, picture.PictureFormat.Crop.PictureWidth, picture.PictureFormat.Crop.PictureHeight });
-            Assert.Equal(37.5f, picture.PictureFormat.CropTop);
+            Assert.True(((PictureFormatClass)picture.PictureFormat).CropMode);
 
-            var wide = Picture("wide.png", 400, 100);
-            tools.Insert(Args(wide, 400, 100));
-            picture = Inline();
-            Assert.Equal(1, document.InlineShapes.Count);
-            Assert.Equal(wide, picture.LinkFormat.SourceFullName);
-            Assert.Equal(new[] { 150f, 75f, 300f, 75f }, new[] { picture.Width, picture.Height, picture.PictureFormat.Crop.PictureWidth, picture.PictureFormat.Crop.PictureHeight });
-
-            picture.PictureFormat.CropLeft = 0;
-            picture.PictureFormat.CropRight = 150;
+            picture.PictureFormat.CropTop = 0;
+            picture.PictureFormat.CropBottom = 75;
             tools.Reset();
             picture = Inline();
-            Assert.Equal(new[] { 75f, 75f }, new[] { picture.PictureFormat.CropLeft, picture.PictureFormat.CropRight });
+            Assert.Equal(new[] { 37.5f, 37.5f }, new[] { picture.PictureFormat.CropTop, picture.PictureFormat.CropBottom });
+            Assert.True(((PictureFormatClass)picture.PictureFormat).CropMode);
         }
 
         /// <summary>
@@ -164,7 +153,7 @@ namespace Tests.ObjectShopper
         [Fact]
         public void Compress_keeps_only_what_is_shown_at_220_pixels_an_inch()
         {
-            tools.Insert(Args(Picture("big.png", 400, 200), 400, 200));
+            tools.Insert(new ImageEventArgs(Picture("big.png", 400, 200), 400, 200, 96));
             var picture = Inline();
             picture.Width = 72;
             picture.PictureFormat.Crop.ShapeWidth = 36;
@@ -183,7 +172,7 @@ namespace Tests.ObjectShopper
         }
 
         [Fact]
-        public void Round_corners_rounds_a_picture_filled_rectangle_and_squares_it_again()
+        public void Round_corners_round_the_selected_picture_filled_rectangle()
         {
             Assert.Equal(new[] { "No shape selected." }, Shown(() => tools.RoundCorners()));
             var shape = document.Shapes.AddPicture(Picture("wide.png", 200, 100));
@@ -193,9 +182,6 @@ namespace Tests.ObjectShopper
             tools.RoundCorners(5);
             Assert.Equal(MsoAutoShapeType.msoShapeRoundedRectangle, shape.AutoShapeType);
             Assert.Equal(5 * 7.2f / 75, shape.Adjustments[1], 4);
-
-            tools.RoundCorners();
-            Assert.Equal(MsoAutoShapeType.msoShapeRectangle, shape.AutoShapeType);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Microsoft.Office.Core
         private readonly System.Func<float> _width, _height;
         private readonly System.Action<float> _setWidth, _setHeight;
 
-        /// <summary>width and height read the shape's current size; setWidth and setHeight (if given) change it.</summary>
+        /// <summary>width and height read the shape's current size; setWidth and setHeight (where given) resize its frame alone.</summary>
         public PictureFormatClass(System.Func<float> width, System.Func<float> height, System.Action<float> setWidth = null, System.Action<float> setHeight = null)
         {
             _width = width;
@@ -50,9 +50,34 @@ namespace Microsoft.Office.Core
             set { var total = CropTop + CropBottom; CropTop = total / 2 - value; CropBottom = total / 2 + value; }
         }
 
-        // The frame's right or bottom edge moves; the picture stays where it is.
-        public float ShapeWidth { get => _width(); set { if (_setWidth == null) return; CropRight += _width() - value; _setWidth(value); } }
-        public float ShapeHeight { get => _height(); set { if (_setHeight == null) return; CropBottom += _height() - value; _setHeight(value); } }
+        // The frame resized over the picture, which keeps its size and offset: the crop takes up the difference.
+        public float ShapeWidth
+        {
+            get => _width();
+            set
+            {
+                if (_setWidth == null) return;
+                var picture = PictureWidth;
+                var offset = PictureOffsetX;
+                _setWidth(value);
+                CropLeft = (picture - value) / 2 - offset;
+                CropRight = (picture - value) / 2 + offset;
+            }
+        }
+
+        public float ShapeHeight
+        {
+            get => _height();
+            set
+            {
+                if (_setHeight == null) return;
+                var picture = PictureHeight;
+                var offset = PictureOffsetY;
+                _setHeight(value);
+                CropTop = (picture - value) / 2 - offset;
+                CropBottom = (picture - value) / 2 + offset;
+            }
+        }
         public float ShapeLeft { get; set; }
         public float ShapeTop { get; set; }
     }

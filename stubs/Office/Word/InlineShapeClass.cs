@@ -17,34 +17,24 @@ namespace Microsoft.Office.Interop.Word
         {
             _document = document;
             Type = type;
-            PictureFormat = new PictureFormatClass(() => Width, () => Height, w => _width = w, h => _height = h);
+            PictureFormat = new PictureFormatClass(() => Width, () => Height, width => _width = width, height => _height = height);
         }
 
         public WdInlineShapeType Type { get; }
         private float _width, _height;
 
-        /// <summary>With the aspect ratio locked, a new width or height scales the other side (and the crop) with it.</summary>
+        /// <summary>With the aspect ratio locked, setting one side scales the other.</summary>
         public float Width
         {
             get => _width;
-            set => Resize(value, LockAspectRatio == MsoTriState.msoTrue && _width > 0 ? _height * value / _width : _height);
+            set { if (LockAspectRatio == MsoTriState.msoTrue && _width > 0) _height *= value / _width; _width = value; }
         }
 
         public float Height
         {
             get => _height;
-            set => Resize(LockAspectRatio == MsoTriState.msoTrue && _height > 0 ? _width * value / _height : _width, value);
+            set { if (LockAspectRatio == MsoTriState.msoTrue && _height > 0) _width *= value / _height; _height = value; }
         }
-
-        private void Resize(float width, float height)
-        {
-            var format = (PictureFormatClass)PictureFormat;
-            if (_width > 0) { format.CropLeft *= width / _width; format.CropRight *= width / _width; }
-            if (_height > 0) { format.CropTop *= height / _height; format.CropBottom *= height / _height; }
-            _width = width;
-            _height = height;
-        }
-
         public string AlternativeText { get; set; } = "";
         public string Title { get; set; } = "";
         public Microsoft.Office.Core.MsoTriState HasChart => Chart != null ? Microsoft.Office.Core.MsoTriState.msoTrue : Microsoft.Office.Core.MsoTriState.msoFalse;
@@ -56,22 +46,22 @@ namespace Microsoft.Office.Interop.Word
 
         public LinkFormat LinkFormat => Type == WdInlineShapeType.wdInlineShapeLinkedPicture ? new LinkFormatClass { SourceFullName = PictureFile } : null;
 
-        /// <summary>The picture's size (its cropped parts included) as a percentage of the size it was placed at.</summary>
+        /// <summary>The size as a percentage of the size the picture was placed at.</summary>
         public float ScaleWidth
         {
-            get => _originalWidth > 0 ? PictureFormat.Crop.PictureWidth * 100 / _originalWidth : 100;
-            set { Remember(); Resize(_width * value / ScaleWidth, _height); }
+            get => _originalWidth > 0 ? Width * 100 / _originalWidth : 100;
+            set { Remember(); _width = _originalWidth * value / 100; }
         }
 
         public float ScaleHeight
         {
-            get => _originalHeight > 0 ? PictureFormat.Crop.PictureHeight * 100 / _originalHeight : 100;
-            set { Remember(); Resize(_width, _height * value / ScaleHeight); }
+            get => _originalHeight > 0 ? Height * 100 / _originalHeight : 100;
+            set { Remember(); _height = _originalHeight * value / 100; }
         }
 
         private void Remember()
         {
-            if (_originalWidth < 0) { _originalWidth = PictureFormat.Crop.PictureWidth; _originalHeight = PictureFormat.Crop.PictureHeight; }
+            if (_originalWidth < 0) { _originalWidth = Width; _originalHeight = Height; }
         }
 
         internal void PlacedAt(float width, float height)
@@ -88,12 +78,12 @@ namespace Microsoft.Office.Interop.Word
 
         public void Select() => _document.Window.SelectionState.SetRange(Span.Start, Span.End);
 
-        /// <summary>Takes the picture out of the text flow: a floating shape anchored where it stood.</summary>
+        /// <summary>Takes the picture out of the text flow: a floating shape of its name, anchored where it stood.</summary>
         public Shape ConvertToShape()
         {
             var shape = new ShapeClass(_document, Type == WdInlineShapeType.wdInlineShapeLinkedPicture ? MsoShapeType.msoLinkedPicture : MsoShapeType.msoPicture)
             {
-                Name = "Picture " + (_document.ShapeList.Count + 1), AlternativeText = AlternativeText, Width = Width, Height = Height,
+                Name = Name, AlternativeText = AlternativeText, Width = Width, Height = Height,
                 LockAspectRatio = LockAspectRatio, PictureFile = PictureFile
             };
             Copy((PictureFormatClass)PictureFormat, (PictureFormatClass)shape.PictureFormat);

@@ -16,7 +16,7 @@ namespace Microsoft.Office.Interop.Word
         {
             _document = document;
             Type = type;
-            PictureFormat = new PictureFormatClass(() => Width, () => Height, w => Width = w, h => Height = h);
+            PictureFormat = new PictureFormatClass(() => Width, () => Height, width => _width = width, height => _height = height);
         }
 
         public string Name { get; set; }
@@ -24,8 +24,20 @@ namespace Microsoft.Office.Interop.Word
         public MsoShapeType Type { get; private set; }
         public float Left { get; set; }
         public float Top { get; set; }
-        public float Width { get; set; }
-        public float Height { get; set; }
+        private float _width, _height;
+
+        /// <summary>With the aspect ratio locked, setting one side scales the other.</summary>
+        public float Width
+        {
+            get => _width;
+            set { if (LockAspectRatio == MsoTriState.msoTrue && _width > 0) _height *= value / _width; _width = value; }
+        }
+
+        public float Height
+        {
+            get => _height;
+            set { if (LockAspectRatio == MsoTriState.msoTrue && _height > 0) _width *= value / _height; _height = value; }
+        }
         public MsoTriState LockAspectRatio { get; set; }
         public FillFormat Fill { get; } = new FillFormatClass();
         public PictureFormat PictureFormat { get; }
@@ -52,18 +64,15 @@ namespace Microsoft.Office.Interop.Word
 
         public void Select(ref object Replace) => _document.Window.SelectionState.SelectShape(this);
 
-        /// <summary>Puts the picture back into the text flow where it is anchored, and selects it.</summary>
+        /// <summary>Puts the picture back into the text flow where it is anchored, under its name, and selects it.</summary>
         public InlineShape ConvertToInlineShape()
         {
             var inline = new InlineShapeClass(_document, Type == MsoShapeType.msoLinkedPicture ? WdInlineShapeType.wdInlineShapeLinkedPicture : WdInlineShapeType.wdInlineShapePicture)
-            { Width = Width, Height = Height, AlternativeText = AlternativeText, LockAspectRatio = LockAspectRatio, PictureFile = PictureFile ?? Fill.TextureName };
+            { Name = Name ?? "Picture", Width = Width, Height = Height, AlternativeText = AlternativeText, LockAspectRatio = LockAspectRatio, PictureFile = PictureFile ?? Fill.TextureName };
             InlineShapeClass.Copy((PictureFormatClass)PictureFormat, (PictureFormatClass)inline.PictureFormat);
-            var at = Span.Start;
+            var at = new RangeClass(_document, Span.Start, Span.Start);
             Delete();
-            inline.Span.Start = inline.Span.End = at;
-            _document.Anchor(inline.Span);
-            _document.InlineShapeList.Add(inline);
-            _document.Edit(at, at, "/", inline.Span);
+            InlineShapesClass.Place(_document, inline, at);
             inline.Select();
             return inline;
         }
@@ -83,7 +92,6 @@ namespace Microsoft.Office.Interop.Word
             if (_originalWidth < 0) { _originalWidth = Width; _originalHeight = Height; }
             var width = (RelativeToOriginalSize == MsoTriState.msoTrue ? _originalWidth : Width) * Factor;
             Left -= Scale == MsoScaleFrom.msoScaleFromMiddle ? (width - Width) / 2 : Scale == MsoScaleFrom.msoScaleFromBottomRight ? width - Width : 0;
-            if (LockAspectRatio == MsoTriState.msoTrue && Width > 0) Height *= width / Width;
             Width = width;
         }
 
@@ -92,7 +100,6 @@ namespace Microsoft.Office.Interop.Word
             if (_originalWidth < 0) { _originalWidth = Width; _originalHeight = Height; }
             var height = (RelativeToOriginalSize == MsoTriState.msoTrue ? _originalHeight : Height) * Factor;
             Top -= Scale == MsoScaleFrom.msoScaleFromMiddle ? (height - Height) / 2 : Scale == MsoScaleFrom.msoScaleFromBottomRight ? height - Height : 0;
-            if (LockAspectRatio == MsoTriState.msoTrue && Height > 0) Width *= height / Height;
             Height = height;
         }
 
