@@ -108,10 +108,10 @@ namespace Tests.ObjectShopper
             tools.Fill();
             Assert.Equal(new[] { 75f, 75f, 150f, 75f }, new[] { picture.Width, picture.Height, picture.PictureFormat.Crop.PictureWidth, picture.PictureFormat.Crop.PictureHeight });
             Assert.Equal(37.5f, picture.PictureFormat.CropLeft);
-            Assert.False(((PictureFormatClass)picture.PictureFormat).CropMode);
+            Assert.False(((PictureFormatClass)picture.PictureFormat).InCropMode);
 
             tools.Crop();
-            Assert.True(((PictureFormatClass)picture.PictureFormat).CropMode);
+            Assert.True(((PictureFormatClass)picture.PictureFormat).InCropMode);
         }
 
         [Fact]
@@ -128,14 +128,14 @@ namespace Tests.ObjectShopper
             tools.Insert(new ImageEventArgs(Picture("square.png", 100, 100), 100, 100, 96) { IsAutoCrop = true });
             var picture = Inline();
             Assert.Equal(new[] { 150f, 75f, 150f, 150f }, new[] { picture.Width, picture.Height, picture.PictureFormat.Crop.PictureWidth, picture.PictureFormat.Crop.PictureHeight });
-            Assert.True(((PictureFormatClass)picture.PictureFormat).CropMode);
+            Assert.True(((PictureFormatClass)picture.PictureFormat).InCropMode);
 
             picture.PictureFormat.CropTop = 0;
             picture.PictureFormat.CropBottom = 75;
             tools.Reset();
             picture = Inline();
             Assert.Equal(new[] { 37.5f, 37.5f }, new[] { picture.PictureFormat.CropTop, picture.PictureFormat.CropBottom });
-            Assert.True(((PictureFormatClass)picture.PictureFormat).CropMode);
+            Assert.True(((PictureFormatClass)picture.PictureFormat).InCropMode);
         }
 
         /// <summary>

@@ -30,10 +30,10 @@ namespace Microsoft.Office.Core
                     format.PictureWidth = width;
                     format.PictureHeight = width / aspect;
                     format.PictureOffsetX = format.PictureOffsetY = 0;
-                    format.CropMode = true;
+                    format.InCropMode = true;
                     break;
                 case "PictureCrop":
-                    format.CropMode = !format.CropMode;
+                    format.InCropMode = !format.InCropMode;
                     break;
                 case "PicturesCompress":
                     if (replaceFile != null && file != null && File.Exists(file)) replaceFile(Compress(format, file));
@@ -53,8 +53,7 @@ namespace Microsoft.Office.Core
         private static float Aspect(PictureFormatClass format, string file)
         {
             if (file == null || !File.Exists(file)) return format.PictureWidth / format.PictureHeight;
-            using (var image = Image.FromFile(file))
-                return image.Width / image.HorizontalResolution / (image.Height / image.VerticalResolution);
+            using (var image = Image.FromFile(file)) return (float)image.Width / image.Height;
         }
 
         /// <summary>
@@ -75,7 +74,6 @@ namespace Microsoft.Office.Core
                 var compressed = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + (png ? ".png" : ".jpg"));
                 using (var bitmap = new Bitmap(width, height))
                 {
-                    bitmap.SetResolution(width / inchesX, height / inchesY);
                     using (var graphics = Graphics.FromImage(bitmap))
                     {
                         graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;

@@ -1,5 +1,5 @@
 // Stand-in for a picture's format: the crop from each side (points), and the same crop as picture and shape
-// frames (Crop) - both views of one state; and whether the picture is in crop mode.
+// frames (Crop) - both views of one state; and whether the picture is in the crop tool.
 namespace Microsoft.Office.Core
 {
     public class PictureFormatClass : PictureFormat, Crop
@@ -16,8 +16,8 @@ namespace Microsoft.Office.Core
             _setHeight = setHeight;
         }
 
-        /// <summary>Whether the picture is in crop mode (Office's crop command turns it on and off).</summary>
-        public bool CropMode { get; internal set; }
+        /// <summary>Whether the picture is in the crop tool (its crop handles shown; Office's crop command turns it on and off).</summary>
+        public bool InCropMode { get; internal set; }
 
         public float CropLeft { get; set; }
         public float CropRight { get; set; }

@@ -2,10 +2,6 @@
 // crop, auto shape type and adjustments, placeholder type, z-order within its slide. A picture also takes
 // PowerPoint's built-in picture commands: the crop tool, fit and fill in its frame, and compression.
 using System;
-using System.Drawing;
-using System.Drawing.Drawing2D;
-using System.Drawing.Imaging;
-using System.IO;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
@@ -32,7 +28,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public string PictureFile { get; internal set; }
 
         /// <summary>Whether the picture is in the crop tool (its crop handles shown).</summary>
-        public bool InCropMode { get; internal set; }
+        public bool InCropMode => ((PictureFormatClass)PictureFormat).InCropMode;
         internal PpPlaceholderType? Placeholder { get; set; }
 
         public int Id { get; internal set; }
@@ -117,54 +113,9 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public void Delete() => Owner.List.Remove(this);
 
-        /// <summary>
-        /// A built-in picture command on this picture. PictureCrop turns the crop tool on or off; PictureFitCrop and
-        /// PictureFillCrop scale the picture, centred, to fit in or to fill its frame (which stays) and show the
-        /// crop tool; PicturesCompress runs the compression's defaults: cropped areas deleted, 220 pixels per inch.
-        /// </summary>
-        internal void PictureCommand(string idMso)
-        {
-            if (idMso == "PictureCrop") InCropMode = !InCropMode;
-            else if (idMso == "PictureFitCrop" || idMso == "PictureFillCrop")
-            {
-                float width, height;
-                using (var image = Image.FromFile(PictureFile)) { width = image.Width; height = image.Height; }
-                var scale = idMso == "PictureFitCrop" ? Math.Min(Width / width, Height / height) : Math.Max(Width / width, Height / height);
-                PictureFormat.CropLeft = PictureFormat.CropRight = (width * scale - Width) / 2;
-                PictureFormat.CropTop = PictureFormat.CropBottom = (height * scale - Height) / 2;
-                InCropMode = true;
-            }
-            else if (idMso == "PicturesCompress") Compress(220);
-        }
-
-        private void Compress(float pixelsPerInch)
-        {
-            var crop = (PictureFormatClass)PictureFormat;
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + Path.GetExtension(PictureFile));
-            using (var image = new Bitmap(PictureFile))
-            {
-                float perPointX = image.Width / crop.PictureWidth, perPointY = image.Height / crop.PictureHeight;
-                var kept = RectangleF.FromLTRB(Math.Max(0, crop.CropLeft) * perPointX, Math.Max(0, crop.CropTop) * perPointY,
-                    image.Width - Math.Max(0, crop.CropRight) * perPointX, image.Height - Math.Max(0, crop.CropBottom) * perPointY);
-                var scale = Math.Min(1, pixelsPerInch / 72 / Math.Max(perPointX, perPointY));
-                var size = new Size(Math.Max(1, (int)Math.Round(kept.Width * scale)), Math.Max(1, (int)Math.Round(kept.Height * scale)));
-                if (size == image.Size) return;
-                using (var compressed = new Bitmap(size.Width, size.Height))
-                {
-                    using (var graphics = Graphics.FromImage(compressed))
-                    {
-                        graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                        graphics.DrawImage(image, new Rectangle(Point.Empty, size), kept, GraphicsUnit.Pixel);
-                    }
-                    compressed.Save(file, image.RawFormat.Equals(ImageFormat.Png) ? ImageFormat.Png : ImageFormat.Jpeg);
-                }
-            }
-            PictureFile = file;
-            crop.CropLeft = Math.Min(0, crop.CropLeft);
-            crop.CropTop = Math.Min(0, crop.CropTop);
-            crop.CropRight = Math.Min(0, crop.CropRight);
-            crop.CropBottom = Math.Min(0, crop.CropBottom);
-        }
+        /// <summary>A built-in picture command on this picture (see PictureCommands).</summary>
+        internal void PictureCommand(string idMso) =>
+            PictureCommands.Execute(idMso, (PictureFormatClass)PictureFormat, PictureFile, Type == MsoShapeType.msoLinkedPicture ? null : (Action<string>)(file => PictureFile = file));
 
         public void Select(MsoTriState Replace = MsoTriState.msoTrue)
         {
