@@ -38,7 +38,8 @@ namespace OfficeHost
                 var value = args[++i];
                 switch (option)
                 {
-                    case "--open": host.OpenFiles.Add(value); break;
+                    // Files named after a press or call are opened then, in the running application.
+                    case "--open": if (actions.Count == 0) host.OpenFiles.Add(value); else actions.Add(h => h.Open(value)); break;
                     case "--press": actions.Add(h => h.Press(value)); break;
                     case "--save": actions.Add(h => h.Save(value)); break;
                     default: Console.Error.WriteLine("unknown option " + option); return 2;
@@ -49,7 +50,8 @@ namespace OfficeHost
             foreach (var action in actions) ok &= action(host);
             if (quit)
             {
-                System.Threading.Thread.Sleep(300); // add-ins make their macro calls from threads of their own
+                // add-ins make their macro calls from threads of their own, and their timers tick in the message loop
+                for (var until = DateTime.Now.AddSeconds(2); DateTime.Now < until; System.Threading.Thread.Sleep(20)) Application.DoEvents();
                 Console.WriteLine(host.State());
                 host.Stop();
                 return ok ? 0 : 1;

@@ -1,5 +1,6 @@
 // Stand-in for a shape in memory: kind, place and size, name, alternative text, text, tags, picture file, fill,
-// crop, auto shape type and adjustments, placeholder type, z-order within its slide.
+// crop, auto shape type and adjustments, placeholder type, z-order within its slide. A picture also takes
+// PowerPoint's built-in picture commands: the crop tool, fit and fill in its frame, and compression.
 using System;
 using Microsoft.Office.Core;
 
@@ -17,10 +18,17 @@ namespace Microsoft.Office.Interop.PowerPoint
             TextFrame = new TextFrameClass();
             PictureFormat = new PictureFormatClass(() => Width, () => Height);
             TextFrame2 = new TextFrame2Class(() => TextFrame.TextRange.Text, text => TextFrame.TextRange.Text = text);
+            // A picture's frame is a rectangle until its shape is changed.
+            if (type == MsoShapeType.msoPicture || type == MsoShapeType.msoLinkedPicture) _autoShapeType = MsoAutoShapeType.msoShapeRectangle;
         }
 
         internal string Kind { get; }
-        internal string PictureFile { get; set; }
+
+        /// <summary>The file holding the picture's bytes.</summary>
+        public string PictureFile { get; internal set; }
+
+        /// <summary>Whether the picture is in the crop tool (its crop handles shown).</summary>
+        public bool InCropMode => ((PictureFormatClass)PictureFormat).InCropMode;
         internal PpPlaceholderType? Placeholder { get; set; }
 
         public int Id { get; internal set; }
@@ -46,7 +54,8 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public MsoAutoShapeType AutoShapeType
         {
-            get => Type == MsoShapeType.msoAutoShape || Type == MsoShapeType.msoPlaceholder && PictureFile == null ? _autoShapeType : MsoAutoShapeType.msoShapeMixed;
+            get => Type == MsoShapeType.msoAutoShape || Type == MsoShapeType.msoPicture || Type == MsoShapeType.msoLinkedPicture
+                || Type == MsoShapeType.msoPlaceholder && PictureFile == null ? _autoShapeType : MsoAutoShapeType.msoShapeMixed;
             set
             {
                 _autoShapeType = value;
@@ -64,19 +73,29 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public void ZOrder(MsoZOrderCmd ZOrderCmd) => ZOrderList.Move(Owner.List, this, ZOrderCmd);
 
+        /// <summary>With the aspect ratio locked the other side is scaled alike.</summary>
         public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft)
         {
             Remember();
             var width = (RelativeToOriginalSize == MsoTriState.msoTrue ? _originalWidth : Width) * Factor;
-            Left -= fScale == MsoScaleFrom.msoScaleFromMiddle ? (width - Width) / 2 : fScale == MsoScaleFrom.msoScaleFromBottomRight ? width - Width : 0;
-            Width = width;
+            var height = LockAspectRatio == MsoTriState.msoTrue ? Height * width / Width : Height;
+            Resize(width, height, fScale);
         }
 
         public void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft)
         {
             Remember();
             var height = (RelativeToOriginalSize == MsoTriState.msoTrue ? _originalHeight : Height) * Factor;
-            Top -= fScale == MsoScaleFrom.msoScaleFromMiddle ? (height - Height) / 2 : fScale == MsoScaleFrom.msoScaleFromBottomRight ? height - Height : 0;
+            var width = LockAspectRatio == MsoTriState.msoTrue ? Width * height / Height : Width;
+            Resize(width, height, fScale);
+        }
+
+        private void Resize(float width, float height, MsoScaleFrom from)
+        {
+            var share = from == MsoScaleFrom.msoScaleFromMiddle ? 0.5f : from == MsoScaleFrom.msoScaleFromBottomRight ? 1 : 0;
+            Left -= (width - Width) * share;
+            Top -= (height - Height) * share;
+            Width = width;
             Height = height;
         }
 
@@ -93,6 +112,10 @@ namespace Microsoft.Office.Interop.PowerPoint
         }
 
         public void Delete() => Owner.List.Remove(this);
+
+        /// <summary>A built-in picture command on this picture (see PictureCommands).</summary>
+        internal void PictureCommand(string idMso) =>
+            PictureCommands.Execute(idMso, (PictureFormatClass)PictureFormat, PictureFile, Type == MsoShapeType.msoLinkedPicture ? null : (Action<string>)(file => PictureFile = file));
 
         public void Select(MsoTriState Replace = MsoTriState.msoTrue)
         {

@@ -119,7 +119,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions
         /// </summary>
         public static string GetThumbnailPath_Skyfish(this string fileName)
         {
-            // GDI+ opens the file by this path as it is, so its separators are the system's.
+            // In this system's separators: image files are also opened natively, by GDI+.
             return (Configurations.Enums.ShopperType.Image.Cache() + "\\" + fileName).Replace('\\', System.IO.Path.DirectorySeparatorChar);
         }
 
