@@ -9,6 +9,7 @@ using BRINENOR.EngineComponents.Configurations.Enums;
 using BRINENOR.EngineComponents.Configurations.Models;
 using BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions;
 using BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTemplate;
+using BRINENOR.EngineComponents.ObjectShopper.Engine.PowerPointExt;
 using BRINENOR.EngineComponents.ObjectShopper.Extensions.Common;
 using BRINENOR.EngineComponents.ObjectShopper.Tags;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
@@ -86,7 +87,7 @@ namespace BRINENOR.Addins.PresentationEngine
 
         /// <summary>
         /// The tags of the selected slide, or of the selected shape, become the held tags that the
-        /// context menu searches by.
+        /// context menu searches by; revert is offered for linked slides.
         /// </summary>
         private void Application_WindowSelectionChange(PowerPoint.Selection selection)
         {
@@ -114,6 +115,10 @@ namespace BRINENOR.Addins.PresentationEngine
                 tagHolder.TagType = found > 0 ? tagType : TagType.None;
                 CurrentRibbon.SetContextMenuEnabled(tagHolder.TagType);
                 CurrentRibbon.SyncNavigationTags();
+
+                // The slide pane's revert acts on the selected slides that are linked to a source.
+                var slideRange = Application.GetSelectedSlideRange();
+                CurrentRibbon.EnableRevert = slideRange != null && slideRange.HasAnyLinkToSourceTag();
             }
             catch (Exception ex)
             {

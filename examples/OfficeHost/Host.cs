@@ -134,32 +134,41 @@ namespace OfficeHost
         {
             _callbacks = callbacks;
             var root = XElement.Parse(xml);
-            foreach (var element in root.Descendants().Where(e => Pressable.Contains(e.Name.LocalName) && e.Attribute("id") != null))
+            foreach (var element in root.Descendants().Where(e => (Pressable.Contains(e.Name.LocalName) || e.Name.LocalName == "dynamicMenu") && e.Attribute("id") != null))
             {
-                var control = new RibbonControl((string)element.Attribute("id"), (string)element.Attribute("tag"), Kind == "excel" ? null : (object)Application.ActiveWindow);
-                var toggle = element.Name.LocalName != "button";
-                var group = element.Ancestors().FirstOrDefault(a => a.Name.LocalName == "group");
-                var item = new RibbonItem
-                {
-                    Id = control.Id,
-                    Group = group == null ? "" : (string)group.Attribute("label") ?? (string)group.Attribute("id") ?? "",
-                    Label = () => (string)element.Attribute("label") ?? Ask<string>(element, "getLabel", control) ?? control.Id
-                };
-                if (element.Attribute("getEnabled") != null) item.Enabled = () => Ask<bool>(element, "getEnabled", control);
-                else if (element.Attribute("enabled") != null) item.Enabled = () => (bool)element.Attribute("enabled");
-                if (element.Attribute("getVisible") != null) item.Visible = () => Ask<bool>(element, "getVisible", control);
-                else if (element.Attribute("visible") != null) item.Visible = () => (bool)element.Attribute("visible");
-                var onAction = (string)element.Attribute("onAction");
-                item.Press = () =>
-                {
-                    if (onAction == null) return;
-                    if (toggle) Call(onAction, control, !(element.Attribute("getPressed") != null && Ask<bool>(element, "getPressed", control)));
-                    else Call(onAction, control);
-                };
-                Ribbon.Add(item);
+                var group = element.Ancestors().FirstOrDefault(a => a.Name.LocalName == "group" || a.Name.LocalName == "contextMenu");
+                Ribbon.Add(Item(element, group == null ? "" : (string)group.Attribute("label") ?? (string)group.Attribute("id") ?? (string)group.Attribute("idMso") ?? ""));
             }
             var onLoad = (string)root.Attribute("onLoad");
             if (onLoad != null) Call(onLoad, RibbonUI);
+        }
+
+        private RibbonItem Item(XElement element, string group)
+        {
+            var control = new RibbonControl((string)element.Attribute("id"), (string)element.Attribute("tag"), Kind == "excel" ? null : (object)Application.ActiveWindow);
+            var toggle = element.Name.LocalName != "button";
+            var item = new RibbonItem
+            {
+                Id = control.Id,
+                Group = group,
+                Label = () => (string)element.Attribute("label") ?? Ask<string>(element, "getLabel", control) ?? control.Id
+            };
+            if (element.Attribute("getEnabled") != null) item.Enabled = () => Ask<bool>(element, "getEnabled", control);
+            else if (element.Attribute("enabled") != null) item.Enabled = () => (bool)element.Attribute("enabled");
+            if (element.Attribute("getVisible") != null) item.Visible = () => Ask<bool>(element, "getVisible", control);
+            else if (element.Attribute("visible") != null) item.Visible = () => (bool)element.Attribute("visible");
+            // A dynamic menu's buttons are the menu XML its getContent returns when it is opened.
+            if (element.Attribute("getContent") != null)
+                item.Content = () => XElement.Parse(Ask<string>(element, "getContent", control)).Descendants()
+                    .Where(e => Pressable.Contains(e.Name.LocalName) && e.Attribute("id") != null).Select(e => Item(e, item.Label())).ToList();
+            var onAction = (string)element.Attribute("onAction");
+            item.Press = () =>
+            {
+                if (onAction == null) return;
+                if (toggle) Call(onAction, control, !(element.Attribute("getPressed") != null && Ask<bool>(element, "getPressed", control)));
+                else Call(onAction, control);
+            };
+            return item;
         }
 
         private T Ask<T>(XElement element, string callback, IRibbonControl control)
@@ -201,7 +210,8 @@ namespace OfficeHost
         /// <summary>Presses a ribbon control found by id or label; false (with the message) when its callback threw.</summary>
         public bool Press(string control)
         {
-            var item = Ribbon.FirstOrDefault(r => r.Id == control) ?? Ribbon.FirstOrDefault(r => r.Label() == control);
+            var item = Ribbon.FirstOrDefault(r => r.Id == control) ?? Ribbon.FirstOrDefault(r => r.Label() == control)
+                ?? Ribbon.Where(r => r.Content != null && r.Visible() && r.Enabled()).SelectMany(r => r.Content()).FirstOrDefault(r => r.Id == control || r.Label() == control);
             if (item == null)
             {
                 Console.Error.WriteLine("no ribbon control " + control);
@@ -215,6 +225,22 @@ namespace OfficeHost
             catch (Exception e)
             {
                 Report(control, e);
+                return false;
+            }
+        }
+
+        /// <summary>Selects a slide of the active presentation (by number), as a click on it in PowerPoint does.</summary>
+        public bool Select(string slide)
+        {
+            try
+            {
+                if (Kind != "powerpoint") throw new NotSupportedException("--select selects slides in powerpoint");
+                ((PowerPoint.Presentation)Application.ActivePresentation).Slides[int.Parse(slide)].Select();
+                return true;
+            }
+            catch (Exception e)
+            {
+                Report("select " + slide, e);
                 return false;
             }
         }

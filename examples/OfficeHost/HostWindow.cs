@@ -46,6 +46,13 @@ namespace OfficeHost
                 var button = new Button { Text = item.Label(), AutoSize = true, Enabled = item.Enabled() };
                 button.Click += (s, e) =>
                 {
+                    if (item.Content != null)
+                    {
+                        var menu = new ContextMenuStrip();
+                        foreach (var entry in item.Content()) menu.Items.Add(entry.Label(), null, (s2, e2) => { _host.Press(entry.Id); Refresh(); });
+                        menu.Show(button, 0, button.Height);
+                        return;
+                    }
                     _host.Press(item.Id);
                     Refresh();
                 };

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace OfficeHost
 {
     /// <summary>
-    /// OfficeHost.exe &lt;powerpoint|word|excel&gt; &lt;add-in.dll[:Type]&gt; [--open FILE]... [--press CONTROL]...
+    /// OfficeHost.exe &lt;powerpoint|word|excel&gt; &lt;add-in.dll[:Type]&gt; [--open FILE]... [--select SLIDE]... [--press CONTROL]...
     /// [--vba METHOD ARG...]... [--save FILE] [--quit]
     /// </summary>
     public static class Program
@@ -16,7 +16,7 @@ namespace OfficeHost
         {
             if (args.Length < 2 || !Host.Kinds.Contains(args[0].ToLowerInvariant()))
             {
-                Console.Error.WriteLine("usage: OfficeHost <powerpoint|word|excel> <add-in.dll[:Type]> [--open FILE]... [--press CONTROL]... [--vba METHOD ARG...]... [--save FILE] [--quit]");
+                Console.Error.WriteLine("usage: OfficeHost <powerpoint|word|excel> <add-in.dll[:Type]> [--open FILE]... [--select SLIDE]... [--press CONTROL]... [--vba METHOD ARG...]... [--save FILE] [--quit]");
                 return 2;
             }
             Console.OutputEncoding = new System.Text.UTF8Encoding(false);
@@ -40,6 +40,7 @@ namespace OfficeHost
                 {
                     case "--open": host.OpenFiles.Add(value); break;
                     case "--press": actions.Add(h => h.Press(value)); break;
+                    case "--select": actions.Add(h => h.Select(value)); break;
                     case "--save": actions.Add(h => h.Save(value)); break;
                     default: Console.Error.WriteLine("unknown option " + option); return 2;
                 }
@@ -49,7 +50,8 @@ namespace OfficeHost
             foreach (var action in actions) ok &= action(host);
             if (quit)
             {
-                System.Threading.Thread.Sleep(300); // add-ins make their macro calls from threads of their own
+                // add-ins make their macro calls, and post their results, from threads of their own
+                for (var until = DateTime.Now.AddSeconds(2); DateTime.Now < until; System.Threading.Thread.Sleep(20)) Application.DoEvents();
                 Console.WriteLine(host.State());
                 host.Stop();
                 return ok ? 0 : 1;

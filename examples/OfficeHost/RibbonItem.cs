@@ -11,5 +11,7 @@ namespace OfficeHost
         public Func<bool> Enabled = () => true;
         public Func<bool> Visible = () => true;
         public Action Press;
+        /// <summary>A dynamic menu's buttons, asked for when it opens; null for other controls.</summary>
+        public Func<System.Collections.Generic.List<RibbonItem>> Content;
     }
 }

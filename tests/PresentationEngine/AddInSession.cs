@@ -98,9 +98,9 @@ namespace Tests.PresentationEngine
 
         /// <summary>
         /// Lets the add-in's timers and asynchronous work run, in a modal loop as PowerPoint's window
-        /// runs one, until a message box came or the time is up.
+        /// runs one, until a message box came, the given state is reached or the time is up.
         /// </summary>
-        public List<string> Wait(int milliseconds)
+        public List<string> Wait(int milliseconds, Func<bool> until = null)
         {
             var end = DateTime.Now.AddMilliseconds(milliseconds);
             return Run(() =>
@@ -111,7 +111,7 @@ namespace Tests.PresentationEngine
                     poll.Tick += (s, e) =>
                     {
                         windowThread.RunPosted();
-                        if (DateTime.Now > end || shown.Count > 0) waiting.Close();
+                        if (DateTime.Now > end || shown.Count > 0 || until?.Invoke() == true) waiting.Close();
                     };
                     poll.Start();
                     waiting.ShowDialog();

@@ -1,0 +1,227 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Microsoft.Office.Core;
+using Microsoft.Win32;
+using BRINENOR.EngineComponents.Configurations.Enums;
+using BRINENOR.EngineComponents.Configurations.Extensions;
+using BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions;
+using BRINENOR.EngineComponents.ObjectShopper.Forms;
+using BRINENOR.EngineComponents.UserInterface;
+using BRINENOR.EngineComponents.UserInterface.Controls;
+using BRINENOR.EngineComponents.UserInterface.Dialogs;
+using DevExpress.XtraEditors;
+using DevExpress.XtraTab;
+using Xunit;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+
+namespace Tests.PresentationEngine
+{
+    /// <summary>
+    /// The slide pane's jobs, from the ribbon's button and context menu as PowerPoint calls them,
+    /// over a repository folder (the user's registry value names its parent) with one presentation.
+    /// Opening a presentation that is not open yet registers OLE's message filter (Ole32, Windows
+    /// only), which Mono lacks: the jobs that insert slides take their source from PowerPoint's open
+    /// presentations, as the add-in does, and the failure when it closes them again is Windows'.
+    /// </summary>
+    [Collection("Configurations")]
+    public class SlidePaneTests : IDisposable
+    {
+        public void Dispose()
+        {
+            using (var key = Registry.CurrentUser.OpenSubKey(ShopperType.Slide.ValroTorKey().TrimStart('\\'), true))
+                key?.DeleteValue("Repository", false);
+        }
+
+        [Fact]
+        public void SlideShopperButtonOpensOneSlidePaneInTheActiveWindow()
+        {
+            using (var session = new AddInSession())
+            {
+                session.Ribbon.taskPaneBtn_Click(session.Control("slideShopperBtn"));
+                session.Ribbon.taskPaneBtn_Click(session.Control("slideShopperBtn"));
+
+                var pane = session.AddIn.CustomTaskPanes.Single();
+                Assert.True(pane.Visible);
+                Assert.Same(session.Ribbon.SlideNavigationControl, pane.Control);
+            }
+        }
+
+        [Fact]
+        public void SelectingAPresentationOfTheRepositoryShowsItsSlides()
+        {
+            using (var session = new AddInSession())
+            using (var window = new Form())
+            {
+                Repository(session);
+                var pane = OpenPane(session, window);
+
+                var preview = SelectPresentation(session, pane);
+
+                Assert.Equal(new[] { "Annual sales", "Sales by region", "Hiring plan" }, Items(preview).Select(i => i.DescriptionOnly.Trim()));
+            }
+        }
+
+        [Fact]
+        public void InsertingASlideAddsItWithItsTagsAfterTheSelectedSlide()
+        {
+            using (var session = new AddInSession())
+            using (var window = new Form())
+            {
+                var source = Repository(session);
+                var pane = OpenPane(session, window);
+                var preview = SelectPresentation(session, pane);
+                session.Presentation.Slides.Add(2, PowerPoint.PpSlideLayout.ppLayoutBlank);
+                session.App.Presentations.Open(source);
+                session.Presentation.Windows[1].Activate();
+                session.Presentation.Slides[1].Select();
+
+                Find<CheckBox>(preview, c => c.Name == "keepSourceCheckBox").Checked = true;
+                Find<CheckBox>(preview, c => c.Name == "linkToSourceCheckBox").Checked = true;
+                var item = Items(preview).First();
+                Raise(item, "OnClick", EventArgs.Empty);
+                var error = Record.Exception(() => Raise(item, "OnDoubleClick", EventArgs.Empty));
+                Assert.True(error == null || error is DllNotFoundException, error?.ToString());
+
+                Assert.Equal(3, session.Presentation.Slides.Count);
+                var inserted = session.Presentation.Slides[2];
+                Assert.Equal("Annual sales", inserted.Shapes[1].TextFrame.TextRange.Text);
+                Assert.Contains("#[Finance] #[Sales]", inserted.Name);
+                Assert.Equal("Finance team", inserted.Tags["Owner"]);
+                Assert.NotEmpty(inserted.Tags["GuidProperty"]);
+                Assert.NotEmpty(inserted.Tags["KeepSourceFormatting"]);
+            }
+        }
+
+        [Fact]
+        public void SearchingATagFromTheContextMenuOpensTheTagsTabWithItsSlides()
+        {
+            using (var session = new AddInSession())
+            {
+                Repository(session);
+                var slide = session.Presentation.Slides[1];
+                slide.Name = " #[Sales] " + slide.SlideID;
+                slide.Select();
+
+                var menu = XElement.Parse(session.Ribbon.GetTagsMenuContent(session.Control("SearchTag1", "Slide")));
+                var sales = menu.Elements().Single(e => (string)e.Attribute("label") == "Sales");
+                Assert.True(session.Ribbon.GetContextMenuEnabled(session.Control("SearchTag1", "Slide")));
+                session.Ribbon.singleTagButton_Click(session.Control((string)sales.Attribute("id"), (string)sales.Attribute("tag")));
+
+                var tabs = Find<SdXtraTabControl>(session.Ribbon.SlideNavigationControl);
+                Assert.Equal("tagsPage", tabs.SelectedTabPage.Name);
+                var result = tabs.SelectedTabPage.Controls.OfType<PreviewIconsUserControl>().Single();
+                session.Wait(20000, () => Items(result).Any());
+                Assert.NotEmpty(Items(result));
+                Assert.All(Items(result), item => Assert.Contains("#[Sales]", item.DescriptionRaw));
+            }
+        }
+
+        [Fact]
+        public void CheckForUpdatesOffersAChangedLinkedSlideAndRevertPutsTheSourceBack()
+        {
+            using (var session = new AddInSession())
+            using (var window = new Form())
+            {
+                var source = Repository(session);
+                var slide = session.Presentation.Slides[1];
+                slide.Tags.Add("GuidProperty", session.Presentation.AddSourceProperty(source, 256, slide.SlideID, "checksum when inserted"));
+                var pane = OpenPane(session, window);
+                pane.EnableUpdate = true;
+
+                string offered = null;
+                var messages = session.Run(() => Find<SimpleButton>(pane, b => b.Name == "checkUpdatesButton").PerformClick(), dialog =>
+                {
+                    if (!(dialog is UpdateSlideDialogBox)) return;
+                    offered = dialog.Text;
+                    Find<MenuStrip>(dialog).Items.Cast<ToolStripItem>().Single(i => i.Name == "skipToolStripMenuItem").PerformClick();
+                });
+                Assert.Equal(slide.SlideTitle(), offered);
+                Assert.Single(messages);
+
+                // Mono leaves the other windows disabled when a dialog ends by disposing itself; Windows enables them again.
+                window.Enabled = true;
+                session.App.Presentations.Open(source);
+                session.Presentation.Windows[1].Activate();
+                slide.Select();
+                var error = Record.Exception(() => Find<SimpleButton>(pane, b => b.Name == "revertOriginalButton").PerformClick());
+                Assert.True(error == null || error is DllNotFoundException, error?.ToString());
+
+                var reverted = session.Presentation.Slides[1];
+                Assert.Equal("Annual sales", reverted.Shapes[1].TextFrame.TextRange.Text);
+                Assert.NotEmpty(reverted.Tags["GuidProperty"]);
+                session.Wait(600); // the slides are redrawn after the revert
+            }
+        }
+
+        /// <summary>The repository folder "Library" with sales.pptx: three slides, two tagged Sales.</summary>
+        private static string Repository(AddInSession session)
+        {
+            var library = Directory.CreateDirectory(Path.Combine(session.Folder, "Library")).FullName;
+            var path = Path.Combine(library, "sales.pptx");
+            var presentation = session.App.Presentations.Add();
+            foreach (var slide in new[] { "Annual sales|#[Finance] #[Sales]", "Sales by region|#[Sales]", "Hiring plan|#[People]" }.Select(s => s.Split('|')))
+            {
+                var added = presentation.Slides.Add(presentation.Slides.Count + 1, PowerPoint.PpSlideLayout.ppLayoutText);
+                added.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 10, 300, 40).TextFrame.TextRange.Text = slide[0];
+                added.Name = " " + slide[1] + " " + added.SlideID;
+                ((PowerPoint.SlideClass)added).Notes = slide[0] + " " + slide[1] + "\r";
+            }
+            presentation.Slides[1].Tags.Add("Owner", "Finance team");
+            presentation.SaveAs(path);
+            presentation.Close();
+            session.Presentation.Windows[1].Activate();
+            using (var key = Registry.CurrentUser.CreateSubKey(ShopperType.Slide.ValroTorKey().TrimStart('\\')))
+                key.SetValue("Repository", session.Folder);
+            return path;
+        }
+
+        /// <summary>The slide pane opened by its button, shown docked in the presentation's window.</summary>
+        private static NavigationControl OpenPane(AddInSession session, Form window)
+        {
+            session.Ribbon.taskPaneBtn_Click(session.Control("slideShopperBtn"));
+            var pane = session.Ribbon.SlideNavigationControl;
+            pane.Dock = DockStyle.Fill;
+            window.Controls.Add(pane);
+            window.Show();
+            return pane;
+        }
+
+        /// <summary>Clicks sales.pptx in the repository tree; its slides come on the preview tab.</summary>
+        private static PreviewIconsUserControl SelectPresentation(AddInSession session, NavigationControl pane)
+        {
+            var tree = Find<TreeView>(pane);
+            var node = Nodes(tree.Nodes).Single(n => n.Text == "sales.pptx");
+            tree.SelectedNode = node;
+            Raise(tree, "OnAfterSelect", new TreeViewEventArgs(node, TreeViewAction.ByMouse));
+            var preview = Find<SdXtraTabControl>(pane).SelectedTabPage.Controls.OfType<PreviewIconsUserControl>().Single();
+            session.Wait(20000, () => Items(preview).Count() == 3);
+            return preview;
+        }
+
+        private static System.Collections.Generic.IEnumerable<ItemControl> Items(PreviewIconsUserControl preview) =>
+            preview.Controls.OfType<FlowLayoutPanel>().First().Controls.OfType<ItemControl>();
+
+        private static System.Collections.Generic.IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) =>
+            nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+
+        private static T Find<T>(Control root, Func<T, bool> match = null) where T : Control =>
+            root.Controls.Cast<Control>().Select(c => c is T found && (match == null || match(found)) ? found : Find(c, match)).FirstOrDefault(c => c != null);
+
+        /// <summary>What Windows Forms does for the user's mouse: the control's own On... method.</summary>
+        private static void Raise(Control control, string method, EventArgs e)
+        {
+            try
+            {
+                control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+            }
+            catch (TargetInvocationException invocation)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(invocation.InnerException).Throw();
+            }
+        }
+    }
+}
