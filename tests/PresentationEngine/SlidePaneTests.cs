@@ -30,8 +30,12 @@ namespace Tests.PresentationEngine
     [Collection("Configurations")]
     public class SlidePaneTests : IDisposable
     {
+        /// <summary>The pane's controls keep the session's window-thread context (Mono's own posts to another test's thread).</summary>
+        public SlidePaneTests() => WindowsFormsSynchronizationContext.AutoInstall = false;
+
         public void Dispose()
         {
+            WindowsFormsSynchronizationContext.AutoInstall = true;
             using (var key = Registry.CurrentUser.OpenSubKey(ShopperType.Slide.ValroTorKey().TrimStart('\\'), true))
                 key?.DeleteValue("Repository", false);
         }

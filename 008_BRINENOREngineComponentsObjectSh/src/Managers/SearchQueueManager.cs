@@ -122,8 +122,8 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Managers
 			if (firstItem == null) return;
 
 			IParser<BaseData> parser = null;
-			// Only OutlookDesktop builds a parser here. For other shopper types it stays null.
-			if (generatorManager.ShopperType == ShopperType.OutlookDesktop)
+			// Only slides need the parser (their previews are made per slide id); for other shopper types it stays null.
+			if (generatorManager.ShopperType == ShopperType.Slide)
 			{
 				if (firstItem.Repository == null) return;
 
