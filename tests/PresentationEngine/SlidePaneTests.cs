@@ -23,9 +23,6 @@ namespace Tests.PresentationEngine
     /// <summary>
     /// The slide pane's jobs, from the ribbon's button and context menu as PowerPoint calls them,
     /// over a repository folder (the user's registry value names its parent) with one presentation.
-    /// Opening a presentation that is not open yet registers OLE's message filter (Ole32, Windows
-    /// only), which Mono lacks: the jobs that insert slides take their source from PowerPoint's open
-    /// presentations, as the add-in does, and the failure when it closes them again is Windows'.
     /// </summary>
     [Collection("Configurations")]
     public class SlidePaneTests : IDisposable
@@ -79,18 +76,16 @@ namespace Tests.PresentationEngine
                 var pane = OpenPane(session, window);
                 var preview = SelectPresentation(session, pane);
                 session.Presentation.Slides.Add(2, PowerPoint.PpSlideLayout.ppLayoutBlank);
-                session.App.Presentations.Open(source);
-                session.Presentation.Windows[1].Activate();
                 session.Presentation.Slides[1].Select();
 
                 Find<CheckBox>(preview, c => c.Name == "keepSourceCheckBox").Checked = true;
                 Find<CheckBox>(preview, c => c.Name == "linkToSourceCheckBox").Checked = true;
                 var item = Items(preview).First();
                 Raise(item, "OnClick", EventArgs.Empty);
-                var error = Record.Exception(() => Raise(item, "OnDoubleClick", EventArgs.Empty));
-                Assert.True(error == null || error is DllNotFoundException, error?.ToString());
+                Raise(item, "OnDoubleClick", EventArgs.Empty);
 
                 Assert.Equal(3, session.Presentation.Slides.Count);
+                Assert.Single(session.App.Presentations.Cast<PowerPoint.Presentation>());
                 var inserted = session.Presentation.Slides[2];
                 Assert.Equal("Annual sales", inserted.Shapes[1].TextFrame.TextRange.Text);
                 Assert.Contains("#[Finance] #[Sales]", inserted.Name);
@@ -148,11 +143,8 @@ namespace Tests.PresentationEngine
 
                 // Mono leaves the other windows disabled when a dialog ends by disposing itself; Windows enables them again.
                 window.Enabled = true;
-                session.App.Presentations.Open(source);
-                session.Presentation.Windows[1].Activate();
                 slide.Select();
-                var error = Record.Exception(() => Find<SimpleButton>(pane, b => b.Name == "revertOriginalButton").PerformClick());
-                Assert.True(error == null || error is DllNotFoundException, error?.ToString());
+                Find<SimpleButton>(pane, b => b.Name == "revertOriginalButton").PerformClick();
 
                 var reverted = session.Presentation.Slides[1];
                 Assert.Equal("Annual sales", reverted.Shapes[1].TextFrame.TextRange.Text);

@@ -69,10 +69,11 @@ namespace Microsoft.Office.Interop.PowerPoint
         public event EApplication_AfterNewPresentationEventHandler AfterNewPresentation;
         public event EApplication_WindowSelectionChangeEventHandler WindowSelectionChange;
 
-        internal void Opened(PresentationClass presentation, bool isNew)
+        /// <summary>A presentation opened without a window leaves the active one as it is.</summary>
+        internal void Opened(PresentationClass presentation, bool isNew, bool withWindow = true)
         {
             Open.Add(presentation);
-            Active = presentation;
+            if (withWindow || Active == null) Active = presentation;
             if (isNew) AfterNewPresentation?.Invoke(presentation);
             else PresentationOpen?.Invoke(presentation);
         }

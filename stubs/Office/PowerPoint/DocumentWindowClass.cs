@@ -24,7 +24,10 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Pane ActivePane => _panes.Find(pane => pane.Active == Microsoft.Office.Core.MsoTriState.msoTrue);
 
-        public void Close() => _presentation.Close();
+        public void Close()
+        {
+            if (_presentation.Window == this) _presentation.Close();
+        }
 
         public string Caption => _presentation.Name;
         public Presentation Presentation => _presentation;

@@ -64,7 +64,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             App.Closed(this);
         }
 
-        public DocumentWindow NewWindow() => Window;
+        /// <summary>A second window on the presentation; closing it leaves the presentation open.</summary>
+        public DocumentWindow NewWindow() => new DocumentWindowClass(this);
 
         public override string ToString() => Name;
     }

@@ -33,7 +33,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             var presentation = new PresentationClass(_application, Path.GetFileName(path)) { FullName = path, ReadOnly = ReadOnly };
             PptxFile.Read(path, presentation, 1, int.MaxValue, 1, true);
             presentation.Saved = MsoTriState.msoTrue;
-            _application.Opened(presentation, false);
+            _application.Opened(presentation, false, WithWindow != MsoTriState.msoFalse);
             return presentation;
         }
 
