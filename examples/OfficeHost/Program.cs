@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace OfficeHost
 {
     /// <summary>
-    /// OfficeHost.exe &lt;powerpoint|word|excel&gt; &lt;add-in.dll[:Type]&gt; [--open FILE]... [--press CONTROL]...
+    /// OfficeHost.exe &lt;powerpoint|word|excel&gt; &lt;add-in.dll[:Type]&gt; [--open FILE]... [--select SLIDE]... [--press CONTROL]...
     /// [--vba METHOD ARG...]... [--save FILE] [--quit]
     /// </summary>
     public static class Program
@@ -16,7 +16,7 @@ namespace OfficeHost
         {
             if (args.Length < 2 || !Host.Kinds.Contains(args[0].ToLowerInvariant()))
             {
-                Console.Error.WriteLine("usage: OfficeHost <powerpoint|word|excel> <add-in.dll[:Type]> [--open FILE]... [--press CONTROL]... [--vba METHOD ARG...]... [--save FILE] [--quit]");
+                Console.Error.WriteLine("usage: OfficeHost <powerpoint|word|excel> <add-in.dll[:Type]> [--open FILE]... [--select SLIDE]... [--press CONTROL]... [--vba METHOD ARG...]... [--save FILE] [--quit]");
                 return 2;
             }
             Console.OutputEncoding = new System.Text.UTF8Encoding(false);
@@ -41,6 +41,7 @@ namespace OfficeHost
                     // Files named after a press or call are opened then, in the running application.
                     case "--open": if (actions.Count == 0) host.OpenFiles.Add(value); else actions.Add(h => h.Open(value)); break;
                     case "--press": actions.Add(h => h.Press(value)); break;
+                    case "--select": actions.Add(h => h.Select(value)); break;
                     case "--save": actions.Add(h => h.Save(value)); break;
                     default: Console.Error.WriteLine("unknown option " + option); return 2;
                 }
