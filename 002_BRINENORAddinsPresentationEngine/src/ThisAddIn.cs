@@ -139,6 +139,8 @@ namespace BRINENOR.Addins.PresentationEngine
             }
 
             CurrentRibbon.SetButtonsEnabled(true);
+            // Its linked slides can be checked for updates of their sources.
+            CurrentRibbon.EnableUpdate = presentation.Slides.Range().HasAnyLinkToSourceTag();
 
             if (string.IsNullOrEmpty(presentation.Tags["MetaTemplate"]))
                 return;

@@ -131,10 +131,13 @@ namespace Tests.PresentationEngine
             using (var window = new Form())
             {
                 var source = Repository(session);
-                var slide = session.Presentation.Slides[1];
-                slide.Tags.Add("GuidProperty", session.Presentation.AddSourceProperty(source, 256, slide.SlideID, "checksum when inserted"));
+                var linked = session.Presentation.Slides[1];
+                linked.Tags.Add("GuidProperty", session.Presentation.AddSourceProperty(source, 256, linked.SlideID, "checksum when inserted"));
+                session.Presentation.SaveAs(Path.Combine(session.Folder, "linked.pptx"));
+                session.Presentation.Close();
+                var deck = session.App.Presentations.Open(Path.Combine(session.Folder, "linked.pptx"));
+                var slide = deck.Slides[1];
                 var pane = OpenPane(session, window);
-                pane.EnableUpdate = true;
 
                 string offered = null;
                 var messages = session.Run(() => Find<SimpleButton>(pane, b => b.Name == "checkUpdatesButton").PerformClick(), dialog =>
@@ -149,12 +152,12 @@ namespace Tests.PresentationEngine
                 // Mono leaves the other windows disabled when a dialog ends by disposing itself; Windows enables them again.
                 window.Enabled = true;
                 session.App.Presentations.Open(source);
-                session.Presentation.Windows[1].Activate();
+                deck.Windows[1].Activate();
                 slide.Select();
                 var error = Record.Exception(() => Find<SimpleButton>(pane, b => b.Name == "revertOriginalButton").PerformClick());
                 Assert.True(error == null || error is DllNotFoundException, error?.ToString());
 
-                var reverted = session.Presentation.Slides[1];
+                var reverted = deck.Slides[1];
                 Assert.Equal("Annual sales", reverted.Shapes[1].TextFrame.TextRange.Text);
                 Assert.NotEmpty(reverted.Tags["GuidProperty"]);
                 session.Wait(600); // the slides are redrawn after the revert
