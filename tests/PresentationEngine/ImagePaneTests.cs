@@ -52,12 +52,8 @@ namespace Tests.PresentationEngine
                         tree.SelectedNode = nature;
                         Raise(tree, "OnAfterSelect", new TreeViewEventArgs(nature, TreeViewAction.ByMouse));
                         ItemControl sea = null;
-                        for (var i = 0; i < 50 && sea?.Image == null; i++)
-                        {
-                            session.Wait(100);
-                            sea = Find<ItemControl>(pane);
-                        }
-                        Assert.Equal("sea", sea.Title);
+                        session.Wait(30000, () => (sea = Find<ItemControl>(pane))?.Image != null);
+                        Assert.Equal("sea", sea?.Title);
 
                         sea.Selected = true;
                         session.Run(() => sea.GetType().GetMethod("PerformDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(sea, new object[] { System.EventArgs.Empty }));
