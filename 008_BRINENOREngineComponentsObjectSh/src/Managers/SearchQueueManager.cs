@@ -122,9 +122,8 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Managers
 			if (firstItem == null) return;
 
 			IParser<BaseData> parser = null;
-			// Only the slide pane (OutlookDesktop) builds a parser here; the document pane's
-			// previews start from the source alone.
-			if (generatorManager.ShopperType == ShopperType.OutlookDesktop)
+			// Only slides need the parser (their previews are made per slide id); for other shopper types it stays null.
+			if (generatorManager.ShopperType == ShopperType.Slide)
 			{
 				if (firstItem.Repository == null) return;
 
