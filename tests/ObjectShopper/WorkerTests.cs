@@ -7,6 +7,7 @@ using BRINENOR.EngineComponents.Configurations.Extensions;
 using BRINENOR.EngineComponents.Configurations.Models;
 using BRINENOR.EngineComponents.Configurations.Models.Data;
 using BRINENOR.EngineComponents.ObjectShopper.Business;
+using BRINENOR.EngineComponents.ObjectShopper.Engine.Workers;
 using BRINENOR.EngineComponents.ObjectShopper.Extensions.Common;
 using BRINENOR.EngineComponents.ObjectShopper.Forms;
 using BRINENOR.EngineComponents.ObjectShopper.Managers;
@@ -32,6 +33,16 @@ namespace Tests.ObjectShopper
 
         ItemControl[] Items => panel.Controls.OfType<ItemControl>().ToArray();
 
+        bool loaded;
+
+        /// <summary>One page for all, which tells when the worker's run has completed.</summary>
+        MultipageArgs Loaded()
+        {
+            var multipage = MultipageArgs.InitAllInOnePage();
+            multipage.OnLoadCompleted += () => loaded = true;
+            return multipage;
+        }
+
         [Fact]
         public void A_presentation_s_slides_show_the_previews_a_former_run_left_and_start_no_generator()
         {
@@ -49,9 +60,10 @@ namespace Tests.ObjectShopper
             var generator = new GeneratorManager(form, null, ShopperType.Slide);
             var loader = new LoaderManager(ShopperType.Slide, panel, null, generator);
 
-            loader.StartLoading(parser, null, new RepositoryItem { Path = folder });
+            loader.StartLoading(parser, null, new RepositoryItem { Path = folder }, Loaded());
 
-            Assert.True(Pump(() => Items.Length == 2 && Items.All(item => item.HasImage)), "slides with their previews");
+            Assert.True(Pump(() => loaded), "load completed");
+            Assert.True(Items.All(item => item.HasImage), "slides with their previews");
             Assert.Equal(new[] { 1, 2 }, Items.Select(item => item.Index));
             Assert.False(generator.IsRunning);
         }
@@ -75,9 +87,10 @@ namespace Tests.ObjectShopper
                     var owls = Settings.Instance.ImageRepositoriesDictionary[repository].Children[0].Children.Single();
                     var loader = new LoaderManager(ShopperType.Image, panel, null, new GeneratorManager(form, null, ShopperType.Image));
 
-                    loader.StartImageLoading(owls.FolderId.ToString(), null, repository);
+                    loader.StartImageLoading(owls.FolderId.ToString(), null, repository, Loaded());
 
-                    Assert.True(Pump(() => Items.Length == 2 && Items.All(item => item.HasImage)), "pictures with thumbnails");
+                    Assert.True(Pump(() => loaded), "load completed");
+                    Assert.True(Items.All(item => item.HasImage), "pictures with thumbnails");
                     Assert.Equal(new[] { "barn", "snowy" }, Items.Select(item => item.Title).OrderBy(title => title));
                 }
                 finally
