@@ -73,13 +73,7 @@ namespace Tests.ObjectShopper
         {
             using (var library = new ImageLibrary(@"Birds/Owls/snowy.jpg|owl", @"Birds/Owls/barn.jpg", @"Boats/red.jpg"))
             {
-                var key = ShopperType.Image.ValroTorKey().TrimStart('\\') + @"\API-library";
-                using (var api = Registry.CurrentUser.CreateSubKey(key))
-                {
-                    foreach (var value in new[] { "type=skyfish", "repositoryname=Library", "url=" + library.Url, "username=user", "pass=pass",
-                        "apikey=" + ImageLibrary.Key, "apisecret=" + ImageLibrary.Secret, "imagethumbnailsize=320px", "imageinsertsize=1024px" })
-                        api.SetValue(value.Split('=')[0], value.Substring(value.IndexOf('=') + 1));
-                }
+                var key = library.Register();
                 try
                 {
                     RepositoryManager.SyncRepositories(ShopperType.Image);

@@ -30,11 +30,7 @@ namespace Tests.PresentationEngine
                 using (var bitmap = new Bitmap(400, 200)) bitmap.Save(Path.Combine(Directory.CreateDirectory(Path.Combine(library.Folder, "Nature")).FullName, "sea.png"));
                 library.Restart();
                 foreach (var cached in Directory.GetFiles(ShopperType.Image.Cache())) File.Delete(cached);
-                var key = ShopperType.Image.ValroTorKey().TrimStart('\\') + @"\API-library";
-                using (var api = Registry.CurrentUser.CreateSubKey(key))
-                    foreach (var value in new[] { "type=skyfish", "repositoryname=Library", "url=" + library.Url, "username=user", "pass=pass",
-                        "apikey=" + ImageLibrary.Key, "apisecret=" + ImageLibrary.Secret, "imagethumbnailsize=320px", "imageinsertsize=1024px" })
-                        api.SetValue(value.Split('=')[0], value.Substring(value.IndexOf('=') + 1));
+                var key = library.Register();
                 var thumbnails = UserSettings.Instance.ShowImageThumbnails;
                 UserSettings.Instance.ShowImageThumbnails = true;
                 try

@@ -32,6 +32,21 @@ namespace Tests.Skyfish
 
         public string Url => "http://127.0.0.1:" + Port + "/";
 
+        /// <summary>
+        /// Names this library as the image panes' API repository "Library" (a registry subkey, as a deployment
+        /// writes it); returns the subkey for the test to delete.
+        /// </summary>
+        public string Register()
+        {
+            var key = BRINENOR.EngineComponents.Configurations.Extensions.ShopperTypeExtensions.ValroTorKey(
+                BRINENOR.EngineComponents.Configurations.Enums.ShopperType.Image).TrimStart('\\') + @"\API-library";
+            using (var api = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key))
+                foreach (var value in new[] { "type=skyfish", "repositoryname=Library", "url=" + Url, "username=user", "pass=pass",
+                    "apikey=" + Key, "apisecret=" + Secret, "imagethumbnailsize=320px", "imageinsertsize=1024px" })
+                    api.SetValue(value.Split('=')[0], value.Substring(value.IndexOf('=') + 1));
+            return key;
+        }
+
         /// <summary>A small JPEG at Folder/<paramref name="file"/>, its XMP dc:subject holding the keywords after '|'.</summary>
         public string Image(string file)
         {
