@@ -944,8 +944,9 @@ namespace BRINENOR.Addins.PresentationEngine
             if (ExceptionManager.ShowYesNoConfirmationDialog(
                     Language.CurrentLanguage(ShopperType.Slide, "SSMasterContent_BlankSlideNotFound")))
             {
-                // Slides are deleted only after the user answers yes; a no keeps them all.
-                foreach (int slideIndex in blankSlides)
+                // Slides are deleted only after the user answers yes; a no keeps them all. From the last
+                // back, so the indexes still to delete stay in place.
+                foreach (int slideIndex in blankSlides.OrderByDescending(index => index))
                 {
                     Globals.ThisAddIn.Application.ActivePresentation.Slides[slideIndex].Delete();
                 }

@@ -54,6 +54,8 @@ namespace Tests.PresentationEngine
                 template.Tags.Add("MetaTemplate", "MetaTemplate");
                 template.Slides.Add(1, PowerPoint.PpSlideLayout.ppLayoutTitle);
                 template.Slides.Add(2, PowerPoint.PpSlideLayout.ppLayoutText).Tags.Add("MetaTag", "Unknown");
+                template.Slides.Add(3, PowerPoint.PpSlideLayout.ppLayoutText).Tags.Add("MetaTag", "Other");
+                template.Slides.Add(4, PowerPoint.PpSlideLayout.ppLayoutText);
                 var path = System.IO.Path.Combine(session.Folder, "template.pptx");
                 template.SaveAs(path);
                 template.Close();
@@ -63,7 +65,9 @@ namespace Tests.PresentationEngine
                 var messages = session.Wait(5000);
 
                 Assert.Contains(messages, m => m.Contains("Delete the blank slides?"));
-                Assert.Equal(1, presentation.Slides.Count);
+                // the two blank placeholders go, the slide after them stays
+                Assert.Equal(2, presentation.Slides.Count);
+                Assert.Equal("", presentation.Slides[2].Tags["MetaTag"]);
             }
         }
     }
