@@ -144,7 +144,7 @@ namespace BRINENOR.EngineComponents.UserInterface
                 else if (isNodeFirstTimeLoad && zoomBarControl.Value > 2 && oldValue <= 2)
                 {
                     isNodeFirstTimeLoad = false;
-                    if (!previewPage.AllImagesAreLoaded() && CurrentEntity != null)
+                    if (!previewPage.AllImagesAreLoaded() && CurrentEntity != null && ShopperType != ShopperType.ImageShopper)
                     {
                         previewPage.StartPreviewGenerator(CurrentEntity);
                     }

@@ -206,7 +206,6 @@ namespace BRINENOR.EngineComponents.UserInterface {
             repositoryComboBox.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             repositoryComboBox.ForeColor = System.Drawing.SystemColors.WindowText;
             repositoryComboBox.FormattingEnabled = true;
-            repositoryComboBox.ItemHeight = 13;
             repositoryComboBox.Location = new System.Drawing.Point(0, 1);
             repositoryComboBox.Margin = new System.Windows.Forms.Padding(0, 1, 0, 0);
             repositoryComboBox.MaxDropDownItems = 10;

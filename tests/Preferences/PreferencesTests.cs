@@ -63,6 +63,19 @@ namespace Tests.Preferences
         }
 
         [Fact]
+        public void A_preferences_file_that_can_t_be_read_is_left_as_it_is_and_nothing_is_applied()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(ShopperTypeExtensions.UserPreferencesXml));
+            File.WriteAllText(ShopperTypeExtensions.UserPreferencesXml, "<UserPreferences><Zoom>abc");
+            UserSettings.Instance.Zoom = 7;
+
+            PreferencesStore.LoadPreferences();
+
+            Assert.Equal(7, UserSettings.Instance.Zoom);
+            Assert.Equal("<UserPreferences><Zoom>abc", File.ReadAllText(ShopperTypeExtensions.UserPreferencesXml));
+        }
+
+        [Fact]
         public void The_version_upgrade_adds_the_tag_search_option_once()
         {
             string slideFile = ShopperType.Slide.GetPreferencesFilePath();

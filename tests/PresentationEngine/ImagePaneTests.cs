@@ -4,10 +4,14 @@ using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Office.Core;
 using Microsoft.Win32;
+using BRINENOR.EngineComponents.Configurations.Application.Configuration;
+using BRINENOR.EngineComponents.Configurations.Application.Serialization;
 using BRINENOR.EngineComponents.Configurations.Enums;
 using BRINENOR.EngineComponents.Configurations.Extensions;
 using BRINENOR.EngineComponents.Configurations.Models;
 using BRINENOR.EngineComponents.ObjectShopper.Forms;
+using BRINENOR.EngineComponents.Preferences.Models;
+using DevExpress.XtraEditors;
 using Tests.Skyfish;
 using Xunit;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
@@ -38,15 +42,7 @@ namespace Tests.PresentationEngine
                     using (var session = new AddInSession())
                     using (var window = new Form { Width = 400, Height = 900 })
                     {
-                        session.Ribbon.taskPaneBtn_Click(session.Control("imageShopperBtn"));
-                        var pane = session.Ribbon.ImageNavigationControl;
-                        window.Controls.Add(pane);
-                        window.Show();
-
-                        var tree = Find<TreeView>(pane);
-                        var nature = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text.StartsWith("Nature"));
-                        tree.SelectedNode = nature;
-                        Raise(tree, "OnAfterSelect", new TreeViewEventArgs(nature, TreeViewAction.ByMouse));
+                        var pane = OpenNature(session, window);
                         ItemControl sea = null;
                         session.Wait(30000, () => (sea = Find<ItemControl>(pane))?.Image != null);
                         Assert.Equal("sea", sea?.Title);
@@ -64,6 +60,45 @@ namespace Tests.PresentationEngine
                 {
                     Registry.CurrentUser.DeleteSubKeyTree(key);
                     UserSettings.Instance.ShowImageThumbnails = thumbnails;
+                    Settings.Instance.PredefinedImageRepositories.Clear();
+                    Settings.Instance.ImageRepositoriesDictionary.Clear();
+                }
+            }
+        }
+
+        [Fact]
+        public void RaisingTheZoomBarFromTitlesInALibraryFolderScalesItsPictures()
+        {
+            _ = Tests.Updater.UpdaterSandbox.Root;
+            Settings.Instance.OfficeApplication = OfficeApplication.PowerPoint;
+            var config = Path.Combine(Path.GetTempPath(), "zoom-" + System.Guid.NewGuid().ToString("N") + "-Config.xml");
+            ObjectXMLSerializer<ShopperConfig>.Save(new ShopperConfig { ShowZoomBarControl = true }, config);
+            using (var configKey = Registry.CurrentUser.CreateSubKey(@"Software\ValroTor\SDIS\Shared")) configKey.SetValue("Config", config);
+            using (var library = new ImageLibrary("Nature/sea.jpg"))
+            {
+                var key = library.Register();
+                try
+                {
+                    using (var session = new AddInSession())
+                    using (var window = new Form { Width = 400, Height = 900 })
+                    {
+                        ObjectXMLSerializer<UserPreferences>.Save(new UserPreferences { Zoom = 2 }, ShopperTypeExtensions.UserPreferencesXml);
+                        var pane = OpenNature(session, window);
+                        session.Wait(30000, () => Find<ItemControl>(pane) != null);
+
+                        Find<ZoomTrackBarControl>(pane).Value = 5;
+
+                        Assert.Equal(5, UserSettings.Instance.Zoom);
+                        Assert.Equal(36, Settings.Instance.ScaleValue);
+                    }
+                }
+                finally
+                {
+                    Registry.CurrentUser.DeleteSubKeyTree(key);
+                    using (var configKey = Registry.CurrentUser.OpenSubKey(@"Software\ValroTor\SDIS\Shared", true)) configKey?.DeleteValue("Config", false);
+                    File.Delete(config);
+                    Config.LoadConfig();
+                    File.Delete(ShopperTypeExtensions.UserPreferencesXml);
                     Settings.Instance.PredefinedImageRepositories.Clear();
                     Settings.Instance.ImageRepositoriesDictionary.Clear();
                 }
@@ -110,6 +145,20 @@ namespace Tests.PresentationEngine
                 Assert.Equal(new[] { 50f, 0f, 50f, 0f }, Crop(reset));
                 Assert.Equal(MsoAutoShapeType.msoShapeRoundedRectangle, reset.AutoShapeType);
             }
+        }
+
+        /// <summary>The image pane in a window, the library's folder "Nature" chosen in its tree as a click chooses it.</summary>
+        private static Control OpenNature(AddInSession session, Form window)
+        {
+            session.Ribbon.taskPaneBtn_Click(session.Control("imageShopperBtn"));
+            var pane = session.Ribbon.ImageNavigationControl;
+            window.Controls.Add(pane);
+            window.Show();
+            var tree = Find<TreeView>(pane);
+            var nature = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text.StartsWith("Nature"));
+            tree.SelectedNode = nature;
+            Raise(tree, "OnAfterSelect", new TreeViewEventArgs(nature, TreeViewAction.ByMouse));
+            return pane;
         }
 
         private static T Find<T>(Control root) where T : Control =>

@@ -16,6 +16,7 @@ namespace BRINENOR.EngineComponents.Preferences.Controls
 
         public NumberPickerOption()
         {
+            SuspendLayout();
             titleLabel = new DevExpress.XtraEditors.LabelControl { Location = new Point(13, 5), Size = new Size(224, 23), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
             titleLabel.Appearance.Font = new Font("Tahoma", 9F, FontStyle.Bold);
             titleLabel.Appearance.ForeColor = SystemColors.MenuHighlight;
@@ -29,6 +30,7 @@ namespace BRINENOR.EngineComponents.Preferences.Controls
             MinimumSize = new Size(250, 0);
             Padding = new Padding(10, 2, 10, 2);
             Size = new Size(250, 60);
+            ResumeLayout(false);
         }
 
         public string Title

@@ -1,17 +1,25 @@
 namespace BRINENOR.EngineComponents.UserInterface.Controls
 {
-    using System;
     using System.Drawing;
     using System.Windows.Forms;
 
     /// <summary>
-    /// A panel that folds down to MinHeight and opens up to MaxHeight. Its caption strip along the
-    /// bottom edge shows PanelText; a click on it opens or folds the panel.
+    /// A panel that folds down to MinHeight and opens up to MaxHeight. Its content is laid out in the
+    /// whole panel; the caption strip lies over the bottom edge, above the content, and shows
+    /// PanelText; a click on it opens or folds the panel.
     /// </summary>
     public class ExpandablePanel : Panel
     {
         private const int CaptionHeight = 16;
+        private readonly Label caption = new Label { TextAlign = ContentAlignment.MiddleCenter, ForeColor = Color.Silver, Cursor = Cursors.Hand };
         private string panelText = string.Empty;
+
+        public ExpandablePanel()
+        {
+            caption.Click += (sender, e) => { if (IsExpanded) Collapse(); else Expand(); };
+            Controls.Add(caption);
+            ShowCaption();
+        }
 
         public int AnimationTime { get; set; }
 
@@ -19,12 +27,16 @@ namespace BRINENOR.EngineComponents.UserInterface.Controls
 
         public int MinHeight { get; set; }
 
-        public Color TextColor { get; set; } = Color.Silver;
+        public Color TextColor
+        {
+            get { return caption.ForeColor; }
+            set { caption.ForeColor = value; }
+        }
 
         public string PanelText
         {
             get { return panelText; }
-            set { panelText = value ?? string.Empty; Invalidate(); }
+            set { panelText = value ?? string.Empty; ShowCaption(); }
         }
 
         public bool IsExpanded
@@ -35,53 +47,29 @@ namespace BRINENOR.EngineComponents.UserInterface.Controls
         public void Collapse()
         {
             Height = MinHeight;
-            Invalidate();
         }
 
         public void Expand()
         {
             Height = MaxHeight;
-            Invalidate();
         }
 
-        /// <summary>Docked children fill the panel above the caption strip.</summary>
-        public override Rectangle DisplayRectangle
+        private void ShowCaption()
         {
-            get
-            {
-                var rectangle = base.DisplayRectangle;
-                rectangle.Height = Math.Max(0, rectangle.Height - CaptionHeight);
-                return rectangle;
-            }
+            caption.Text = (IsExpanded ? "\u25B2 " : "\u25BC ") + PanelText;
+            caption.SetBounds(0, Height - CaptionHeight, Width, CaptionHeight);
         }
 
-        private Rectangle CaptionRectangle
+        protected override void OnControlAdded(ControlEventArgs e)
         {
-            get { return new Rectangle(0, Height - CaptionHeight, Width, CaptionHeight); }
+            base.OnControlAdded(e);
+            caption.BringToFront();
         }
 
-        protected override void OnPaint(PaintEventArgs e)
+        protected override void OnLayout(LayoutEventArgs levent)
         {
-            base.OnPaint(e);
-            TextRenderer.DrawText(e.Graphics, (IsExpanded ? "\u25B2 " : "\u25BC ") + PanelText, Font, CaptionRectangle, TextColor,
-                TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
-        }
-
-        protected override void OnMouseClick(MouseEventArgs e)
-        {
-            base.OnMouseClick(e);
-            if (!CaptionRectangle.Contains(e.Location))
-                return;
-            if (IsExpanded)
-                Collapse();
-            else
-                Expand();
-        }
-
-        protected override void OnResize(EventArgs eventargs)
-        {
-            base.OnResize(eventargs);
-            Invalidate();
+            base.OnLayout(levent);
+            ShowCaption();
         }
     }
 }

@@ -1,8 +1,10 @@
 // Stand-in for DevExpress's XtraTabControl: a Windows Forms tab control over XtraTabPages. It raises
 // SelectedPageChanged once per real change of the shown page, with the page left; a middle click on the
-// header of a page that shows a close button raises CloseButtonClick. Skins are not drawn.
+// header of a page that shows a close button raises CloseButtonClick. The headers are a line of text high. Skins
+// are not drawn.
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
@@ -21,6 +23,8 @@ namespace DevExpress.XtraTab
         public XtraTabControl()
         {
             pages = new XtraTabPageCollection(this);
+            // Mono measures no text height for the headers (they come out 3 pixels high): they are given one.
+            ItemSize = new Size(0, Font.Height + 9);
         }
 
         public event TabPageChangedEventHandler SelectedPageChanged;

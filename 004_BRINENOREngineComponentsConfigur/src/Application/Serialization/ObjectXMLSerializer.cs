@@ -16,9 +16,17 @@ namespace BRINENOR.EngineComponents.Configurations.Application.Serialization
             }
         }
 
+        /// <summary>Null when the XML can't be read as a T.</summary>
         public static T Load(Stream stream)
         {
-            return (T)serializer.Deserialize(stream);
+            try
+            {
+                return (T)serializer.Deserialize(stream);
+            }
+            catch (System.InvalidOperationException)
+            {
+                return null;
+            }
         }
 
         /// <summary>Creates the file's folder when it is missing, and replaces the file.</summary>
