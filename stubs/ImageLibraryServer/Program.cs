@@ -1,5 +1,5 @@
 // Start of the image-library web API stand-in (see Server.cs):
-//   ImageLibraryServer.exe PORT FOLDER KEY SECRET [STOCKFOLDER]
+//   ImageLibraryServer.exe PORT FOLDER USER PASSWORD KEY SECRET [STOCKFOLDER]
 using System;
 using System.Threading;
 
@@ -9,13 +9,13 @@ namespace ImageLibraryServer
     {
         public static int Main(string[] args)
         {
-            if (args.Length < 4)
+            if (args.Length < 6)
             {
-                Console.Error.WriteLine("usage: ImageLibraryServer.exe PORT FOLDER KEY SECRET [STOCKFOLDER]");
+                Console.Error.WriteLine("usage: ImageLibraryServer.exe PORT FOLDER USER PASSWORD KEY SECRET [STOCKFOLDER]");
                 return 2;
             }
 
-            var server = new Server(int.Parse(args[0]), args[1], args[2], args[3], args.Length > 4 ? args[4] : null);
+            var server = new Server(int.Parse(args[0]), args[1], args[2], args[3], args[4], args[5], args.Length > 6 ? args[6] : null);
             server.Start();
             Console.WriteLine("Image library API on " + server.BaseUrl);
             Thread.Sleep(Timeout.Infinite);

@@ -1,9 +1,9 @@
 // Stand-in for the cloud image library's web API that 005's Wrapper is the client of (the service can't
 // be had here). It serves a local folder over HTTP on 127.0.0.1: its sub-folders are the folder tree and
-// the images in them the media; a second folder, when given, holds the stock images. Sign-in checks an
-// HMAC-SHA1 of "key:unixtime" against the key and secret it was started with and hands out a token that
-// every other call needs (401 without it). Search matches the query terms in file names and in the
-// files' XMP keywords (the file's XMP packet, parsed by XmpCore); downloads return the file's bytes.
+// the images in them the media; a second folder, when given, holds the stock images. Sign-in checks the
+// user name and password, and an HMAC-SHA1 of "key:unixtime", against the account, key and secret it was
+// started with and hands out a token that every other call needs (401 without it). Search matches the
+// query terms in file names and in the files' XMP keywords (the file's XMP packet, parsed by XmpCore); downloads return the file's bytes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,6 +38,8 @@ namespace ImageLibraryServer
         }
 
         private readonly HttpListener _listener = new HttpListener();
+        private readonly string _user;
+        private readonly string _password;
         private readonly string _key;
         private readonly string _secret;
         private readonly HashSet<string> _tokens = new HashSet<string>();
@@ -47,8 +49,10 @@ namespace ImageLibraryServer
 
         public string BaseUrl { get; }
 
-        public Server(int port, string folder, string key, string secret, string stockFolder = null)
+        public Server(int port, string folder, string user, string password, string key, string secret, string stockFolder = null)
         {
+            _user = user;
+            _password = password;
             _key = key;
             _secret = secret;
             BaseUrl = "http://127.0.0.1:" + port + "/";
@@ -175,6 +179,11 @@ namespace ImageLibraryServer
             if (key != _key || (string)request["hmac"] != expected)
             {
                 Send(context, HttpStatusCode.Unauthorized, new { message = "wrong key or signature" });
+                return;
+            }
+            if ((string)request["username"] != _user || (string)request["password"] != _password)
+            {
+                Send(context, HttpStatusCode.Unauthorized, new { message = "wrong user name or password" });
                 return;
             }
 

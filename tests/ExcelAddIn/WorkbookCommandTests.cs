@@ -199,7 +199,7 @@ namespace Tests.ExcelAddIn
         }
 
         [Fact]
-        public void RefreshPivot_rereads_every_pivot_source_and_ReCalc_leaves_the_screen_on()
+        public void RefreshPivot_rereads_every_pivot_source_and_ReCalc_rebuilds_the_calculation()
         {
             using (var s = new AddInSession())
             {
@@ -212,6 +212,7 @@ namespace Tests.ExcelAddIn
 
                 Assert.Equal(3, cache.RecordCount);
                 Assert.Equal(9d, cache.Records[4, 2]);
+                Assert.Equal(2, s.App.FullRebuilds); // ReCalc's and the run's own at its end
                 Assert.True(s.App.ScreenUpdating);
             }
         }

@@ -34,15 +34,15 @@ namespace Tests.SearchEngine
                 new[] { "Travel", "Budget", "" });
             TestDocuments.Presentation(Path.Combine(folder, "repository", "sub", "other.pptx"), SlideSizeValues.Screen4x3,
                 new[] { "Roadmap", "Sales targets by region", "" });
-            TestDocuments.Document(Path.Combine(folder, "repository", "sub", "sales plan.docx"), "Plan", "Nothing here");
-            TestDocuments.Document(Path.Combine(folder, "repository", "memo.docx"), "Memo", "Sales were strong.");
+            TestDocuments.Document(Path.Combine(folder, "repository", "sub", "sales plan.docx"), "Plan #[budget]", "Nothing here");
+            TestDocuments.Document(Path.Combine(folder, "repository", "memo.docx"), "Memo #[sales]", "Sales were strong.");
         }
 
         public void Dispose() { Directory.Delete(folder, true); }
 
-        List<FoundItem> Search(ShopperType shopperType, string input, SearchIn searchIn)
+        List<FoundItem> Search(ShopperType shopperType, string input, SearchIn searchIn, bool metaTag = false)
         {
-            var config = new SearchConfig { Match = Match.Any, Rank = Rank.Weighted, SearchIn = searchIn };
+            var config = new SearchConfig { Match = Match.Any, Rank = Rank.Weighted, SearchIn = searchIn, IsSearchMetaTag = metaTag };
             config.SearchLocations.Add(repository);
             var query = new TextSearchQuery { ShopperType = shopperType, SearchConfig = config };
             var search = SearchFactory.CreateInstance(query);
@@ -80,6 +80,14 @@ namespace Tests.SearchEngine
 
             Assert.Equal(new[] { "memo.docx", "sales plan.docx" }, found.Select(f => Path.GetFileName(f.FileName)).OrderBy(n => n));
             Assert.DoesNotContain(Search(ShopperType.Document, "sales", SearchIn.Content), f => f.FileName.EndsWith("plan.docx"));
+        }
+
+        [Fact]
+        public void Document_tag_search_finds_the_documents_whose_properties_carry_the_tag()
+        {
+            var found = Search(ShopperType.Document, "#[budget]", SearchIn.Metatag, true);
+
+            Assert.Equal("sales plan.docx", Path.GetFileName(Assert.Single(found).FileName));
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Tests.Skyfish
     /// <summary>A folder of images the test makes, served by the image-library stand-in on a free local port.</summary>
     public sealed class ImageLibrary : IDisposable
     {
-        public const string Key = "test-key", Secret = "test-secret";
+        public const string User = "user", Password = "pass", Key = "test-key", Secret = "test-secret";
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "image-library-" + Guid.NewGuid().ToString("N"));
         public readonly int Port;
         private Server server;
@@ -41,7 +41,7 @@ namespace Tests.Skyfish
             var key = BRINENOR.EngineComponents.Configurations.Extensions.ShopperTypeExtensions.ValroTorKey(
                 BRINENOR.EngineComponents.Configurations.Enums.ShopperType.Image).TrimStart('\\') + @"\API-library";
             using (var api = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key))
-                foreach (var value in new[] { "type=skyfish", "repositoryname=Library", "url=" + Url, "username=user", "pass=pass",
+                foreach (var value in new[] { "type=skyfish", "repositoryname=Library", "url=" + Url, "username=" + User, "pass=" + Password,
                     "apikey=" + Key, "apisecret=" + Secret, "imagethumbnailsize=320px", "imageinsertsize=1024px" })
                     api.SetValue(value.Split('=')[0], value.Substring(value.IndexOf('=') + 1));
             return key;
@@ -72,7 +72,7 @@ namespace Tests.Skyfish
 
         public void Start()
         {
-            server = new Server(Port, Folder, Key, Secret);
+            server = new Server(Port, Folder, User, Password, Key, Secret);
             server.Start();
         }
 
@@ -83,7 +83,7 @@ namespace Tests.Skyfish
             Start();
         }
 
-        public Wrapper Connect(string secret = Secret) => new Wrapper(Url, "user", "pass", Key, secret, "Library", "1024px");
+        public Wrapper Connect(string secret = Secret, string password = Password) => new Wrapper(Url, User, password, Key, secret, "Library", "1024px");
 
         public void Dispose()
         {

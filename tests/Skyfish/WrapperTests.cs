@@ -20,7 +20,7 @@ namespace Tests.Skyfish
         }
 
         [Fact]
-        public void A_wrong_secret_is_refused()
+        public void A_wrong_secret_or_password_is_refused()
         {
             using (var library = new ImageLibrary(@"Cars/red.jpg"))
             {
@@ -28,6 +28,7 @@ namespace Tests.Skyfish
                 Assert.False(wrapper.IsNoInternetConnection);
                 Assert.Empty(wrapper.MediaFiles);
                 Assert.Empty(wrapper.Folders);
+                Assert.Empty(library.Connect(password: "wrong").MediaFiles);
             }
         }
 

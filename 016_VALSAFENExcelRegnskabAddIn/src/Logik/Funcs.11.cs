@@ -64,6 +64,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
             { "HandleAfdelingsRenter_for_Markedsrenter", HandleMarkeds_AfdelingsRenter},
             { "GetBoligSocialePosteringer", GetBoligSocialePosteringer},            
             { "RefreshPivot", RefreshPivot },    
+            { "ReCalc", ReCalc },
             { "GetKonto723Fordelinger", GetKonto723Fordelinger },
             { "GetBudgetParlementarisk", GetBudgetParlementarisk },
             { "GetBudgetMedDato", GetBudgetMedDato},

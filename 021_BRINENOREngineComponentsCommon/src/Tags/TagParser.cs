@@ -239,7 +239,10 @@ namespace BRINENOR.EngineComponents.Common.Tags
 		}
 
 		/// <summary>
-		/// Joins the keywords according to the format type: Show with "; ", Search with a space, RawTag as metatags.
+		/// Joins the keywords according to the format type: Show, XMP, AutoSearch and RemoveTags with "; ", Search and
+		/// PlainText with a space, RawTag as metatags. Each keyword stays as given, so "#[pop]" is still found by
+		/// GetMetaTags, SplitNotesTags and RemoveMetaTags afterwards; CreateRawDescription splits an AutoSearch
+		/// list on ";" again.
 		/// </summary>
 		/// <param name="metadataKeywords"></param>
 		/// <param name="formatType"></param>
@@ -256,6 +259,9 @@ namespace BRINENOR.EngineComponents.Common.Tags
 			switch (formatType)
 			{
 				case FormatType.Show:
+				case FormatType.XMP:
+				case FormatType.AutoSearch:
+				case FormatType.RemoveTags:
 					// DefaultIfEmpty turns an empty collection into a single null. Aggregate then
 					// does not throw but returns null, here and under Search. {"pop","rock"} gives
 					// "pop; rock".
@@ -264,6 +270,7 @@ namespace BRINENOR.EngineComponents.Common.Tags
 					break;
 
 				case FormatType.Search:
+				case FormatType.PlainText:
 					result = metadataKeywords.DefaultIfEmpty()
 						.Aggregate((a, b) => a + " " + b);
 					break;

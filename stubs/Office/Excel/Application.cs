@@ -38,9 +38,16 @@ namespace Microsoft.Office.Interop.Excel
             return null;
         }
 
+        /// <summary>The full rebuilds asked for (CalculateFullRebuild).</summary>
+        public int FullRebuilds { get; private set; }
+
         /// <summary>Formulas are computed when read, so the workbooks are always calculated.</summary>
         public void Calculate() { }
         public void CalculateFull() { }
-        public void CalculateFullRebuild() { }
+        public void CalculateFullRebuild()
+        {
+            FullRebuilds++;
+            Console.WriteLine("Excel: CalculateFullRebuild (formulas are computed when read)");
+        }
     }
 }
