@@ -3,7 +3,8 @@
 // the images in them the media; a second folder, when given, holds the stock images. Sign-in checks the
 // user name and password, and an HMAC-SHA1 of "key:unixtime", against the account, key and secret it was
 // started with and hands out a token that every other call needs (401 without it). Search matches the
-// query terms in file names and in the files' XMP keywords (the file's XMP packet, parsed by XmpCore); downloads return the file's bytes.
+// query terms in file names and in the files' XMP keywords (the file's XMP packet, parsed by XmpCore);
+// downloads return the file's bytes.
 using System;
 using System.Collections.Generic;
 using System.IO;
