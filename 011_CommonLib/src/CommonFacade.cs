@@ -68,7 +68,7 @@ namespace CommonLib
         /// </summary>
         public Bitmap LoadImage(string imageName)
         {
-            string imagepath = Entry.GetIconFolderPath + '\\' + imageName;
+            string imagepath = global::System.IO.Path.Combine(Entry.GetIconFolderPath, imageName);
             return new Bitmap(imagepath);
         }
 

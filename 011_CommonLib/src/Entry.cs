@@ -370,7 +370,7 @@ namespace CommonLib
 
         internal static string GetIconFolderPath
         {
-            get { return GetRootFolder + "\\Icons"; }
+            get { return Path.Combine(GetRootFolder, "Icons"); }
         }
 
         internal static string SplashShownFilePath

@@ -29,6 +29,9 @@ namespace OfficeHost
         public AddInBase AddIn;
         public object Automation;
         private object _callbacks;
+        private string _loadImage;
+        /// <summary>The chart add-in's callbacks by kind (onAction, getEnabled, ...), whatever name its ribbon gives them.</summary>
+        private Dictionary<string, Func<object[], object>> _routes;
 
         public Host(string kind)
         {
@@ -129,7 +132,7 @@ namespace OfficeHost
             return (name == null ? null : office.GetType(name)) ?? typeof(Tools.Factory);
         }
 
-        /// <summary>The chart add-in's host part: new Init(kind, application, factory, window), its ribbon, its CallDirector.</summary>
+        /// <summary>The chart add-in's host part: new Init(kind, application, factory, window), its ribbon, its callbacks routed to its CallDirector.</summary>
         private void StartInit(Type type)
         {
             var constructor = type.GetConstructors().First(c => c.GetParameters().Length == 4);
@@ -138,9 +141,24 @@ namespace OfficeHost
             var init = constructor.Invoke(new object[] { Enum.Parse(parameters[0].ParameterType, kind), (object)Application,
                 Activator.CreateInstance(FactoryType(typeof(Tools.Factory))), new Func<int>(() => 0) });
             var xml = (string)type.GetMethod("GetRibbon").Invoke(init, null);
-            var director = type.GetProperty("CallDirector").GetValue(init);
-            if (director == null) throw new InvalidOperationException(xml);
-            LoadRibbonXml(xml, director);
+            if (type.GetProperty("CallDirector").GetValue(init) == null) throw new InvalidOperationException(xml);
+            LoadInitRibbon(init, xml);
+        }
+
+        /// <summary>Init holds the loaded ribbon; its CallDirector answers each callback from the control's tag.</summary>
+        private void LoadInitRibbon(object init, string xml)
+        {
+            init.GetType().GetProperty("Ribbon").SetValue(init, RibbonUI);
+            dynamic director = init.GetType().GetProperty("CallDirector").GetValue(init);
+            _routes = new Dictionary<string, Func<object[], object>>
+            {
+                ["onAction"] = a => { director.ButtonClicked(((IRibbonControl)a[0]).Tag); return null; },
+                ["getEnabled"] = a => director.GetEnable(((IRibbonControl)a[0]).Tag),
+                ["getVisible"] = a => director.GetVisible(((IRibbonControl)a[0]).Tag),
+                ["getContent"] = a => director.GetContentForMenu(a[0]),
+                ["loadImage"] = a => director.LoadImage((string)a[0])
+            };
+            LoadRibbonXml(xml, (object)director);
         }
 
         private string RibbonId => Kind == "powerpoint" ? "Microsoft.PowerPoint.Presentation" : Kind == "word" ? "Microsoft.Word.Document" : "Microsoft.Excel.Workbook";
@@ -151,13 +169,14 @@ namespace OfficeHost
         {
             _callbacks = callbacks;
             var root = XElement.Parse(xml);
+            _loadImage = (string)root.Attribute("loadImage");
             foreach (var element in root.Descendants().Where(e => (Pressable.Contains(e.Name.LocalName) || e.Name.LocalName == "dynamicMenu") && e.Attribute("id") != null))
             {
                 var group = element.Ancestors().FirstOrDefault(a => a.Name.LocalName == "group" || a.Name.LocalName == "contextMenu");
                 Ribbon.Add(Item(element, group == null ? "" : (string)group.Attribute("label") ?? (string)group.Attribute("id") ?? (string)group.Attribute("idMso") ?? ""));
             }
             var onLoad = (string)root.Attribute("onLoad");
-            if (onLoad != null) Call(onLoad, RibbonUI);
+            if (onLoad != null) Call("onLoad", onLoad, RibbonUI);
         }
 
         private RibbonItem Item(XElement element, string group)
@@ -170,6 +189,17 @@ namespace OfficeHost
                 Group = group,
                 Label = () => (string)element.Attribute("label") ?? Ask<string>(element, "getLabel", control) ?? control.Id
             };
+            // An image by name comes from the ribbon's loadImage, once.
+            var image = (string)element.Attribute("image");
+            if (image != null)
+            {
+                var picture = new Lazy<System.Drawing.Image>(() =>
+                {
+                    try { return (System.Drawing.Image)Call("loadImage", _loadImage, image); }
+                    catch (Exception e) { Report("image " + image, e); return null; }
+                });
+                item.Image = () => picture.Value;
+            }
             if (element.Attribute("getEnabled") != null) item.Enabled = () => Ask<bool>(element, "getEnabled", control);
             else if (element.Attribute("enabled") != null) item.Enabled = () => (bool)element.Attribute("enabled");
             if (element.Attribute("getVisible") != null) item.Visible = () => Ask<bool>(element, "getVisible", control);
@@ -182,8 +212,8 @@ namespace OfficeHost
             item.Press = () =>
             {
                 if (onAction == null) return;
-                if (toggle) Call(onAction, control, !(element.Attribute("getPressed") != null && Ask<bool>(element, "getPressed", control)));
-                else Call(onAction, control);
+                if (toggle) Call("onAction", onAction, control, !(element.Attribute("getPressed") != null && Ask<bool>(element, "getPressed", control)));
+                else Call("onAction", onAction, control);
             };
             return item;
         }
@@ -191,12 +221,13 @@ namespace OfficeHost
         private T Ask<T>(XElement element, string callback, IRibbonControl control)
         {
             var name = (string)element.Attribute(callback);
-            return name == null ? default(T) : (T)Call(name, control);
+            return name == null ? default(T) : (T)Call(callback, name, control);
         }
 
-        /// <summary>Calls a ribbon callback by name, as Office does.</summary>
-        private object Call(string name, params object[] arguments)
+        /// <summary>Calls a ribbon callback (of a kind such as onAction) by name, as Office does, or by its route.</summary>
+        private object Call(string kind, string name, params object[] arguments)
         {
+            if (_routes != null && _routes.TryGetValue(kind, out var route)) return route(arguments);
             var method = _callbacks.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
                 .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == arguments.Length)
                 ?? throw new MissingMethodException(_callbacks.GetType().Name, name);

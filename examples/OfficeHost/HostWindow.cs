@@ -43,7 +43,7 @@ namespace OfficeHost
             foreach (var item in _host.Ribbon.Where(i => i.Visible()))
             {
                 if (item.Group != group) _ribbon.Controls.Add(new Label { Text = (group = item.Group) + ":", AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
-                var button = new Button { Text = item.Label(), AutoSize = true, Enabled = item.Enabled() };
+                var button = new Button { Text = item.Label(), AutoSize = true, Enabled = item.Enabled(), Image = item.Image?.Invoke(), TextImageRelation = TextImageRelation.ImageBeforeText };
                 button.Click += (s, e) =>
                 {
                     if (item.Content != null)

@@ -11,6 +11,8 @@ namespace OfficeHost
         public Func<bool> Enabled = () => true;
         public Func<bool> Visible = () => true;
         public Action Press;
+        /// <summary>The control's image by name (loadImage); null when it has none.</summary>
+        public Func<System.Drawing.Image> Image;
         /// <summary>A dynamic menu's buttons, asked for when it opens; null for other controls.</summary>
         public Func<System.Collections.Generic.List<RibbonItem>> Content;
     }

@@ -1,5 +1,6 @@
-// Stand-in for a slide in memory: shapes, tags, layout and design, notes; index and number from its place in the
-// presentation. Export draws the slide (its shapes' frames, texts and pictures) to an image file.
+// Stand-in for a slide in memory: shapes, tags, layout and design, a notes page with its own shapes (the notes in
+// its body placeholder); index and number from its place in the presentation. Export draws the slide (its shapes'
+// frames, texts and pictures) to an image file.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -13,6 +14,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         internal readonly PresentationClass Presentation;
         private DesignClass _design;
+        private readonly ShapeClass _notesBody;
 
         /// <summary>A new slide gets the presentation's next id; one read from a file keeps its own.</summary>
         internal SlideClass(PresentationClass presentation, int id = 0)
@@ -22,6 +24,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             presentation.NextSlideId = Math.Max(presentation.NextSlideId, SlideID + 1);
             Name = "Slide" + SlideID;
             Shapes = new ShapesClass(this);
+            NotesPage = new SlideRangeClass(new List<SlideClass> { this }, notesPage: true);
+            _notesBody = (ShapeClass)NotesPage.Shapes.AddPlaceholder(PpPlaceholderType.ppPlaceholderBody, 54, 400, 432, 324);
         }
 
         public int SlideID { get; }
@@ -38,11 +42,15 @@ namespace Microsoft.Office.Interop.PowerPoint
         public MsoTriState FollowMasterBackground { get; set; } = MsoTriState.msoTrue;
         public HeadersFooters HeadersFooters { get; } = new HeadersFootersClass();
 
-        /// <summary>The speaker notes' text.</summary>
-        public string Notes { get; set; } = "";
+        /// <summary>The speaker notes' text: the text of the notes page's body placeholder.</summary>
+        public string Notes
+        {
+            get => _notesBody.TextFrame.TextRange.Text;
+            set => _notesBody.TextFrame.TextRange.Text = value;
+        }
 
         public MsoTriState HasNotesPage => Notes.Length > 0 ? MsoTriState.msoTrue : MsoTriState.msoFalse;
-        public SlideRange NotesPage => new SlideRangeClass(new List<SlideClass> { this });
+        public SlideRange NotesPage { get; }
 
         /// <summary>The slide's design, while the presentation still has it; else the presentation's first design.</summary>
         public Design Design

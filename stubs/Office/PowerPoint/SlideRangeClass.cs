@@ -1,4 +1,5 @@
-// Stand-in for a range of slides; single-slide members act on its first slide, as PowerPoint's do on one.
+// Stand-in for a range of slides; single-slide members act on its first slide, as PowerPoint's do on one. A slide's
+// notes page is such a range with shapes of its own.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,7 +11,13 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         internal readonly List<SlideClass> List;
 
-        internal SlideRangeClass(List<SlideClass> slides) { List = slides; }
+        private readonly ShapesClass _notesShapes;
+
+        internal SlideRangeClass(List<SlideClass> slides, bool notesPage = false)
+        {
+            List = slides;
+            if (notesPage) _notesShapes = new ShapesClass(this);
+        }
 
         private SlideClass First => List.FirstOrDefault() ?? throw new InvalidOperationException("The range holds no slide.");
 
@@ -19,7 +26,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public int SlideID => First.SlideID;
         public int SlideIndex => First.SlideIndex;
         public string Name { get => First.Name; set => First.Name = value; }
-        public Shapes Shapes => First.Shapes;
+        public Shapes Shapes => _notesShapes ?? First.Shapes;
         public Tags Tags => First.Tags;
 
         public void Delete()

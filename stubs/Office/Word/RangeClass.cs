@@ -79,17 +79,17 @@ namespace Microsoft.Office.Interop.Word
             set => Text = value.Text;
         }
 
-        /// <summary>The range drawn as a picture (PNG bytes): its text on white.</summary>
+        /// <summary>The range drawn as a picture (PNG bytes): its text on white, on the first page's text area at 96 pixels an inch.</summary>
         public dynamic EnhMetaFileBits
         {
             get
             {
                 var text = Text.Replace('\r', '\n').Replace("\a", " ");
+                var page = Doc.PageSetup;
+                var size = new System.Drawing.SizeF((page.PageWidth - page.LeftMargin - page.RightMargin) * 96 / 72, (page.PageHeight - page.TopMargin - page.BottomMargin) * 96 / 72);
                 using (var font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSerif, 12))
                 {
-                    System.Drawing.SizeF size;
-                    using (var probe = new System.Drawing.Bitmap(1, 1)) using (var g = System.Drawing.Graphics.FromImage(probe)) size = g.MeasureString(text, font, 600);
-                    using (var bitmap = new System.Drawing.Bitmap(Math.Max(1, (int)Math.Ceiling(size.Width)), Math.Max(1, (int)Math.Ceiling(size.Height))))
+                    using (var bitmap = new System.Drawing.Bitmap(Math.Max(1, (int)size.Width), Math.Max(1, (int)size.Height)))
                     using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
                     using (var stream = new System.IO.MemoryStream())
                     {
