@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Tools;
+using BRINENOR.Addins.PresentationEngine.Extensions;
 using BRINENOR.EngineComponents.Configurations.Application.Languages;
 using BRINENOR.EngineComponents.Configurations.Enums;
 using BRINENOR.EngineComponents.Configurations.Models;
@@ -14,7 +16,9 @@ using BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions;
 using BRINENOR.EngineComponents.ObjectShopper.Engine.Models;
 using BRINENOR.EngineComponents.ObjectShopper.Engine.PowerPointExt;
 using BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions;
+using BRINENOR.EngineComponents.OpenXML.PowerPoint;
 using BRINENOR.EngineComponents.UserInterface;
+using BRINENOR.EngineComponents.UserInterface.Delegates;
 
 namespace BRINENOR.Addins.PresentationEngine
 {
@@ -46,6 +50,9 @@ namespace BRINENOR.Addins.PresentationEngine
         {
             var navigationControl = new NavigationControl(ShopperType.Slide, (IntPtr)Globals.ThisAddIn.Application.ActiveWindow.HWND);
             navigationControl.InsertSlides += SlideNavigation_InsertSlides;
+            navigationControl.ReplaceSlides += SlideNavigation_ReplaceSlides;
+            navigationControl.CopyToActive += SlideNavigation_CopyToActive;
+            navigationControl.CreateFromExisting += SlideNavigation_CreateFromExisting;
             navigationControl.CheckForUpdates += SlideNavigation_CheckForUpdates;
             navigationControl.RevertToOriginal += SlideNavigation_RevertToOriginal;
             navigationControl.SizeChanged += slideNavigationControl_SizeChanged;
@@ -189,28 +196,75 @@ namespace BRINENOR.Addins.PresentationEngine
         /// </summary>
         private void SlideNavigation_InsertSlides(object sender, SlideEventArgs eventArgs)
         {
-            var application = Globals.ThisAddIn.Application;
-            var presentation = application.ActivePresentation;
-            var slideRange = application.GetSelectedSlideRange();
-            var destinationIndex = slideRange != null && slideRange.Count > 0
-                ? slideRange.Cast<Slide>().Max(slide => slide.SlideIndex) + 1
-                : presentation.Slides.Count + 1;
+            InsertSlides(eventArgs.SlidePairs, AfterSelectedSlide(), eventArgs.InsertType, eventArgs.KeepSourceFormated);
+        }
 
-            using (var slideAction = new SlideAction(presentation))
+        /// <summary>
+        /// The slides chosen in the pane take the place of the selected slides; with no slide
+        /// selected nothing is replaced.
+        /// </summary>
+        private void SlideNavigation_ReplaceSlides(object sender, SlideEventArgs eventArgs)
+        {
+            var application = Globals.ThisAddIn.Application;
+            var slideRange = application.GetSelectedSlideRange();
+            if (slideRange == null || slideRange.Count == 0) return;
+
+            var selectedSlides = slideRange.Cast<Slide>().ToList();
+            var destinationIndex = selectedSlides.Min(slide => slide.SlideIndex);
+            InsertSlides(eventArgs.SlidePairs, destinationIndex, eventArgs.InsertType, eventArgs.KeepSourceFormated);
+            foreach (var slide in selectedSlides)
+                UpdateExtensions.DeleteSlide(application.ActivePresentation, slide);
+
+            application.NavigateToSlide(new NavigationOptions { SlideIndex = destinationIndex });
+        }
+
+        /// <summary>
+        /// Every slide of the presentation chosen in the tree goes in after the selected slide.
+        /// </summary>
+        private void SlideNavigation_CopyToActive(object sender, CopyEventArgs eventArgs)
+        {
+            var slidePairs = eventArgs.FilePath.GetSlideIdList()
+                .Select((slideId, index) => new SlidePair(index + 1, eventArgs.FilePath.SlideChecksum(slideId), eventArgs.FilePath));
+            InsertSlides(slidePairs, AfterSelectedSlide(), eventArgs.InsertType, eventArgs.KeepSourceFormatting);
+        }
+
+        /// <summary>
+        /// The presentation chosen in the tree opens as a new, untitled presentation.
+        /// </summary>
+        private void SlideNavigation_CreateFromExisting(object sender, CreateEventArgs eventArgs)
+        {
+            Globals.ThisAddIn.Application.Presentations.Open(eventArgs.FilePath, MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoTrue);
+        }
+
+        private static int AfterSelectedSlide()
+        {
+            var application = Globals.ThisAddIn.Application;
+            var slideRange = application.GetSelectedSlideRange();
+            return slideRange != null && slideRange.Count > 0
+                ? slideRange.Cast<Slide>().Max(slide => slide.SlideIndex) + 1
+                : application.ActivePresentation.Slides.Count + 1;
+        }
+
+        /// <summary>
+        /// The slides go in from the destination index on, in their order.
+        /// </summary>
+        private void InsertSlides(IEnumerable<SlidePair> slidePairs, int destinationIndex, InsertType insertType, bool keepSourceFormatting)
+        {
+            using (var slideAction = new SlideAction(Globals.ThisAddIn.Application.ActivePresentation))
             {
-                foreach (var slidePair in eventArgs.SlidePairs)
+                foreach (var slidePair in slidePairs)
                 {
                     var slide = slideAction.Insert(slidePair.Presentation, new ActionOptions
                     {
                         SourceIndex = slidePair.Index,
                         DestinationIndex = destinationIndex,
-                        InsertType = eventArgs.InsertType,
-                        KeepSourceFormatting = eventArgs.KeepSourceFormated,
+                        InsertType = insertType,
+                        KeepSourceFormatting = keepSourceFormatting,
                         Checksum = slidePair.Checksum
                     });
 
                     if (slide == null) continue;
-                    if (eventArgs.KeepSourceFormated)
+                    if (keepSourceFormatting)
                         slide.AddKeepSourceFormattingTag();
                     destinationIndex++;
                 }

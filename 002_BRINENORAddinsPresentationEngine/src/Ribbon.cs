@@ -797,6 +797,34 @@ namespace BRINENOR.Addins.PresentationEngine
         }
 
         /// <summary>
+        /// The tag manager edits the held tags of the selection when they are of the button's type
+        /// (Slide or Image); they are written back when it closes.
+        /// </summary>
+        public void addTagButton_Click(IRibbonControl control)
+        {
+            var tagType = control.Tag.ToEnum<TagType>();
+            var tagManagerDialog = new TagManagerDialog(TagHolder.TagType == tagType ? TagHolder.Tags : null, tagType);
+            tagManagerDialog.FormClosed += tagManagerDialog_FormClosed;
+            tagManagerDialog.ShowDialog();
+        }
+
+        /// <summary>
+        /// The tag admin edits the selection's tags as text; the text is written back when it closes.
+        /// </summary>
+        public void addTagAsAdmin_Click(IRibbonControl control)
+        {
+            var tagType = control.Tag.ToEnum<TagType>();
+            var tagAdminDialog = new TagAdminDialog(TagHolder.TagType == tagType ? TagHolder.AsString(TagHolder.Tags) : string.Empty);
+            tagAdminDialog.FormClosed += (sender, e) =>
+            {
+                WriteTagsTo(tagType, tagAdminDialog.AdminTags);
+                SetContextMenuEnabled(TagHolder.TagType);
+                SyncNavigationTags();
+            };
+            tagAdminDialog.ShowDialog();
+        }
+
+        /// <summary>
         /// Saves the edited tags for the dialog's tag type. The context menu for that type is
         /// enabled only if at least one tag remains; otherwise both menus are turned off.
         /// </summary>

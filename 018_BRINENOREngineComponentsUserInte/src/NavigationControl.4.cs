@@ -287,11 +287,12 @@ namespace BRINENOR.EngineComponents.UserInterface
 
             var previewPage = sender as PreviewIconsUserControl;
 
-            // Only the first result of each event is loaded, and one LoadItem runs per event.
+            // Every result of the event is loaded: a slide search hands all the matching slides of
+            // one file at once, which are shown as one batch.
             Settings.Instance.OfficeApplication.ApplyAppropriateAction(ShopperType,
-                () => previewPage.LoadItem(searchResult.Results[0]),
-                () => previewPage.LoadItem(searchResult.Results[0]),
-                () => previewPage.LoadItem(searchResult.Results[0]),
+                () => previewPage.FoundSlides(searchResult.Results, true),
+                () => searchResult.Results.ForEach(previewPage.LoadItem),
+                () => searchResult.Results.ForEach(previewPage.LoadItem),
                 null, null);
         }
 

@@ -41,12 +41,12 @@ namespace OfficeHost
 
         public CustomTaskPaneCollection TaskPanes => AddIn?.CustomTaskPanes;
 
-        /// <summary>Opens the files (or a new document), then loads and starts the add-in; false when it failed.</summary>
+        /// <summary>Loads and starts the add-in with a new document, or starts it and then opens the files, as Office
+        /// does; false when it failed.</summary>
         public bool Start(string addIn)
         {
             try
             {
-                foreach (var file in OpenFiles) OpenFile(file);
                 if (OpenFiles.Count == 0)
                 {
                     if (Kind == "powerpoint") ((PowerPoint.Presentations)Application.Presentations).Add();
@@ -54,6 +54,7 @@ namespace OfficeHost
                     else Application.Workbooks.Add();
                 }
                 Load(addIn);
+                foreach (var file in OpenFiles) OpenFile(file);
                 return true;
             }
             catch (Exception e)
@@ -162,7 +163,7 @@ namespace OfficeHost
 
         private RibbonItem Item(XElement element, string group)
         {
-            var control = new RibbonControl((string)element.Attribute("id"), (string)element.Attribute("tag"), Kind == "excel" ? null : (object)Application.ActiveWindow);
+            var control = new RibbonControl((string)element.Attribute("id"), (string)element.Attribute("tag"), () => Kind == "excel" ? null : (object)Application.ActiveWindow);
             var toggle = element.Name.LocalName != "button";
             var item = new RibbonItem
             {
@@ -325,9 +326,15 @@ namespace OfficeHost
 
         public string State() => DocumentState.Of(this);
 
+        /// <summary>Office closing: the add-in's shut-down, then its task panes' controls are disposed.</summary>
         public void Stop()
         {
-            try { AddIn?.Stop(); }
+            var controls = TaskPanes?.Select(pane => pane.Control).ToList();
+            try
+            {
+                AddIn?.Stop();
+                controls?.ForEach(control => control.Dispose());
+            }
             catch (Exception e) { Report("shutdown", e); }
         }
     }

@@ -46,6 +46,33 @@ namespace Tests.PresentationEngine
         }
 
         [Fact]
+        public void TheTagDialogsOfTheContextMenuWriteTheirTagsToTheSelectedSlide()
+        {
+            using (var session = new AddInSession())
+            {
+                var slide = session.Presentation.Slides[1];
+                slide.Name = " #[Sales] " + slide.SlideID;
+                slide.Select();
+
+                session.Run(() => session.Ribbon.addTagButton_Click(session.Control("addTagButton1", "Slide")), dialog =>
+                {
+                    dialog.Controls.Find("addNewTagTextBox", true)[0].Text = "Budget";
+                    ((System.Windows.Forms.Button)dialog.Controls.Find("addNewTagBtn", true)[0]).PerformClick();
+                    dialog.Close();
+                });
+                Assert.Equal(" #[Sales] #[Budget] " + slide.SlideID, slide.Name);
+                Assert.True(session.Ribbon.GetContextMenuEnabled(session.Control("SearchTag1", "Slide")));
+
+                session.Run(() => session.Ribbon.addTagAsAdmin_Click(session.Control("addTagAsAdmin1", "Slide")), dialog =>
+                {
+                    dialog.Controls.Find("tagsTextBox", true)[0].Text = "#*[Region]";
+                    ((System.Windows.Forms.Button)dialog.Controls.Find("saveTagsBtn", true)[0]).PerformClick();
+                });
+                Assert.Equal(" #*[Region] " + slide.SlideID, slide.Name);
+            }
+        }
+
+        [Fact]
         public void BlankSlidesLeftByAMetaTemplateAreOfferedForDeletion()
         {
             using (var session = new AddInSession())

@@ -118,9 +118,9 @@ namespace Tests.PresentationEngine
                 var tabs = Find<SdXtraTabControl>(session.Ribbon.SlideNavigationControl);
                 Assert.Equal("tagsPage", tabs.SelectedTabPage.Name);
                 var result = tabs.SelectedTabPage.Controls.OfType<PreviewIconsUserControl>().Single();
-                session.Wait(20000, () => Items(result).Any());
-                Assert.NotEmpty(Items(result));
-                Assert.All(Items(result), item => Assert.Contains("#[Sales]", item.DescriptionRaw));
+                // every slide of the deck that carries the tag
+                session.Wait(20000, () => Items(result).Count() == 2);
+                Assert.Equal(new[] { "Annual sales", "Sales by region" }, Items(result).Select(i => i.DescriptionOnly.Trim()));
             }
         }
 

@@ -30,7 +30,10 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             var path = Path.GetFullPath(FileName);
             if (!File.Exists(path)) throw new FileNotFoundException("PowerPoint can't open the file.", FileName);
-            var presentation = new PresentationClass(_application, Path.GetFileName(path)) { FullName = path, ReadOnly = ReadOnly };
+            // An untitled one is a new presentation with the file's slides, saved under a name of its own.
+            var untitled = Untitled == MsoTriState.msoTrue;
+            var presentation = new PresentationClass(_application, untitled ? "Presentation" + ++_untitled : Path.GetFileName(path)) { ReadOnly = ReadOnly };
+            if (!untitled) presentation.FullName = path;
             PptxFile.Read(path, presentation, 1, int.MaxValue, 1, true);
             presentation.Saved = MsoTriState.msoTrue;
             _application.Opened(presentation, false, WithWindow != MsoTriState.msoFalse);
