@@ -1,7 +1,7 @@
 // Stand-in for DevExpress's XtraTabControl: a Windows Forms tab control over XtraTabPages. It raises
 // SelectedPageChanged once per real change of the shown page, with the page left; a middle click on the
-// header of a page that shows a close button raises CloseButtonClick. The headers are a line of text high. Skins
-// are not drawn.
+// header of a page that shows a close button raises CloseButtonClick. The headers are a line of text high and show
+// the pages' images. Skins are not drawn.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -88,6 +88,7 @@ namespace DevExpress.XtraTab
                     base.TabPages.Remove(page);
                 for (int i = 0; i < visible.Count; i++)
                 {
+                    ShowImage(visible[i]);
                     if (i < base.TabPages.Count && base.TabPages[i] == visible[i])
                         continue;
                     base.TabPages.Remove(visible[i]);
@@ -101,6 +102,18 @@ namespace DevExpress.XtraTab
                 showingPages = false;
             }
             OnShownPageChanged();
+        }
+
+        /// <summary>Draws the page's image in its header, through the control's image list.</summary>
+        internal void ShowImage(XtraTabPage page)
+        {
+            if (page.Image == null)
+                return;
+            ImageList = ImageList ?? new ImageList();
+            var key = page.Image.GetHashCode().ToString();
+            if (!ImageList.Images.ContainsKey(key))
+                ImageList.Images.Add(key, page.Image);
+            page.ImageIndex = ImageList.Images.IndexOfKey(key);
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e)

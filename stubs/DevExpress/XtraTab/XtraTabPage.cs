@@ -18,7 +18,17 @@ namespace DevExpress.XtraTab
             set { ToolTipText = value; }
         }
 
-        public Image Image { get; set; }
+        private Image image;
+
+        public Image Image
+        {
+            get { return image; }
+            set
+            {
+                image = value;
+                Owner?.ShowImage(this);
+            }
+        }
 
         public DefaultBoolean ShowCloseButton { get; set; } = DefaultBoolean.Default;
 
