@@ -671,7 +671,7 @@ namespace BRINENOR.Updater.ClientLibrary
 
             foreach (var location in connectionLocations.RegistryKeyLocations)
             {
-                string key = SDHelper.PathCombine(location.Key.Name, location.Value);
+                string key = location.Key.Name + @"\" + location.Value;
                 if (regValue.Key.ToLower().Contains(key.ToLower()))
                 {
                     return true;
@@ -689,7 +689,7 @@ namespace BRINENOR.Updater.ClientLibrary
                 pth = System.Text.RegularExpressions.Regex.Escape(pth).Replace("*", "w*");
                 System.Text.RegularExpressions.Regex regEx = new System.Text.RegularExpressions.Regex(pth, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
-                var match = regEx.Match(file.FullDestinationPath);
+                var match = regEx.Match(file.FullDestinationPath.Replace('\\', Path.DirectorySeparatorChar));
                 if (match.Success)
                 {
                     return true;

@@ -72,6 +72,12 @@ namespace BRINENOR.Updater.ContentInitializer
                     else
                         Application.Run(runner);
                 }
+                else if (!runner.AutoExitFlag && runner.MainForm is ProgressForm form && form.Result.Length > 0)
+                {
+                    // An error the run handed to the window is shown as a finished run's result.
+                    form.RunFinished();
+                    Application.Run(runner);
+                }
             }
             catch (ArgumentException ex)
             {

@@ -115,6 +115,31 @@ namespace Tests.Updater
         }
 
         [Fact]
+        public void RenamedFolderTakesTheFiles()
+        {
+            form.Select(Files);
+            Click(form, "Folder", "New folder");
+            Assert.True(form.RenameNode(form.Tree.SelectedNode, "Letters"));
+            form.AddFilesFrom(new[] { UpdaterSandbox.Write(UpdaterSandbox.NewFolder("outside"), "c.txt", "c") });
+            Assert.Equal("c", File.ReadAllText(Path.Combine(Files, "Letters", "c.txt")));
+        }
+
+        /// <summary>The profile folder is renamed beside itself, and a reload finds it there.</summary>
+        [Fact]
+        public void ProfileIsRenamed()
+        {
+            string renamed = Path.Combine(Path.GetDirectoryName(root), "Renamed profile");
+            form.Select(Files);
+            Assert.Empty(ClosingDialogs(() => form.RenameNode(form.Tree.Nodes[0], "Renamed profile")));
+            Assert.False(Directory.Exists(root));
+            Assert.Equal("Renamed profile", Repository.LoadProfileData(Path.Combine(renamed, "profile.xml")).Name);
+
+            Click(form, "Profile", "Clean up empty folders");
+            Assert.Equal("Renamed profile", form.Tree.Nodes.Cast<TreeNode>().Single().Text);
+            Assert.True(File.Exists(Path.Combine(renamed, "files", "Word", "Startup", "a.dotm")));
+        }
+
+        [Fact]
         public void FilesAreAddedCutPastedAndDeleted()
         {
             string startup = Path.Combine(Files, "Word", "Startup");

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Threading;
+using System.Xml.Serialization;
 using BRINENOR.Updater.CommonLibrary.Profile;
+using BRINENOR.Updater.CommonLibrary.Profile.Connection;
 using BRINENOR.Updater.ContentInitializer;
 using Xunit;
 
@@ -61,6 +63,30 @@ namespace Tests.Updater
 
             Start(repository, "--cleanup", "--noui");
             Assert.False(File.Exists(WordStartup("init.dotm")));
+        }
+
+        /// <summary>The preflight installs the connection file the content carries and pulls the repository it names.</summary>
+        [Fact]
+        public void UpdatePullsTheRepositoryAConnectionFileNames()
+        {
+            UpdaterSandbox.Write(profile, @"files\Word\Startup\second.dotm", "second");
+            Start(profile, "--publish", "--noui", "--autoexit");
+            string content = UpdaterSandbox.NewFolder("content");
+            UpdaterSandbox.Write(content, @"files\Word\Startup\content.dotm", "content");
+            string connectionFile = UpdaterSandbox.Write(content, @"files\ApplicationData\ValroTor\SDUP\settings\clientConnection2.xml", "");
+            using (var writer = new StreamWriter(connectionFile))
+                new XmlSerializer(typeof(ClientConnection)).Serialize(writer, Repository.LoadProfileData(Path.Combine(profile, "profile.xml")).Connection);
+            string installed = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ValroTor", "SDUP", "settings", "clientConnection2.xml");
+            try
+            {
+                Start(content, "--update", "--noui", "--autoexit", "--skipvalidation");
+                Assert.Equal("content", File.ReadAllText(WordStartup("content.dotm")));
+                Assert.Equal("second", File.ReadAllText(WordStartup("second.dotm")));
+            }
+            finally
+            {
+                File.Delete(installed);
+            }
         }
 
         [Fact]

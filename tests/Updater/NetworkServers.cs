@@ -30,7 +30,7 @@ namespace Tests.Updater
             return Start("/usr/sbin/proftpd", "-n -q -c {DIR}/proftpd.conf",
                 "proftpd.conf", "ServerType standalone\nDefaultAddress 127.0.0.1\nSocketBindTight on\nPort {PORT}\nUseIPv6 off\n"
                 + "PidFile {DIR}/pid\nScoreboardFile {DIR}/scoreboard\nDelayTable none\nDelayEngine off\nWtmpLog off\nTransferLog none\n"
-                + "SystemLog {DIR}/log\nUseReverseDNS off\nAuthOrder mod_auth_file.c\nAuthUserFile {DIR}/passwd\nRequireValidShell off\nDefaultRoot ~\n",
+                + "SystemLog {DIR}/log\nUseReverseDNS off\nAuthOrder mod_auth_file.c\nAuthUserFile {DIR}/passwd\nRequireValidShell off\nDefaultRoot ~\nAllowOverwrite on\n",
                 "passwd", UserName + ":$1$h9salt$5XMkHlnE.cs2JfIdEXjbI.:" + uid + ":" + gid + "::{ROOT}:/bin/sh\n");
         }
 

@@ -197,6 +197,7 @@ namespace BRINENOR.Updater.Administrator.View
 
         /// <summary>
         /// Gives the node its new path; a profile is shown by its folder's name, a folder by its own.
+        /// The selected node's new path is handed on as the selected folder.
         /// </summary>
         public void Rename(string oldName, string newName)
         {
@@ -205,6 +206,8 @@ namespace BRINENOR.Updater.Administrator.View
             {
                 node.Name = newName;
                 node.Text = Path.GetFileName(node.Parent == null ? Path.GetDirectoryName(newName) : newName);
+                if (node == this.tree.SelectedNode)
+                    SelectedFolderChanged?.Invoke(this, new RepositoryEventArgs(newName));
             }
         }
 

@@ -677,10 +677,11 @@ namespace BRINENOR.Updater.CommonLibrary.Profile
         {
             // The folder uses the sanitized name while Name keeps newName as given. Directory.Move
             // throws if the target exists, and it does so before any in-memory change.
-            string newRootPath = SDHelper.PathCombine(this.rootDirectory, FileManager.GetValidFileName(newName));
+            string newRootPath = SDHelper.PathCombine(new DirectoryInfo(profile.RootPath).Parent.FullName, FileManager.GetValidFileName(newName));
 
-            // move and thereby rename the directory
+            // move and thereby rename the directory; the repository's root is the profile folder
             Directory.Move(profile.RootPath, newRootPath);
+            this.rootDirectory = newRootPath;
 
             // inform the tree before we update the path and name
             OnFolderContentRemoved(CreateFolder(profile.Path));

@@ -107,7 +107,7 @@ namespace BRINENOR.Updater.CommonLibrary.Profile.Connection
                 // ones are not read.
                 foreach (var regKeyName in connectionLocations.DefaultRegistryLocations)
                 {
-                    regValueName = Util.SDHelper.PathCombine(regKeyName.Key.Name, regKeyName.Value);
+                    regValueName = regKeyName.Key.Name + @"\" + regKeyName.Value;
                     regConnection = ClientConnectionHelper.LoadClientConnectionFromRegistry(regValueName);
 
                     if (regConnection != null)

@@ -51,8 +51,8 @@ namespace BRINENOR.Updater.CommonLibrary.Profile.Connection
             // Keys are built from the hive's full name, e.g. HKEY_CURRENT_USER, plus the subkey,
             // which is the form Registry.GetValue takes.
             registryPathNameLocations = new Dictionary<string, string> {
-                { SDHelper.PathCombine(Microsoft.Win32.Registry.CurrentUser.Name, @"SOFTWARE\ValroTor\SDUP"), multipleConnectionPathRegistryName }, 
-                { SDHelper.PathCombine(Microsoft.Win32.Registry.LocalMachine.Name, @"SOFTWARE\ValroTor\SDUP"),  multipleConnectionPathRegistryName}, 
+                { Microsoft.Win32.Registry.CurrentUser.Name + @"\SOFTWARE\ValroTor\SDUP", multipleConnectionPathRegistryName }, 
+                { Microsoft.Win32.Registry.LocalMachine.Name + @"\SOFTWARE\ValroTor\SDUP",  multipleConnectionPathRegistryName}, 
             };
             
             // Used whenever a path registry value is empty.
