@@ -100,7 +100,7 @@ namespace BRINENOR.Updater.CommonLibrary.ClientConfig
             {
                 try
                 {
-                    result = RegistryReader.ReturnApplicationRegistrySetting<int>(Path.Combine(registryLocation.Key.Name, registryLocation.Value), keyName);
+                    result = RegistryReader.ReturnApplicationRegistrySetting<int>(registryLocation.Key.Name + @"\" + registryLocation.Value, keyName);
                     if (result != 0) { return result; }
                 }
                 catch// Ignore and continue
