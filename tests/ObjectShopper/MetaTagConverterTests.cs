@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using BRINENOR.EngineComponents.Configurations.Application.Languages;
 using BRINENOR.EngineComponents.Configurations.Enums;
@@ -14,14 +15,13 @@ using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 namespace Tests.ObjectShopper
 {
     /// <summary>
-    /// The batch conversion of a folder. Converting a presentation registers OLE's message filter
-    /// (Ole32.dll, Windows only), so the runs here end before the first file is converted.
+    /// The batch conversion of a folder's presentations into admin meta presentations.
     /// </summary>
     [Collection("Configurations")]
     public class MetaTagConverterTests
     {
         /// <summary>Runs what the converter posts at once, on the thread that posts it.</summary>
-        private sealed class InlineContext : SynchronizationContext
+        internal sealed class InlineContext : SynchronizationContext
         {
             public override void Post(SendOrPostCallback d, object state) => d(state);
         }
@@ -50,7 +50,7 @@ namespace Tests.ObjectShopper
         }
 
         [Fact]
-        public void A_folder_conversion_counts_the_presentations_below_it_and_stops_when_cancelled()
+        public void A_folder_conversion_tags_the_presentations_below_it_and_stops_when_cancelled()
         {
             Settings.Instance.OfficeApplication = OfficeApplication.PowerPoint;
             Language.LoadLanguage();
@@ -76,6 +76,19 @@ namespace Tests.ObjectShopper
                 Assert.Contains("Total presentations: 2 ( Marked as final: 0 )", completed.Message);
                 Assert.Contains("Succeeded: 0", completed.Message);
                 Assert.Equal(0, application.Presentations.Count);
+
+                (progress, completed) = Convert(folder, false);
+                Assert.Equal(3, progress.Count);
+                Assert.StartsWith("50 " + folder, progress[1]);
+                Assert.StartsWith("100 " + folder, progress[2]);
+                Assert.All(progress.Skip(1), p => Assert.EndsWith(".pptx.........Succeeded", p));
+                Assert.Contains("Succeeded: 2", completed.Message);
+                Assert.Equal(2, application.Presentations.Count);
+                foreach (PowerPoint.Presentation converted in application.Presentations)
+                {
+                    Assert.Equal("AdminMetaPresentation", converted.Tags["AdminMetaPresentation"]);
+                    Assert.NotEmpty(converted.Slides[1].Tags["MetaTag"]);
+                }
 
                 (progress, completed) = Convert(notes, false);
                 Assert.Equal(new[] { "0 Found 0 presentation(s)" }, progress);

@@ -25,9 +25,7 @@ namespace Tests.ObjectShopper
 {
     /// <summary>
     /// Meta templates: presentations whose placeholder slides carry the meta tag of a slide in an
-    /// admin meta presentation of the repositories. A found slide is inserted through
-    /// OpenPresentation, which registers OLE's message filter (Ole32.dll, Windows only); the runs
-    /// here fill no placeholder.
+    /// admin meta presentation of the repositories.
     /// </summary>
     [Collection("Configurations")]
     public class MetaTemplateTests : IDisposable
@@ -84,7 +82,11 @@ namespace Tests.ObjectShopper
             using (var done = new ManualResetEventSlim())
             {
                 manager.Completed += (s, e) => { completed = e; done.Set(); };
-                manager.FillMetaTemplate(template);
+                // what the search posts runs in order, as on PowerPoint's window thread
+                var previous = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new MetaTagConverterTests.InlineContext());
+                try { manager.FillMetaTemplate(template); }
+                finally { SynchronizationContext.SetSynchronizationContext(previous); }
                 Assert.True(done.Wait(30000));
             }
             Assert.False(manager.IsRunning);
@@ -92,26 +94,31 @@ namespace Tests.ObjectShopper
         }
 
         [Fact]
-        public void A_fill_searches_the_repositories_and_reports_or_deletes_the_placeholders_it_cannot_fill()
+        public void A_fill_inserts_the_slides_found_in_the_repositories_and_reports_or_deletes_the_placeholders_it_cannot_fill()
         {
             Directory.CreateDirectory(repository);
             var library = Deck(null, null);
+            library.Slides[1].Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 10, 300, 40).TextFrame.TextRange.Text = "Market share";
             library.Tags.Add("AdminMetaPresentation", "AdminMetaPresentation");
             MetaPresentationTagManager.Instance.ProcessPresentation(library);
+            string market = library.Slides[1].Tags["MetaTag"];
             library.SaveAs(Path.Combine(repository, "library.pptx"));
             library.Close();
             Task.Run(() => ShopperType.Slide.SyncRepositories()).Wait();
 
-            var template = Deck(null, "Market", "Outlook", null);
+            var template = Deck(null, market, "Outlook", null);
             var ids = template.Slides.Cast<PowerPoint.Slide>().Select(s => s.SlideID).ToArray();
-            Assert.Equal(new[] { 2, 3 }, Fill(template).BlankSlides.ToArray());
+            Assert.Equal(new[] { 3 }, Fill(template).BlankSlides.ToArray());
             Assert.Equal(4, template.Slides.Count);
+            Assert.Equal("Market share", template.Slides[2].Shapes[1].TextFrame.TextRange.Text);
+            Assert.Equal(1, application.Presentations.Count);
             var cache = Settings.Instance.CacheRepositories.Has(Settings.Instance.PredefinedRepositories.Single(r => r.Path == repository));
             Assert.True(File.Exists(Path.Combine(cache.CachePath, Path.Combine(repository, "library.pptx").GetIdentifier() + ".xml")));
 
             LoadConfig(new ShopperConfig { DirectoryExistsTimeoutSeconds = 60, AutoDeleteBlankSlides = true });
             Assert.Null(Fill(template).BlankSlides);
-            Assert.Equal(new[] { ids[0], ids[3] }, template.Slides.Cast<PowerPoint.Slide>().Select(s => s.SlideID));
+            Assert.Equal(new[] { ids[0], ids[3] }, new[] { template.Slides[1].SlideID, template.Slides[3].SlideID });
+            Assert.Equal(3, template.Slides.Count);
         }
 
         [Fact]
@@ -144,7 +151,7 @@ namespace Tests.ObjectShopper
         }
 
         [Fact]
-        public void A_meta_template_is_offered_as_a_potx_in_the_last_folder_and_only_meta_templates_are_edited()
+        public void A_deck_is_saved_as_a_meta_template_potx_in_the_last_folder_and_only_meta_templates_are_edited()
         {
             string folder = UpdaterSandbox.NewFolder("templates");
             var deck = Deck(null, "Market");
@@ -162,9 +169,9 @@ namespace Tests.ObjectShopper
                     timer.Tick += (s, e) =>
                     {
                         var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Save As");
-                        if (dialog == null) return;
+                        if (dialog == null || offered != null) return;
                         offered = Controls(dialog).OfType<ComboBox>().Select(c => c.Text).ToArray();
-                        Controls(dialog).OfType<Button>().Single(b => b.Text == "Cancel").PerformClick();
+                        Controls(dialog).OfType<Button>().Single(b => b.Text == "Save").PerformClick();
                     };
                     timer.Start();
                     Assert.True(deck.SaveAsMetaTemplate());
@@ -177,6 +184,16 @@ namespace Tests.ObjectShopper
             }
             Assert.Equal(new[] { "PowerPoint Template (*.potx)", "Quarter.potx", Path.GetFileName(folder) }, offered);
             Assert.Equal(1, application.Presentations.Count);
+
+            var template = application.Presentations.Open(Path.Combine(folder, "Quarter.potx"));
+            Assert.Equal("MetaTemplate", template.Tags["MetaTemplate"]);
+            var placeholder = template.Slides[2];
+            Assert.Equal("Market", placeholder.Tags["MetaTag"]);
+            placeholder.Tags.Delete("SlideEmpty");
+            placeholder.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 10, 300, 40);
+            Assert.True(template.EditExistingMetaTemplate());
+            Assert.Equal(0, template.Slides[2].Shapes.Count);
+            Assert.Equal("Market", template.Slides[2].Tags["MetaTag"]);
         }
 
         static System.Collections.Generic.IEnumerable<Control> Controls(Control parent) =>

@@ -65,6 +65,22 @@ namespace Tests.ObjectShopper
         }
 
         [Fact]
+        public void A_document_s_thumbnail_is_its_first_page_saved_to_the_cache_with_the_file_closed_again()
+        {
+            Settings.Instance.OfficeVersion = OfficeVersion.Office2013;
+            var app = new Word.Application();
+            var letter = Saved(app, "letter.docx", d => d.Content.Text = "Dear reader\r");
+            app.ActiveDocument.Close();
+            app.Documents.Add();
+            var png = Path.Combine(folder, "letter.png");
+
+            using (var image = (System.Drawing.Image)Obsolete("CreateThumbnail", new CacheItem { SourceFile = letter, MapPath = png }, app))
+                Assert.True(image.Height > image.Width);
+            Assert.True(File.Exists(png));
+            Assert.Equal(1, app.Documents.Count);
+        }
+
+        [Fact]
         public void Document_properties_tell_a_file_s_paper_and_orientation_and_leave_Word_with_a_document()
         {
             Settings.Instance.OfficeVersion = OfficeVersion.Office2013;

@@ -23,9 +23,6 @@ namespace Tests.PresentationEngine
     /// <summary>
     /// The slide pane's jobs, from the ribbon's button and context menu as PowerPoint calls them,
     /// over a repository folder (the user's registry value names its parent) with one presentation.
-    /// Opening a presentation that is not open yet registers OLE's message filter (Ole32, Windows
-    /// only), which Mono lacks: the jobs that insert slides take their source from PowerPoint's open
-    /// presentations, as the add-in does, and the failure when it closes them again is Windows'.
     /// </summary>
     [Collection("Configurations")]
     public class SlidePaneTests : IDisposable
@@ -66,6 +63,8 @@ namespace Tests.PresentationEngine
                 var preview = SelectPresentation(session, pane);
 
                 Assert.Equal(new[] { "Annual sales", "Sales by region", "Hiring plan" }, Items(preview).Select(i => i.DescriptionOnly.Trim()));
+                session.Wait(20000, () => Items(preview).All(i => i.HasImage));
+                Assert.All(Items(preview), i => Assert.True(i.HasImage));
             }
         }
 
@@ -75,21 +74,19 @@ namespace Tests.PresentationEngine
             using (var session = new AddInSession())
             using (var window = new Form())
             {
-                var source = Repository(session);
+                Repository(session);
                 var pane = OpenPane(session, window);
                 var preview = SelectPresentation(session, pane);
                 session.Presentation.Slides.Add(2, PowerPoint.PpSlideLayout.ppLayoutBlank);
-                session.App.Presentations.Open(source);
-                session.Presentation.Windows[1].Activate();
                 session.Presentation.Slides[1].Select();
 
                 Find<CheckBox>(preview, c => c.Name == "keepSourceCheckBox").Checked = true;
                 Find<CheckBox>(preview, c => c.Name == "linkToSourceCheckBox").Checked = true;
                 var item = Items(preview).First();
                 Raise(item, "OnClick", EventArgs.Empty);
-                var error = Record.Exception(() => Raise(item, "OnDoubleClick", EventArgs.Empty));
-                Assert.True(error == null || error is DllNotFoundException, error?.ToString());
+                Raise(item, "OnDoubleClick", EventArgs.Empty);
 
+                Assert.Equal(1, session.App.Presentations.Count);
                 Assert.Equal(3, session.Presentation.Slides.Count);
                 var inserted = session.Presentation.Slides[2];
                 Assert.Equal("Annual sales", inserted.Shapes[1].TextFrame.TextRange.Text);
@@ -151,12 +148,10 @@ namespace Tests.PresentationEngine
 
                 // Mono leaves the other windows disabled when a dialog ends by disposing itself; Windows enables them again.
                 window.Enabled = true;
-                session.App.Presentations.Open(source);
-                deck.Windows[1].Activate();
                 slide.Select();
-                var error = Record.Exception(() => Find<SimpleButton>(pane, b => b.Name == "revertOriginalButton").PerformClick());
-                Assert.True(error == null || error is DllNotFoundException, error?.ToString());
+                Find<SimpleButton>(pane, b => b.Name == "revertOriginalButton").PerformClick();
 
+                Assert.Equal(1, session.App.Presentations.Count);
                 var reverted = deck.Slides[1];
                 Assert.Equal("Annual sales", reverted.Shapes[1].TextFrame.TextRange.Text);
                 Assert.NotEmpty(reverted.Tags["GuidProperty"]);
