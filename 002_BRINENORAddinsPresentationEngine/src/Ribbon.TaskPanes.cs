@@ -6,6 +6,7 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Tools;
 using BRINENOR.Addins.PresentationEngine.Extensions;
+using BRINENOR.EngineComponents.Configurations.Application.Business;
 using BRINENOR.EngineComponents.Configurations.Application.Languages;
 using BRINENOR.EngineComponents.Configurations.Enums;
 using BRINENOR.EngineComponents.Configurations.Models;
@@ -101,6 +102,8 @@ namespace BRINENOR.Addins.PresentationEngine
 
             customTaskPane.Visible = true;
             customTaskPane.VisibleChanged += TaskPane_VisibleChanged;
+            // The window's panes are reloaded when it gets the focus again (WindowGotFocus).
+            WindowHandlerManager.AddWindowHandler();
         }
 
         /// <summary>

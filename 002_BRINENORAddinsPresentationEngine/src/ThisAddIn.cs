@@ -11,6 +11,7 @@ using BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions;
 using BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTemplate;
 using BRINENOR.EngineComponents.ObjectShopper.Engine.PowerPointExt;
 using BRINENOR.EngineComponents.ObjectShopper.Extensions.Common;
+using BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions;
 using BRINENOR.EngineComponents.ObjectShopper.Tags;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
@@ -19,8 +20,8 @@ namespace BRINENOR.Addins.PresentationEngine
     /// <summary>
     /// The add-in's start, as VSTO generates it: PowerPoint hands over its Application; the add-in
     /// loads its settings and texts, gives PowerPoint its ribbon (Ribbon's XML) and follows the
-    /// selection (the tags the context menu searches by) and the presentations opened or made from a
-    /// meta template (whose slides are filled from the repositories).
+    /// selection (the tags the context menu searches by, shown in a notice) and the presentations
+    /// opened or made from a meta template (whose slides are filled from the repositories).
     /// </summary>
     public sealed partial class ThisAddIn : AddInBase
     {
@@ -115,6 +116,9 @@ namespace BRINENOR.Addins.PresentationEngine
                 tagHolder.TagType = found > 0 ? tagType : TagType.None;
                 CurrentRibbon.SetContextMenuEnabled(tagHolder.TagType);
                 CurrentRibbon.SyncNavigationTags();
+                // The tags found are shown in a notice on the window, unless the user turned it off.
+                if (tagHolder.TagType != TagType.None && !Settings.Instance.DontShowTagNotification)
+                    CurrentRibbon.ShowNotificationDialog(Application.ActiveWindow, tagHolder.TagType, TagHolder.AsString(tagHolder.Tags));
 
                 // The slide pane's revert acts on the selected slides that are linked to a source.
                 var slideRange = Application.GetSelectedSlideRange();
@@ -139,6 +143,9 @@ namespace BRINENOR.Addins.PresentationEngine
             }
 
             CurrentRibbon.SetButtonsEnabled(true);
+            // An admin meta presentation says so in its window.
+            if (presentation.IsAdminMetaPresentation())
+                CurrentRibbon.ShowPowerAdminNotification(presentation.Windows[1]);
             // Its linked slides can be checked for updates of their sources.
             CurrentRibbon.EnableUpdate = presentation.Slides.Range().HasAnyLinkToSourceTag();
 

@@ -101,6 +101,74 @@ namespace Tests.PresentationEngine
         }
 
         [Fact]
+        public void ReplacingPutsTheChosenSlideInPlaceOfTheSelectedOne()
+        {
+            using (var session = new AddInSession())
+            using (var window = new Form())
+            {
+                Repository(session);
+                var pane = OpenPane(session, window);
+                var preview = SelectPresentation(session, pane);
+                session.Presentation.Slides.Add(2, PowerPoint.PpSlideLayout.ppLayoutBlank);
+                session.Presentation.Slides[1].Select();
+
+                Raise(Items(preview).ElementAt(1), "OnClick", EventArgs.Empty);
+                Find<MenuStrip>(preview, m => m.Name == "handleMenuStrip").Items["replaceObjectMenuItem"].PerformClick();
+
+                Assert.Equal(2, session.Presentation.Slides.Count);
+                Assert.Equal("Sales by region", session.Presentation.Slides[1].Shapes[1].TextFrame.TextRange.Text);
+            }
+        }
+
+        [Fact]
+        public void TheTreesEntriesCopyAPresentationToTheActiveOneAndOpenACopyOfIt()
+        {
+            using (var session = new AddInSession())
+            using (var window = new Form())
+            {
+                var source = Repository(session);
+                var tree = Find<TreeView>(OpenPane(session, window));
+                var node = Nodes(tree.Nodes).Single(n => n.Text == "sales.pptx");
+                Raise(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Right, 1, 0, 0));
+                session.Presentation.Slides[1].Select();
+
+                node.ContextMenuStrip.Items["copyToActivePresentationMenuItem"].PerformClick();
+                Assert.Equal(new[] { "Annual sales", "Sales by region", "Hiring plan" },
+                    session.Presentation.Slides.Cast<PowerPoint.Slide>().Skip(1).Select(s => s.Shapes[1].TextFrame.TextRange.Text));
+
+                node.ContextMenuStrip.Items["openAsCopyMenuItem"].PerformClick();
+                var copy = session.App.ActivePresentation;
+                Assert.NotEqual(source, copy.FullName);
+                Assert.Equal(3, copy.Slides.Count);
+            }
+        }
+
+        [Fact]
+        public void ATaggedSelectionAndAnAdminMetaPresentationShowTheirNotices()
+        {
+            using (var session = new AddInSession())
+            {
+                Repository(session);
+                var slide = session.Presentation.Slides[1];
+                slide.Name = " #[Sales] " + slide.SlideID;
+                slide.Select();
+
+                // the tag notice's search opens the pane's tags tab
+                Find<Button>(Application.OpenForms.OfType<TagNotificationDialog>().Last(), b => b.Name == "searchByTagBtn").PerformClick();
+                Assert.Equal("tagsPage", Find<SdXtraTabControl>(session.Ribbon.SlideNavigationControl).SelectedTabPage.Name);
+
+                var admin = session.App.Presentations.Add();
+                admin.Tags.Add("AdminMetaPresentation", "1");
+                admin.SaveAs(Path.Combine(session.Folder, "admin.pptx"));
+                admin.Close();
+                session.App.Presentations.Open(Path.Combine(session.Folder, "admin.pptx"));
+                var bar = Application.OpenForms.OfType<PowerAdminNotification>().Single();
+                Assert.True(bar.Visible);
+                bar.Dispose();
+            }
+        }
+
+        [Fact]
         public void SearchingATagFromTheContextMenuOpensTheTagsTabWithItsSlides()
         {
             using (var session = new AddInSession())
