@@ -23,6 +23,8 @@ namespace Tests.PresentationEngine
             Folder = Path.Combine(Path.GetTempPath(), "pe-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
             // PowerPoint calls the add-in on its window thread, where asynchronous work reports back.
+            // A form made during the session must not put Mono's Windows Forms context in its place.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             previousContext = System.Threading.SynchronizationContext.Current;
             previousApplication = BRINENOR.EngineComponents.Configurations.Models.Settings.Instance.Application;
             previousVersion = BRINENOR.EngineComponents.Configurations.Models.Settings.Instance.OfficeVersion;
@@ -124,6 +126,7 @@ namespace Tests.PresentationEngine
             AddIn.Stop();
             foreach (var presentation in App.Presentations.Cast<PowerPoint.Presentation>().ToList()) presentation.Close();
             System.Threading.SynchronizationContext.SetSynchronizationContext(previousContext);
+            WindowsFormsSynchronizationContext.AutoInstall = true;
             BRINENOR.EngineComponents.Configurations.Models.Settings.Instance.Application = previousApplication;
             BRINENOR.EngineComponents.Configurations.Models.Settings.Instance.OfficeVersion = previousVersion;
             try { Directory.Delete(Folder, true); } catch (IOException) { }
