@@ -74,11 +74,7 @@ namespace Tests.PresentationEngine
             using (var session = new AddInSession())
             using (var window = new Form())
             {
-                Repository(session);
-                var pane = OpenPane(session, window);
-                var preview = SelectPresentation(session, pane);
-                session.Presentation.Slides.Add(2, PowerPoint.PpSlideLayout.ppLayoutBlank);
-                session.Presentation.Slides[1].Select();
+                var preview = SalesBesideTwoSlides(session, window);
 
                 Find<CheckBox>(preview, c => c.Name == "keepSourceCheckBox").Checked = true;
                 Find<CheckBox>(preview, c => c.Name == "linkToSourceCheckBox").Checked = true;
@@ -103,11 +99,7 @@ namespace Tests.PresentationEngine
             using (var session = new AddInSession())
             using (var window = new Form())
             {
-                Repository(session);
-                var pane = OpenPane(session, window);
-                var preview = SelectPresentation(session, pane);
-                session.Presentation.Slides.Add(2, PowerPoint.PpSlideLayout.ppLayoutBlank);
-                session.Presentation.Slides[1].Select();
+                var preview = SalesBesideTwoSlides(session, window);
 
                 Raise(Items(preview).ElementAt(1), "OnClick", EventArgs.Empty);
                 Find<MenuStrip>(preview, m => m.Name == "handleMenuStrip").Items["replaceObjectMenuItem"].PerformClick();
@@ -261,6 +253,16 @@ namespace Tests.PresentationEngine
         }
 
         /// <summary>Clicks sales.pptx in the repository tree; its slides come on the preview tab.</summary>
+        /// <summary>The pane shows sales.pptx's slides; the active presentation has two slides and the first is selected.</summary>
+        private static PreviewIconsUserControl SalesBesideTwoSlides(AddInSession session, Form window)
+        {
+            Repository(session);
+            var preview = SelectPresentation(session, OpenPane(session, window));
+            session.Presentation.Slides.Add(2, PowerPoint.PpSlideLayout.ppLayoutBlank);
+            session.Presentation.Slides[1].Select();
+            return preview;
+        }
+
         private static PreviewIconsUserControl SelectPresentation(AddInSession session, NavigationControl pane)
         {
             var tree = Find<TreeView>(pane);
