@@ -9,12 +9,15 @@ using BRINENOR.EngineComponents.Configurations.Extensions;
 using BRINENOR.EngineComponents.Configurations.Models;
 using BRINENOR.EngineComponents.Configurations.Search.Enums;
 using BRINENOR.EngineComponents.Configurations.Search.Models;
+using BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions;
 using BRINENOR.EngineComponents.SearchEngine.Core;
 using BRINENOR.EngineComponents.SearchEngine.Core.Queries;
 using BRINENOR.EngineComponents.SearchEngine.Core.Results;
 using DocumentFormat.OpenXml.Presentation;
+using Microsoft.Office.Core;
 using Tests.OpenXML;
 using Xunit;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
 namespace Tests.SearchEngine
 {
@@ -71,6 +74,22 @@ namespace Tests.SearchEngine
             var hits = found.Select(f => Path.GetFileName(f.FileName) + ":" + f.Id + ":" + f.Rank).OrderBy(h => h).ToList();
             Assert.Equal(new[] { "other.pptx:256:2", "sales.pptx:256:1", "sales.pptx:257:2" }, hits);
             Assert.True(File.Exists(Path.Combine(folder, "cache", Path.Combine(folder, "repository", "sales.pptx").GetIdentifier() + ".xml")));
+        }
+
+        [Fact]
+        public void Slide_tag_search_finds_a_tag_written_to_the_slide_s_notes()
+        {
+            Settings.Instance.CacheRepositories.Add(new Cache
+            {
+                Repository = Repository.Custom, Identifier = repository.Path.GetIdentifier(), CachePath = Path.Combine(folder, "cache")
+            });
+            var presentation = new PowerPoint.Application().Presentations.Add(MsoTriState.msoFalse);
+            presentation.Slides.Add(1, PowerPoint.PpSlideLayout.ppLayoutText).AddTagsToSlide("#[forecast]");
+            presentation.SaveAs(Path.Combine(folder, "repository", "tagged.pptx"));
+
+            var found = Search(ShopperType.Slide, "#[forecast]", SearchIn.Metatag, true);
+
+            Assert.Equal("tagged.pptx", Path.GetFileName(Assert.Single(found).FileName));
         }
 
         [Fact]

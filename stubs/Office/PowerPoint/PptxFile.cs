@@ -1,5 +1,5 @@
 // Stand-in's .pptx reader and writer (through DocumentFormat.OpenXml): slides with their shapes (name, place, size,
-// alternative text, text, tags, pictures), slide and presentation tags, speaker notes.
+// alternative text, text, tags, pictures), slide and presentation tags, speaker notes (the notes slide's body text).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -143,7 +143,12 @@ namespace Microsoft.Office.Interop.PowerPoint
                     {
                         var notesPart = slidePart.AddNewPart<NotesSlidePart>();
                         var notesTree = EmptyTree();
-                        notesTree.Append(TextShape(2, "Notes", "", new P.PlaceholderShape { Type = P.PlaceholderValues.Body }, slide.Notes));
+                        notesTree.Append(TextShape(2, "Notes", "", new P.PlaceholderShape { Type = P.PlaceholderValues.Body, Index = 1U }, slide.Notes));
+                        // As PowerPoint lays a notes slide out: the slide number's placeholder, with its field, after the body.
+                        var number = TextShape(3, "Slide Number", "", new P.PlaceholderShape { Type = P.PlaceholderValues.SlideNumber, Size = P.PlaceholderSizeValues.Quarter, Index = 5U }, "");
+                        number.TextBody.RemoveAllChildren<A.Paragraph>();
+                        number.TextBody.Append(new A.Paragraph(new A.Field(new A.Text(slide.SlideNumber.ToString())) { Id = Guid.NewGuid().ToString("B").ToUpperInvariant(), Type = "slidenum" }));
+                        notesTree.Append(number);
                         notesPart.NotesSlide = new P.NotesSlide(new P.CommonSlideData(notesTree));
                     }
                     slideIds.Append(new P.SlideId { Id = (uint)slide.SlideID, RelationshipId = part.GetIdOfPart(slidePart) });
