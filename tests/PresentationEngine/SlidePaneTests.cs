@@ -158,6 +158,25 @@ namespace Tests.PresentationEngine
         }
 
         [Fact]
+        public void TheTagNoticeSaysWhetherTheSlideOrTheShapeCarriesTheTags()
+        {
+            using (var session = new AddInSession())
+            {
+                var slide = session.Presentation.Slides[1];
+                slide.Name = " #[Sales] " + slide.SlideID;
+                slide.Select();
+                Assert.Equal("This slide contains tags. Search button to find relevant slides.", Notice());
+
+                var shape = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 10, 300, 40);
+                shape.Name = " #[Logo] Picture";
+                shape.Select();
+                Assert.Equal("This shape contains tags. Search button to find relevant images.", Notice());
+            }
+
+            string Notice() => Find<Control>(Application.OpenForms.OfType<TagNotificationDialog>().Last(), c => c.Name == "messageLabel").Text;
+        }
+
+        [Fact]
         public void SearchingATagFromTheContextMenuOpensTheTagsTabWithItsSlides()
         {
             using (var session = new AddInSession())

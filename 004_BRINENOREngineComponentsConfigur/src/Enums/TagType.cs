@@ -1,6 +1,7 @@
 namespace BRINENOR.EngineComponents.Configurations.Enums
 {
-    /// <summary>What a tag is attached to, or which part of a tag is meant.</summary>
+    /// <summary>What a tag is attached to, or which part of a tag is meant. A slide's tags are its
+    /// attribute set and a picture's its identifier: those names share the value.</summary>
     public enum TagType
     {
         None = 0,
@@ -10,9 +11,9 @@ namespace BRINENOR.EngineComponents.Configurations.Enums
         Field,
         Control,
         Image,
-        AttributeSet,
-        Identifier,
-        CaptureCollection,
+        AttributeSet = Slide,
+        Identifier = Image,
+        CaptureCollection = Image + 1,
         Source
     }
 }
