@@ -177,6 +177,33 @@ namespace Tests.PresentationEngine
         }
 
         [Fact]
+        public void ARepositoryAddedInThePaneCanBeDeletedThere()
+        {
+            using (var session = new AddInSession())
+            using (var window = new Form())
+            {
+                Repository(session);
+                var folder = Tests.Updater.UpdaterSandbox.NewFolder("customers");
+                session.SavePresentation(Path.Combine(folder, "customers.pptx"), "Customer deck");
+                var pane = OpenPane(session, window);
+                Find<HintTextBox>(pane, b => b.Name == "repositoryNameBox").Text = "Customers";
+
+                // the folder is chosen in the folder dialog and confirmed
+                session.Run(() => Find<SimpleButton>(pane, b => b.Name == "addRepositoryBtn").PerformClick(), dialog =>
+                {
+                    ((FolderBrowserDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).SelectedPath = folder;
+                    Find<Button>(dialog, b => b.Text == "OK").PerformClick();
+                });
+                Assert.Equal("Customers", Find<ComboBox>(pane, c => c.Name == "repositoryComboBox").Text);
+                var delete = Find<SimpleButton>(pane, b => b.Name == "deleteRepositoryBtn");
+                Assert.True(delete.Enabled);
+
+                session.Run(() => delete.PerformClick());
+                Assert.DoesNotContain(BRINENOR.EngineComponents.Configurations.Models.Settings.Instance.CustomRepositories, r => r.Path == folder);
+            }
+        }
+
+        [Fact]
         public void SearchingATagFromTheContextMenuOpensTheTagsTabWithItsSlides()
         {
             using (var session = new AddInSession())

@@ -47,8 +47,11 @@ namespace BRINENOR.EngineComponents.CommonLibrary.Enums
         PredefinedLocalMachine = LocalMachine,
         PredefinedOptional = PriorityFolder,
         PredefinedAllUsers,
-        UserDefined,
-        Unknown,
+        /// <summary>
+        /// A repository the user added: a custom one.
+        /// </summary>
+        UserDefined = Custom,
+        Unknown = PredefinedAllUsers + 1,
         Local,
         Empty
     }    
