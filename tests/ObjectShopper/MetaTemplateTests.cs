@@ -122,6 +122,24 @@ namespace Tests.ObjectShopper
         }
 
         [Fact]
+        public void A_fill_searches_the_slide_repositories_that_no_pane_has_loaded()
+        {
+            Directory.CreateDirectory(repository);
+            var library = Deck(new string[1]);
+            library.Slides[1].Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 10, 300, 40).TextFrame.TextRange.Text = "Outlook";
+            library.Tags.Add("AdminMetaPresentation", "AdminMetaPresentation");
+            MetaPresentationTagManager.Instance.ProcessPresentation(library);
+            string outlook = library.Slides[1].Tags["MetaTag"];
+            library.SaveAs(Path.Combine(repository, "library.pptx"));
+            library.Close();
+            Settings.Instance.PredefinedRepositories.Clear();
+
+            var template = Deck(outlook);
+            Assert.Null(Fill(template).BlankSlides);
+            Assert.Equal("Outlook", template.Slides[1].Shapes[1].TextFrame.TextRange.Text);
+        }
+
+        [Fact]
         public void Custom_data_holds_the_links_to_source_slides_by_name()
         {
             var deck = Deck(null, null);

@@ -7,6 +7,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTemplate
     using Configurations.Enums;
     using Configurations.Models;
     using Configurations.Search.Enums;
+    using ObjectShopper.Business;
     using ObjectShopper.Engine.Actions;
     using ObjectShopper.Engine.Models;
     using ObjectShopper.Extensions.PPExtensions;
@@ -112,7 +113,9 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTemplate
             remainingMetaTags = new Dictionary<int, string>(metaTags);
 
             // Clearing first stops repositories from earlier fills from piling up, and settings
-            // are reread so changes apply.
+            // are reread so changes apply. The slide repositories are synced first: only the slide
+            // pane loads them, and it may not be open.
+            ShopperType.Slide.SyncRepositories();
             config.SearchLocations.Clear();
             config.SearchLocations.AddRange(Configurations.Models.Settings.Instance.PredefinedRepositories);
             config.SearchLocations.AddRange(Configurations.Models.Settings.Instance.CustomRepositories);
