@@ -266,6 +266,12 @@ namespace OfficeHost
                 Console.Error.WriteLine("no ribbon control " + control);
                 return false;
             }
+            return Press(item);
+        }
+
+        /// <summary>Presses a ribbon control or a menu's entry itself, as Office hands the control to its callback.</summary>
+        public bool Press(RibbonItem item)
+        {
             try
             {
                 item.Press();
@@ -273,7 +279,7 @@ namespace OfficeHost
             }
             catch (Exception e)
             {
-                Report(control, e);
+                Report(item.Id, e);
                 return false;
             }
         }

@@ -49,7 +49,7 @@ namespace OfficeHost
                     if (item.Content != null)
                     {
                         var menu = new ContextMenuStrip();
-                        foreach (var entry in item.Content()) menu.Items.Add(entry.Label(), null, (s2, e2) => { _host.Press(entry.Id); Refresh(); });
+                        foreach (var entry in item.Content()) menu.Items.Add(entry.Label(), null, (s2, e2) => { _host.Press(entry); Refresh(); });
                         menu.Show(button, 0, button.Height);
                         return;
                     }
