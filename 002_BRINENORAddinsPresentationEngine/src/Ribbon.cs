@@ -25,6 +25,8 @@ using BRINENOR.EngineComponents.Configurations.Models;
 using Settings = BRINENOR.EngineComponents.Configurations.Models.Settings;
 using BRINENOR.EngineComponents.CommonLibrary.Logging;
 using BRINENOR.EngineComponents.ObjectShopper.Engine;
+using BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions;
+using BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTags;
 using BRINENOR.EngineComponents.ObjectShopper.Extensions.Common;
 using BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions;
 using BRINENOR.EngineComponents.ObjectShopper.Managers;
@@ -32,6 +34,7 @@ using BRINENOR.EngineComponents.ObjectShopper.Tags;
 using BRINENOR.EngineComponents.UserInterface;
 using BRINENOR.EngineComponents.UserInterface.Delegates;
 using BRINENOR.EngineComponents.UserInterface.Dialogs;
+using BRINENOR.EngineComponents.UserInterface.Dialogs.NewFolderBrowser;
 using BRINENOR.EngineComponents.UserInterface.Helpers;
 using BRINENOR.EngineComponents.VSTOContrib.Extensions;
 
@@ -515,6 +518,101 @@ namespace BRINENOR.Addins.PresentationEngine
             if (control.Id == ConvertMarkAsFinalId)
             {
                 convertMarkAsFinal = pressed;
+            }
+        }
+
+        /// <summary>
+        /// The active presentation is saved as a meta template where the user chooses.
+        /// </summary>
+        public void saveMetaPresentationButton_Click(IRibbonControl control)
+        {
+            Globals.ThisAddIn.Application.ActivePresentation.SaveAsMetaTemplate();
+        }
+
+        /// <summary>
+        /// Converts the active presentation's file, or a folder the user picks (starting at the
+        /// active presentation's folder), to admin meta presentations; presentations marked as final
+        /// only when the check box is ticked. The converter opens presentations itself, so the
+        /// add-in's events are off until its results dialog is closed.
+        /// </summary>
+        public void convertButton_Click(IRibbonControl control)
+        {
+            var application = Globals.ThisAddIn.Application;
+            var pathToConvert = application.ActivePresentation.FullName;
+
+            if (control.Id == ConvertFolderId)
+            {
+                var folderDialog = new FolderSelectDialog { InitialDirectory = System.IO.Path.GetDirectoryName(pathToConvert) };
+                if (!folderDialog.ShowDialog((IntPtr)application.HWND))
+                    return;
+
+                pathToConvert = folderDialog.FileName;
+            }
+
+            var converter = new MetaTagConverter();
+            var convertResultDialog = new ConvertResultsDialog(converter);
+            convertResultDialog.FormClosed += convertResultDialog_FormClosed;
+
+            Globals.ThisAddIn.DetachEvents();
+            convertResultDialog.Show();
+            converter.ConvertAsync(pathToConvert, convertMarkAsFinal);
+        }
+
+        /// <summary>
+        /// Copy puts the selected slide's meta tag on the clipboard; Cut also takes it off the
+        /// slide, which gets a new one. Paste puts the copied meta tag on the selected slide, after
+        /// asking when it has one; a tag that then stands twice in the open admin meta
+        /// presentations is shown and the slide's own tag is put back.
+        /// </summary>
+        public void metaTagButton_Click(IRibbonControl control)
+        {
+            var slide = Globals.ThisAddIn.Application.ActiveWindow.Selection.CurrentSlide();
+            if (slide == null)
+                return;
+
+            var tagManager = MetaPresentationTagManager.Instance;
+            var slideTag = slide.Tags["MetaTag"];
+
+            switch (control.Id)
+            {
+                case MetaTagCopyButtonId:
+                case MetaTagCutButtonId:
+                    if (string.IsNullOrEmpty(slideTag))
+                    {
+                        ExceptionManager.ShowWarning(Language.CurrentLanguage(ShopperType.Slide, "CMContextMenu_MetaTagNotCopyed"));
+                        return;
+                    }
+
+                    Clipboard.SetText(slideTag);
+                    if (control.Id == MetaTagCutButtonId)
+                        tagManager.ProcessSlide(slide, MetaAction.PasteOnOriginalSlideAfterRemove);
+                    break;
+
+                case MetaTagPasteButtonId:
+                    var metaTag = Clipboard.ContainsText() ? Clipboard.GetText() : null;
+                    if (string.IsNullOrEmpty(metaTag))
+                    {
+                        ExceptionManager.ShowWarning(Language.CurrentLanguage(ShopperType.Slide, "CMContextMenu_MetaTagNotCopyed"));
+                        return;
+                    }
+                    if (!Guid.TryParse(metaTag, out _))
+                    {
+                        ExceptionManager.ShowWarning(Language.CurrentLanguage(ShopperType.Slide, "CMContextMenu_MetaTagInvalid"));
+                        return;
+                    }
+                    if (!string.IsNullOrEmpty(slideTag) &&
+                        !ExceptionManager.ShowYesNoConfirmationDialog(Language.CurrentLanguage(ShopperType.Slide, "CMContextMenu_MetaTagExistsWarning")))
+                        return;
+
+                    // Undo puts the tag given on the slide: the pasted one, and on a duplicate its own again.
+                    tagManager.ProcessSlide(slide, MetaAction.Undo, metaTag);
+                    var duplicate = tagManager.IsDuplicateMetaTag(metaTag);
+                    if (duplicate.Item1)
+                    {
+                        ExceptionManager.ShowWarning(duplicate.Item2);
+                        tagManager.ProcessSlide(slide, MetaAction.Undo, slideTag);
+                    }
+                    break;
             }
         }
 

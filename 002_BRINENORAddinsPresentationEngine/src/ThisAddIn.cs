@@ -8,6 +8,7 @@ using BRINENOR.EngineComponents.Configurations.Application.Languages;
 using BRINENOR.EngineComponents.Configurations.Enums;
 using BRINENOR.EngineComponents.Configurations.Models;
 using BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions;
+using BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTags;
 using BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTemplate;
 using BRINENOR.EngineComponents.ObjectShopper.Engine.PowerPointExt;
 using BRINENOR.EngineComponents.ObjectShopper.Extensions.Common;
@@ -83,7 +84,22 @@ namespace BRINENOR.Addins.PresentationEngine
 
             Application.PresentationOpen += Application_PresentationOpen;
             Application.AfterNewPresentation += Application_PresentationOpen;
+            Application.PresentationCloseFinal += Application_PresentationCloseFinal;
             Settings.Instance.ArePresentationOpenCloseEventAttached = true;
+        }
+
+        /// <summary>
+        /// Stops following the selection and the presentations opened, made and closed, while the
+        /// add-in opens presentations itself (a conversion to meta presentations); AttachEvents
+        /// follows them again.
+        /// </summary>
+        public void DetachEvents()
+        {
+            Application.WindowSelectionChange -= Application_WindowSelectionChange;
+            Application.PresentationOpen -= Application_PresentationOpen;
+            Application.AfterNewPresentation -= Application_PresentationOpen;
+            Application.PresentationCloseFinal -= Application_PresentationCloseFinal;
+            Settings.Instance.ArePresentationOpenCloseEventAttached = false;
         }
 
         /// <summary>
@@ -143,9 +159,13 @@ namespace BRINENOR.Addins.PresentationEngine
             }
 
             CurrentRibbon.SetButtonsEnabled(true);
-            // An admin meta presentation says so in its window.
+            // An admin meta presentation says so in its window; its slides' meta tags are kept unique
+            // with those of the other open ones.
             if (presentation.IsAdminMetaPresentation())
+            {
+                MetaPresentationTagManager.Instance.Add(presentation);
                 CurrentRibbon.ShowPowerAdminNotification(presentation.Windows[1]);
+            }
             // Its linked slides can be checked for updates of their sources.
             CurrentRibbon.EnableUpdate = presentation.Slides.Range().HasAnyLinkToSourceTag();
 
@@ -158,6 +178,11 @@ namespace BRINENOR.Addins.PresentationEngine
                 metaTemplateManager.Completed += (sender, e) => CurrentRibbon.StartNotifTimer(e.BlankSlides);
             }
             metaTemplateManager.FillMetaTemplate(presentation);
+        }
+
+        private void Application_PresentationCloseFinal(PowerPoint.Presentation presentation)
+        {
+            MetaPresentationTagManager.Instance.Remove(presentation);
         }
     }
 }
