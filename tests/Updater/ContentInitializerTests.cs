@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Xml.Serialization;
 using BRINENOR.Updater.CommonLibrary.Profile;
@@ -58,8 +59,15 @@ namespace Tests.Updater
             Start(repository, "--sign");
             Assert.True(File.Exists(Path.Combine(repository, "settings", "sign.sdsf")));
 
+            var publisher = new X509Certificate2(BRINENOR.Updater.CommonLibrary.Properties.Resources.PK);
+            var trusted = new X509Store(StoreName.TrustedPublisher, StoreLocation.CurrentUser);
+            trusted.Open(OpenFlags.ReadWrite);
+            trusted.Remove(publisher);
+            trusted.Close();
             Start(repository, "--update", "--noui", "--autoexit");
             Assert.Equal("init", File.ReadAllText(WordStartup("init.dotm")));
+            trusted.Open(OpenFlags.ReadOnly);
+            Assert.NotEmpty(trusted.Certificates.Find(X509FindType.FindByThumbprint, publisher.Thumbprint, false));
 
             Start(repository, "--cleanup", "--noui");
             Assert.False(File.Exists(WordStartup("init.dotm")));
