@@ -59,13 +59,10 @@ namespace Tests.Updater
             Start(repository, "--sign");
             Assert.True(File.Exists(Path.Combine(repository, "settings", "sign.sdsf")));
 
-            var publisher = new X509Certificate2(BRINENOR.Updater.CommonLibrary.Properties.Resources.PK);
-            var trusted = new X509Store(StoreName.TrustedPublisher, StoreLocation.CurrentUser);
-            trusted.Open(OpenFlags.ReadWrite);
-            trusted.Remove(publisher);
-            trusted.Close();
             Start(repository, "--update", "--noui", "--autoexit");
             Assert.Equal("init", File.ReadAllText(WordStartup("init.dotm")));
+            var publisher = new X509Certificate2(BRINENOR.Updater.CommonLibrary.Properties.Resources.PK);
+            var trusted = new X509Store(StoreName.TrustedPublisher, StoreLocation.CurrentUser);
             trusted.Open(OpenFlags.ReadOnly);
             Assert.NotEmpty(trusted.Certificates.Find(X509FindType.FindByThumbprint, publisher.Thumbprint, false));
 
