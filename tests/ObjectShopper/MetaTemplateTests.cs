@@ -104,7 +104,7 @@ namespace Tests.ObjectShopper
             string market = library.Slides[1].Tags["MetaTag"];
             library.SaveAs(Path.Combine(repository, "library.pptx"));
             library.Close();
-            Task.Run(() => ShopperType.Slide.SyncRepositories()).Wait();
+            Settings.Instance.PredefinedRepositories.Clear();
 
             var template = Deck(null, market, "Outlook", null);
             var ids = template.Slides.Cast<PowerPoint.Slide>().Select(s => s.SlideID).ToArray();
@@ -119,24 +119,6 @@ namespace Tests.ObjectShopper
             Assert.Null(Fill(template).BlankSlides);
             Assert.Equal(new[] { ids[0], ids[3] }, new[] { template.Slides[1].SlideID, template.Slides[3].SlideID });
             Assert.Equal(3, template.Slides.Count);
-        }
-
-        [Fact]
-        public void A_fill_searches_the_slide_repositories_that_no_pane_has_loaded()
-        {
-            Directory.CreateDirectory(repository);
-            var library = Deck(new string[1]);
-            library.Slides[1].Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 10, 300, 40).TextFrame.TextRange.Text = "Outlook";
-            library.Tags.Add("AdminMetaPresentation", "AdminMetaPresentation");
-            MetaPresentationTagManager.Instance.ProcessPresentation(library);
-            string outlook = library.Slides[1].Tags["MetaTag"];
-            library.SaveAs(Path.Combine(repository, "library.pptx"));
-            library.Close();
-            Settings.Instance.PredefinedRepositories.Clear();
-
-            var template = Deck(outlook);
-            Assert.Null(Fill(template).BlankSlides);
-            Assert.Equal("Outlook", template.Slides[1].Shapes[1].TextFrame.TextRange.Text);
         }
 
         [Fact]
