@@ -17,6 +17,7 @@ using Microsoft.Office.Core;
 using Microsoft.Win32;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
+using static Tests.ControlTree;
 
 namespace Tests.Charts
 {
@@ -311,10 +312,10 @@ namespace Tests.Charts
                         shown.Add(form.GetType().Name);
                         if (form is AdvancedSaveDialog dialog)
                         {
-                            Find<TextBox>(Find<SimpleSelectTarget>(dialog).Single()).Single().Text = "Mine";
-                            Find<RadioButton>(dialog).First().Checked = true;
-                            Find<TextBox>(Find<CustomLabel>(dialog).Single()).Single().Text = "Finance";
-                            Find<Button>(dialog).Single(b => b.Text == "accept").PerformClick();
+                            Descendants(Descendants(dialog).OfType<SimpleSelectTarget>().Single()).OfType<TextBox>().Single().Text = "Mine";
+                            Descendants(dialog).OfType<RadioButton>().First().Checked = true;
+                            Descendants(Descendants(dialog).OfType<CustomLabel>().Single()).OfType<TextBox>().Single().Text = "Finance";
+                            Descendants(dialog).OfType<Button>().Single(b => b.Text == "accept").PerformClick();
                         }
                         else form.Close();
                     }
@@ -332,9 +333,6 @@ namespace Tests.Charts
             Assert.Equal(new[] { 99 }, info.FunctionHistory.Keys);
             Assert.Equal(XlChartType.xlColumnClustered, info.ChartTypeEnum);
         }
-
-        static IEnumerable<T> Find<T>(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => (c is T ? new[] { (T)(object)c } : new T[0]).Concat(Find<T>(c)));
 
         [Fact]
         public void A_template_creates_a_chart_applies_to_a_chart_and_does_either()

@@ -20,6 +20,7 @@ using Microsoft.Win32;
 using Tests.Updater;
 using Xunit;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+using static Tests.ControlTree;
 
 namespace Tests.ObjectShopper
 {
@@ -170,8 +171,8 @@ namespace Tests.ObjectShopper
                     {
                         var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Save As");
                         if (dialog == null || offered != null) return;
-                        offered = Controls(dialog).OfType<ComboBox>().Select(c => c.Text).ToArray();
-                        Controls(dialog).OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                        offered = Descendants(dialog).OfType<ComboBox>().Select(c => c.Text).ToArray();
+                        Descendants(dialog).OfType<Button>().Single(b => b.Text == "Save").PerformClick();
                     };
                     timer.Start();
                     Assert.True(deck.SaveAsMetaTemplate());
@@ -195,8 +196,5 @@ namespace Tests.ObjectShopper
             Assert.Equal(0, template.Slides[2].Shapes.Count);
             Assert.Equal("Market", template.Slides[2].Tags["MetaTag"]);
         }
-
-        static System.Collections.Generic.IEnumerable<Control> Controls(Control parent) =>
-            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
     }
 }

@@ -19,6 +19,7 @@ using BRINENOR.EngineComponents.Preferences.Update;
 using Microsoft.Win32;
 using Xunit;
 using PreferencesStore = BRINENOR.EngineComponents.Preferences.Business.Preferences;
+using static Tests.ControlTree;
 
 namespace Tests.Preferences
 {
@@ -117,15 +118,6 @@ namespace Tests.Preferences
             Assert.Equal(InsertType.Linked, UserSettings.Instance.InsertType);
             Assert.False(UserSettings.Instance.ShowPath);
             Assert.True(UserSettings.Instance.KeepSourceFormating);
-        }
-
-        static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (var grandChild in Descendants(child)) yield return grandChild;
-            }
         }
     }
 }

@@ -15,6 +15,7 @@ using DevExpress.XtraEditors;
 using Tests.Skyfish;
 using Xunit;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+using static Tests.ControlTree;
 
 namespace Tests.PresentationEngine
 {
@@ -160,9 +161,6 @@ namespace Tests.PresentationEngine
             Raise(tree, "OnAfterSelect", new TreeViewEventArgs(nature, TreeViewAction.ByMouse));
             return pane;
         }
-
-        private static T Find<T>(Control root) where T : Control =>
-            root.Controls.OfType<T>().FirstOrDefault() ?? root.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(found => found != null);
 
         /// <summary>What Windows Forms does for the user's mouse: the control's own On... method.</summary>
         private static void Raise(Control control, string method, System.EventArgs e) =>

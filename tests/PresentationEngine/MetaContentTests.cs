@@ -8,6 +8,7 @@ using BRINENOR.Addins.PresentationEngine;
 using BRINENOR.EngineComponents.Configurations.Models;
 using Xunit;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+using static Tests.ControlTree;
 
 namespace Tests.PresentationEngine
 {
@@ -18,9 +19,6 @@ namespace Tests.PresentationEngine
     [Collection("Configurations")]
     public class MetaContentTests
     {
-        private static IEnumerable<Control> AllControls(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
-
         [Fact]
         public void SaveAsMetaTemplateSavesTheActivePresentationWithPlaceholdersForItsMetaSlides()
         {
@@ -34,7 +32,7 @@ namespace Tests.PresentationEngine
                 {
                     Assert.True(session.Ribbon.IsEnabled(session.Control("saveMetaPresentationButton")));
                     session.Run(() => session.Ribbon.saveMetaPresentationButton_Click(session.Control("saveMetaPresentationButton")),
-                        dialog => AllControls(dialog).OfType<Button>().Single(b => b.Text == "Save").PerformClick());
+                        dialog => Descendants(dialog).OfType<Button>().Single(b => b.Text == "Save").PerformClick());
                 }
                 finally
                 {
@@ -64,7 +62,7 @@ namespace Tests.PresentationEngine
                     // the folder as the user picks it in the folder browser (Mono's dialog form holds it)
                     var folderBrowser = (FolderBrowserDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
                     folderBrowser.SelectedPath = folder;
-                    AllControls(dialog).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    Descendants(dialog).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
                 });
                 var results = Application.OpenForms.OfType<ConvertResultsDialog>().Single();
                 var closeButton = (Button)results.Controls["closeButton"];

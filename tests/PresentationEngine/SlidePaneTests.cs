@@ -17,6 +17,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 using Xunit;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+using static Tests.ControlTree;
 
 namespace Tests.PresentationEngine
 {
@@ -325,9 +326,6 @@ namespace Tests.PresentationEngine
 
         private static System.Collections.Generic.IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) =>
             nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
-
-        private static T Find<T>(Control root, Func<T, bool> match = null) where T : Control =>
-            root.Controls.Cast<Control>().Select(c => c is T found && (match == null || match(found)) ? found : Find(c, match)).FirstOrDefault(c => c != null);
 
         /// <summary>What Windows Forms does for the user's mouse: the control's own On... method.</summary>
         private static void Raise(Control control, string method, EventArgs e)

@@ -17,6 +17,7 @@ using Microsoft.Win32;
 using Tests.OpenXML;
 using Xunit;
 using SlideSizeValues = DocumentFormat.OpenXml.Presentation.SlideSizeValues;
+using static Tests.ControlTree;
 
 namespace Tests.UserInterface
 {
@@ -63,18 +64,6 @@ namespace Tests.UserInterface
                 key?.DeleteValue("Repository", false);
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
-        }
-
-        static T Find<T>(Control root, Func<T, bool> match = null) where T : Control
-        {
-            foreach (Control child in root.Controls)
-            {
-                var found = child as T;
-                if (found != null && (match == null || match(found))) return found;
-                found = Find(child, match);
-                if (found != null) return found;
-            }
-            return null;
         }
 
         /// <summary>Runs the message loop until done, as the host's loop would between user actions.</summary>
