@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using System.Windows.Forms;
 using Microsoft.Office.Core;
 using Microsoft.Office.Tools;
 using NLog;
@@ -45,11 +47,14 @@ namespace BRINENOR.Addins.PresentationEngine
 
         /// <summary>
         /// Office asks for the ribbon before the start-up event, so the settings and texts it reads
-        /// are loaded here.
+        /// are loaded here. The searches, previews and conversions started on this thread report
+        /// back on it, also before any of the add-in's controls (which would give it the context) exists.
         /// </summary>
         protected override void Initialize()
         {
             base.Initialize();
+            if (SynchronizationContext.Current == null)
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             Application = GetHostItem<PowerPoint.Application>(typeof(PowerPoint.Application), "Application");
             Globals.ThisAddIn = this;
 

@@ -73,6 +73,27 @@ namespace Tests.PresentationEngine
         }
 
         [Fact]
+        public void TheStartGivesPowerPointsThreadTheContextThatAMetaTemplatesFillReportsThroughBeforeAnyControlExists()
+        {
+            using (var session = new AddInSession())
+            {
+                // a thread with no context and no control made, as PowerPoint's when it opens a template first
+                System.Threading.SynchronizationContext context = null;
+                var thread = new System.Threading.Thread(() =>
+                {
+                    var addIn = new BRINENOR.Addins.PresentationEngine.ThisAddIn(new Microsoft.Office.Tools.Factory(), null) { HostApplication = session.App };
+                    addIn.Start();
+                    context = System.ComponentModel.AsyncOperationManager.CreateOperation(null).SynchronizationContext;
+                    addIn.Stop();
+                });
+                thread.Start();
+                thread.Join();
+
+                Assert.IsType<System.Windows.Forms.WindowsFormsSynchronizationContext>(context);
+            }
+        }
+
+        [Fact]
         public void BlankSlidesLeftByAMetaTemplateAreOfferedForDeletion()
         {
             using (var session = new AddInSession())
