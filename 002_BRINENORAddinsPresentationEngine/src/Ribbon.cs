@@ -522,11 +522,19 @@ namespace BRINENOR.Addins.PresentationEngine
         }
 
         /// <summary>
-        /// The active presentation is saved as a meta template where the user chooses.
+        /// The active presentation is saved as a meta template where the user chooses; one whose
+        /// slides carry no meta tag is not saved, and the user is told so.
         /// </summary>
         public void saveMetaPresentationButton_Click(IRibbonControl control)
         {
-            Globals.ThisAddIn.Application.ActivePresentation.SaveAsMetaTemplate();
+            var presentation = Globals.ThisAddIn.Application.ActivePresentation;
+            if (!MetaPresentationTagManager.Instance.IsValidMetaPresentation(presentation))
+            {
+                ExceptionManager.ShowWarning(Language.CurrentLanguage(ShopperType.Slide, "CMContextMenu_MetaPresentationInvalid"));
+                return;
+            }
+
+            presentation.SaveAsMetaTemplate();
         }
 
         /// <summary>

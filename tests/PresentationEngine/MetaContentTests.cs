@@ -48,6 +48,23 @@ namespace Tests.PresentationEngine
         }
 
         [Fact]
+        public void SaveAsMetaTemplateOfAPresentationWithNoMetaTagSaysSoAndSavesNothing()
+        {
+            using (var session = new AddInSession())
+            {
+                session.Presentation.SaveAs(Path.Combine(session.Folder, "Plain.pptx"));
+                var dialogs = 0;
+
+                var messages = session.Run(() => session.Ribbon.saveMetaPresentationButton_Click(session.Control("saveMetaPresentationButton")),
+                    dialog => { dialogs++; dialog.Close(); });
+
+                Assert.Equal(new[] { "No meta tags found in this presentation." }, messages);
+                Assert.Equal(0, dialogs);
+                Assert.Empty(Directory.GetFiles(session.Folder, "*.potx"));
+            }
+        }
+
+        [Fact]
         public void ConvertFolderMakesThePickedFoldersDecksAdminMetaPresentationsWithTheEventsOffUntilTheResultsClose()
         {
             using (var session = new AddInSession())
