@@ -541,7 +541,8 @@ namespace BRINENOR.Addins.PresentationEngine
         /// Converts the active presentation's file, or a folder the user picks (starting at the
         /// active presentation's folder), to admin meta presentations; presentations marked as final
         /// only when the check box is ticked. The converter opens presentations itself, so the
-        /// add-in's events are off until its results dialog is closed.
+        /// add-in's events are off until its results dialog is closed. A path it can't take is
+        /// reported and leaves the add-in as it was.
         /// </summary>
         public void convertButton_Click(IRibbonControl control)
         {
@@ -563,7 +564,16 @@ namespace BRINENOR.Addins.PresentationEngine
 
             Globals.ThisAddIn.DetachEvents();
             convertResultDialog.Show();
-            converter.ConvertAsync(pathToConvert, convertMarkAsFinal);
+            try
+            {
+                converter.ConvertAsync(pathToConvert, convertMarkAsFinal);
+            }
+            catch (Exception ex)
+            {
+                // A path it can't take (a presentation never saved): the closed dialog attaches the events again.
+                convertResultDialog.Close();
+                ExceptionManager.ShowError(ex.Message);
+            }
         }
 
         /// <summary>

@@ -101,6 +101,19 @@ namespace Tests.PresentationEngine
         }
 
         [Fact]
+        public void ConvertOfAPresentationNeverSavedSaysWhyAndLeavesTheAddInFollowingPresentations()
+        {
+            using (var session = new AddInSession())
+            {
+                var messages = session.Run(() => session.Ribbon.convertButton_Click(session.Control("convertPresentationButton")));
+
+                Assert.Equal(new[] { "Could not find file '" + Path.GetFullPath(session.Presentation.FullName) + "'." }, messages);
+                Assert.Empty(Application.OpenForms.OfType<ConvertResultsDialog>());
+                Assert.True(Settings.Instance.ArePresentationOpenCloseEventAttached);
+            }
+        }
+
+        [Fact]
         public void MetaTagsAreCopiedCutAndPastedBetweenTheSlidesOfTheOpenAdminMetaPresentations()
         {
             using (var session = new AddInSession())
