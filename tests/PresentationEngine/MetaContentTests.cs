@@ -57,16 +57,8 @@ namespace Tests.PresentationEngine
                 var sales = session.SavePresentation(Path.Combine("decks", "sales.pptx"), "Sales intro", "Sales figures");
                 File.WriteAllText(Path.Combine(folder, "notes.txt"), "not a deck");
 
-                session.Run(() => session.Ribbon.convertButton_Click(session.Control("convertFolderButton")), dialog =>
-                {
-                    // the folder as the user picks it in the folder browser (Mono's dialog form holds it)
-                    var folderBrowser = (FolderBrowserDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
-                    folderBrowser.SelectedPath = folder;
-                    Descendants(dialog).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-                });
-                var results = Application.OpenForms.OfType<ConvertResultsDialog>().Single();
+                var results = ConvertFolder(session, folder);
                 var closeButton = (Button)results.Controls["closeButton"];
-                session.Wait(10000, () => closeButton.Enabled);
 
                 Assert.False(Settings.Instance.ArePresentationOpenCloseEventAttached);
                 var text = results.Controls["resultsTextBox"].Text;
@@ -81,6 +73,48 @@ namespace Tests.PresentationEngine
                 Assert.Equal("AdminMetaPresentation", converted.Tags["AdminMetaPresentation"]);
                 Assert.All(converted.Slides.Cast<PowerPoint.Slide>(), slide => Assert.NotEmpty(slide.Tags["MetaTag"]));
             }
+        }
+
+        [Fact]
+        public void ConvertFolderSkipsADeckMarkedAsFinalUnlessTheCheckBoxIsTicked()
+        {
+            using (var session = new AddInSession())
+            {
+                var folder = Path.Combine(session.Folder, "decks");
+                Directory.CreateDirectory(folder);
+                session.SavePresentation(Path.Combine("decks", "plain.pptx"), "Plain");
+                var final = session.SavePresentation(Path.Combine("decks", "final.pptx"), "Final");
+                var deck = new PowerPoint.Application().Presentations.Open(final);
+                // as PowerPoint marks a deck as final
+                deck.CustomDocumentProperties.Add("_MarkAsFinal", false, Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeBoolean, true);
+                deck.Save();
+
+                var results = ConvertFolder(session, folder);
+                Assert.Contains(final + ".........Skipped", results.Controls["resultsTextBox"].Text);
+                Assert.Contains("Total presentations: 2 ( Marked as final: 1 )", results.Controls["resultsTextBox"].Text);
+                results.Close();
+
+                session.Ribbon.convertToMasterContent_Checked(session.Control("convertMarkAsFinalCheckBoxId"), true);
+                Assert.Contains(final + ".........Succeeded", ConvertFolder(session, folder).Controls["resultsTextBox"].Text);
+                var converted = new PowerPoint.Application().Presentations.Open(final);
+                Assert.Equal("AdminMetaPresentation", converted.Tags["AdminMetaPresentation"]);
+                Assert.Equal(0, converted.CustomDocumentProperties.Count); // _MarkAsFinal is gone from the file
+            }
+        }
+
+        /// <summary>Presses Convert folder, picks the folder in the folder browser and waits for the results.</summary>
+        private static Form ConvertFolder(AddInSession session, string folder)
+        {
+            session.Run(() => session.Ribbon.convertButton_Click(session.Control("convertFolderButton")), dialog =>
+            {
+                // the folder as the user picks it in the folder browser (Mono's dialog form holds it)
+                var folderBrowser = (FolderBrowserDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                folderBrowser.SelectedPath = folder;
+                Descendants(dialog).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            });
+            var results = Application.OpenForms.OfType<ConvertResultsDialog>().Single();
+            session.Wait(10000, () => results.Controls["closeButton"].Enabled);
+            return results;
         }
 
         [Fact]

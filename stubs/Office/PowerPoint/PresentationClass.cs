@@ -1,6 +1,7 @@
 // Stand-in for a PowerPoint presentation in memory: slides (ids from 256 up, indexes following inserts and
-// deletes), tags, custom properties, a window; saved to .pptx through PptxFile.
+// deletes), tags, custom properties (Mark as Final among them), a window; saved to .pptx through PptxFile.
 using System.IO;
+using System.Linq;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
@@ -39,7 +40,17 @@ namespace Microsoft.Office.Interop.PowerPoint
         public PageSetup PageSetup { get; } = new PageSetupClass();
         public MsoTriState Saved { get; set; } = MsoTriState.msoFalse;
         public MsoTriState ReadOnly { get; internal set; }
-        public bool Final { get; set; }
+        /// <summary>Mark as Final, kept as PowerPoint keeps it: the custom property _MarkAsFinal, true while marked.</summary>
+        public bool Final
+        {
+            get => ((DocumentPropertiesClass)CustomDocumentProperties).List.Any(p => p.Name == "_MarkAsFinal" && true.Equals(p.Value));
+            set
+            {
+                var properties = (DocumentPropertiesClass)CustomDocumentProperties;
+                properties.List.RemoveAll(p => p.Name == "_MarkAsFinal");
+                if (value) properties.Add("_MarkAsFinal", false, MsoDocProperties.msoPropertyTypeBoolean, true);
+            }
+        }
         public bool IsClosed { get; private set; }
 
         public void Save() => SaveAs(FullName);
