@@ -205,15 +205,24 @@ namespace OfficeHost
             else if (element.Attribute("enabled") != null) item.Enabled = () => (bool)element.Attribute("enabled");
             if (element.Attribute("getVisible") != null) item.Visible = () => Ask<bool>(element, "getVisible", control);
             else if (element.Attribute("visible") != null) item.Visible = () => (bool)element.Attribute("visible");
+            // A menu's buttons show only where the menu is visible; Office asks the menu itself.
+            if (element.Parent.Name.LocalName == "menu" && element.Parent.Attribute("id") != null)
+            {
+                var own = item.Visible;
+                var menu = Item(element.Parent, group).Visible;
+                item.Visible = () => menu() && own();
+            }
             // A dynamic menu's buttons are the menu XML its getContent returns when it is opened.
             if (element.Attribute("getContent") != null)
                 item.Content = () => XElement.Parse(Ask<string>(element, "getContent", control)).Descendants()
                     .Where(e => Pressable.Contains(e.Name.LocalName) && e.Attribute("id") != null).Select(e => Item(e, item.Label())).ToList();
             var onAction = (string)element.Attribute("onAction");
+            // Without getPressed Office keeps the control's state itself and hands onAction the new one.
+            var pressed = false;
             item.Press = () =>
             {
                 if (onAction == null) return;
-                if (toggle) Call("onAction", onAction, control, !(element.Attribute("getPressed") != null && Ask<bool>(element, "getPressed", control)));
+                if (toggle) Call("onAction", onAction, control, pressed = !(element.Attribute("getPressed") != null ? Ask<bool>(element, "getPressed", control) : pressed));
                 else Call("onAction", onAction, control);
             };
             return item;
