@@ -23,6 +23,8 @@ namespace AzureBlobService
             key = storageKey;
             var binding = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = 104857600 };
             binding.ReaderQuotas.MaxArrayLength = 104857600;
+            // As the tests' client binding: opening, closing and sending a reply give up after 10 seconds.
+            binding.OpenTimeout = binding.CloseTimeout = binding.SendTimeout = TimeSpan.FromSeconds(10);
             var host = new ServiceHost(typeof(BlobService));
             host.AddServiceEndpoint(typeof(IBlobService), binding, address);
             host.Open();
