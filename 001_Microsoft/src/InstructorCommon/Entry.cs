@@ -116,7 +116,10 @@ namespace InstructorCommon
             Synchronize(() =>
             {
                 if (IsWord)
-                    WApplication.Run(callbackFunctionName, args);
+                {
+                    var runArgs = args.Concat(Enumerable.Repeat(Type.Missing, 5)).ToArray();
+                    WApplication.Run(callbackFunctionName, runArgs[0], runArgs[1], runArgs[2], runArgs[3], runArgs[4]);
+                }
                 else
                     PpApplication.Run(callbackFunctionName, args);
             });
