@@ -19,6 +19,7 @@ namespace BRINENOR.EngineComponents.SearchEngine.Business
         {
             this.shopperType = shopperType;
             Index = index;
+            indexedItems = Deserialize(shopperType.SearchIndexingXml());
         }
         
         private Configurations.Enums.ShopperType shopperType;
