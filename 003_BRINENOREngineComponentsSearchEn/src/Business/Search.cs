@@ -89,9 +89,10 @@ namespace BRINENOR.EngineComponents.SearchEngine.Business {
         /// worker has stopped. SearchCompleted still follows later.
         /// </summary>
         public void CancelSearchAsync() {
-            if (asyncContext != null) {
+            var context = asyncContext;
+            if (context != null) {
                 lock (sync) {
-                    asyncContext.Cancel(false);
+                    context.Cancel(false);
                 }
                 OnCancel(EventArgs.Empty);           
             }
@@ -134,9 +135,8 @@ namespace BRINENOR.EngineComponents.SearchEngine.Business {
             searchAsyncOperation = asyncOperation;
             try {
             	foreach (Configurations.Models.RepositoryItem repository in SearchQuery.SearchLocations) {
-            		// Checked only between repositories. A stop inside SearchRepository clears
-            		// asyncContext, so this check then sees null and the run completes with
-            		// cancelled false.
+            		// Checked only between repositories. A stop inside SearchRepository returns
+            		// early, and this check then ends the run as cancelled.
             		if (this.asyncContext != null && this.asyncContext.IsCancelling) {
             			cancelled = true;
             			isRunning = false;
@@ -194,8 +194,6 @@ namespace BRINENOR.EngineComponents.SearchEngine.Business {
                     int i = 0;
                     foreach (System.IO.FileInfo file in files) {
                         if (this.asyncContext != null && this.asyncContext.IsCancelling) {
-                            isRunning = false;
-                            this.asyncContext = null;
                             return;
                         }
                         // With a null filter no file is searched and no progress is reported.
