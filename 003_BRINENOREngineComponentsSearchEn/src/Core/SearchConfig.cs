@@ -62,7 +62,8 @@ namespace BRINENOR.EngineComponents.SearchEngine.Core
         {
             if (obj == null) return 0;
 
-            var val = obj.MatchCase.GetHashCode() ^ obj.Rank.GetHashCode() ^ obj.Match.GetHashCode() ^ obj.SearchIn.GetHashCode() ^ obj.SearchLocations.GetHashCode();
+            var val = obj.MatchCase.GetHashCode() ^ obj.Rank.GetHashCode() ^ obj.Match.GetHashCode() ^ obj.SearchIn.GetHashCode();
+            foreach (var item in obj.SearchLocations) val = unchecked(val * 31 + (item == null ? 0 : item.GetHashCode()));
             return val.GetHashCode();
         }
     }
