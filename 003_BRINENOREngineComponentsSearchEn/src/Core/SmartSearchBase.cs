@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using BRINENOR.EngineComponents.CommonLibrary.Logging;
@@ -180,7 +181,7 @@ namespace BRINENOR.EngineComponents.SearchEngine.Core
 
             try
             {
-                var fileList = searchDir.GetFiles("*.*", SearchOption.AllDirectories);
+                var fileList = GetFilesSafe(searchDir);
 
                 foreach (var file in fileList)
                 {
@@ -190,10 +191,17 @@ namespace BRINENOR.EngineComponents.SearchEngine.Core
                         return;
                     }
 
-                    if (!this.Filter(file))
-                        continue;
+                    try
+                    {
+                        if (!this.Filter(file))
+                            continue;
 
-                    this.SearchFile(file, repository, asyncOperation, asyncContext);
+                        this.SearchFile(file, repository, asyncOperation, asyncContext);
+                    }
+                    catch (Exception ex)
+                    {
+                        logger.LogExceptionTrace(ex);
+                    }
                 }
 
             }
@@ -201,6 +209,34 @@ namespace BRINENOR.EngineComponents.SearchEngine.Core
             {
                 logger.LogExceptionTrace(ex);
             }
+        }
+
+        private static List<FileInfo> GetFilesSafe(DirectoryInfo root)
+        {
+            var files = new List<FileInfo>();
+            var pending = new Stack<DirectoryInfo>();
+            pending.Push(root);
+
+            while (pending.Count > 0)
+            {
+                var dir = pending.Pop();
+
+                try
+                {
+                    files.AddRange(dir.GetFiles("*.*"));
+
+                    foreach (var sub in dir.GetDirectories())
+                    {
+                        pending.Push(sub);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    logger.LogExceptionTrace(ex);
+                }
+            }
+
+            return files;
         }
 
         /// <summary>
