@@ -63,9 +63,9 @@ namespace BRINENOR.EngineComponents.Configurations.Application.Business
         {
             get
             {
-                // CodeBase is URI text rather than a plain file path, so this directory name comes
-                // from that URI form.
-                return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                // CodeBase is URI text rather than a plain file path, so it is turned into a local
+                // path before the directory name is taken.
+                return Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             }
         }
 
