@@ -127,14 +127,18 @@ namespace BRINENOR.EngineComponents.Configurations.Application.Business
         }
 
         /// <summary>
-        /// This is the decimal text of the hash code, so it changes whenever Type, RepositoryName,
+        /// This is the decimal text of a case-sensitive hash, so it changes whenever Type, RepositoryName,
         /// Url, Username or Pass changes.
         /// </summary>
         public string RepositoryKey
         {
             get
             {
-                return this.GetHashCode(this).ToString();
+                return (GetHCode(this.Type) ^
+                        GetHCode(this.RepositoryName) ^
+                        GetHCode(this.Url) ^
+                        GetHCode(this.Username) ^
+                        GetHCode(this.Pass)).GetHashCode().ToString();
             }
         }
 
@@ -149,11 +153,16 @@ namespace BRINENOR.EngineComponents.Configurations.Application.Business
                 return 0;
             }
 
-            return (GetHCode(obj.Type) ^
-                    GetHCode(obj.RepositoryName) ^
-                    GetHCode(obj.Url) ^
-                    GetHCode(obj.Username) ^
+            return (GetHCodeIgnoreCase(obj.Type) ^
+                    GetHCodeIgnoreCase(obj.RepositoryName) ^
+                    GetHCodeIgnoreCase(obj.Url) ^
+                    GetHCodeIgnoreCase(obj.Username) ^
                     GetHCode(obj.Pass)).GetHashCode();
+        }
+
+        private int GetHCodeIgnoreCase(string obj)
+        {
+            return obj == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(obj);
         }
 
         private int GetHCode(string obj)
