@@ -54,6 +54,8 @@ namespace BRINENOR.EngineComponents.Configurations.Application.Merge
         /// &lt;ExportData&gt;&lt;Item&gt;...&lt;/Item&gt;&lt;/ExportData&gt;.
         /// </summary>
         private const string MergeExcelDataXMLRootElement = "ExportData";
+
+        private static readonly XmlSerializer itemsSerializer = new XmlSerializer(typeof(List<ExternalDataItem>), new XmlRootAttribute(MergeExcelDataXMLRootElement));
         
         /// <summary>
         /// Gets the items loaded from the xml file in <see cref="ExternalData.externalDataPath"/>.
@@ -112,7 +114,7 @@ namespace BRINENOR.EngineComponents.Configurations.Application.Merge
             using (XmlReader reader = XmlReader.Create(fs, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
             {
                 // Overrides the root name the serializer would otherwise expect for the list.
-                XmlSerializer serializer = new XmlSerializer(typeof(List<ExternalDataItem>), new XmlRootAttribute(MergeExcelDataXMLRootElement));
+                XmlSerializer serializer = itemsSerializer;
                 itemTags = (List<ExternalDataItem>)serializer.Deserialize(reader);
             }
 
