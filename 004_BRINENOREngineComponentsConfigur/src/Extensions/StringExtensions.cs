@@ -147,14 +147,14 @@ namespace BRINENOR.EngineComponents.Configurations.Extensions
         /// else false</returns>
         public static bool IsNewerThan(this string pathToCompare, string withPath)
         {
-            // A missing pathToCompare is never newer. withPath counts as present only if it is a
-            // file, and otherwise pathToCompare wins.
+            // A missing pathToCompare is never newer. withPath counts as present if it is a
+            // file or a directory, and otherwise pathToCompare wins.
             if (!File.Exists(pathToCompare) && !Directory.Exists(pathToCompare))
             {
                 return false;
             }
 
-            if (!File.Exists(withPath))
+            if (!File.Exists(withPath) && !Directory.Exists(withPath))
             {
                 return true;
             }
