@@ -89,23 +89,7 @@ namespace BRINENOR.EngineComponents.Configurations.Models
 			{
 				return false;
 			}
-			if (x.Identifier == null)
-			{
-				return y.Identifier == null;
-			}
-			if (!x.Identifier.Equals(y.Identifier) || x.MapPath != null)
-			{
-				if (!x.MapPath.Equals(y.MapPath) || x.Parent != null)
-				{
-					if (!x.Parent.Equals(y.Parent) || x.SourceFile != null)
-					{
-						return (!x.SourceFile.Equals(y.SourceFile) ? false : true);
-					}
-					return (y.SourceFile == null ? true : false);
-				}
-				return (y.Parent == null ? true : false);
-			}
-			return (y.MapPath == null ? true : false);
+			return string.Equals(x.Identifier, y.Identifier) && string.Equals(x.MapPath, y.MapPath) && string.Equals(x.Parent, y.Parent) && string.Equals(x.SourceFile, y.SourceFile);
 		}
 
 		/// <summary>
