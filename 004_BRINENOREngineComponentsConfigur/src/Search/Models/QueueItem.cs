@@ -81,7 +81,7 @@ namespace BRINENOR.EngineComponents.Configurations.Search.Models
 			hash = (hash * 7) + Source.GetHashCode();
 
 			if (SlideIds != null)
-				hash = (hash * 7) + SlideIds.GetHashCode();
+				hash = (hash * 7) + SlideIds.Aggregate(0, (acc, i) => acc ^ i.GetHashCode());
 
 			return hash;
 		}
