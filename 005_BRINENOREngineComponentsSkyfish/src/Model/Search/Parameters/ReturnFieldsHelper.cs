@@ -23,7 +23,7 @@ namespace BRINENOR.EngineComponents.Skyfish.Model.Search.Parameters
                 if (p == ReturnField.ALL) continue;
                 var v = RequiredResultFields & p;
                 // Names are lower-cased and joined with "+".
-                if (v == p || RequiredResultFields == ReturnField.ALL)
+                if (v == p || (RequiredResultFields | ReturnField.Unique_media_id) == (ReturnField.ALL | ReturnField.Unique_media_id))
                     sb.Append(Enum.GetName(typeof(ReturnField), p).ToLower()).Append("+");
             }
             return sb.ToString(0, sb.Length - 1);
