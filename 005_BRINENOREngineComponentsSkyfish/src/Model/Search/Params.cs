@@ -62,7 +62,8 @@ namespace BRINENOR.EngineComponents.Skyfish.Model.Search
                 if (p.Name.Equals("InColourboxOnly", System.StringComparison.CurrentCultureIgnoreCase)
                     || p.Name.Equals("Folder_Ids", System.StringComparison.CurrentCultureIgnoreCase) && Wrapper.IsColourbox(fId))
                     continue;
-                sb.Append(p.Name.ToLower()).Append("=").Append(val).Append("&");
+                // Values are escaped, but "+" stays: it joins the query terms and the return fields.
+                sb.Append(p.Name.ToLower()).Append("=").Append(System.Uri.EscapeDataString(val.ToString()).Replace("%2B", "+")).Append("&");
             }
             // remove tailed &
             return sb.ToString(0, sb.Length - 1);
