@@ -45,6 +45,6 @@ namespace BRINENOR.EngineComponents.Skyfish.Model.Search.Response
         [JsonProperty(PropertyName = "media_offset")]
         public int MediaOffset { get; set; }
         [JsonProperty(PropertyName = "url")]
-        public int PngOriginalUrl { get; set; }
+        public string PngOriginalUrl { get; set; }
     }
 }
