@@ -62,7 +62,7 @@ namespace ChartsCommon.ChartSystem.Functions.Legend
                     legend.Left = isGraph ? (chart.ChartArea.Width - legend.Width) : (chart.PlotArea.Left + chart.PlotArea.Width - legend.Width);
                     break;
                 case "top":
-                    legend.Top = chart.PlotArea.Top;
+                    legend.Top = isGraph ? 0 : chart.PlotArea.Top;
                     break;
                 case "bottom":
                     legend.Top = isGraph ? (chart.ChartArea.Height - legend.Height) : (chart.PlotArea.Top + chart.PlotArea.Height - legend.Height);
