@@ -32,7 +32,7 @@ namespace ChartsCommon.ChartSystem.Functions.Template {
             var input = _state.Cmd.Attribute("input").Value;
             var split = input.IndexOf(';');
             DocumentTypes targetx = DocumentTypes.SharedString;
-            var xpath = _state.Cmd.Attribute("xpath");
+            var xpath = _state.Cmd.Attribute("xpath").Value;
             var lpath = input.Remove(split);
             var rpath = input.Substring(split + 1);
 
