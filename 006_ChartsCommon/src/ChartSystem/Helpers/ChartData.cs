@@ -42,9 +42,9 @@ namespace ChartsCommon.ChartSystem.Helpers
                     eggs.Add(csv.ReadFields());
                 }
                 csv.Close();
-                // The column count comes from the first row, so empty text has no first row and
+                // The column count comes from the widest row, so empty text has no rows and
                 // throws here.
-                object[,] array = new object[eggs.Count, eggs.First().Count()];
+                object[,] array = new object[eggs.Count, eggs.Max(row => row.Length)];
                 for (int i = 0; i < eggs.Count; i++)
                     for (int j = 0; j < eggs[i].Count(); j++)
                         array[i, j] = eggs[i][j];
