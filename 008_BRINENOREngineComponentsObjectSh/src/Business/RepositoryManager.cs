@@ -646,7 +646,9 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
                 if (!cacheRepository.IsValid())//iff the current map cache does not correspond
                 //to the current version of the add-in, a new mapping version is being created
                 {
+                    Settings.Instance.CacheRepositories.Remove(cacheRepository);
                     cacheRepository = MappingManager.MapCache(repository);
+                    Settings.Instance.CacheRepositories.Add(cacheRepository);
                 }
 
                 // Content is regenerated on every call, even for a cache that is still valid.
