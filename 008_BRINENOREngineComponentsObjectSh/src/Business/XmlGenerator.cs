@@ -39,9 +39,9 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
                 {
                     treeView.Nodes.Clear();
                     OfficeNode rootNode = LoadTree(objectInstance, treeNodeType);
-                    // For Year trees, an empty root is added as it is. The clone below reaches the
+                    // An empty root is added as it is. The clone below reaches the
                     // root through its first child, so it needs at least one child.
-                    if (treeNodeType == TreeNodeType.Year && rootNode.Nodes.Count == 0)
+                    if (rootNode.Nodes.Count == 0)
                     {
                         treeView.Nodes.Add(rootNode);
                         return;
@@ -146,7 +146,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
                             {
                                 // A folder without children is kept only in Year trees, with
                                 // Children set to null so it becomes a leaf.
-                                if (serializableFolder.Children.Count > 0)
+                                if (serializableFolder.Children != null && serializableFolder.Children.Count > 0)
                                 {
                                     result.Add(serializableFolder);
                                 }
