@@ -179,11 +179,11 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions
                         // ShopperCore13-718 - Skyfish changed something that we can no longer download images via the API
                         downloadResult = DirectoryStructureExtensions.DownloadImageFromUrl(imageInfo.DownloadSourceUri, cachePath);
                         
-                        // The PNG result overwrites downloadResult, so when this download fails
-                        // cachePath is cleared even if the sized image was saved.
+                        // The PNG result is not checked here, so cachePath depends only on the
+                        // sized download.
                         if (imageInfo.Filename.Trim().ToLower().EndsWith(".png") && !System.IO.File.Exists(cachePathPng))
                         {
-                            downloadResult = sf.Download(imageInfo.Identifier, cachePathPng);
+                            sf.Download(imageInfo.Identifier, cachePathPng);
                         }
                     }
 
