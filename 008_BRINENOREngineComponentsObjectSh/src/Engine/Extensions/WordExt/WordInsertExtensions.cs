@@ -247,6 +247,11 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Extensions.WordExt
 
                 // Reset auto fit
                 currentTable.AllowAutoFit = autoFit;
+                if (null == shape2)
+                {
+                    logger.LogDebugX("InsertInlineShape failed: shape is null!");
+                    return false;
+                }
                 shape2.LockAspectRatio = Microsoft.Office.Core.MsoTriState.msoTrue;
                 var tmpShape2 = shape2.ConvertToShape();
                 tmpShape2.Select();
