@@ -93,20 +93,6 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTags
         /// <param name="convertMarkedAsFinalPresentations">if set to <c>true</c> presentations marked as final are converted too.</param>
         public void ConvertAsync(string pathToConvert, bool convertMarkedAsFinalPresentations)
         {
-            _pathToConvert = pathToConvert;
-            _convertMarkedAsFinalPresentation = convertMarkedAsFinalPresentations;
-            // This decides between folder mode and single-file mode. GetAttributes throws if the
-            // path does not exist.
-            _isFolder = (File.GetAttributes(_pathToConvert) & FileAttributes.Directory) == FileAttributes.Directory;
-
-            // These counters are per run and are read only by the summary built in
-            // ConverterCompletedCallback.
-            _succeededConversionCount = 0;
-            _failedConversionCount = 0;
-            _totalPresentationCount = 0;
-            _skippedConversionCount = 0;
-            _markedAsFinalPresentationCount = 0;
-
             ConverterDelegate converterDelegate = Convert;
             AsyncCallback converterCallback = ConverterCompletedCallback;
 
@@ -116,6 +102,20 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTags
                 // starting anything.
                 if (_isRunning)
                     return;
+
+                _pathToConvert = pathToConvert;
+                _convertMarkedAsFinalPresentation = convertMarkedAsFinalPresentations;
+                // This decides between folder mode and single-file mode. GetAttributes throws if the
+                // path does not exist.
+                _isFolder = (File.GetAttributes(_pathToConvert) & FileAttributes.Directory) == FileAttributes.Directory;
+
+                // These counters are per run and are read only by the summary built in
+                // ConverterCompletedCallback.
+                _succeededConversionCount = 0;
+                _failedConversionCount = 0;
+                _totalPresentationCount = 0;
+                _skippedConversionCount = 0;
+                _markedAsFinalPresentationCount = 0;
 
                 // The operation captures the caller's SynchronizationContext, so ProgressChanged
                 // and Completed are raised on the calling thread.
@@ -291,7 +291,13 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.MetaTags
 
                     //skip final presentation if not to be converted
                     if (presentation.Resource.Final && !convertMarkAsFinal)
+                    {
+                        if (!_openedPresentations.Contains(filePath))
+                        {
+                            _openedPresentations.Add(filePath);
+                        }
                         return null;
+                    }
 
                     // The final flag is cleared so the presentation can be modified and saved.
                     presentation.Resource.Final = false;
