@@ -175,18 +175,20 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.PowerPointExt
                     // This is true when the picture is larger than the shape on the axis chosen
                     // above, which may be the height.
                     widthGreater = shapeSize.CropTop > 0 ? insertedShape.Height > selectedPHShape.Height : insertedShape.Width > selectedPHShape.Width;
+                    // A Factor of 0 means no scaling was applied, so the picture keeps a scale of 1.
+                    var cropFactor = shapeSize.Factor != 0 ? shapeSize.Factor : 1;
 
                     if (shapeSize.CropTop > 0)
                     {
                         if (widthGreater)
                         {
-                            insertedShape.PictureFormat.CropTop += diff / shapeSize.Factor;
-                            insertedShape.PictureFormat.CropBottom += diff / shapeSize.Factor;
+                            insertedShape.PictureFormat.CropTop += diff / cropFactor;
+                            insertedShape.PictureFormat.CropBottom += diff / cropFactor;
                         }
                         else
                         {
-                            insertedShape.PictureFormat.CropTop -= diff / shapeSize.Factor;
-                            insertedShape.PictureFormat.CropBottom -= diff / shapeSize.Factor;
+                            insertedShape.PictureFormat.CropTop -= diff / cropFactor;
+                            insertedShape.PictureFormat.CropBottom -= diff / cropFactor;
                         }
                         // After cropping, the size and position on that axis are forced back to
                         // the shape's, so the picture edges match exactly.
@@ -197,13 +199,13 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.PowerPointExt
                     {
                         if (widthGreater)
                         {
-                            insertedShape.PictureFormat.CropLeft += diff / shapeSize.Factor;
-                            insertedShape.PictureFormat.CropRight += diff / shapeSize.Factor;
+                            insertedShape.PictureFormat.CropLeft += diff / cropFactor;
+                            insertedShape.PictureFormat.CropRight += diff / cropFactor;
                         }
                         else
                         {
-                            insertedShape.PictureFormat.CropLeft -= diff / shapeSize.Factor;
-                            insertedShape.PictureFormat.CropRight -= diff / shapeSize.Factor;
+                            insertedShape.PictureFormat.CropLeft -= diff / cropFactor;
+                            insertedShape.PictureFormat.CropRight -= diff / cropFactor;
                         }
                         insertedShape.Width = selectedPHShape.Width;
                         insertedShape.Left = selectedPHShape.Left;
