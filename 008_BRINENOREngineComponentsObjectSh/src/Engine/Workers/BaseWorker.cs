@@ -170,12 +170,20 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Workers
             } while (cntProcess > 0);
             var worker = (BaseWorkerDelegate)((AsyncResult)asyncResult).AsyncDelegate;
             var async = (AsyncOperation)asyncResult.AsyncState;
-            bool cancelled;
+            bool cancelled = false;
+            Exception error = null;
             // EndInvoke yields the cancelled flag and rethrows any exception raised by DoWork.
-            worker.EndInvoke(out cancelled, asyncResult);
+            try
+            {
+                worker.EndInvoke(out cancelled, asyncResult);
+            }
+            catch (Exception ex)
+            {
+                error = ex;
+            }
 
             // FailedAttachements is read here, before asyncContext is set to null below.
-            var completedArgs = new CompletedWorkerArgs(null, cancelled, null, asyncContext.FailedAttachements);
+            var completedArgs = new CompletedWorkerArgs(error, cancelled, null, asyncContext.FailedAttachements);
 
             bool isLocked = false;
 
