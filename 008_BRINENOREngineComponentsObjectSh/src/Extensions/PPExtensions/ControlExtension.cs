@@ -267,6 +267,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions
                 Title = documentData.Title.RemoveSymbols(),
                 DescriptionRaw = documentData.RawDescription,
                 DescriptionOnly = documentData.DescriptionOnly,
+                MetaTags = documentData.MetaTags,
                 LastModifiedDate = documentData.LastModifiedDate,
                 SourceFile = documentData.Source,
                 AspectRatio = documentData.AspectRatio,
