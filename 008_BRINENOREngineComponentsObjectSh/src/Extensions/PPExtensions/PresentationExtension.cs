@@ -166,7 +166,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions
 			Dictionary<string, string> properities = new Dictionary<string, string>();
 
 			Microsoft.Office.Core.DocumentProperties customDocuments = (Microsoft.Office.Core.DocumentProperties)presentation.CustomDocumentProperties;
-			foreach (Microsoft.Office.Core.DocumentProperty property in customDocuments)
+			foreach (Microsoft.Office.Core.DocumentProperty property in customDocuments.Cast<Microsoft.Office.Core.DocumentProperty>().ToList())
 			{
 				Guid result;
 
