@@ -170,7 +170,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Extensions.WordExtensions
             // stays false. The caller must then not close it.
             if (app.IsActiveExistingDocument( newDocPath))
             {
-                return app.ActiveDocument;
+                return app.Documents.Count > 0 ? app.ActiveDocument : app.ActiveExistingDocument();
             }
             else
             {
@@ -196,8 +196,9 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Extensions.WordExtensions
 
             if (existingDoc != null)
             {
-                // The comparison against the active document's full path ignores case.
-                if (newDocPath.Equals(app.ActiveDocument.FullName, StringComparison.OrdinalIgnoreCase))
+                // The comparison against the active document's full path (the protected-view
+                // document's when no other is open) ignores case.
+                if (newDocPath.Equals((app.Documents.Count > 0 ? app.ActiveDocument : existingDoc).FullName, StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }
@@ -389,7 +390,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Extensions.WordExtensions
                         img.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
 
                         var destRect = new Rectangle((int)(leftMarginPix / DocumentConstants.ScaleFactor),
-                                                     (int)(rightMarginPix / DocumentConstants.ScaleFactor),
+                                                     (int)((pageSize.TopMargin.ToPixels() * returnImg.Width) / docWidthPix / DocumentConstants.ScaleFactor),
                                                      (int)(returnImg.Width / DocumentConstants.ScaleFactor),
                                                      (int)(returnImg.Height / DocumentConstants.ScaleFactor));
                         img.DrawImage(returnImg, destRect, 0, 0,
