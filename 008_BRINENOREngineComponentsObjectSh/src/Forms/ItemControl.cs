@@ -177,9 +177,10 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Forms
                 //look for a repository that matches the slide one (default for API and the first not api the match)
                 parser = ParserFactory.CreateInstance(source, source.GetIdentifier());
                 // Requires a cache entry whose repository equals the item's and whose identifier
-                // equals the identifier of the repository path. currentCache is dereferenced on
-                // the next line.
+                // equals the identifier of the repository path. Without such an entry nothing is
+                // generated.
                 var currentCache = Settings.Instance.CacheRepositories.FirstOrDefault(cache => (cache.Repository == repository.Repository) && (cache.Identifier.Equals(repository.Path.GetIdentifier())));
+                if (currentCache == null) return;
                 // Parsed slide data is cached as CachePath, a backslash, the source identifier and
                 // ".xml". For example, C:\cache and abc give C:\cache\abc.xml. Parse and Serialize
                 // run only when that file cannot be deserialized, so a readable existing file is
