@@ -771,7 +771,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Forms
                 {
                     Source = firstSlide.FileName,
                     Repository = firstSlide.Repository,
-                    SlideIds = foundSlides.Select(slide => slide.Id)
+                    SlideIds = foundSlides.Select(slide => slide.Id).ToList()
                 }, !ShopperType.IsPreviewShowing());
             }
         }
@@ -1467,7 +1467,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Forms
 
         private void OnClearPage()
         {
-            this.filesLayoutPanel.Controls.Clear();
+            this.DisposeObjects();
         }
 
         private void OnLoadPage_Preview()
@@ -1751,7 +1751,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Forms
                 {
                     //clear old assets
                     this.StopLoading();
-                    this.loaderManager.StartImageLoading(this.ParentNode.FullPath, this.Favorites, this.CurrentRepository, null);
+                    this.loaderManager.StartImageLoading(this.ParentNode.GetFolderIdOrFullPath, this.Favorites, this.CurrentRepository, null);
                 }
             }
         }
