@@ -94,6 +94,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Managers
         /// </summary>
         public void CallCancelActions()
         {
+            generatorsQueue.Clear();
             cancelActionList.ForEach(action => action.Invoke());
 
             if (progressManager != null)
