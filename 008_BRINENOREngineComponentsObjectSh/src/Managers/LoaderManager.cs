@@ -141,7 +141,15 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Managers
                 // If the text is not a number, folderId stays 0 and key 0 is looked up.
                 int.TryParse(imagefolder, out folderId);
 
-                count = ((Skyfish.Wrapper)repository.ItemApi.Wrapper).FoldersDictionary[folderId].FilesCount;
+                try
+                {
+                    count = ((Skyfish.Wrapper)repository.ItemApi.Wrapper).FoldersDictionary[folderId].FilesCount;
+                }
+                catch (Exception ex)
+                {
+                    logger.LogExceptionTrace(ex);
+                    return;
+                }
             }
             else
             {
