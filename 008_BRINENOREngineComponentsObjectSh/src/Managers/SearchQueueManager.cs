@@ -119,20 +119,30 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Managers
 			isStopped = false;
 
 			var firstItem = searchQueue.Dequeue();
-			if (firstItem == null) return;
+			if (firstItem == null)
+			{
+				generatorManager_Completed(this, null);
+				return;
+			}
 
 			IParser<BaseData> parser = null;
 			// Only slides need the parser (their previews are made per slide id); for other shopper types it stays null.
 			if (generatorManager.ShopperType == ShopperType.Slide)
 			{
-				if (firstItem.Repository == null) return;
+				if (firstItem.Repository == null)
+				{
+					generatorManager_Completed(this, null);
+					return;
+				}
 
 				parser = ParserFactory.CreateInstance(firstItem.Source, firstItem.Source.GetIdentifier());
 				var cache = Settings.Instance.CacheRepositories.FirstOrDefault(x => (x.Repository == firstItem.Repository.Repository) && (x.Identifier.Equals(firstItem.Repository.Path.GetIdentifier())));
 				// The cached parse is stored as "<CachePath>\<identifier>.xml". If it can't be
 				// read back, the source is parsed again and the cache is rewritten.
-				var filePath = cache.CachePath + "\\" + firstItem.Source.GetIdentifier() + ".xml";
-				if (!parser.Deserialize(filePath))
+				var filePath = cache == null ? null : cache.CachePath + "\\" + firstItem.Source.GetIdentifier() + ".xml";
+				if (filePath == null)
+					parser.Parse();
+				else if (!parser.Deserialize(filePath))
 				{
 					parser.Parse();
 					parser.Serialize(filePath);
