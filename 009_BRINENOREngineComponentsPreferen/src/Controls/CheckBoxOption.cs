@@ -101,7 +101,7 @@ namespace BRINENOR.EngineComponents.Preferences.Controls
             set
             {
                 this.valueCheckBox.Checked = value;
-                if (!string.IsNullOrEmpty(this.OptionChecked))
+                if (value && !string.IsNullOrEmpty(this.OptionChecked))
                     this.valueCheckBox.Text = this.OptionChecked;
             }
         }
