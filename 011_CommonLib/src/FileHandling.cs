@@ -103,7 +103,7 @@ namespace CommonLib
                 {
                     if (current.Value != sections[index]) break;
                 }
-                if (next == null)
+                if (next == null && index == sections.Length - 2 && current.Value == sections[index])
                 {
                     if (template.Name.Equals(sections.Last(), StringComparison.OrdinalIgnoreCase)) return template.Id;
                 }
