@@ -62,9 +62,9 @@ namespace CommonLib
                     HandleSubElemenet(x, ref i, menu, xmlns, caseHandling, refresh);
                 }
 
-                // The id is set after the children are processed, so it uses the counter value
-                // left after every nested control has taken its own.
-                menu.SetAttributeValue("id", "menu_" + i);
+                // The id uses the counter value that followed this menu's own rRef, so nested
+                // controls cannot share it.
+                menu.SetAttributeValue("id", "menu_" + ((int)xe.Attribute("rRef") + 1));
 
                 container.Add(menu);
             }
@@ -168,6 +168,7 @@ namespace CommonLib
                 // Submenus built so far, keyed by nesting depth. They are reused when another
                 // template falls in the same folder.
                 Dictionary<int, List<XElement>> levelControls = new Dictionary<int, List<XElement>>();
+                int idSeq = 0;
                 foreach (var templ in templates)
                 {
                     container = cont;
@@ -206,7 +207,7 @@ namespace CommonLib
                             }
                             if (!found || !levelControls.ContainsKey(cat))
                             {
-                                menu = new XElement(xmlns + "menu", new XAttribute("id", "subm_" + i), new XAttribute("imageMso", "FileOpen"));
+                                menu = new XElement(xmlns + "menu", new XAttribute("id", "subm_" + i + "_" + idSeq++), new XAttribute("imageMso", "FileOpen"));
                                 menu.SetAttributeValue("label", node.Value);
                                 // Only top-level folder menus get the tag and the enable and
                                 // visible callbacks.
@@ -230,7 +231,7 @@ namespace CommonLib
                         }
                     }
 
-                    xElement = new XElement(xmlns + "button", new XAttribute("id", "btn_" + i));
+                    xElement = new XElement(xmlns + "button", new XAttribute("id", "btn_" + i + "_" + idSeq++));
                     HandleIcon(ele, xElement);
                     HandleEnable(ele, xElement);
                     if (!filter)
