@@ -375,7 +375,7 @@ namespace BRINENOR.EngineComponents.OpenXML.Word
                     case PropertyTypes.NumberDouble:
                         if (propertyValue is double)
                         {
-                            property.VTFloat = new DocumentFormat.OpenXml.VariantTypes.VTFloat(propertyValue.ToString());
+                            property.VTFloat = new DocumentFormat.OpenXml.VariantTypes.VTFloat(((double)propertyValue).ToString(System.Globalization.CultureInfo.InvariantCulture));
                             processed = true;
                         }
 
