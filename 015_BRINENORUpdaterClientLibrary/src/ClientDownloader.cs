@@ -27,7 +27,6 @@ namespace BRINENOR.Updater.ClientLibrary
 	public class ClientDownloader : ClientBaseSync
 	{
         private const int preFlightRecursionCount = 3;
-        private readonly List<string> RegisteredDomains = new List<string> { "GALRANO" };
         ApplicationSettings settings;
         private InstalledFilesListHandler installedFilesListHandler;
         ConnectionSettings currentConnectionSettings = null;
@@ -1016,7 +1015,6 @@ namespace BRINENOR.Updater.ClientLibrary
             
             if (settings.SigningRequired)
             {
-                if (string.IsNullOrEmpty(Environment.UserDomainName) || !RegisteredDomains.Contains(Environment.UserDomainName))
                 {
                     UpdaterFile allSignatureXmlfromSource = GetSignatureFromSource(connectionsettings);
                     using (ITransferer transfererFilesFromSource = new FiletransfererFactory().CreateTransferer(connectionsettings, PathType.Source, PathType.Cache, false, null))
