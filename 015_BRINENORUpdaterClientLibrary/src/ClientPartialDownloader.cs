@@ -75,7 +75,11 @@ namespace BRINENOR.Updater.ClientLibrary
       }
 
       // Additional Path information of the downloaded profile folder to find the correct target folder (temp) when pulling files
-      string partialPathInformation = Uri.UnescapeDataString(connectionSettings.Source.MakeRelativeUri(partialDownloadConnection.SelectedPath).ToString()).Replace("files", string.Empty);
+      string partialPathInformation = Uri.UnescapeDataString(connectionSettings.Source.MakeRelativeUri(partialDownloadConnection.SelectedPath).ToString());
+      if (partialPathInformation == "files" || partialPathInformation.StartsWith("files/", StringComparison.Ordinal))
+      {
+        partialPathInformation = partialPathInformation.Remove(0, "files".Length);
+      }
       if (partialPathInformation.StartsWith("/"))
       {
         partialPathInformation = partialPathInformation.Remove(0, 1);
