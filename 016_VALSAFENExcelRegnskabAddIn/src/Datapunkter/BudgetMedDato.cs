@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Microsoft.Office.Interop.Excel;
 using Oracle.ManagedDataAccess.Client;
@@ -27,7 +28,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
             // the current culture. A number outside the OLE Automation range makes FromOADate
             // throw here. A fractional part is a time of day, which the format drops.
             Double d;
-            if (Double.TryParse(strDato, out d))
+            if (Double.TryParse(strDato, NumberStyles.Float, CultureInfo.CurrentCulture, out d))
 
             {
                 DateTime date = DateTime.FromOADate(d);
