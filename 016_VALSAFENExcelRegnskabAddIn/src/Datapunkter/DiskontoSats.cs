@@ -78,7 +78,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
             created[i] = date.ToOADate().ToString();
             i++;
 
-            var end = string.Join(".", dataRecord["START_DATO"].ToString());
+            var end = string.Join(".", dataRecord["SLUT_DATO"].ToString());
             var num2 = end.Split('.');
             var date2 = new DateTime(int.Parse(num2[2]), int.Parse(num2[1]), int.Parse(num2[0]));
             created[i] = date2.ToOADate().ToString();
