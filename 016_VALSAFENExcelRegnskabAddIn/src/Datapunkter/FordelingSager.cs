@@ -65,14 +65,16 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
 
         /// <summary>
         /// Columns are looked up by name, so cursor column order does not matter. The array size
-        /// must equal the number of columns read, or the last assignment throws
+        /// must equal the number of values set, or the last assignment throws
         /// IndexOutOfRangeException.
         /// </summary>
         private static string[] Create(System.Data.IDataRecord dataRecord)
         {
             var idx = 0;
-            string[] aparplus = new string[10];
+            string[] aparplus = new string[11];
 
+            aparplus[idx] = string.Empty;
+            idx++;
             aparplus[idx] = dataRecord["ACC_DIM_5"].ToString();
             idx++;
             aparplus[idx] = dataRecord["AFD_NR"].ToString();
