@@ -226,8 +226,8 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
                 Aar = dataRecord["year"].ToString();
                 AfdelingsNummer = dataRecord["afdelingsnr"].ToString();
                 Tekst = dataRecord["text"].ToString();
-                Regning1 = Convert.ToDouble(dataRecord["regn_1"].ToString());
-                Regning = Convert.ToDouble(dataRecord["regn"].ToString());
+                Regning1 = dataRecord["regn_1"] is DBNull ? 0 : Convert.ToDouble(dataRecord["regn_1"].ToString());
+                Regning = dataRecord["regn"] is DBNull ? 0 : Convert.ToDouble(dataRecord["regn"].ToString());
             }
 
             public string AfdelingsNummerFF
