@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 
 using VALSAFEN.ExcelRegnskabAddIn.Logik;
@@ -34,7 +35,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
             // unchanged. FromOADate throws ArgumentException for a number outside its supported
             // range, so this constructor can throw.
             double dDate;
-            if (double.TryParse(strDato, out dDate))
+            if (double.TryParse(strDato, NumberStyles.Float, CultureInfo.CurrentCulture, out dDate))
             {
                 DateTime conv = DateTime.FromOADate(dDate);
                 this.strDato = conv.ToString("dd.MM.yyyy");
