@@ -117,6 +117,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
                     double val;
                     if (double.TryParse(dataRecord[column].ToString(), out val))
                     {
+                        GetType().GetProperty("Bogf_" + (i + 1)).SetValue(this, val, null);
                     }
                     index++;
                     i++;
