@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using Microsoft.Office.Interop.Excel;
 using Oracle.ManagedDataAccess.Client;
@@ -42,13 +43,13 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
             // A date that parses as a number is taken as an Excel serial date and rewritten as
             // day.month.year. Any other text is passed on unchanged. Parsing uses the current
             // culture, and FromOADate throws on values outside its range.
-            if (Double.TryParse(_strStartDato, out double fraDato))
+            if (Double.TryParse(_strStartDato, NumberStyles.Float, CultureInfo.CurrentCulture, out double fraDato))
             {
                 var dt = DateTime.FromOADate(fraDato);
                 // Any time-of-day fraction is dropped by this format.
                 _strStartDato = dt.ToString("dd.MM.yyyy");
             }
-            if (Double.TryParse(_strSlutDato, out double tilDato))
+            if (Double.TryParse(_strSlutDato, NumberStyles.Float, CultureInfo.CurrentCulture, out double tilDato))
             {
                 var dt = DateTime.FromOADate(tilDato);
                 _strSlutDato = dt.ToString("dd.MM.yyyy");
