@@ -132,9 +132,9 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
 
 				sb.Clear();
 
-				sb.Append('=');
+				sb.Append("='");
 				sb.Append(worksheetName);
-				sb.Append('!');
+				sb.Append("'!");
 				// UsedRange covers everything used on the sheet, not only the block inserted
 				// above.
 				sb.Append(worksheet.UsedRange.Address[ReferenceStyle: XlReferenceStyle.xlA1]);
@@ -186,10 +186,10 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
 			if (strReference.IndexOf('\'') == -1) //process =SheetName!range
 			{
 				string strSheetName = strReference.Substring(1); //remove '='
-				// The unquoted form must contain "!$". Without it the index is -1 and Remove
+				// The unquoted form must contain "!". Without it the index is -1 and Remove
 				// throws.
-				int intIndexPointer = strSheetName.IndexOf("!$");
-				strSheetName = strSheetName.Remove(intIndexPointer); //get rid of what's behind '!$'
+				int intIndexPointer = strSheetName.IndexOf('!');
+				strSheetName = strSheetName.Remove(intIndexPointer); //get rid of what's behind '!'
 				return strSheetName;
 			}
 			//else process ='Sheet Name'!range
