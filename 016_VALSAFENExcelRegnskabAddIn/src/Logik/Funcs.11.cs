@@ -96,7 +96,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
                     // The offset is relative to each cell and stays in the same row. An offset of
                     // 2 from C5 reads E5, and a negative offset reads to the left.
                     Excel.Range offset = cell.Offset[0, secondRangeOffset];
-                    text = text + offset.Value.ToString();
+                    text = text + (offset.Value == null ? "" : offset.Value.ToString());
 
                     // The HashSet checks for duplicates, and the list keeps first-seen order. Two
                     // cells with the same value but different neighbours give two entries.
