@@ -53,6 +53,13 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
                 for (int i = 1; i < tempargs.Count(); i++)
                 {
                     string[] param = tempargs[i].Split('=');
+                    if (param.Length < 2 || parameters.ContainsKey(param[0]))
+                    {
+                        frm.Hide();
+                        Globals.ThisAddIn.Application.Interactive = true;
+                        MessageBox.Show("Fejl i parametrene til kommandoen: " + cmd + ".");
+                        return;
+                    }
                     // Each section after the first must be key=value, and keys must be unique.
                     // Example: "OpretMomsArk^sheetname=Moms^prefix=A" gives cmd OpretMomsArk with
                     // sheetname Moms and prefix A.
