@@ -122,9 +122,11 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
             string first = uniqueValues.First();
             if (first.Contains("###"))
                 first = first.Remove(first.IndexOf("###"));
+            first = string.IsNullOrWhiteSpace(first) ? "[INTET STED NR.]" : (first.Length > 30 ? first.Remove(30) : first);
             string last = uniqueValues.Last();
             if (last.Contains("###"))
                 last = last.Remove(last.IndexOf("###"));
+            last = string.IsNullOrWhiteSpace(last) ? "[INTET STED NR.]" : (last.Length > 30 ? last.Remove(30) : last);
 
             // The quotes allow names with spaces. For values 10, 20 and 30 this gives '10:30', the
             // two outer sheets of the copies.
