@@ -60,13 +60,13 @@ namespace OpenXMLChart.Helpers.Charts
         }
 
         /// <summary>
-        /// Rewrites the ser to hold exactly 20 dPt elements, idx 0 to 19, appended after its other
-        /// children in index order; missing indexes get a dPt holding only idx.
+        /// Rewrites the ser to hold at least 20 dPt elements, idx 0 up to 19 or the highest idx found,
+        /// appended after its other children in index order; missing indexes get a dPt holding only idx.
         /// </summary>
         private ISerie[] DPtsToSeries(XElement sxml)
         {
             int i = 0;
-            // An idx of 20 or more throws IndexOutOfRangeException.
+            // Starts with 20 slots and grows to fit an idx of 20 or more.
             var dPts = new XElement[20];
             var elements = sxml.Elements();
             foreach (var element in elements)
@@ -83,6 +83,8 @@ namespace OpenXMLChart.Helpers.Charts
                     }
                     // A dPt without idx reuses the previous index; with a repeated idx the later
                     // dPt takes the slot and the earlier one stays where it was.
+                    if (i >= dPts.Length)
+                        System.Array.Resize(ref dPts, i + 1);
                     dPts[i] = element;
                 }
             }
