@@ -42,9 +42,9 @@ namespace OpenXMLChart.Helpers
             {
                 ColorSupport support = GetColorSupport();
                 XElement toAdd = color.GetXml();
-                // Otherwise the new colour is Limited and this one Unlimited; only noFill,
+                // Otherwise the new colour is Unlimited and this one Limited; only noFill,
                 // gradFill and solidFill are taken, anything else leaves this fill as it was.
-                if (cSupport == ColorSupport.Unlimited || support == cSupport)
+                if (support == ColorSupport.Unlimited || support == cSupport)
                 {
                     // LINQ to XML copies an element that already has a parent, so one colour can
                     // replace several parts.
