@@ -121,7 +121,7 @@ namespace OpenXMLChart.Helpers
                     spPr.Add(ln);
                 }
                 var solidFill = new XElement(XName.Get("solidFill", "http://schemas.openxmlformats.org/drawingml/2006/main"));
-                ln.Add(solidFill);
+                ln.AddFirst(solidFill);
                 return Color.GetColor(solidFill, ColorType.Automatic, ColorSupport.Limited);
             }
             else
