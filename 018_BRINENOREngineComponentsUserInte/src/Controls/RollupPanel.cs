@@ -45,6 +45,7 @@ namespace BRINENOR.EngineComponents.UserInterface.Controls
 					mTimer.Enabled = false;
 					mTimer.Tick -= new EventHandler(mTimer_Tick);
 					mTimer.Dispose();
+					mTimer = null;
 				} //if
 			}
 			else
@@ -67,6 +68,7 @@ namespace BRINENOR.EngineComponents.UserInterface.Controls
 				mTimer.Enabled = false;
 				mTimer.Tick -= new EventHandler(mTimer_Tick);
 				mTimer.Dispose();
+				mTimer = null;
 			} //if
 		} //OnHandleDestroyed
 
