@@ -30,6 +30,10 @@ namespace BRINENOR.EngineComponents.UserInterface.Dialogs.FolderBrowser
         /// Handed back to the callback on each call.
         /// </summary>
         public nint lparam;
+        /// <summary>
+        /// Image index of the selected item, filled in by the native call.
+        /// </summary>
+        public int image;
     }
 
     /// <summary>
