@@ -17,8 +17,8 @@ namespace BRINENOR.EngineComponents.UserInterface.Dialogs
         #region Private Fields
 
         /// <summary>
-        /// Static, so it keeps the last choice across calls. ShowBox returns it as it stands and
-        /// never clears it before showing a new box.
+        /// Static, so it keeps the last choice across calls. ShowBox resets it to Skip before
+        /// showing a new box.
         /// </summary>
         private static PPUpdateType dialogResult;        
         /// <summary>
@@ -81,6 +81,11 @@ namespace BRINENOR.EngineComponents.UserInterface.Dialogs
             // Each call builds a fresh form because the previous one was disposed on close.
             // ShowDialog blocks until a menu handler disposes the form, and the slide name becomes
             // the window title.
+            dialogResult = new PPUpdateType()
+            {
+                UpdatetType = UpdateType.SkipSlide,
+                KeepSourceFormated = true
+            };
             newUpdateDialogBox = new UpdateSlideDialogBox();
             newUpdateDialogBox.Text = slideName;
             newUpdateDialogBox.ShowDialog();
