@@ -115,7 +115,7 @@ namespace BRINENOR.EngineComponents.UserInterface
 
         private void ChangeTab(XtraTabPage tabPage)
         {
-            tabPage.PageVisible = true;
+            (tabPage ?? navigatorPage).PageVisible = true;
 
             navigatorTabControl.SelectedTabPage = tabPage ?? navigatorPage;
             navigatorTabControl.Refresh();
