@@ -983,6 +983,10 @@ namespace BRINENOR.Updater.ContentInitializer
         {
             string exportPath = Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
             exportPath = UIHelper.PromptUserForSelectedPath(exportPath);
+            if (string.IsNullOrEmpty(exportPath))
+            {
+                return string.Empty;
+            }
             return Path.Combine(exportPath, displayName + ".xsdp");
         }
 
