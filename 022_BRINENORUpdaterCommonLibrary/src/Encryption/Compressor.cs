@@ -147,7 +147,7 @@ namespace BRINENOR.Updater.CommonLibrary.Encryption
             {
                 using (MemoryStream outMS = new MemoryStream(4096))
                 {
-                    Compressor.Default.Decompress(filePath, outMS);
+                    this.Decompress(filePath, outMS);
                     result = Compressor.Deserialize<T>(outMS);
                 }
             }
