@@ -519,19 +519,25 @@ namespace BRINENOR.Updater.CommonLibrary.FileTransferObjects
             String[] strList = filelist.Split(resultSplits, StringSplitOptions.RemoveEmptyEntries);
             List<string> dirList = new List<string>(strList);
 
-            // This is a substring match, so any listing line that contains the path counts as a
-            // hit, including longer names that start or end with it.
-            List<string> filteredDirList = dirList.FindAll(item => item.Contains(currentDirectoryRelativePath));
+            // A listing line counts as a hit when it is the path itself or ends with a separator
+            // followed by the path, ignoring a trailing separator.
+            List<string> filteredDirList = dirList.FindAll(item => IsListingMatch(item, currentDirectoryRelativePath));
 
             if (filteredDirList.Count == 0)
             {
                 // Second pass for listings where ø arrives as its two UTF-8 bytes read as
                 // single-byte characters. Without it, such folders look missing and the caller
                 // tries to create them.
-                filteredDirList = dirList.FindAll(item => item.Contains(currentDirectoryRelativePath.Replace("ø", "Ã¸")));
+                filteredDirList = dirList.FindAll(item => IsListingMatch(item, currentDirectoryRelativePath.Replace("ø", "Ã¸")));
             }
 
             return filteredDirList.Count > 0;
+        }
+
+        private static bool IsListingMatch(string item, string path)
+        {
+            string trimmed = item.TrimEnd('/', '\\');
+            return trimmed == path || trimmed.EndsWith("/" + path) || trimmed.EndsWith("\\" + path);
         }
 
         private string GetParentDirectory(string filePath)
