@@ -189,6 +189,7 @@ namespace BRINENOR.Updater.CommonLibrary.FileTransferObjects
                     break;
                 }
 
+                transferResult = null;
                 string source = ReturnPathFromFileObjectByPathtype(file, SourcePathType);
                 string destination = ReturnPathFromFileObjectByPathtype(file, DestinationPathType);
 
