@@ -171,6 +171,7 @@ namespace BRINENOR.Updater.CommonLibrary.Profile
                 //if something could not be deleted it will be saved to the file.
                 if (deletedProfile.FileList.Count > 0 || deletedProfile.RegistryEntries.Count > 0)
                 {
+                    cleanUpFailed = true;
                     FileListWrapper.SaveToFile(deletedProfile, installedProfilePath);
                 }
                 else
