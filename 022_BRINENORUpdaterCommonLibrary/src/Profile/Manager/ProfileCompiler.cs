@@ -237,8 +237,8 @@ namespace BRINENOR.Updater.CommonLibrary.Profile.Manager
 
         /// <summary>
         /// Lists each file inside zipFile as a child of currentUpdaterFile. Entries are extracted
-        /// to the system temp folder, hashed there and then deleted. Nested zips are expanded the
-        /// same way, and every entry shares the archive's destination path.
+        /// to a new folder in the system temp folder, hashed there and then deleted. Nested zips
+        /// are expanded the same way, and every entry shares the archive's destination path.
         /// </summary>
         private void AddFilesFromZip(
             string currentFolder,
@@ -249,7 +249,8 @@ namespace BRINENOR.Updater.CommonLibrary.Profile.Manager
             string destinationPath)
         {
             currentUpdaterFile.FileList = new List<UpdaterFile>();
-            string unzippedTempPath = System.IO.Path.GetTempPath();
+            string unzippedTempPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(unzippedTempPath);
             List<string> unzippedFiles = DotNetZip.DeCompress(zipFile, unzippedTempPath);
 
             List<string> unzippedWithoutDirectory = (from zippedFileName in unzippedFiles
@@ -306,6 +307,11 @@ namespace BRINENOR.Updater.CommonLibrary.Profile.Manager
                 {
                     Directory.Delete(fullFolderPath, true);
                 }
+            }
+
+            if (Directory.Exists(unzippedTempPath))
+            {
+                Directory.Delete(unzippedTempPath, true);
             }
         }
 
