@@ -37,6 +37,11 @@ namespace BRINENOR.Updater.CommonLibrary.Profile
                     // conversion, so "\"5\"" becomes 5 for int.
                     if (string.IsNullOrEmpty(objValue.ToString()))
                     {
+                        if (defaultValue == null)
+                        {
+                            return defaultValue;
+                        }
+
                         objValue = defaultValue;
                     }
 
