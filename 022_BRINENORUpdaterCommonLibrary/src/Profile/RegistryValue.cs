@@ -298,7 +298,7 @@ namespace BRINENOR.Updater.CommonLibrary.Profile
       Encoding encoding = new UnicodeEncoding();
       string valueString = encoding.GetString(value);
 
-      return valueString.Split(new string[]{@"\0"}, StringSplitOptions.None);
+      return valueString.Split(new string[]{"\0"}, StringSplitOptions.None);
     }
   }
 
