@@ -1044,6 +1044,7 @@ namespace BRINENOR.Updater.CommonLibrary.Profile
             {
                 //Change date back to the old date
                 clonedProfile.LastUpdate = oldDate;
+                throw;
             }
             finally
             {
@@ -1060,7 +1061,7 @@ namespace BRINENOR.Updater.CommonLibrary.Profile
         /// <param name="profile"></param>
         public static void Compile(ProfileFolder profile)
         {
-            // Unlike SaveProfile, Compile lets exceptions reach the caller, and the writer is
+            // Like SaveProfile, Compile lets exceptions reach the caller, and the writer is
             // still closed.
             XmlSerializer xs = new XmlSerializer(typeof(FileListWrapper));
             StreamWriter sw = null;
