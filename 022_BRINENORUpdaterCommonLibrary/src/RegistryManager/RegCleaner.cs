@@ -27,10 +27,14 @@ namespace BRINENOR.Updater.CommonLibrary.RegistryManager
         private string GetSidForPath(string installedProfilePath)
         {
             var userName = this.ExtractUserNameFromPath(installedProfilePath);
+            if (string.IsNullOrEmpty(userName))
+            {
+                return string.Empty;
+            }
 
             var ntAccount = new NTAccount(userName);
-            // Only an unmapped account falls back to an empty SID; other errors from the lookup
-            // propagate to the constructor.
+            // Only an empty name or an unmapped account falls back to an empty SID; other errors
+            // from the lookup propagate to the constructor.
             try
             {
                 var sid = (SecurityIdentifier)ntAccount.Translate(typeof(SecurityIdentifier));
