@@ -22,7 +22,7 @@ namespace BRINENOR.Updater.CommonLibrary.Resources
     {
       foreach (SDResourceContainer container in resourceList)
       {
-        if (container == null)
+        if (container == null || container.Items == null)
           continue;
 
         string value = GetValue(key, container.Items);
