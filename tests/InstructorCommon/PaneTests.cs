@@ -168,6 +168,22 @@ namespace Tests.InstructorCommon
         }
 
         [Fact]
+        public void In_Word_the_value_change_macro_gets_the_element_and_its_value_as_separate_arguments()
+        {
+            var vba = Start(WordApp);
+            vba.ShowPane(Page, "Lesson", 300);
+            var before = WordApp.Runs.Count;
+
+            vba.SubscribeValueChange("OnAnswer", "answer");
+            var function = ActiveView.JSExtensionFunctions.Single(f => f.StartsWith("ValueChangedanswer"));
+            ActiveView.InvokeJSExtension(function, new JSArray("text", "42"));
+
+            var run = WaitForRuns(WordApp.Runs, before + 1).Last();
+            Assert.Equal("OnAnswer", run.Key);
+            Assert.Equal(new object[] { "answer", "text", "42" }, run.Value);
+        }
+
+        [Fact]
         public void Closing_a_presentation_or_document_takes_its_pane_memory_away()
         {
             var vba = Start(PowerPointApp);
