@@ -76,6 +76,16 @@ namespace Tests.Skyfish
         }
 
         [Fact]
+        public void A_search_term_with_an_ampersand_is_sent_whole()
+        {
+            using (var library = new ImageLibrary(@"Cars/r&d.jpg", @"Cars/red.jpg"))
+            {
+                var found = library.Connect().SearchFiles(new Dictionary<string, int> { { "r&d", 1 } }, "320px");
+                Assert.Equal("r&d.jpg", Assert.Single(found).Filename);
+            }
+        }
+
+        [Fact]
         public void Downloads_an_image_to_a_file()
         {
             using (var library = new ImageLibrary(@"Cars/red.jpg"))
