@@ -362,6 +362,16 @@ namespace Tests.Charts
         }
 
         [Fact]
+        public void A_template_whose_data_rows_are_wider_than_the_first_still_fills_the_new_chart()
+        {
+            File.WriteAllText(Path.Combine(root, "content", "Corporate", "data.xml"), ";North\nQ1;1;2\nQ2;3;4");
+            Press("create", "Corporate");
+            var series = Series(excel.ActiveChart).Single();
+            Assert.Equal("North", series.Name);
+            Assert.Equal(new object[] { 1.0, 3.0 }, series.Values);
+        }
+
+        [Fact]
         public void Reapply_puts_the_last_template_back_and_replays_the_history_over_it()
         {
             var chart = SelectedChart();
