@@ -743,9 +743,11 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Forms
             // The parse cache lives in the matching repository's cache folder as
             // "<identifier>.xml". If deserialising fails, the file is parsed and the cache
             // rewritten.
-            var cacheFile = repository.CachePath + "\\" + firstSlide.FileName.GetIdentifier() + ".xml";
+            var cacheFile = repository == null ? null : repository.CachePath + "\\" + firstSlide.FileName.GetIdentifier() + ".xml";
 
-            if (!parser.Deserialize(cacheFile))
+            if (cacheFile == null)
+                parser.Parse();
+            else if (!parser.Deserialize(cacheFile))
             {
                 parser.Parse();
                 parser.Serialize(cacheFile);
