@@ -26,9 +26,9 @@ namespace Tests.ObjectShopper
             public override void Post(SendOrPostCallback d, object state) => d(state);
         }
 
-        private static (List<string> progress, ConverterAsyncCompletedEventArgs completed) Convert(string path, bool cancelOnProgress)
+        private static (List<string> progress, ConverterAsyncCompletedEventArgs completed) Convert(string path, bool cancelOnProgress, MetaTagConverter converter = null)
         {
-            var converter = new MetaTagConverter();
+            converter = converter ?? new MetaTagConverter();
             var progress = new List<string>();
             ConverterAsyncCompletedEventArgs completed = null;
             using (var done = new ManualResetEventSlim())
@@ -94,6 +94,37 @@ namespace Tests.ObjectShopper
                 Assert.Equal(new[] { "0 Found 0 presentation(s)" }, progress);
                 Assert.False(completed.Cancelled);
                 Assert.Contains("Total presentations: 0", completed.Message);
+            }
+            finally
+            {
+                Settings.Instance.Application = previousApplication;
+            }
+        }
+
+        [Fact]
+        public void A_presentation_marked_as_final_is_skipped_and_closed_with_the_converter()
+        {
+            Settings.Instance.OfficeApplication = OfficeApplication.PowerPoint;
+            Language.LoadLanguage();
+            var previousApplication = Settings.Instance.Application;
+            var application = new PowerPoint.Application();
+            Settings.Instance.Application = application;
+            try
+            {
+                string folder = UpdaterSandbox.NewFolder("final");
+                var presentation = application.Presentations.Add(MsoTriState.msoFalse);
+                presentation.Slides.Add(1, PowerPoint.PpSlideLayout.ppLayoutBlank);
+                presentation.Final = true;
+                presentation.SaveAs(Path.Combine(folder, "final.pptx"));
+                presentation.Close();
+                // The user's own presentation, in the active window, stays open.
+                var own = application.Presentations.Add(MsoTriState.msoTrue);
+
+                var converter = new MetaTagConverter();
+                var (_, completed) = Convert(folder, false, converter);
+                Assert.Contains("Skipped: 1", completed.Message);
+                converter.Dispose();
+                Assert.Same(own, application.Presentations.Cast<PowerPoint.Presentation>().Single());
             }
             finally
             {

@@ -173,5 +173,23 @@ namespace Tests.ObjectShopper
             Assert.True(Directory.GetFiles(Settings.Instance.CurrentCache.CachePath).Length < 8);
             Assert.False(generator.IsRunning);
         }
+
+        [Fact]
+        public void A_cancel_drops_the_requests_waiting_for_the_generator()
+        {
+            Documents("One", "Two", "Three", "Four");
+            var parser = ParserFactory.CreateInstance(folder, null);
+            parser.Parse();
+            var generator = new GeneratorManager(form, null, ShopperType.Document);
+            AsyncCompletedEventArgs completed = null;
+            generator.Completed += (sender, e) => completed = e;
+
+            generator.StartPreviewGenerator(parser, null, null);
+            generator.StartPreviewGenerator(parser, null, null);
+            generator.CallCancelActions();
+
+            Assert.True(Pump(() => completed != null), "generator completed");
+            Assert.True(completed.Cancelled);
+        }
     }
 }
