@@ -92,6 +92,21 @@ namespace Tests.CommonLib
             Assert.Equal(4, FileHandling.GetTemplates().Select(t => t.Id).Distinct().Count());
         }
 
+        [Fact]
+        public void A_menu_holding_a_menu_and_a_template_button_give_every_control_its_own_id()
+        {
+            Call(typeof(Entry), "FinalRibbonMods", Path.Combine(root, "root/Configuration/RibbonTemplate.xml"), 1, Product);
+            Call(typeof(LanguageHandling), "Build", Path.Combine(root, "root/Language"), Product);
+            var module = XElement.Parse("<menu label='Outer'><button special='ShowTempl'/><menu label='Inner'/></menu>");
+            var group = new XElement("group");
+            int i = 0;
+            RibbonHandling.HandleSubElemenet(module, ref i, group, XNamespace.None, null);
+
+            var ids = group.Descendants().Select(e => e.Attribute("id").Value).ToList();
+            Assert.Equal(6, ids.Count);
+            Assert.Equal(ids.Count, ids.Distinct().Count());
+        }
+
         void Write(string relative, string text)
         {
             string path = Path.Combine(root, relative);

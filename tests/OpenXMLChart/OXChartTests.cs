@@ -45,6 +45,25 @@ namespace Tests.OpenXMLChart
         }
 
         [Fact]
+        public void Series_color_fill_colours_a_pie_of_more_than_twenty_slices()
+        {
+            string target = WriteChart("Shares", "111111");
+            string chartPath = Path.Combine(target, "charts", "chart1.xml");
+            string slices = string.Concat(Enumerable.Range(0, 21).Select(i =>
+                $"<c:dPt><c:idx val='{i}'/><c:spPr><a:solidFill><a:srgbClr val='111111'/></a:solidFill></c:spPr></c:dPt>"));
+            File.WriteAllText(chartPath, File.ReadAllText(chartPath).Replace("<c:barChart><c:barDir val='bar'/>", "<c:pieChart>")
+                .Replace("<c:idx val='0'/>", "<c:idx val='0'/>" + slices).Replace("</c:barChart>", "</c:pieChart>"));
+            var chart = OXChart.Parse(target, false);
+            chart.Link = OXChart.Parse(WriteChart("Template", "AA0000", "00AA00"), false);
+            chart.Execute("series_color_fill");
+            chart.Save();
+
+            var fills = Saved(target).Descendants(C + "dPt").Select(d => d.Element(C + "spPr").Element(A + "solidFill").Element(A + "srgbClr").Attribute("val").Value).ToArray();
+            Assert.Equal(new[] { "AA0000", "00AA00", "111111" }, fills.Take(3));
+            Assert.Equal(21, fills.Length);
+        }
+
+        [Fact]
         public void Copy_from_EX_replaces_the_matched_elements_with_the_linked_charts()
         {
             string target = WriteChart("Sales", "111111");
