@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using VALSAFEN.ExcelRegnskabAddIn.Logik;
@@ -33,7 +34,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
             _dato = dato;
 
             double dblDate;
-            if(double.TryParse(dato, out dblDate))
+            if(double.TryParse(dato, NumberStyles.Float, CultureInfo.CurrentCulture, out dblDate))
             {
                 DateTime convertedDate = DateTime.FromOADate(dblDate);
                 // This format must agree with the session DateFormat set before the query runs.
