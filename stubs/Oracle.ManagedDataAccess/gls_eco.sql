@@ -137,6 +137,7 @@ CREATE TABLE `diskonto` (
   `AFD_NR` VARCHAR(100) NULL,
   `YEAR` VARCHAR(100) NULL,
   `START_DATO` VARCHAR(100) NULL,
+  `SLUT_DATO` VARCHAR(100) NULL,
   `RENTE_SATS` DOUBLE NULL
 )//
 
@@ -761,7 +762,7 @@ END//
 DROP PROCEDURE IF EXISTS `getDiskonto`//
 CREATE PROCEDURE `getDiskonto`(IN i_afd_nr VARCHAR(100), IN i_year VARCHAR(100), IN i_start_dato VARCHAR(100), IN i_slut_dato VARCHAR(100), IN i_rente_sats DOUBLE)
 BEGIN
-  SELECT `AFD_NR`, `YEAR`, `START_DATO`, `RENTE_SATS`
+  SELECT `AFD_NR`, `YEAR`, `START_DATO`, `SLUT_DATO`, `RENTE_SATS`
     FROM `diskonto`
     WHERE (i_afd_nr IS NULL OR `AFD_NR` = i_afd_nr)
       AND (i_year IS NULL OR `YEAR` = i_year)

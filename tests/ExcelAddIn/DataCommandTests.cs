@@ -196,8 +196,8 @@ namespace Tests.ExcelAddIn
         public void GetDiskontoSats_spans_the_rates_from_the_start_to_the_end_date()
         {
             GlsEco.Empty("diskonto");
-            GlsEco.Insert("diskonto", new { AFD_NR = "1", YEAR = "2024", START_DATO = "01.01.2024", RENTE_SATS = 3.5 });
-            GlsEco.Insert("diskonto", new { AFD_NR = "1", YEAR = "2024", START_DATO = "01.07.2024", RENTE_SATS = 3.25 });
+            GlsEco.Insert("diskonto", new { AFD_NR = "1", YEAR = "2024", START_DATO = "01.01.2024", SLUT_DATO = "30.06.2024", RENTE_SATS = 3.5 });
+            GlsEco.Insert("diskonto", new { AFD_NR = "1", YEAR = "2024", START_DATO = "01.07.2024", SLUT_DATO = "31.12.2024", RENTE_SATS = 3.25 });
             using (var s = new AddInSession())
             {
                 s.Commands("GetDiskontoSats^sheetname=DataDiskonto^systemnr=1^year=2024^startdate=45300^enddate=45600");
