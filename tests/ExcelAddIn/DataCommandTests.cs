@@ -152,6 +152,42 @@ namespace Tests.ExcelAddIn
         }
 
         [Fact]
+        public void GetBudgetMedDato_sends_a_date_typed_as_text_unchanged()
+        {
+            GlsEco.Empty("budgetmeddato");
+            GlsEco.Insert("budgetmeddato", new { AFD_NR = "1", YEAR = "2024", ACC_DIM_1 = "11", ACC_DIM_3 = "5", REGN = 10, DATO = new DateTime(2024, 3, 1) });
+            GlsEco.Insert("budgetmeddato", new { AFD_NR = "1", YEAR = "2024", ACC_DIM_1 = "11", ACC_DIM_3 = "6", REGN = 20, DATO = new DateTime(2024, 4, 1) });
+            using (var s = new AddInSession())
+            {
+                s.Commands("GetBudgetMedDato^sheetname=DataBudget^systemnr=1^year=2024^date=31.03.2024");
+
+                Assert.Equal(new[] { "Procedure gennemført" }, s.Press(Run));
+
+                Assert.Equal(new object[] { 110005d, null, null, 10d }, Row(s.Sheet("DataBudget").Range["A2:D2"]));
+                Assert.Null(s.Sheet("DataBudget").Range["A3"].Value);
+            }
+        }
+
+        [Fact]
+        public void GetDataFordelingSager_puts_each_value_under_its_heading()
+        {
+            GlsEco.Empty("fordelingsager");
+            GlsEco.Insert("fordelingsager", new { ACC_DIM_5 = "S1", AFD_NR = "116", YEAR = "2024", TXT = "Tag", REGN_2 = 1, REGN_1 = 2, REGN = 3, BUD_1 = 4, DISP_1 = 5, REGN_NU = 6 });
+            using (var s = new AddInSession())
+            {
+                s.Fill("TastSelv", "A1", new object[] { "116" });
+                s.Commands("GetDataFordelingSager^sheetname=DataFordeling^year=2024^FordelingsSager_Page=TastSelv^FordelingsSager_Range=A1");
+
+                s.Press(Run);
+
+                var sheet = s.Sheet("DataFordeling");
+                Assert.Equal(new object[] { "Konto", "Sagsnummer", "Afdeling", "Årstal", "Tekst", "Regnskab -2", "Regnskab -1", "Regnskab", "Budget +1", "Disponeret", "Realiseret" },
+                             Row(sheet.Range["A1:K1"]));
+                Assert.Equal(new object[] { null, "S1", 116d, 2024d, "Tag", 1d, 2d, 3d, 4d, 5d, 6d }, Row(sheet.Range["A2:K2"]));
+            }
+        }
+
+        [Fact]
         public void GetDataVALSAFENKontrolMedDato_reads_the_rows_up_to_the_date_in_the_sessions_format()
         {
             GlsEco.Empty("valsafenkontrolmeddato");
@@ -205,7 +241,7 @@ namespace Tests.ExcelAddIn
                 s.Press(Run);
 
                 var sheet = s.Sheet("DataDiskonto");
-                Assert.Equal(new object[] { 1d, 2024d, 45300d, 45292d, 3.5 }, Row(sheet.Range["A2:E2"]));
+                Assert.Equal(new object[] { 1d, 2024d, 45300d, 45473d, 3.5 }, Row(sheet.Range["A2:E2"]));
                 Assert.Equal(new object[] { 1d, 2024d, 45474d, 45600d, 3.25 }, Row(sheet.Range["A3:E3"]));
             }
         }
