@@ -154,6 +154,21 @@ namespace Tests.ExcelAddIn
         }
 
         [Fact]
+        public void A_parameter_without_a_value_stops_the_run_and_gives_Excel_back()
+        {
+            using (var s = new AddInSession())
+            {
+                s.Commands("DistributeNumbersKonti^konto1", "Afdelingsliste");
+
+                var messages = s.Press(Run);
+
+                Assert.Equal(new[] { "Fejl i parametrene til kommandoen: DistributeNumbersKonti." }, messages);
+                Assert.Empty(s.App.MacroCalls);
+                Assert.True(s.App.Interactive);
+            }
+        }
+
+        [Fact]
         public void Macro_relays_hand_their_parameters_to_the_workbook_macros()
         {
             using (var s = new AddInSession())
