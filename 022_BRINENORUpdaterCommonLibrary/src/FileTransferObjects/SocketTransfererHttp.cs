@@ -416,13 +416,18 @@ namespace BRINENOR.Updater.CommonLibrary.FileTransferObjects
             SharedLogger.Instance.WriteInfo(string.Format("Filelist for parent: {0}, currentdirRelativePath: {1}, filelist returned: {2}", parentPath, currentDirectoryRelativePath, fileList));
             string[] seperator = new String[] { "\r\n" };
             var files = fileList.Split(seperator, StringSplitOptions.RemoveEmptyEntries).ToList();
-            var directory = files.FindAll(item => item.Contains(currentDirectoryRelativePath));
+            var directory = files.FindAll(item => IsListingMatch(item, currentDirectoryRelativePath));
             if (directory.Count == 0)
             {
                 // Debug check for ø able to support blueprints which has env. name contain ø
-                directory = files.FindAll(item => item.Contains(currentDirectoryRelativePath.Replace("ø", "Ã¸")));
+                directory = files.FindAll(item => IsListingMatch(item, currentDirectoryRelativePath.Replace("ø", "Ã¸")));
             }
             return directory.Count > 0;
+        }
+        private static bool IsListingMatch(string item, string path)
+        {
+            string trimmed = item.TrimEnd('/', '\\');
+            return trimmed == path || trimmed.EndsWith("/" + path) || trimmed.EndsWith("\\" + path);
         }
         private string GetParentDirectory(string filePath)
         {
