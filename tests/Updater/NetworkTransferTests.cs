@@ -80,6 +80,23 @@ namespace Tests.Updater
         }
 
         [Fact]
+        public void FolderIsMadeBesideOneWhoseNameBeginsWithIt()
+        {
+            foreach (string scheme in new[] { "ftp", "http" })
+                using (NetworkServer server = scheme == "ftp" ? NetworkServer.Ftp() : NetworkServer.Http())
+                {
+                    string served = Path.Combine(server.Folder, "repository");
+                    Directory.CreateDirectory(Path.Combine(served, "files", "Word", "Startup.old"));
+                    Process.Start("chmod", "-R 777 " + served).WaitForExit();
+                    ProfileFolder profile = NewProfile(scheme + "://127.0.0.1:" + server.Port + "/repository/", NetworkServer.UserName, NetworkServer.Password);
+                    UpdaterSandbox.Write(profile.FilesFolder, @"Word\Startup\a.dotm", "a");
+
+                    Assert.Null(ClientLibraryTests.Publish(profile).Error);
+                    Assert.Equal("a", File.ReadAllText(Path.Combine(served, "files", "Word", "Startup", "a.dotm")));
+                }
+        }
+
+        [Fact]
         public void ProfileGoesUpAndDownThroughTheBlobService()
         {
             // The client's endpoint is the one in the settings, pointed here at a free port (Mono lets the loaded
