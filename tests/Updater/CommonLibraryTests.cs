@@ -11,6 +11,7 @@ using BRINENOR.Updater.CommonLibrary.Profile.Connection;
 using BRINENOR.Updater.CommonLibrary.Profile.Manager;
 using BRINENOR.Updater.CommonLibrary.Profile.Prerequisite;
 using BRINENOR.Updater.FileTransferObjects;
+using Ionic.Zip;
 using Microsoft.Win32;
 using Xunit;
 
@@ -35,6 +36,25 @@ namespace Tests.Updater
 
             Assert.Equal(new[] { @"MyDocuments\c.txt", @"Word\Startup\b.dotm" }, changed);
             Assert.Equal(@"a.dotm", newList.FileList.Single(f => f.Filename == "a.dotm").DestinationRawPath);
+        }
+
+        [Fact]
+        public void ListingAZipLeavesTheTempFolderOfTheSameNameAlone()
+        {
+            string name = "Templates-" + Guid.NewGuid().ToString("N").Substring(0, 8), profile = UpdaterSandbox.NewFolder("zipped");
+            string unrelated = UpdaterSandbox.Write(Path.Combine(Path.GetTempPath(), name), "unrelated.txt", "unrelated");
+            using (var zip = new ZipFile())
+            {
+                zip.AddDirectoryByName(name);
+                zip.AddEntry(name + "/a.dotx", "a");
+                zip.Save(UpdaterSandbox.Write(profile, @"Office\UserTemplates\pack.zip", ""));
+            }
+
+            FileListWrapper list = new ProfileCompiler().Compile(profile + "/", true);
+
+            Assert.Equal(name + "/a.dotx", list.FileList.Single().FileList.Single().Filename);
+            Assert.True(File.Exists(unrelated));
+            Directory.Delete(Path.GetDirectoryName(unrelated), true);
         }
 
         [Fact]
