@@ -871,8 +871,7 @@ namespace BRINENOR.Addins.PresentationEngine
             }
 
             menu.Append("</menu>");
-            var content = menu.ToString();
-            return content;
+            return menu.ToString();
         }
 
         public void singleTagButton_Click(IRibbonControl control)

@@ -246,8 +246,7 @@ namespace BRINENOR.EngineComponents.Skyfish
         {
             // Example: repository "Repo", folder path "Animals\Cats" and file "img.jpg" give
             // "Repo\Animals\Cats\img.jpg". An empty folder path leaves two separators in a row.
-            var path = string.Format("{0}{1}{2}{1}{3}", _repositoryName, Path.DirectorySeparatorChar, GetFolderPath(folderId), fileName);
-            return path;
+            return string.Format("{0}{1}{2}{1}{3}", _repositoryName, Path.DirectorySeparatorChar, GetFolderPath(folderId), fileName);
         }
 
         public IEnumerable<MediaFields> CacheGetFolderFiles(int folderId)
@@ -345,8 +344,7 @@ namespace BRINENOR.EngineComponents.Skyfish
 
         public FolderDetail GetFolderDetails(int folderId)
         {
-            var response = TryGetAsync<FolderDetail>("folder/" + folderId);
-            return response;
+            return TryGetAsync<FolderDetail>("folder/" + folderId);
         }
 
         /// <summary>
@@ -591,8 +589,7 @@ namespace BRINENOR.EngineComponents.Skyfish
                     readTask.Wait();
 
                     // Returns null for a non-success status or for a body of JSON null.
-                    T nwresult = JsonConvert.DeserializeObject<T>(readTask.Result);
-                    return nwresult;
+                    return JsonConvert.DeserializeObject<T>(readTask.Result);
                 }
             }
 
@@ -634,8 +631,7 @@ namespace BRINENOR.EngineComponents.Skyfish
         private Result Search(Params searchParams)
         {
             // The request path and query come from searchParams.ToString().
-            var response = TryGetAsync<Result>(searchParams.ToString());
-            return response;
+            return TryGetAsync<Result>(searchParams.ToString());
         }
 
         /// <summary>

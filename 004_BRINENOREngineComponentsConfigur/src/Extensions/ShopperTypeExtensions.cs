@@ -193,8 +193,7 @@ namespace BRINENOR.EngineComponents.Configurations.Extensions
         public static int MaxFilesLimit(this ShopperType shopperType)
         {
             // Returned as configured, with no range check.
-            var configValue = Config.CurrentConfig<int>(shopperType, "MaxPreviewItems");
-            return configValue;
+            return Config.CurrentConfig<int>(shopperType, "MaxPreviewItems");
         }
 
         public static int DirectoryExistsTimeoutSeconds(this ShopperType shopperType)
@@ -230,8 +229,7 @@ namespace BRINENOR.EngineComponents.Configurations.Extensions
         {
             // The key is read exactly as spelled here. Renaming it stops existing configuration
             // from being found.
-            var configValue = Config.CurrentConfig<int>(shopperType, "PreviewQualiy");
-            return configValue; 
+            return Config.CurrentConfig<int>(shopperType, "PreviewQualiy");
         }
 
         /// <summary>

@@ -314,8 +314,7 @@ namespace BRINENOR.EngineComponents.OpenXML.PowerPoint {
             }
 
             // Whitespace-only notes yield an empty string rather than null, unlike ParseSlide.
-            String finalResult = String.IsNullOrWhiteSpace(result) ? String.Empty : result.Trim();
-            return finalResult;
+            return String.IsNullOrWhiteSpace(result) ? String.Empty : result.Trim();
         }
 
         /// <summary>

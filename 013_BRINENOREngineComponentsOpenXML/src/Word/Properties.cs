@@ -323,8 +323,7 @@ namespace BRINENOR.EngineComponents.OpenXML.Word
                         if (thumbnailPart != null)
                         {
                             Stream strm = thumbnailPart.GetStream(FileMode.Open, FileAccess.Read);
-                            var meta = new Metafile(strm);
-                            return meta;
+                            return new Metafile(strm);
                         }
                     }
                 }
