@@ -154,7 +154,7 @@ namespace BRINENOR.EngineComponents.Configurations.Models
 				return null;
 			}
 			string[] strArrays = value.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries);
-			if ((int)strArrays.Length >= 2)
+			if (strArrays.Length >= 2)
 			{
 				return strArrays[1];
 			}

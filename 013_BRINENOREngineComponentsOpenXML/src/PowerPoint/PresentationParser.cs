@@ -100,7 +100,7 @@ namespace BRINENOR.EngineComponents.OpenXML.PowerPoint {
         
         public bool Deserialize(String filePath) {
             if (String.IsNullOrEmpty(filePath)) return false;
-            else if (!File.Exists(filePath) ||((String)Source).IsNewerThan(filePath)) return false;
+            else if (!File.Exists(filePath) ||Source.IsNewerThan(filePath)) return false;
             else {
                 // The list is cleared before loading, so an exception from Load leaves it empty.
                 // Such an exception is not caught here.

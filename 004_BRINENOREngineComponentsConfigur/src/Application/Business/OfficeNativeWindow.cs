@@ -30,7 +30,7 @@ namespace BRINENOR.EngineComponents.Configurations.Application.Business
             // ignored.
             if (m.Msg == WM_SIZE)
             {
-                if ((IntPtr)m.WParam == (IntPtr)SIZE_MAXIMIZED || (IntPtr)m.WParam == (IntPtr)SIZE_RESTORED)
+                if (m.WParam == (IntPtr)SIZE_MAXIMIZED || m.WParam == (IntPtr)SIZE_RESTORED)
                 {
                     OnResize();
                 }            
