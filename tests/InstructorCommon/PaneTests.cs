@@ -69,7 +69,7 @@ namespace Tests.InstructorCommon
             var pane = _addIn.CustomTaskPanes.Last();
             Assert.Equal(("Lesson", 300, true), (pane.Title, pane.Width, pane.Visible));
             Assert.Equal(Page, ActiveView.Url);
-            Assert.Same(Entry.K.GetActiveMemory(), Entry.K.PowerPointMemories[PowerPointApp.ActivePresentation]);
+            Assert.Same(Entry.Instance.GetActiveMemory(), Entry.Instance.PowerPointMemories[PowerPointApp.ActivePresentation]);
         }
 
         [Fact]
@@ -191,7 +191,7 @@ namespace Tests.InstructorCommon
             var presentation = PowerPointApp.ActivePresentation;
 
             presentation.Close();
-            Assert.False(Entry.K.PowerPointMemories.ContainsKey(presentation));
+            Assert.False(Entry.Instance.PowerPointMemories.ContainsKey(presentation));
 
             vba = Start(WordApp);
             vba.ShowPane(Page, "Lesson", 300);
@@ -199,7 +199,7 @@ namespace Tests.InstructorCommon
             object missing = Type.Missing;
 
             document.Close(ref missing, ref missing, ref missing);
-            Assert.False(Entry.K.WordMemories.ContainsKey(document));
+            Assert.False(Entry.Instance.WordMemories.ContainsKey(document));
         }
 
         [Fact]
@@ -213,7 +213,7 @@ namespace Tests.InstructorCommon
 
             vba.ShowPane(Other, "Second", 200);
 
-            Assert.NotSame(Entry.K.WordMemories[first], Entry.K.GetActiveMemory());
+            Assert.NotSame(Entry.Instance.WordMemories[first], Entry.Instance.GetActiveMemory());
             first.Activate();
             Assert.True(vba.HasElementById("title"));
         }

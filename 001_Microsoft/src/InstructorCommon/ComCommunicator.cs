@@ -18,7 +18,7 @@ namespace InstructorCommon
                 var memory = new Memory(htmlPath, title, paneWidth);
                 Print.OutputDebugMsg("After new memory");
 
-                Entry.K.AddMemory(memory);
+                Entry.Instance.AddMemory(memory);
                 Print.OutputDebugMsg("Done ShowPane");
             }
             catch (Exception e)
@@ -33,39 +33,39 @@ namespace InstructorCommon
         public void NavigateTo(string htmlPath)
         {
             Print.OutputDebugMsg("Called NavigateTo");
-            Entry.K.GetActiveMemory().NavigateTo(htmlPath);
+            Entry.Instance.GetActiveMemory().NavigateTo(htmlPath);
         }
 
         public void NavigateToAsync(string htmlPath)
         {
             Print.OutputDebugMsg("Called NavigateToAsync");
-            Entry.K.GetActiveMemory().NavigateToAsync(htmlPath);
+            Entry.Instance.GetActiveMemory().NavigateToAsync(htmlPath);
         }
 
         public bool HasPane()
         {
             Print.OutputDebugMsg("Called HasPane");
-            return Entry.K.HasActiveMemory();
+            return Entry.Instance.HasActiveMemory();
         }
 
         public void RemovePane()
         {
-            if (Entry.K.HasActiveMemory())
+            if (Entry.Instance.HasActiveMemory())
             {
                 Print.OutputDebugMsg("Called RemovePane");
-                Entry.K.GetActiveMemory().Dispose();
+                Entry.Instance.GetActiveMemory().Dispose();
             }
         }
 
         public bool Goto(string name)
         {
-            return HasPane() && Entry.K.GetActiveMemory().Goto(name);
+            return HasPane() && Entry.Instance.GetActiveMemory().Goto(name);
         }
 
         public int RemoteDebugPort
         {
-            get => Entry.K.DebugPort;
-            set => Entry.K.DebugPort = value;
+            get => Entry.Instance.DebugPort;
+            set => Entry.Instance.DebugPort = value;
         }
 
         public bool PrintDebug
@@ -77,13 +77,13 @@ namespace InstructorCommon
         public bool HasElementById(string id)
         {
             Print.OutputDebugMsg("Called HasElementById");
-            return Entry.K.GetActiveMemory().HasElementById(id);
+            return Entry.Instance.GetActiveMemory().HasElementById(id);
         }
 
         public void RewriteInnerHtml(string elementId, string innerHtml, bool supressErrorNotFound)
         {
             Print.OutputDebugMsg("Called RewriteInnerHtml");
-            Entry.K.GetActiveMemory().RewriteInnerHtml(elementId, innerHtml, supressErrorNotFound);
+            Entry.Instance.GetActiveMemory().RewriteInnerHtml(elementId, innerHtml, supressErrorNotFound);
         }
 
         public void InjectPropertyBag(dynamic arg, bool supressErrorNotFound)
@@ -95,27 +95,27 @@ namespace InstructorCommon
 
         public void InitializeCallbacks()
         {
-            Entry.K.GetActiveMemory().InitializeCallbacks();
+            Entry.Instance.GetActiveMemory().InitializeCallbacks();
         }
 
         public void SubscribeValueChange(string callbackFunctionName, string elementId)
         {
-            Entry.K.GetActiveMemory().SubscribeValueChange(callbackFunctionName, elementId);
+            Entry.Instance.GetActiveMemory().SubscribeValueChange(callbackFunctionName, elementId);
         }
 
         public void SetValue(string elementId, string value)
         {
-            Entry.K.GetActiveMemory().SetValue(elementId, value);
+            Entry.Instance.GetActiveMemory().SetValue(elementId, value);
         }
 
         public dynamic GetValue(string elementId)
         {
-            return Entry.K.GetActiveMemory().GetValue(elementId);
+            return Entry.Instance.GetActiveMemory().GetValue(elementId);
         }
 
         public dynamic ExecuteJavascript(string javaScript)
         {
-            return Entry.K.GetActiveMemory().ExecuteJavaScript(javaScript);
+            return Entry.Instance.GetActiveMemory().ExecuteJavaScript(javaScript);
         }
     }
 }

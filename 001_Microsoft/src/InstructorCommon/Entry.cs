@@ -17,7 +17,7 @@ namespace InstructorCommon
                 "YOUR_EO_WEBBROWSER_LICENSE_KEY");
         }
 
-        public static Entry K => _entry ?? (_entry = new Entry());
+        public static Entry Instance => _entry ?? (_entry = new Entry());
 
         public Microsoft.Office.Interop.Word.Application WApplication { get; set; }
         public Microsoft.Office.Interop.PowerPoint.Application PpApplication { get; set; }

@@ -26,7 +26,7 @@ namespace InstructorCommon
                 webView.RegisterJSExtensionFunction(callbackFunctionVbaName, (sender, args) =>
                 {
                     var value = (JSArray)args.Arguments[0];
-                    Entry.K.VbaCallValue(callbackFunctionName, new object[]{elementId, value[0], value[1]});
+                    Entry.Instance.VbaCallValue(callbackFunctionName, new object[]{elementId, value[0], value[1]});
                 });
 
                 var callbackSript = $"var element = document.getElementById('{EscapeJs(elementId)}');" +
@@ -72,7 +72,7 @@ namespace InstructorCommon
                 list[i - 1, 2] = value[1];
             }
 
-            Entry.K.VbaCallArray(functionName, list);
+            Entry.Instance.VbaCallArray(functionName, list);
 
         }
 

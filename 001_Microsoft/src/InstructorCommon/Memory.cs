@@ -27,7 +27,7 @@ namespace InstructorCommon
             _webControl.Width = _webControl.Parent.Width;
             _webControl.Height = _webControl.Parent.Height;
 
-            _customTaskPane = Entry.K.CustomTaskPanes.Add(usercontrol, title);
+            _customTaskPane = Entry.Instance.CustomTaskPanes.Add(usercontrol, title);
             _customTaskPane.Width = paneWidth;
             _customTaskPane.Visible = true;
             _customTaskPane.VisibleChanged += CustomTaskPaneOnVisibleChanged;
@@ -40,7 +40,7 @@ namespace InstructorCommon
             var header = "vba://";
             if (beforeNavigateEventArgs.NewUrl.StartsWith(header, StringComparison.OrdinalIgnoreCase))
             {
-                Entry.K.LoadCall(beforeNavigateEventArgs.NewUrl.Substring(6));
+                Entry.Instance.LoadCall(beforeNavigateEventArgs.NewUrl.Substring(6));
                 beforeNavigateEventArgs.Cancel = true;
             }
         }

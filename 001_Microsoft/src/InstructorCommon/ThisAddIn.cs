@@ -18,24 +18,24 @@ namespace InstructorCommon
 
         private void ThisAddIn_Startup(object sender, EventArgs e)
         {
-            Entry.K.PpApplication = HostApplication as Microsoft.Office.Interop.PowerPoint.Application;
-            Entry.K.WApplication = HostApplication as Microsoft.Office.Interop.Word.Application;
-            if (Entry.K.PpApplication != null)
-                PresentationExtension.AttachCloseFinal(Entry.K.PpApplication);
-            else if (Entry.K.WApplication == null)
+            Entry.Instance.PpApplication = HostApplication as Microsoft.Office.Interop.PowerPoint.Application;
+            Entry.Instance.WApplication = HostApplication as Microsoft.Office.Interop.Word.Application;
+            if (Entry.Instance.PpApplication != null)
+                PresentationExtension.AttachCloseFinal(Entry.Instance.PpApplication);
+            else if (Entry.Instance.WApplication == null)
                 throw new NotSupportedException("The pane runs in Word or PowerPoint.");
-            Entry.K.CustomTaskPanes = CustomTaskPanes;
-            Entry.K.Startup();
+            Entry.Instance.CustomTaskPanes = CustomTaskPanes;
+            Entry.Instance.Startup();
         }
 
         private void ThisAddIn_Shutdown(object sender, EventArgs e)
         {
-            Entry.K.Shutdown();
+            Entry.Instance.Shutdown();
         }
 
         protected override object RequestComAddInAutomationService()
         {
-            return Entry.K.GetComCommunicator();
+            return Entry.Instance.GetComCommunicator();
         }
     }
 }

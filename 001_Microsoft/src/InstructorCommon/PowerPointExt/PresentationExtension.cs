@@ -6,15 +6,15 @@ namespace InstructorCommon.PowerPointExt
 {
     public static class PresentationExtension
     {
-        private static Dictionary<Presentation, Action<Presentation>> _press;
+        private static Dictionary<Presentation, Action<Presentation>> _closeActions;
 
         /// <summary>
         /// Has the application report each presentation's final close here; the start calls it once.
         /// </summary>
         public static void AttachCloseFinal(Application application)
         {
-            if (_press != null) return;
-            _press = new Dictionary<Presentation, Action<Presentation>>();
+            if (_closeActions != null) return;
+            _closeActions = new Dictionary<Presentation, Action<Presentation>>();
             application.PresentationCloseFinal += Application_PresentationCloseFinal;
         }
 
@@ -23,18 +23,18 @@ namespace InstructorCommon.PowerPointExt
         /// </summary>
         public static void OnCloseFinal(this Presentation presentation, Action<Presentation> action)
         {
-            if (_press == null) throw new InvalidOperationException("AttachCloseFinal has not been called.");
-            _press[presentation] = action;
+            if (_closeActions == null) throw new InvalidOperationException("AttachCloseFinal has not been called.");
+            _closeActions[presentation] = action;
         }
 
         private static void Application_PresentationCloseFinal(Presentation Pres)
         {
             // Only registered presentations get a callback, and removing the entry makes it fire
             // once.
-            if (_press.ContainsKey(Pres))
+            if (_closeActions.ContainsKey(Pres))
             {
-                _press[Pres].Invoke(Pres);
-                _press.Remove(Pres);
+                _closeActions[Pres].Invoke(Pres);
+                _closeActions.Remove(Pres);
             }
         }
     }
