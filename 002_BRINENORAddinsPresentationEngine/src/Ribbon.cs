@@ -46,7 +46,7 @@ namespace BRINENOR.Addins.PresentationEngine
         #region Fields
 
         private const int TimerDelay = 300;
-        private const int TimerDelay2 = 600;
+        private const int NotificationTimerDelay = 600;
 
         private const string SlideShopperButtonId = "slideShopperBtn";
         private const string ImageShopperButtonId = "imageShopperBtn";
@@ -155,7 +155,7 @@ namespace BRINENOR.Addins.PresentationEngine
 
             notifTimer = new System.Windows.Forms.Timer
             {
-                Interval = TimerDelay2
+                Interval = NotificationTimerDelay
             };
             notifTimer.Tick += notifTimer_Tick;
         }
@@ -1270,7 +1270,7 @@ namespace BRINENOR.Addins.PresentationEngine
         }
 
         /// <summary>
-        /// The list is stored and read when the timer fires after TimerDelay2 (600 ms), not at this
+        /// The list is stored and read when the timer fires after NotificationTimerDelay (600 ms), not at this
         /// call.
         /// </summary>
         public void StartNotifTimer(IEnumerable<int> blankSlides)

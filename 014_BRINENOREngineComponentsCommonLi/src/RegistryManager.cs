@@ -175,10 +175,10 @@ namespace BRINENOR.EngineComponents.CommonLibrary
         {
             try
             {
-                var str = registryKey.GetValue(valueName, null);
-                if (str != null && !string.IsNullOrEmpty(str.ToString()))
+                var value = registryKey.GetValue(valueName, null);
+                if (value != null && !string.IsNullOrEmpty(value.ToString()))
                 {
-                    return str.ToString();
+                    return value.ToString();
                 }
             }
             catch (Exception ex)
@@ -196,10 +196,10 @@ namespace BRINENOR.EngineComponents.CommonLibrary
         {            
             try
             {
-                var str = Registry.GetValue(registryKey + subkey, valueName, null);
-                if (str != null && !string.IsNullOrEmpty(str.ToString()))
+                var value = Registry.GetValue(registryKey + subkey, valueName, null);
+                if (value != null && !string.IsNullOrEmpty(value.ToString()))
                 {
-                    return str.ToString();
+                    return value.ToString();
                 }
             }
             catch (Exception ex)
@@ -217,10 +217,10 @@ namespace BRINENOR.EngineComponents.CommonLibrary
         {
             try
             {
-                var str = Registry.GetValue(registryKey + subkey, valueName, null);
-                if (str != null)
+                var value = Registry.GetValue(registryKey + subkey, valueName, null);
+                if (value != null)
                 {
-                    return (int)str;
+                    return (int)value;
                 }
             }
             catch (Exception ex)

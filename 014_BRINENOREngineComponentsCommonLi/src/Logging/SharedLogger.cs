@@ -24,13 +24,13 @@ namespace BRINENOR.EngineComponents.CommonLibrary.Logging
 
         private string logPath;
 
-        private static readonly SharedLogger Loader;
+        private static readonly SharedLogger instance;
 
         static SharedLogger()
         {            
             // Construction reads LogSettings and creates the logs folder, so first use of the type
             // does file system and registry work.
-            Loader = new SharedLogger();
+            instance = new SharedLogger();
         } 
 
         private SharedLogger()
@@ -92,7 +92,7 @@ namespace BRINENOR.EngineComponents.CommonLibrary.Logging
         {
             get
             {
-                return Loader;
+                return instance;
             }
         }
 
