@@ -153,10 +153,10 @@ namespace BRINENOR.EngineComponents.Configurations.Models
 			{
 				return null;
 			}
-			string[] strArrays = value.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries);
-			if (strArrays.Length >= 2)
+			string[] pieces = value.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries);
+			if (pieces.Length >= 2)
 			{
-				return strArrays[1];
+				return pieces[1];
 			}
 			return null;
 		}
