@@ -68,8 +68,7 @@ namespace CommonLib
         private static String NameFromPath(String path)
         {
             var lastSlash = path.LastIndexOfAny(new[] { '\\', Path.DirectorySeparatorChar });
-            String name = path.Remove(0, lastSlash + 1);
-            return name;
+            return path.Remove(0, lastSlash + 1);
         }
 
         public static string GetTemplPath(int id)

@@ -93,9 +93,7 @@ namespace CommonLib
             sb.Append(templftr);
             string temprib = sb.ToString();
 
-            XDocument xTemprib = XDocument.Parse(temprib);
-
-            return xTemprib;
+            return XDocument.Parse(temprib);
         }
 
         private static void AppendGroup(StringBuilder sb, string key, ref string lastGroup)
@@ -141,8 +139,7 @@ namespace CommonLib
             var folders = Directory.GetDirectories(folderPath).ToList();
             // Only files one level down, in subfolders, are read. Group is the path relative to
             // the root. The reads run lazily, inside the caller's ToArray and its try block.
-            var modules = folders.SelectMany(fol => Directory.GetFiles(fol).Select((y) => new Module() { Group = y.Replace(folderPath, ""), Content = File.ReadAllText(y).Trim() }).ToArray());
-            return modules;
+            return folders.SelectMany(fol => Directory.GetFiles(fol).Select((y) => new Module() { Group = y.Replace(folderPath, ""), Content = File.ReadAllText(y).Trim() }).ToArray());
         }
 
         private static int comparerpair(KeyValuePair<string, string> x, KeyValuePair<string, string> y)

@@ -145,8 +145,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
 
             // The header is prepended after sorting, so it always stays first. Sorting the
             // combined sequence would move it.
-            var listWithFirstRow = new[] { firstRow }.Concat(orderByAccountRows);
-            return listWithFirstRow;
+            return new[] { firstRow }.Concat(orderByAccountRows);
         }
 
         public bool MapSpecialCase(Microsoft.Office.Interop.Excel.Worksheet worksheet, string worksheetName, char startCellLetter, string startNumber, string endNumber)

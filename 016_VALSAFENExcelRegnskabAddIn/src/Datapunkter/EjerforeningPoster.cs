@@ -33,8 +33,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
 
             List<string[]> orderedData = kontiMedEjerforeningPoster;
 
-            var result = (new ICollection<object>[] { headerRow }).Concat(orderedData);
-            return result;
+            return (new ICollection<object>[] { headerRow }).Concat(orderedData);
         }
 
         /// <summary>

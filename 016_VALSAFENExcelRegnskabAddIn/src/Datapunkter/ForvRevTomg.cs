@@ -96,9 +96,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
 
             // Concat is lazy, but orderedList is already filled, so enumerating again does not
             // query the database again.
-            var outGoingList = new ICollection<object>[] { headerString }.Concat(orderedList);
-
-            return outGoingList;
+            return new ICollection<object>[] { headerString }.Concat(orderedList);
         }
 
         public bool MapSpecialCase(Worksheet worksheet, string worksheetName, char startCellLetter, string startNumber, string endNumber)

@@ -27,8 +27,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
 
             // A string[] is accepted as ICollection<object> through array covariance, so data rows
             // can follow the header row directly.
-            var result = (new ICollection<object>[] { headerRow }).Concat(orderedData);
-            return result;
+            return (new ICollection<object>[] { headerRow }).Concat(orderedData);
         }
 
         public bool MapSpecialCase(Excel.Worksheet worksheet, string worksheetName, char startCellLetter, string startNumber, string endNumber)

@@ -199,8 +199,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
             var tableOrderedByFirstValue = tableContainingMaybeNullValues.OrderBy(x => x[0]).ToList();
 
             // The header is prepended after sorting so it always stays the first row.
-            var resultTable = new[] { header }.Concat<ICollection<object>>(tableOrderedByFirstValue);
-            return resultTable;
+            return new[] { header }.Concat<ICollection<object>>(tableOrderedByFirstValue);
         }
         public bool MapSpecialCase(Worksheet worksheet, string worksheetName, char startCellLetter, string startNumber, string endNumber)
         {

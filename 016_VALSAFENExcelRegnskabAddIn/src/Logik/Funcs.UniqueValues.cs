@@ -27,8 +27,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
                     }
                 }
             }
-            string[] retvals = returnValues.ToArray();
-            return retvals;
+            return returnValues.ToArray();
         }
     }
 }

@@ -21,8 +21,7 @@ namespace OpenXMLChart.Helpers.Charts
         /// </summary>
         public IDataPoint[] GetDataPoints()
         {
-            var dPts = new IDataPoint[0];
-            return dPts;
+            return new IDataPoint[0];
         }
 
         public IColor GetPrimaryColor()

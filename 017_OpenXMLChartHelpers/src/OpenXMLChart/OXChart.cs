@@ -232,8 +232,7 @@ namespace OpenXMLChart
             if (!_xmlDocuments.ContainsKey(DocumentTypes.Chart))
                 throw new KeyNotFoundException("OXChart had no chart document file to GetPlotArea from");
             XElement plotArea = _xmlDocuments[DocumentTypes.Chart].Item2.XPathSelectElement("//*[local-name() = 'chartSpace']/*[local-name() = 'chart']/*[local-name() = 'plotArea']");
-            PlotArea toReturn = new PlotArea(plotArea);
-            return toReturn;
+            return new PlotArea(plotArea);
         }
 
         private static void Set_Value_EX(OXChart from, OXChart to)
