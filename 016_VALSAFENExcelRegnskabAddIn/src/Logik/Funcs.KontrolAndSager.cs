@@ -20,13 +20,13 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
                 prefix = parameters["prefix"];
             }
 
-            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), parameters["sheetname"], 'A', 1, new Datapunkter.Budget((string)parameters["systemnr"], (string)parameters["year"], true), prefix);
+            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), parameters["sheetname"], 'A', 1, new Datapunkter.Budget(parameters["systemnr"], parameters["year"], true), prefix);
             ((Worksheet)Globals.ThisAddIn.Application.Worksheets[parameters["sheetname"]]).Move(Globals.ThisAddIn.Application.Worksheets[Globals.ThisAddIn.Application.Worksheets.Count]);
         }
 
         private static void GetKontrolSag(Dictionary<string, string> parameters)
         {
-            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), parameters["sheetname"], 'A', 1, new Datapunkter.KontrolSag((string)parameters["systemnr"], (string)parameters["year"]));
+            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), parameters["sheetname"], 'A', 1, new Datapunkter.KontrolSag(parameters["systemnr"], parameters["year"]));
             ((Worksheet)Globals.ThisAddIn.Application.Worksheets[parameters["sheetname"]]).Move(Globals.ThisAddIn.Application.Worksheets[Globals.ThisAddIn.Application.Worksheets.Count]);
         }
 
@@ -38,7 +38,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
                 prefix = parameters["prefix"];
             }
 
-            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), parameters["sheetname"], 'A', 1, new Datapunkter.KontrolFordelingerMedDato((string)parameters["systemnr"], (string)parameters["year"], (string)parameters["date"]), prefix);
+            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), parameters["sheetname"], 'A', 1, new Datapunkter.KontrolFordelingerMedDato(parameters["systemnr"], parameters["year"], parameters["date"]), prefix);
             ((Worksheet)Globals.ThisAddIn.Application.Worksheets[parameters["sheetname"]]).Move(Globals.ThisAddIn.Application.Worksheets[Globals.ThisAddIn.Application.Worksheets.Count]);
         }
 
@@ -75,7 +75,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
                 prefix = parameters["prefix"];
             }
 
-            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), parameters["sheetname"], 'A', 1, new Datapunkter.Sager((string)parameters["systemnr"], (string)parameters["year"]), prefix);
+            DataHandling.DataSheet(Globals.ThisAddIn.Application.Worksheets.Add(), parameters["sheetname"], 'A', 1, new Datapunkter.Sager(parameters["systemnr"], parameters["year"]), prefix);
             ((Worksheet)Globals.ThisAddIn.Application.Worksheets[parameters["sheetname"]]).Move(Globals.ThisAddIn.Application.Worksheets[Globals.ThisAddIn.Application.Worksheets.Count]);
         }
     }

@@ -37,7 +37,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik {
         }
 
         private static void HandleMarkeds_AfdelingsRenter(Dictionary<string, string> parameters) {
-            Application xls = (Application)Globals.ThisAddIn.Application;
+            Application xls = Globals.ThisAddIn.Application;
             // Run throws if common.xla is not loaded or has no macro of this name.
             xls.Run("common.xla!HandleMarkeds_AfdelingsRenter");
         }
@@ -68,7 +68,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik {
             // UsedRange counts rows from the first used row, so if row 1 is empty this count is
             // smaller than the last row number. It is passed on to the macro as is.
             int uri = sourcesheets.UsedRange.Rows.Count;
-            Application xls = (Application)Globals.ThisAddIn.Application;
+            Application xls = Globals.ThisAddIn.Application;
             xls.Run("common.xla!AddDataToRange", parameters["destinationrange"], parameters["sourcesheetname"], uri);
         }
     }

@@ -9,7 +9,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
         private static string[] UniqueValuesInRange(string sheetName, string rangeName)
         {
             // Passing the name as both corners resolves to the whole named range.
-            Excel.Range rng = ((Excel._Worksheet)(Excel.Worksheet)Globals.ThisAddIn.Application.Worksheets[sheetName]).Range[rangeName, rangeName];
+            Excel.Range rng = ((Excel.Worksheet)Globals.ThisAddIn.Application.Worksheets[sheetName]).Range[rangeName, rangeName];
             HashSet<string> uniques = new HashSet<string>();
             List<string> returnValues = new List<string>();
             foreach (Excel.Range cell in rng.Cells)
