@@ -231,7 +231,7 @@ namespace CommonLib
                 throw;
             }
             catch (Exception ex) {
-                Log.Append(3, 
+                Log.Append(Log.EX_UNEXPECTED, 
                     "Launch error - "+ex.Message+". Stack trace: "+ex.StackTrace);
                 throw;
             }
@@ -303,7 +303,7 @@ namespace CommonLib
                             {
                                 // A failing case is logged and the loop goes on, so later cases
                                 // and PostLaunch still run.
-                                Log.Append(3, 
+                                Log.Append(Log.EX_UNEXPECTED, 
                                     "Internal fault- "+ex.Message+". stack: "+ex.StackTrace);
                             }
                         }
@@ -313,7 +313,7 @@ namespace CommonLib
                         }
                         else
                         {
-                            Log.Append(5,
+                            Log.Append(Log.CONF_MISTAKE,
                                 "No case for command " + i);
                         }
                     }
@@ -445,7 +445,7 @@ namespace CommonLib
             }
             else
             {
-                Log.Append(1, "NO GLOBAL FOUND");
+                Log.Append(Log.EX_CONTINUE, "NO GLOBAL FOUND");
                 tabName = productName;
                 registryPath = "non";
             }
@@ -528,7 +528,7 @@ namespace CommonLib
             }
             else
             {
-                Log.Append(2, "No idq/namespace file was found. Path was: " + overridePath);
+                Log.Append(Log.EX_HANDLED, "No idq/namespace file was found. Path was: " + overridePath);
                 throw new FileNotFoundException("idq/namespace");
             }
         }
@@ -541,7 +541,7 @@ namespace CommonLib
         {
             if (cmd.Attribute("path") == null)
             {
-                Log.Append(5,
+                Log.Append(Log.CONF_MISTAKE,
                     "No path for splash: " + cmd);
             }
             else

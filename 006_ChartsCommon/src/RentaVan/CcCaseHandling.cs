@@ -96,7 +96,7 @@ namespace ChartsCommon.RentaVan
             if (FunctionMap.ContainsKey(value))
                 FunctionMap[value](State).InvokeFun(); 
             else 
-                Log.Append(5, "No case found for function: '" + value + "', continued...");
+                Log.Append(Log.CONF_MISTAKE, "No case found for function: '" + value + "', continued...");
 
             // Functions may change State.Previous, and it is handed back through the ref
             // parameter.

@@ -21,11 +21,11 @@ namespace ChartsCommon.ChartSystem.Functions.Template {
             // If Setup returns true, the command ends before any chart is parsed.
             if (CXMLFile.Setup(_state)) return;
             if (_state.Cmd.Attribute("targetXml") == null) {
-                Log.Append(5, @"No target defined for copy from case");
+                Log.Append(Log.CONF_MISTAKE, @"No target defined for copy from case");
                 return;
             }
             if (_state.Cmd.Attribute("xpath") == null) {
-                Log.Append(5, @"No xpath defined for copy from !!!");
+                Log.Append(Log.CONF_MISTAKE, @"No xpath defined for copy from !!!");
                 return;
             }
 

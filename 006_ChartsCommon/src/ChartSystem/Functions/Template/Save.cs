@@ -155,7 +155,7 @@ namespace ChartsCommon.ChartSystem.Functions.Template {
             } catch (Exception e) {
                 // This catches errors from the dialog and from the collecting actions. SaveCurrent
                 // handles its own errors, so they never reach here.
-                Log.Append(3, @"Save failed with exception - " + e.Message);
+                Log.Append(Log.EX_UNEXPECTED, @"Save failed with exception - " + e.Message);
             } finally {
                 dialog.Dispose();
             }
@@ -172,7 +172,7 @@ namespace ChartsCommon.ChartSystem.Functions.Template {
             } catch (Exception e) {
                 MessageBox.Show(LanguageHandling.Translate(@"cc_dialog_text_savefailed"),
                                 LanguageHandling.Translate(@"cc_dialog_title_savefailed"), MessageBoxButtons.OK);
-                Log.Append(2,
+                Log.Append(Log.EX_HANDLED,
                            @"Saving chart template failed with message: " + e.Message + "\n Path was: " + savePath +
                            "\nStack trace: " + e.StackTrace);
             }
