@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using CommonLib.Enum;
 using CommonLib.GUI;
 using CommonLib.Interfaces;
 using Microsoft.Win32;
@@ -171,15 +172,15 @@ namespace CommonLib
         internal static string GetRibbonPath(int excel_powerpoint_word)
         {
             // 0 is Excel, 1 is PowerPoint and 2 is Word. Any other value throws.
-            if (excel_powerpoint_word == 0)
+            if (excel_powerpoint_word == AppEnum.EXCEL)
             {
                 return UserTempFolder+"\\autoconfig\\auto_excel_ribbon.xml";
             }
-            else if (excel_powerpoint_word == 1)
+            else if (excel_powerpoint_word == AppEnum.POWERPOINT)
             {
                 return UserTempFolder+"\\autoconfig\\auto_powerpoint_ribbon.xml";
             }
-            else if (excel_powerpoint_word == 2)
+            else if (excel_powerpoint_word == AppEnum.WORD)
             {
                 return UserTempFolder+"\\autoconfig\\auto_word_ribbon.xml";
             }
@@ -393,13 +394,13 @@ namespace CommonLib
                 {
                     switch (App)
                     {
-                        case 2:
+                        case AppEnum.WORD:
                             _showApp = "showInWord";
                             break;
-                        case 1:
+                        case AppEnum.POWERPOINT:
                             _showApp = "showInPowerpoint";
                             break;
-                        case 0:
+                        case AppEnum.EXCEL:
                             _showApp = "showInExcel";
                             break;
                     }
@@ -468,13 +469,13 @@ namespace CommonLib
                 string appNames;
                 switch (excel_powerpoint_word)
                 {
-                    case 2:
+                    case AppEnum.WORD:
                         appNames = "word";
                         break;
-                    case 0:
+                    case AppEnum.EXCEL:
                         appNames = "excel";
                         break;
-                    case 1:
+                    case AppEnum.POWERPOINT:
                         appNames = "powerpoint";
                         break;
                     default:
