@@ -505,25 +505,25 @@ namespace CommonLib
                     }
                 }
 
-                var jux00 = "<V>";
-                var jux01 = "</V>";
-                var jux02 = "~V~";
-                string jux10, jux11, jux12;
+                var markerOpen = "<V>";
+                var markerClose = "</V>";
+                var markerNamespace = "~V~";
+                string openReplacement, closeReplacement, customUiNamespace;
                 // In compatibility mode <V> and </V> become comment delimiters, so whatever sits
                 // between them is dropped, and ~V~ becomes the 2006 customUI namespace. Otherwise
                 // the markers vanish and the 2009 namespace is used.
                 if (Specifics.CompatabilityMode())
                 {
-                    jux10 = "<!--";
-                    jux11 = "-->";
-                    jux12 = "http://schemas.microsoft.com/office/2006/01/customui";
+                    openReplacement = "<!--";
+                    closeReplacement = "-->";
+                    customUiNamespace = "http://schemas.microsoft.com/office/2006/01/customui";
                 }
                 else {
-                    jux10 = "";
-                    jux11 = "";
-                    jux12 = "http://schemas.microsoft.com/office/2009/07/customui";
+                    openReplacement = "";
+                    closeReplacement = "";
+                    customUiNamespace = "http://schemas.microsoft.com/office/2009/07/customui";
                 }
-                contents = contents.Replace(jux00, jux10).Replace(jux01, jux11).Replace(jux02, jux12);
+                contents = contents.Replace(markerOpen, openReplacement).Replace(markerClose, closeReplacement).Replace(markerNamespace, customUiNamespace);
 
                 return contents;
             }

@@ -33,7 +33,7 @@ namespace CommonLib
 
         internal static List<Template> GetTemplList(bool all = true, String lookFor = null)
         {
-            var rans = new List<Template>();
+            var matches = new List<Template>();
 
             var list = _templates;
             if (_dynamicTemplates != null) list = _dynamicTemplates;
@@ -47,21 +47,21 @@ namespace CommonLib
                         continue;
                     }
                 }
-                if (all) rans.Add(temp);
+                if (all) matches.Add(temp);
                 else
                 {
                     if (lookFor == null && !temp.Hide)
-                        rans.Add(temp);
+                        matches.Add(temp);
                     else if (lookFor != null)
                     {
-                        if (temp.SpecialLabel.ContainsKey(lookFor.ToLower())) rans.Add(temp);
+                        if (temp.SpecialLabel.ContainsKey(lookFor.ToLower())) matches.Add(temp);
                     }
                 }
             }
 
-            if (lookFor == null) rans.Sort();
-            else rans.Sort(delegate(Template t1, Template t2) { return t1.CompareTo(t2, lookFor); });
-            return rans;
+            if (lookFor == null) matches.Sort();
+            else matches.Sort(delegate(Template t1, Template t2) { return t1.CompareTo(t2, lookFor); });
+            return matches;
         }
 
 
@@ -216,13 +216,13 @@ namespace CommonLib
 
                         foreach (var mid in middle)
                         {
-                            var trick = mid.Trim();
-                            if (trick == "hide") hide = true;
+                            var setting = mid.Trim();
+                            if (setting == "hide") hide = true;
                             else
                             {
                                 try
                                 {
-                                    var inner = trick.Split('=');
+                                    var inner = setting.Split('=');
                                     if (inner.Count() > 1) specialLabel.Add(inner[0], inner[1]);
                                 }
                                 catch (ArgumentException)

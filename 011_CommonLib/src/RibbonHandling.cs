@@ -190,16 +190,16 @@ namespace CommonLib
                             bool found = false;
                             if (levelControls.ContainsKey(cat))
                             {
-                                foreach (var xx in levelControls[cat])
+                                foreach (var existing in levelControls[cat])
                                 {
                                     // During the build, labels hold the parent label followed by
                                     // the folder name. For example, "Reports" then "2020" becomes
                                     // "Reports2020". This keeps folders with the same name under
                                     // different parents apart.
                                     string orig = (container != null && container.Attribute("label") != null ? container.Attribute("label").Value : "") + node.Value;
-                                    if (xx.Attribute("label") != null && xx.Attribute("label").Value == orig)
+                                    if (existing.Attribute("label") != null && existing.Attribute("label").Value == orig)
                                     {
-                                        menu = xx;
+                                        menu = existing;
                                         found = true;
                                         break;
                                     }

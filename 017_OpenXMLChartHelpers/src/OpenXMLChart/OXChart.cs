@@ -68,7 +68,7 @@ namespace OpenXMLChart
                 XElement themeElement = temp.XPathSelectElement("//*[local-name() = 'Override'][@ContentType='application/vnd.openxmlformats-officedocument.themeOverride+xml']");
                 OXChart toReturn = new OXChart();
 
-                SDTHelper helper = delegate(String s1, DocumentTypes dt)
+                DocumentLoader helper = delegate(String s1, DocumentTypes dt)
                     {
                         if(File.Exists(s1))
                         {
@@ -159,15 +159,15 @@ namespace OpenXMLChart
         /// <summary>
         /// Command names are matched without regard to case.
         /// </summary>
-        private static readonly Dictionary<String, CHelper2> _methods = new Dictionary<String, CHelper2>(StringComparer.OrdinalIgnoreCase)
+        private static readonly Dictionary<String, ChartCommand> _methods = new Dictionary<String, ChartCommand>(StringComparer.OrdinalIgnoreCase)
         {
             { "series_color_fill", Series_Color_Fill },
             { "copy_from_EX", Copy_From_EX },
             { "set_value_EX", Set_Value_EX }
         };
 
-        private delegate void CHelper2(OXChart chart1, OXChart chart2);
-        private delegate void SDTHelper(String s1, DocumentTypes dt);
+        private delegate void ChartCommand(OXChart chart1, OXChart chart2);
+        private delegate void DocumentLoader(String s1, DocumentTypes dt);
 
         public void Execute(String command)
         {
