@@ -172,9 +172,9 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
             var forvRevKlageList = GetForvRevKlage().ToList();
             // This sorts department numbers as text, so "10" comes before "9". Records with equal
             // numbers keep their cursor order because OrderBy is stable.
-            var newMe = forvRevKlageList.OrderBy(x => x[0]);
+            var ordered = forvRevKlageList.OrderBy(x => x[0]);
             // The header goes first, so it becomes element 0 of every transposed field.
-            var output = new[] { outputTuple }.Concat(newMe);
+            var output = new[] { outputTuple }.Concat(ordered);
             string[][] array = output.ToArray();
             // The column count comes from the header, and array[0] always exists because the
             // header is there even with no records. A record shorter than the header makes

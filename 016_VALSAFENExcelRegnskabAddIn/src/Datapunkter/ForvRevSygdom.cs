@@ -98,8 +98,8 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
             // ToList drains the iterator, so the connection is closed before the table is built.
             var sygedageList = GetForvRevSygdom().ToList();
             // This sorts department numbers as text, so "10" comes before "9".
-            var newMe = sygedageList.OrderBy(x => x[0]);
-            var output = new[] { outputTuple }.Concat(newMe);
+            var ordered = sygedageList.OrderBy(x => x[0]);
+            var output = new[] { outputTuple }.Concat(ordered);
             string[][] array = output.ToArray();
             int colCount = array[0].Length;
             int rowCount = array.Count();

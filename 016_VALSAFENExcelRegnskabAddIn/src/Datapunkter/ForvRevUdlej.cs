@@ -22,7 +22,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
             this.strYear = strYear;
         }
 
-        public OracleCommand GetgetForvRevUdlejCommand(OracleConnection oracleConnection)
+        public OracleCommand GetForvRevUdlejCommand(OracleConnection oracleConnection)
         {
             var oracleCommand = new OracleCommand();
             oracleCommand.Connection = oracleConnection;
@@ -90,12 +90,12 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
         {
             // "- 2" and "- 1" label the _2 and _1 columns of Create in the same sequence.
             ICollection<object> header = new string[] { "Afdelingsnummer", "Familie - 2", "Ældre - 2", "Ungdom - 2", "Familie - 1", "Ældre - 1", "Ungdom - 1", "Familie", "Ældre", "Ungdom", "Afdelingsnummer selskab", "År" };
-            var getgetForvRevUdlej = GetgetForvRevUdlej().ToList();
+            var forvRevUdlej = GetForvRevUdlej().ToList();
             // Ordering is a text comparison on the department number, so "10" sorts before "9".
             // Equal keys keep their cursor order.
-            var getgetForvRevUdlejOrdered = getgetForvRevUdlej.OrderBy(x => x[0]).ToList();
+            var forvRevUdlejOrdered = forvRevUdlej.OrderBy(x => x[0]).ToList();
             // The header row always comes first, so an empty result still yields one row.
-            return new ICollection<object>[] { header }.Concat(getgetForvRevUdlejOrdered);
+            return new ICollection<object>[] { header }.Concat(forvRevUdlejOrdered);
         }
 
         /// <summary>
@@ -110,12 +110,12 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
         /// Nothing opens until the caller enumerates. The connection closes when enumeration
         /// finishes or is abandoned and disposed.
         /// </summary>
-        public IEnumerable<string[]> GetgetForvRevUdlej()
+        public IEnumerable<string[]> GetForvRevUdlej()
         {
             using (OracleConnection oracleConnection = new OracleConnection(Database.ConnectionString()))
             {
                 oracleConnection.Open();
-                foreach (var item in Database.GetData(oracleConnection, GetgetForvRevUdlejCommand, Create))
+                foreach (var item in Database.GetData(oracleConnection, GetForvRevUdlejCommand, Create))
                 {
                     yield return item;
                 }

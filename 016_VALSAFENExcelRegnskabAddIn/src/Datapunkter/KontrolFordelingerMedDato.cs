@@ -46,7 +46,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
         /// Parameters are bound by position, so the order of the Add calls must match
         /// gls_eco.getKontrolFordelingMedDato's parameter list.
         /// </summary>
-        public OracleCommand GetGetKontrolFordelingerMedDatoCommand(OracleConnection oracleConnection)
+        public OracleCommand GetKontrolFordelingerMedDatoCommand(OracleConnection oracleConnection)
         {
             var oracleCommand = new OracleCommand();
 
@@ -192,7 +192,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
 
             // ToList reads every row first, so the connection is already closed when the result is
             // returned.
-            var tableContainingMaybeNullValues = GetGetKontrolFordelingerMedDato().ToList();
+            var tableContainingMaybeNullValues = GetKontrolFordelingerMedDato().ToList();
             // Sorts by the account string with the default string comparison, not numerically, so
             // "10..." comes before "9...". OrderBy is stable, so equal accounts keep database
             // order.
@@ -209,12 +209,12 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Datapunkter
         /// <summary>
         /// This iterator keeps the connection open only while it is being enumerated.
         /// </summary>
-        public IEnumerable<string[]> GetGetKontrolFordelingerMedDato()
+        public IEnumerable<string[]> GetKontrolFordelingerMedDato()
         {
             using (var oracleConnection = new OracleConnection(Database.ConnectionString()))
             {
                 oracleConnection.Open();
-                foreach (var kontrolFordelingerMedDato in Database.GetData(oracleConnection, GetGetKontrolFordelingerMedDatoCommand, Create))
+                foreach (var kontrolFordelingerMedDato in Database.GetData(oracleConnection, GetKontrolFordelingerMedDatoCommand, Create))
                 {
                     yield return kontrolFordelingerMedDato;
                 }

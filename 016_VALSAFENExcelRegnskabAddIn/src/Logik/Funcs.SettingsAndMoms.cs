@@ -203,7 +203,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
                 LinkedList<Object[]> data = new LinkedList<Object[]>();
                 // Starting at "_" means a first data row whose column 3 is "_" becomes a detail
                 // row with no header. Any other key first gets a header.
-                string testT = "_";
+                string currentCaseKey = "_";
                 int int_counter = 8;
 
                 int int_summation_start_pointer = 8;
@@ -220,7 +220,7 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
                     // input VAT, index 9 is K, output VAT, and index 10 is L.
                     Object[] ins = new Object[11];
 
-                    if (test == testT)
+                    if (test == currentCaseKey)
                     {
                         ins[0] = test; //moms tekst
 
@@ -331,8 +331,8 @@ namespace VALSAFEN.ExcelRegnskabAddIn.Logik
                         i = i - 1;
                     }
                     // After a header row, i was stepped back, so the same row is read again. Now
-                    // it matches testT and is added as the case's first detail row.
-                    testT = test;
+                    // it matches currentCaseKey and is added as the case's first detail row.
+                    currentCaseKey = test;
                 }
 
                 data.AddLast(new Object[] { "", "" });
