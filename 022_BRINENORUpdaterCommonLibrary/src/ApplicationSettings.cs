@@ -178,7 +178,6 @@ namespace BRINENOR.Updater.CommonLibrary
                     }
                 }
 
-                //#224916 SDUP does not trigger temp folder change when reapplying
                 if (_isAccessSetForSDUP)
                 {
                     return folder;
