@@ -1157,7 +1157,7 @@ namespace BRINENOR.Updater.ClientLibrary
             {
                 connectionIndex = this.settings.ClientConnection.Connections.ToList().IndexOf(currentConnectionSettings) + 1;
             }
-            int currentProgressValue = Convert.ToInt32(((decimal)((connectionIndex - 1) * totalDuration) + (decimal)(totalDuration / (decimal)e.Maximum * (decimal)e.Value)));
+            int currentProgressValue = Convert.ToInt32(((decimal)((connectionIndex - 1) * totalDuration) + (totalDuration / (decimal)e.Maximum * (decimal)e.Value)));
             return currentProgressValue;
         }
 		#endregion

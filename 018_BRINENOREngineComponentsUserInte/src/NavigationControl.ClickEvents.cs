@@ -125,7 +125,7 @@ namespace BRINENOR.EngineComponents.UserInterface
                 control.AreItemsScaled = false;
             }
 
-            var previewPage = ((XtraTabPage) navigatorTabControl.SelectedTabPage).Controls.FirstOrDefault<PreviewIconsUserControl>();
+            var previewPage = navigatorTabControl.SelectedTabPage.Controls.FirstOrDefault<PreviewIconsUserControl>();
             if (navigatorTabControl.SelectedTabPageIndex != 0 && previewPage != null)
             {
                 if (!previewPage.SearchQueueManager.IsEmpty())
@@ -171,7 +171,7 @@ namespace BRINENOR.EngineComponents.UserInterface
 
         private void fillWindowBtn_Click(object sender, EventArgs e)
         {
-            var previewPage = ((XtraTabPage) navigatorTabControl.SelectedTabPage).Controls.FirstOrDefault<PreviewIconsUserControl>();
+            var previewPage = navigatorTabControl.SelectedTabPage.Controls.FirstOrDefault<PreviewIconsUserControl>();
             if (previewPage == null) return;
             oldVisibleWidth = previewPage.VisibleRectangle.Width;
             // Worked example: a visible width of 836 with ScaleFactor 20 gives (836 - 236) / 20 =
@@ -340,7 +340,7 @@ namespace BRINENOR.EngineComponents.UserInterface
             }
             // Thumbnails need details, so turning thumbnails on also turns details on.
             if (myButton.Toggled && !switchDetailsButton.Toggled) switchDetailsButton.Toggled = true;
-            var previewPage = ((XtraTabPage)navigatorTabControl.SelectedTabPage).Controls.FirstOrDefault<PreviewIconsUserControl>();
+            var previewPage = navigatorTabControl.SelectedTabPage.Controls.FirstOrDefault<PreviewIconsUserControl>();
             if (navigatorTabControl.SelectedTabPageIndex == 0 || previewPage == null) return;
             if (!previewPage.SearchQueueManager.IsEmpty())
             {
@@ -411,7 +411,7 @@ namespace BRINENOR.EngineComponents.UserInterface
                 switchDisplayButton.Toggled = false;
                 return;
             }
-            var previewPage = ((XtraTabPage)navigatorTabControl.SelectedTabPage).Controls.FirstOrDefault<PreviewIconsUserControl>();
+            var previewPage = navigatorTabControl.SelectedTabPage.Controls.FirstOrDefault<PreviewIconsUserControl>();
             if (navigatorTabControl.SelectedTabPageIndex == 0 || previewPage == null) return;
             SwitchItemDisplay(previewPage, false, ShopperType.IsDetailShowing(), true);
         }

@@ -19,7 +19,7 @@ namespace BRINENOR.EngineComponents.UserInterface.Controls
             for (int i = 0; i < base.TabPages.Count; i++)
             {
                 if (GetTabRect(i).Contains(location))
-                    return base.TabPages[i] as XtraTabPage;
+                    return base.TabPages[i];
             }
 
             return null;

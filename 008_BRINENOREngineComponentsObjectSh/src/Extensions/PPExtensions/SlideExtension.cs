@@ -48,8 +48,8 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions
                 var tempImage = Image.FromFile(fileName);
                 // Integer division truncates, so odd sizes lose their fractional pixel.
                 var thumb = tempImage.GetThumbnailImage(
-                    (int)tempImage.Width / factor, 
-                    (int)tempImage.Height / factor, 
+                    tempImage.Width / factor, 
+                    tempImage.Height / factor, 
                     null, 
                     IntPtr.Zero);
                 // Image.FromFile keeps the file locked until disposed; the thumbnail is a separate

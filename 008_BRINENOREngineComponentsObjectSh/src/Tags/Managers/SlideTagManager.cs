@@ -13,7 +13,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Tags.Managers
         {
             if (objectWithTag == null) return 0;
 
-            Slide slide = (Slide)objectWithTag;
+            Slide slide = objectWithTag;
             // The space keeps a tag at the end of the name from fusing with one at the start of
             // the notes.
             string SlideInfo = slide.Name + " " + slide.SlideNotes();

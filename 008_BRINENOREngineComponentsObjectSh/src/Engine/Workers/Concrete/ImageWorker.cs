@@ -132,7 +132,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Workers.Concrete
                 }
                 else
                 {
-                    if (((ShopperType)BRINENOR.EngineComponents.Configurations.Enums.ShopperType.ApiRepository).IsPreviewShowing())
+                    if (BRINENOR.EngineComponents.Configurations.Enums.ShopperType.ApiRepository.IsPreviewShowing())
                     {
                         previewFile = _apiWrapper.ImageDownloadPath(imageFileInfo);
                     }
@@ -148,10 +148,10 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Workers.Concrete
                 WorkerProgressArgs progress = new WorkerProgressArgs()
                 {
                     Data = image,
-                    ShopperType = (ShopperType)BRINENOR.EngineComponents.Configurations.Enums.ShopperType.ApiRepository,
+                    ShopperType = BRINENOR.EngineComponents.Configurations.Enums.ShopperType.ApiRepository,
                     IsFavorite = IsFavorite(image.Identifier, image.Id),
                     PreviewFile = previewFile,
-                    PreviewState = !((ShopperType)ShopperType.ApiRepository).IsPreviewShowing() &&
+                    PreviewState = !ShopperType.ApiRepository.IsPreviewShowing() &&
                                     !Config.CurrentConfig<bool>(ShopperType.ApiRepository, "ShowZoomBarControl")
                                     ? PreviewState.Default
                                     : PreviewState.NotInTheCache

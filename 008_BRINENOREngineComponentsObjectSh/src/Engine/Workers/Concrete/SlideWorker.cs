@@ -81,7 +81,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Workers.Concrete
                 progress.PreviewFile = cacheSourceFile.MapPath;
                 if (File.Exists(cacheSourceFile.MapPath))
                 {
-                    progress.PreviewState = !((ShopperType)BRINENOR.EngineComponents.Configurations.Enums.ShopperType.ObjectShopper).IsPreviewShowing() &&
+                    progress.PreviewState = !BRINENOR.EngineComponents.Configurations.Enums.ShopperType.ObjectShopper.IsPreviewShowing() &&
                                     !Config.CurrentConfig<bool>(ShopperType.ObjectShopper, "ShowZoomBarControl")
                                     ? PreviewState.Default
                                     : PreviewState.NotInTheCache; // to force preview-attachement
@@ -96,7 +96,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Workers.Concrete
                     // For a missing preview, an icon is used only when previews and the zoom bar
                     // are both off; otherwise PreviewState keeps the value the new object was
                     // created with.
-                    if (!((ShopperType)BRINENOR.EngineComponents.Configurations.Enums.ShopperType.ObjectShopper).IsPreviewShowing() &&
+                    if (!BRINENOR.EngineComponents.Configurations.Enums.ShopperType.ObjectShopper.IsPreviewShowing() &&
                                                 !Config.CurrentConfig<bool>(ShopperType.ObjectShopper, "ShowZoomBarControl"))
                     {
                         progress.PreviewState = PreviewState.Icon;
