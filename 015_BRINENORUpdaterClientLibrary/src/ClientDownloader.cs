@@ -1089,8 +1089,7 @@ namespace BRINENOR.Updater.ClientLibrary
 
         private UpdaterFile PrerequisiteXmLfromSource(string sourceUrl)
         {
-            UpdaterFile content = this.settings.UseDynamicFileList ? GeneratePrerequisiteXml(sourceUrl) : GetPrerequisiteXMLfromSource(sourceUrl);
-            return content;
+            return this.settings.UseDynamicFileList ? GeneratePrerequisiteXml(sourceUrl) : GetPrerequisiteXMLfromSource(sourceUrl);
         }
 
         private void DeleteObsoleteFiles(List<UpdaterFile> filesToUpdate, ref int deletedFilesCount)
@@ -1157,8 +1156,7 @@ namespace BRINENOR.Updater.ClientLibrary
             {
                 connectionIndex = this.settings.ClientConnection.Connections.ToList().IndexOf(currentConnectionSettings) + 1;
             }
-            int currentProgressValue = Convert.ToInt32(((decimal)((connectionIndex - 1) * totalDuration) + (totalDuration / (decimal)e.Maximum * (decimal)e.Value)));
-            return currentProgressValue;
+            return Convert.ToInt32(((decimal)((connectionIndex - 1) * totalDuration) + (totalDuration / (decimal)e.Maximum * (decimal)e.Value)));
         }
 		#endregion
         

@@ -161,9 +161,7 @@ namespace BRINENOR.Updater.ClientLibrary
 
         private static ICollection<TransferResult> GetFilesWithExtension(ICollection<TransferResult> list, string extension)
         {
-            ICollection<TransferResult> filesToUnzip = list.Where(item => Path.GetExtension(item.File) == extension).ToList();
-
-            return filesToUnzip;
+            return list.Where(item => Path.GetExtension(item.File) == extension).ToList();
         }
     }
 }

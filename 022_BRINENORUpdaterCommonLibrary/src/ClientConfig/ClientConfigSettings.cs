@@ -55,8 +55,7 @@ namespace BRINENOR.Updater.CommonLibrary.ClientConfig
             get
             {
                 Random numBetweenMinandMax = new Random();
-                int numToWait = numBetweenMinandMax.Next(WaitBeforeStartingMIN, WaitBeforeStartingMAX);
-                return numToWait;
+                return numBetweenMinandMax.Next(WaitBeforeStartingMIN, WaitBeforeStartingMAX);
             }
         }
 

@@ -182,8 +182,7 @@ namespace BRINENOR.Updater.CommonLibrary.Encryption
             inputStream.Position = 0;
 
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
-            T result = (T)xmlSerializer.Deserialize(inputStream);
-            return result;
+            return (T)xmlSerializer.Deserialize(inputStream);
         }
 
         private static void Serialize<T>(T serialItem, Stream outStream)

@@ -435,8 +435,7 @@ namespace BRINENOR.Updater.CommonLibrary.FileTransferObjects
             {
                 return string.Empty;
             }
-            string parentFolder = filePath.Remove(filePath.LastIndexOf('/'));
-            return parentFolder;
+            return filePath.Remove(filePath.LastIndexOf('/'));
         }
 
         private string RemovePathItemsAfterCurrent(Uri destinationUri, string currentSegment)

@@ -943,11 +943,10 @@ namespace BRINENOR.Updater.CommonLibrary.Profile
         /// </summary>
         private Folder CreateFolder(string path)
         {
-            Folder folder = new Folder(Directory.GetParent(path).FullName,
+            return new Folder(Directory.GetParent(path).FullName,
                 Path.GetFileName(path),
                 path,
                 IsSpecialFolder(path));
-            return folder;
         }
 
         /// <summary>

@@ -17,15 +17,11 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Engine.Wrappers
         private static readonly NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
         public static Presentation SDAdd(this Presentations presentations, MsoTriState withWindow = Microsoft.Office.Core.MsoTriState.msoTrue)
         {
-            Presentation presentation = null;
-            presentation = presentations.Add(withWindow);
-            return presentation;
+            return presentations.Add(withWindow);
         }
         public static Slide SDAddSlide(this Slides slides, int index, CustomLayout customLayout)
         {
-            Slide slide;
-            slide = slides.AddSlide(index, customLayout);
-            return slide;
+            return slides.AddSlide(index, customLayout);
         }
         public static void SDClose(this Presentation presentation)
         {

@@ -466,8 +466,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Extensions.PPExtensions
 		/// </summary>
 		public static bool IsAdminMetaPresentation(this PPPresentation presentation)
 		{
-			bool isMeta = (presentation != null && !string.IsNullOrWhiteSpace(presentation.Tags["AdminMetaPresentation"]));
-			return isMeta;
+			return (presentation != null && !string.IsNullOrWhiteSpace(presentation.Tags["AdminMetaPresentation"]));
 		}
 
 		public static bool ExecuteWithTimeLimit(this Microsoft.Office.Interop.PowerPoint.Application application, TimeSpan timeSpan, string pathPresentation, Action codeBlock)

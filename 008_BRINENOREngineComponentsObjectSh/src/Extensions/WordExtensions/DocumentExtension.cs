@@ -179,9 +179,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Extensions.WordExtensions
                 using (var documents = app.Documents.WithComCleanup())
                 {
                     newOppened = true;
-                    var ret = documents.Resource.Open(FileName: newDocPath, ReadOnly: true, Revert: true, Visible: false, OpenAndRepair: true);
-
-                    return ret;
+                    return documents.Resource.Open(FileName: newDocPath, ReadOnly: true, Revert: true, Visible: false, OpenAndRepair: true);
                 }
             }
         }

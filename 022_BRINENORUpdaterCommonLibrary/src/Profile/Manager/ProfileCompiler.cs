@@ -356,8 +356,7 @@ namespace BRINENOR.Updater.CommonLibrary.Profile.Manager
                 var searchFor = defaultFinalFolder + "\\";
                 if (sourceRawPath.StartsWith(defaultFinalFolder))
                 {
-                    var ret = sourceRawPath.Replace(searchFor, string.Empty);
-                    return ret;
+                    return sourceRawPath.Replace(searchFor, string.Empty);
                 }
             }
 

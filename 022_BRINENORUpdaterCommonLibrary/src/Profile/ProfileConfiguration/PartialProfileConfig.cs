@@ -84,8 +84,7 @@ namespace BRINENOR.Updater.CommonLibrary.Profile.ProfileConfiguration
             {
                 return updaterFile.SourceRawPath.Contains(this.partialRepositoryPath);
             });
-            var fileListOnlineFiltered = new FileListWrapper(filteredItems, null);
-            return fileListOnlineFiltered;
+            return new FileListWrapper(filteredItems, null);
         }
 
         private string GetPartialRepositoryPath(string filesFolder)

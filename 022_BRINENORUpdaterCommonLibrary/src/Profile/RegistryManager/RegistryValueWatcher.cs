@@ -98,14 +98,12 @@ namespace BRINENOR.Updater.CommonLibrary.Profile.RegistryManager
             // backslash put in front of each quote. Example: SOFTWARE\A'B becomes SOFTWARE\\A\'B.
             path = EscapeWqlLiteral(this.ChangePathToWqlPath(path));
 
-            WqlEventQuery query = new WqlEventQuery(
+            return new WqlEventQuery(
                 "SELECT * FROM " +
                 "RegistryValueChangeEvent WHERE " +
                 "Hive = 'HKEY_LOCAL_MACHINE' " +
                 "AND KeyPath = '" + path + "'" +
                 " AND ValueName = '" + EscapeWqlLiteral(valueName) + "'");
-
-            return query;
         }
 
         private WqlEventQuery GetWqlQueryHKCU(string path)
@@ -118,13 +116,11 @@ namespace BRINENOR.Updater.CommonLibrary.Profile.RegistryManager
             path = EscapeWqlLiteral(this.ChangePathToWqlPath(path));
 
             var user = WindowsIdentity.GetCurrent();
-            WqlEventQuery query = new WqlEventQuery(
+            return new WqlEventQuery(
                 "SELECT * FROM " +
                 "RegistryTreeChangeEvent WHERE " +
                 "Hive = 'HKEY_USERS' " +
                 "AND RootPath = '" + user.User.Value + PATH_DOUBLE_SEPARATOR + path + "'");
-
-            return query;
         }
 
         private static string EscapeWqlLiteral(string value)
