@@ -152,7 +152,7 @@ namespace BRINENOR.Updater.ClientLibrary
         protected TransferProgressEventArgs CreateMainProgressEventArgs(string message, int progressValue, bool update = false)
         {
             // progressValue is out of 10000, so 5000 means half done.
-            return new TransferProgressEventArgs(message, progressValue, 10000, IsScheduledRun, TransferProgressLevel.Main, update);
+            return new TransferProgressEventArgs(message, progressValue, ProgressMileStoneConfig.ProgressMaxValue, IsScheduledRun, TransferProgressLevel.Main, update);
         }
 
         protected TransferProgressEventArgs CreateProgressEventArgs(string message = "")
@@ -172,7 +172,7 @@ namespace BRINENOR.Updater.ClientLibrary
                 // so a start of 2500 plus an offset of 500 reports 3000, which is 30%.
                 var progressValue = CalculateCurrentProgressValue(e);
                 //report the current progress %
-                OnProgressChanged(new TransferProgressEventArgs(e.Message, ProgressIterator.Current.MileStoneStart + progressValue, 10000, IsScheduledRun, e.Level, false));
+                OnProgressChanged(new TransferProgressEventArgs(e.Message, ProgressIterator.Current.MileStoneStart + progressValue, ProgressMileStoneConfig.ProgressMaxValue, IsScheduledRun, e.Level, false));
                 //check if there is any  specific message to report
                 var displayText = !string.IsNullOrEmpty(ProgressIterator.Current.DisplayText)
                                       ? string.Format(ProgressIterator.Current.DisplayText, e.Value, e.Maximum)

@@ -745,7 +745,7 @@ namespace BRINENOR.Updater.ClientLibrary
             }
             else
             {
-                this.OnProgressChanged(this.CreateMainProgressEventArgs(SDResourceProvider.Instance.UpdateResourceText.FailedToValidatePrerequisite, 10000, false));
+                this.OnProgressChanged(this.CreateMainProgressEventArgs(SDResourceProvider.Instance.UpdateResourceText.FailedToValidatePrerequisite, ProgressMileStoneConfig.ProgressMaxValue, false));
             }
             return allConnectionsFailedPreReqValidations;
         }

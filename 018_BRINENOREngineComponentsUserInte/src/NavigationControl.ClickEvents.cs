@@ -385,7 +385,7 @@ namespace BRINENOR.EngineComponents.UserInterface
             previewPage.AreItemsScaled = isPreviewShowing;
             previewPage.ShowItemsDetails = isDetailShowing;
             // Without previews, the scale falls to the fixed size 16.
-            Settings.Instance.ScaleValue = isPreviewShowing ? Settings.Instance.ScaleFactor * thumbnailReadableSize : 16;
+            Settings.Instance.ScaleValue = isPreviewShowing ? Settings.Instance.ScaleFactor * thumbnailReadableSize : ThumbnailMinSize;
             // Unless bidirectional is set, turning previews off only records the state and does
             // not switch the images.
             if (!bidirectional && !isPreviewShowing) return;

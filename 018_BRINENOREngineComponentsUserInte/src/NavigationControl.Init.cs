@@ -165,7 +165,7 @@ namespace BRINENOR.EngineComponents.UserInterface
             // ScaleValue is 12 times the readable thumbnail size, e.g. 12*2 = 24; otherwise it is
             // a flat 16.
             Settings.Instance.ScaleFactor = 12;
-            Settings.Instance.ScaleValue = ShopperType.IsPreviewShowing() ? Settings.Instance.ScaleFactor * thumbnailReadableSize : 16;
+            Settings.Instance.ScaleValue = ShopperType.IsPreviewShowing() ? Settings.Instance.ScaleFactor * thumbnailReadableSize : ThumbnailMinSize;
 
             if (showZoomBarControl)
             {
