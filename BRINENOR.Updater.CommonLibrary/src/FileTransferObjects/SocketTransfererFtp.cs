@@ -534,12 +534,6 @@ namespace BRINENOR.Updater.CommonLibrary.FileTransferObjects
             return filteredDirList.Count > 0;
         }
 
-        private static bool IsListingMatch(string item, string path)
-        {
-            string trimmed = item.TrimEnd('/', '\\');
-            return trimmed == path || trimmed.EndsWith("/" + path) || trimmed.EndsWith("\\" + path);
-        }
-
         private string GetParentDirectory(string filePath)
         {
             if (String.IsNullOrEmpty(filePath))

@@ -326,6 +326,16 @@ namespace BRINENOR.Updater.CommonLibrary.FileTransferObjects
 
         protected abstract bool CheckIfFileOrDirectoryExists(string currentDirectoryRelativePath);
 
+        /// <summary>
+        /// A listing line counts as the folder when it is the path itself or ends with a separator
+        /// followed by the path, ignoring a trailing separator.
+        /// </summary>
+        protected static bool IsListingMatch(string item, string path)
+        {
+            string trimmed = item.TrimEnd('/', '\\');
+            return trimmed == path || trimmed.EndsWith("/" + path) || trimmed.EndsWith("\\" + path);
+        }
+
         #endregion
 
         #region Abstract and protected methods
