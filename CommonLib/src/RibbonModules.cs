@@ -24,7 +24,7 @@ namespace CommonLib
             ConfigMerge = configMerge;
             UserConfig = userconfig;
 
-            LinkedList<Module[]> things = new LinkedList<Module[]>();
+            LinkedList<Module[]> moduleBatches = new LinkedList<Module[]>();
 
             LinkedListNode<bool> currMerge = configMerge.First;
             if (currMerge == null)
@@ -32,13 +32,13 @@ namespace CommonLib
             foreach (var dirs in configLoad)
             {
                 if (!currMerge.Value)
-                    things = new LinkedList<Module[]>();
+                    moduleBatches = new LinkedList<Module[]>();
                 try
                 {
                     // Each batch is added at the front, so later paths, and then the user folder,
                     // come first. map.Add keeps the first module for each group key, so those take
                     // precedence.
-                    things.AddFirst(
+                    moduleBatches.AddFirst(
                        ModulesInSubFolders(dirs).ToArray()
                     );
                 }
@@ -50,14 +50,14 @@ namespace CommonLib
             }
             try
             {
-                things.AddFirst(ModulesInSubFolders(userconfig).ToArray()
+                moduleBatches.AddFirst(ModulesInSubFolders(userconfig).ToArray()
                 );
             }
             catch (Exception e)
             {
                 Log.Append(Log.INFO, "User dir modules. Check registry paths. Failed path: " + e.Message);
             }
-            List<Module> xmodules = things.SelectMany(fil => fil).ToList();
+            List<Module> xmodules = moduleBatches.SelectMany(fil => fil).ToList();
 
             Dictionary<string, string> map = new Dictionary<string, string>();
             foreach (var m in xmodules)

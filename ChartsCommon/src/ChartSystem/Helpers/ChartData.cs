@@ -35,19 +35,19 @@ namespace ChartsCommon.ChartSystem.Helpers
                 if (commaCount > semicolonCount) csv.SetDelimiters(",");
                 else csv.SetDelimiters(";");
 
-                var eggs = new List<string[]>();
+                var rows = new List<string[]>();
 
                 while (!csv.EndOfData)
                 {
-                    eggs.Add(csv.ReadFields());
+                    rows.Add(csv.ReadFields());
                 }
                 csv.Close();
                 // The column count comes from the widest row, so empty text has no rows and
                 // throws here.
-                object[,] array = new object[eggs.Count, eggs.Max(row => row.Length)];
-                for (int i = 0; i < eggs.Count; i++)
-                    for (int j = 0; j < eggs[i].Count(); j++)
-                        array[i, j] = eggs[i][j];
+                object[,] array = new object[rows.Count, rows.Max(row => row.Length)];
+                for (int i = 0; i < rows.Count; i++)
+                    for (int j = 0; j < rows[i].Count(); j++)
+                        array[i, j] = rows[i][j];
 
                 return array;
             }
