@@ -12,6 +12,7 @@ using BRINENOR.EngineComponents.Configurations.Models;
 using BRINENOR.EngineComponents.Configurations.Models.Data;
 using BRINENOR.EngineComponents.Configurations.Search.Models;
 using BRINENOR.EngineComponents.OpenXML.Word;
+using BRINENOR.EngineComponents.SearchEngine.Core;
 using BRINENOR.EngineComponents.SearchEngine.Delegates;
 using BRINENOR.EngineComponents.SearchEngine.Models;
 
@@ -144,11 +145,14 @@ namespace BRINENOR.EngineComponents.SearchEngine.Business
                 asyncOp = AsyncOperationManager.CreateOperation(null);
                 asyncContext = new SearchAsyncContext();
 
+                // Assigned before BeginInvoke, because a worker that ends at once reads it in
+                // SearchCompletedCallback.
+                this.asyncContext = asyncContext;
+
                 // Runs SearchWorker on a thread-pool thread. The out value is never filled in
                 // here; it reaches SearchCompletedCallback only through EndInvoke.
                 searchDelegate.BeginInvoke(asyncOp, asyncContext, out cancelled, completedCallback, asyncOp);
                 this.isRunning = true;
-                this.asyncContext = asyncContext;
             }
         }
 
@@ -216,9 +220,9 @@ namespace BRINENOR.EngineComponents.SearchEngine.Business
 
             try
             {
-                // Lists the whole tree before searching any file. An exception here or from any
-                // single file ends the rest of this repository, while other locations continue.
-                var fileList = searchDir.GetFiles("*.*", SearchOption.AllDirectories);
+                // Lists the whole tree before searching any file. An unreadable folder or a file
+                // that fails is logged and skipped; the rest of the repository is still searched.
+                var fileList = SmartSearchBase.GetFilesSafe(searchDir);
 
                 foreach (var file in fileList)
                 {
@@ -228,19 +232,26 @@ namespace BRINENOR.EngineComponents.SearchEngine.Business
                         return;
                     }
 
-                    // Rejected files are skipped. Only the PowerPoint handler below receives the
-                    // context, so Word and image searches cannot stop partway through a file.
-                    if (!file.Filter(SearchQuery.ShopperType))
-                        continue;
+                    try
+                    {
+                        // Rejected files are skipped. Only the PowerPoint handler below receives the
+                        // context, so Word and image searches cannot stop partway through a file.
+                        if (!file.Filter(SearchQuery.ShopperType))
+                            continue;
 
-                    //start search file
-                    AppropriateAction.ApplyAppropriateAction(
-                        SearchQuery.OfficeApplication,
-                        SearchQuery.ShopperType,
-                        slideDelegate: () => this.SearchPowerPointFile(file, repository, asyncOperation, asyncContext),
-                        documentDelegate: () => this.SearchWordFile(file, repository, asyncOperation),
-                        imageDelegate: () => this.SearchImageFile(file, repository, asyncOperation)
-                    );
+                        //start search file
+                        AppropriateAction.ApplyAppropriateAction(
+                            SearchQuery.OfficeApplication,
+                            SearchQuery.ShopperType,
+                            slideDelegate: () => this.SearchPowerPointFile(file, repository, asyncOperation, asyncContext),
+                            documentDelegate: () => this.SearchWordFile(file, repository, asyncOperation),
+                            imageDelegate: () => this.SearchImageFile(file, repository, asyncOperation)
+                        );
+                    }
+                    catch (Exception ex)
+                    {
+                        logger.LogExceptionTrace(ex);
+                    }
                 }
 
             }

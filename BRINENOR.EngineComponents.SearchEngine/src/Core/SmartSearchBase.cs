@@ -211,7 +211,7 @@ namespace BRINENOR.EngineComponents.SearchEngine.Core
             }
         }
 
-        private static List<FileInfo> GetFilesSafe(DirectoryInfo root)
+        internal static List<FileInfo> GetFilesSafe(DirectoryInfo root)
         {
             var files = new List<FileInfo>();
             var pending = new Stack<DirectoryInfo>();
