@@ -138,6 +138,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
                 AsyncOperation asyncOperation = AsyncOperationManager.CreateOperation(null);
                 asyncContext = new WorkerAsyncContext();
                 var asyncResult = preview.BeginInvoke(sourceFile, asyncOperation, asyncContext, multipage, out bool completedSynchronously, callback, asyncOperation);
+                runs++;
                 isRunning = true;
             }
         }
@@ -164,6 +165,7 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
                 AsyncOperation asyncOperation = AsyncOperationManager.CreateOperation(null);
                 asyncContext = new WorkerAsyncContext();
                 var asyncResult = preview.BeginInvoke(sourceFile, slideIds, asyncOperation, asyncContext, out bool completedSynchronously, callback, asyncOperation);
+                runs++;
                 isRunning = true;
             }
         }
@@ -755,9 +757,14 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
             preview.EndInvoke(out bool cancelled, asyncResult);
             lock (sync)
             {
-                isRunning = false;
-                // Clearing the context makes later CancelAsync calls do nothing.
-                asyncContext = null;
+                // Only the last run still busy clears the state, so an earlier run that ends
+                // first leaves the newer run busy and cancellable.
+                if (--runs == 0)
+                {
+                    isRunning = false;
+                    // Clearing the context makes later CancelAsync calls do nothing.
+                    asyncContext = null;
+                }
             }
 
             if (Parent != null && !Parent.IsDisposed)
@@ -776,8 +783,11 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
             preview.EndInvoke(out bool cancelled, asyncResult);
             lock (sync)
             {
-                isRunning = false;
-                asyncContext = null;
+                if (--runs == 0)
+                {
+                    isRunning = false;
+                    asyncContext = null;
+                }
             }
 
             if (Parent != null && !Parent.IsDisposed)
@@ -800,9 +810,15 @@ namespace BRINENOR.EngineComponents.ObjectShopper.Business
         private WorkerAsyncContext asyncContext = null;
 
         /// <summary>
-        /// Written only under sync. It is true from StartAsync until the completion callback runs.
+        /// Written only under sync. It is true from StartAsync until the completion callback of
+        /// the last run still busy.
         /// </summary>
         private bool isRunning = false;
+
+        /// <summary>
+        /// Runs started and not yet completed; written only under sync.
+        /// </summary>
+        private int runs;
 
         #endregion
 
