@@ -38,9 +38,9 @@ namespace Tests.Updater
         }
 
         /// <summary>Publishes a file, downloads it, then publishes its removal (which for a server with folders takes the emptied folder too).</summary>
-        private static void PublishAndDownload(ProfileFolder profile, string served, bool folders = true)
+        private static void PublishAndDownload(ProfileFolder profile, string served, bool folders = true, string prefix = "net-")
         {
-            string name = "net-" + Guid.NewGuid().ToString("N").Substring(0, 6) + ".dotm";
+            string name = prefix + Guid.NewGuid().ToString("N").Substring(0, 6) + ".dotm";
             UpdaterSandbox.Write(profile.FilesFolder, @"Word\Startup\" + name, "over the network");
 
             UpdateCompletedEventArgs published = ClientLibraryTests.Publish(profile);
@@ -106,7 +106,14 @@ namespace Tests.Updater
             using (AzureBlobService.BlobService.Start(address, folder, "account", "storage-key"))
             {
                 ProfileFolder profile = NewProfile("https://127.0.0.1/repository/", "account", "storage-key", ConnectionType.Azure);
-                PublishAndDownload(profile, Path.Combine(folder, "repository"), false);
+                // a file name holding the container's name keeps it
+                PublishAndDownload(profile, Path.Combine(folder, "repository"), false, "repository-");
+
+                // a refused call reports the service's own message
+                var transferer = new BRINENOR.Azure.Transferer.FileTransferer(new Uri("https://127.0.0.1/repository/"));
+                transferer.Initialize("account", "wrong-key");
+                Assert.False(transferer.GetFile(Path.Combine(folder, "got.dotm"), "repository/files/Word/kept.dotm"));
+                Assert.Contains("Server failed to authenticate", transferer.LastError());
             }
         }
 

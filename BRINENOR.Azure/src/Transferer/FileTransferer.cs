@@ -197,7 +197,7 @@ namespace BRINENOR.Azure.Transferer
         public string LastError()
         {
             // Falls back to the last service exception only when no message has been set.
-            if (string.IsNullOrEmpty(lastError) && currentresult != null && currentresult.Exceptions.Count() > 0)
+            if (string.IsNullOrEmpty(lastError) && currentresult != null && currentresult.Exceptions != null && currentresult.Exceptions.Count() > 0)
             {
                 this.SetLastError(currentresult.Exceptions.Last().Message, "Trace unavailable");
             }
@@ -257,9 +257,10 @@ namespace BRINENOR.Azure.Transferer
 
         private string StripContainer(string remotFilePath)
         {
-            // "files/report.txt" becomes "report.txt". Leading slashes are trimmed after the
-            // replace.
-            return remotFilePath.Replace(CurrentContainer, string.Empty).TrimStart(new char[] { '/' });
+            // "files/report.txt" and "/files/report.txt" become "report.txt": only a leading
+            // container name is removed, and leading slashes are trimmed before and after it.
+            string path = remotFilePath.TrimStart(new char[] { '/' });
+            return (path.StartsWith(CurrentContainer + "/") ? path.Substring(CurrentContainer.Length) : path).TrimStart(new char[] { '/' });
         }
 
         private void SetLastError(Exception ex)
@@ -269,8 +270,9 @@ namespace BRINENOR.Azure.Transferer
 
         private void SetLastError(string message, string stackTrace = "Trace unavailable")
         {
-            // Produces text such as "Exception : msg at Trace unavailable".
-            this.lastError = string.Format("Exception : {0} at {1}",
+            // Produces text such as "Exception : msg at Trace unavailable". An empty message clears
+            // it, as each call does before it starts.
+            this.lastError = string.IsNullOrEmpty(message) ? string.Empty : string.Format("Exception : {0} at {1}",
                     message,
                     stackTrace);
         }
