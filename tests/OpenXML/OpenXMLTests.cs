@@ -57,6 +57,24 @@ namespace Tests.OpenXML
         }
 
         [Fact]
+        public void Word_parser_tells_executive_paper_from_a_monarch_envelope()
+        {
+            foreach (var size in new[] { new { Width = 10440u, Height = 15120u, Ratio = AspectRatio.Executive }, new { Width = 5587u, Height = 10800u, Ratio = AspectRatio.Monarch } })
+            {
+                string path = Path.Combine(folder, size.Ratio + ".docx");
+                TestDocuments.Document(path, "", "Page");
+                using (var document = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(path, true))
+                    document.MainDocumentPart.Document.Body.Append(new DocumentFormat.OpenXml.Wordprocessing.SectionProperties(
+                        new DocumentFormat.OpenXml.Wordprocessing.PageSize { Width = size.Width, Height = size.Height }));
+
+                var parser = new DocumentParser(path, "id");
+                parser.Parse();
+
+                Assert.Equal(size.Ratio, parser.DocumentData.AspectRatio);
+            }
+        }
+
+        [Fact]
         public void Word_search_finds_terms_in_the_description_and_the_body_text()
         {
             var document = new FileInfo(Path.Combine(folder, "budget.docx"));

@@ -216,7 +216,7 @@ namespace BRINENOR.EngineComponents.OpenXML.Word
 
             if (width == 725 && height == 1050)
             {
-                return AspectRatio.Monarch;
+                return AspectRatio.Executive;
             }
 
             if (width == 583 && height == 827)
@@ -236,7 +236,7 @@ namespace BRINENOR.EngineComponents.OpenXML.Word
 
             if (width == 388 && height == 750)
             {
-                return AspectRatio.Executive;
+                return AspectRatio.Monarch;
             }
 
             if (width == 412 && height == 950)
