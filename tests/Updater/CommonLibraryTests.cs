@@ -10,6 +10,7 @@ using BRINENOR.Updater.CommonLibrary.Profile;
 using BRINENOR.Updater.CommonLibrary.Profile.Connection;
 using BRINENOR.Updater.CommonLibrary.Profile.Manager;
 using BRINENOR.Updater.CommonLibrary.Profile.Prerequisite;
+using BRINENOR.Updater.CommonLibrary.Profile.ProfileContentManager;
 using BRINENOR.Updater.FileTransferObjects;
 using Ionic.Zip;
 using Microsoft.Win32;
@@ -195,6 +196,38 @@ namespace Tests.Updater
                 missing.TransferFileList = new List<UpdaterFile> { new UpdaterFile { SourceRawPath = @"Word\Startup\none.dotm", SourceBasePath = connection.SourceBasePath, Option = UpdateOption.Required } };
                 missing.DownloadTransfer();
                 Assert.True(missing.HasErrors);
+            }
+        }
+
+        [Fact]
+        public void ASubItemDeletedFromAContentViewFileLeavesTheFileReadable()
+        {
+            var entry = new ProfileContentViewConfiguration
+            {
+                RepositoryConnection = new ClientConnection(),
+                RepositoryLocationAlternatePath = new List<ProfileContentViewConfiguration.RepositorySubItem>
+                {
+                    new ProfileContentViewConfiguration.RepositorySubItem { Name = "Kept", Path = "http://127.0.0.1/kept/", AuthorizedUsers = new List<string>() },
+                    new ProfileContentViewConfiguration.RepositorySubItem { Name = "Dropped", Path = "http://127.0.0.1/dropped/", AuthorizedUsers = new List<string>() }
+                }
+            };
+            using (var stream = new MemoryStream())
+            {
+                HelperFunctions.SaveToStreamDataContractSerializer(entry, stream);
+                entry.CheckSum = HelperFunctions.CheckSum(stream);
+            }
+            string path = Path.Combine(ApplicationSettings.UserSettingsFolder, ProfileContentViewConfigurationLocations.ProfileContentViewFileNameNoExtension + "-test.xml");
+            BRINENOR.Updater.CommonLibrary.Util.XmlUtil.SaveXmlFile(path, new List<ProfileContentViewConfiguration> { entry });
+            try
+            {
+                var provider = new ProfileContentViewConfigurationProvider();
+                Assert.True(provider.DeleteRepositorySubItems(new List<ProfileContentViewConfiguration.RepositorySubItem> { new ProfileContentViewConfiguration.RepositorySubItem { Name = "Dropped" } }));
+
+                Assert.Equal(new[] { "Kept" }, provider.GetProfileContentViewConfiguration().Single().RepositoryLocationAlternatePath.Select(i => i.Name));
+            }
+            finally
+            {
+                File.Delete(path);
             }
         }
     }

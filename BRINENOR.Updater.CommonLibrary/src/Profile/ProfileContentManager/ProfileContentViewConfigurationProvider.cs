@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using BRINENOR.Updater.CommonLibrary.Util;
 using BRINENOR.Updater.CommonLibrary.Logging;
@@ -93,6 +94,17 @@ namespace BRINENOR.Updater.CommonLibrary.Profile.ProfileContentManager
 
                             if (!needSaving && affectedSubItemsCount > 0)
                                 needSaving = true;
+
+                            // A changed entry gets its checksum taken again, as when the file was
+                            // made, so the next load does not take it as tampered with.
+                            if (affectedSubItemsCount > 0)
+                            {
+                                using (var stream = new MemoryStream())
+                                {
+                                    HelperFunctions.SaveToStreamDataContractSerializer<ProfileContentViewConfiguration>(item, stream);
+                                    item.CheckSum = HelperFunctions.CheckSum(stream);
+                                }
+                            }
                         }
 
                         if (needSaving)
