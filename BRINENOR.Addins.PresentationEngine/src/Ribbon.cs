@@ -292,13 +292,13 @@ namespace BRINENOR.Addins.PresentationEngine
 
         /// <summary>
         /// On Office 2007 the crop, fill and fit buttons are forced invisible. Other versions get
-        /// the markup unchanged, including null.
+        /// the markup unchanged, and null stays null on every version.
         /// </summary>
         private string ApplySettingsToCustomUI(string customUI)
         {
             Globals.ThisAddIn.Application.EstablishOfficeVersion();
 
-            if (Settings.Instance.OfficeVersion == OfficeVersion.Office2007)
+            if (Settings.Instance.OfficeVersion == OfficeVersion.Office2007 && customUI != null)
             {
                 var hidingControlIDs = new List<string>();
                 hidingControlIDs.Add(ButtonCropId);
