@@ -26,10 +26,10 @@ namespace BRINENOR.Updater.CommonLibrary.Profile
                 // only the value is missing.
                 objValue = Registry.GetValue(keyName, valueName, defaultValue);
 
-                // A missing key gives default(T), not defaultValue.
+                // A missing key gives defaultValue too.
                 if (objValue == null)
                 {
-                    return default(T);
+                    return defaultValue;
                 }
                 else
                 {
