@@ -599,8 +599,8 @@ namespace BRINENOR.EngineComponents.Skyfish
         /// <summary>
         /// Pages through results by advancing Media_Offset by each page's MediaCount until the
         /// running count reaches Hits. Example: Hits 250 with pages of 100, 100 and 50 requests
-        /// offsets 0, 100 and 200. The caller's Params object is modified. A failed page ends the
-        /// loop with the pages gathered so far.
+        /// offsets 0, 100 and 200. The caller's Params object is modified. A failed or empty page
+        /// ends the loop with the pages gathered so far.
         /// </summary>
         private Result SearchGetAll(Params searchParams)
         {
@@ -612,7 +612,8 @@ namespace BRINENOR.EngineComponents.Skyfish
             {
 
                 var response = Search(searchParams);
-                if (null == response || null == response.Response || null == response.Response.Media)
+                // An empty page ends the loop too, as the offset would not move on.
+                if (null == response || null == response.Response || null == response.Response.Media || response.MediaCount == 0)
                     break;
 
                 result.Response.Media.AddRange(response.Response.Media);
