@@ -110,10 +110,12 @@ namespace Tests.Updater
                 PublishAndDownload(profile, Path.Combine(folder, "repository"), false, "repository-");
 
                 // a refused call reports the service's own message
-                var transferer = new BRINENOR.Azure.Transferer.FileTransferer(new Uri("https://127.0.0.1/repository/"));
-                transferer.Initialize("account", "wrong-key");
-                Assert.False(transferer.GetFile(Path.Combine(folder, "got.dotm"), "repository/files/Word/kept.dotm"));
-                Assert.Contains("Server failed to authenticate", transferer.LastError());
+                using (var transferer = new BRINENOR.Azure.Transferer.FileTransferer(new Uri("https://127.0.0.1/repository/")))
+                {
+                    transferer.Initialize("account", "wrong-key");
+                    Assert.False(transferer.GetFile(Path.Combine(folder, "got.dotm"), "repository/files/Word/kept.dotm"));
+                    Assert.Contains("Server failed to authenticate", transferer.LastError());
+                }
             }
         }
 
